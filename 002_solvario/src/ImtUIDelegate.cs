@@ -1,0 +1,6 @@
+/// <summary>
+/// Single callback for a UI action.
+/// </summary>
+public interface ImtUIDelegate {
+    void Call();
+}

@@ -1,0 +1,14 @@
+namespace SimpleJSON {
+    /// <summary>
+    /// Type tags for binary JSON nodes; 0 is not used.
+    /// </summary>
+    public enum JSONBinaryTag {
+        Array = 1,
+        Class = 2,
+        Value = 3,
+        IntValue = 4,
+        DoubleValue = 5,
+        BoolValue = 6,
+        FloatValue = 7,
+    }
+}

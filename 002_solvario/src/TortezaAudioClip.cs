@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class TortezaAudioClip : MonoBehaviour {
+	public AudioClip m_audio_clip;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Nationwide-tour music selection screen; it declares no members and relies on TortezaFlowBase.
+/// </summary>
+public class TortezaFlowCountryLiveMusicSel : TortezaFlowBase {
+}

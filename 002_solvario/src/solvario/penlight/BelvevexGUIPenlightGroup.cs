@@ -1,0 +1,142 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+
+using solvario.penlight;
+
+namespace solvario.penlight
+{
+/// <summary>
+/// ペンライトGroup.
+/// </summary>
+public class BelvevexGUIPenlightGroup : MonoBehaviour
+{
+	#region variables
+
+	[SerializeField]
+	protected List<BelvevexGUIPenlight> m_penlight;
+
+	/// <summary>
+	/// ポーズ状態.
+	/// </summary>
+	protected bool m_bPaused;
+
+	#endregion
+	
+	#region Methods
+
+	public void Init()
+	{
+
+	}
+
+	public void Reset()
+	{
+		// Each penlight stops its animations, hides them and restarts from frame 0 of WAIT.
+		for( int i = 0; i < m_penlight.Count; ++i ) {
+			m_penlight[ i ].Reset();
+		}
+	}
+
+	public void Add( BelvevexGUIPenlight penlight )
+	{
+		m_penlight.Add( penlight );
+	}
+
+	/// <summary>
+	/// ペンライトをポーズする
+	/// </summary>
+	/// <param name="pause">ポーズ状態.</param>
+	public void SetPause( bool pause )
+	{
+		// Skips repeat calls with the same value, so each penlight only sees a real change; this
+		// flag is separate from each penlight's own pause flag.
+		if( pause == m_bPaused )	return;
+		m_bPaused = pause;
+		
+		for( int i = 0; i < m_penlight.Count; ++i ) {
+			m_penlight[ i ].SetPause( pause );
+		}
+	}
+
+	/// <summary>
+	/// アニメ再生停止.
+	/// </summary>
+	public void StopAll()
+	{
+		for( int i = 0; i < m_penlight.Count; ++i ) {
+			m_penlight[ i ].StopAll();
+		}
+	}
+
+	/// <summary>
+	/// 入力コマンド受付.
+	/// </summary>
+	/// <param name="command">供給コマンド.</param>
+	/// <param name="noCancel">コマンド受付中のみreleaseで解除するか.</param>
+	public void Command( BelvevexGUIPenlight.eCommand command, bool noCancel )
+	{
+		// The same command goes to every penlight in list order, and each applies its own
+		// no-cancel rule, so members may react differently.
+		for( int i = 0; i < m_penlight.Count; ++i ) {
+			m_penlight[ i ].Command( command, noCancel );
+		}
+	}
+
+	public void Command( int commandId, bool noCancel )
+	{
+		for( int i = 0; i < m_penlight.Count; ++i ) {
+			m_penlight[ i ].Command( commandId, noCancel );
+		}
+	}
+
+	/// <summary>
+	/// 表示切替.
+	/// </summary>
+	/// <param name="visible">表示する.</param>
+	public void SetVisible( bool visible )
+	{
+		for( int i = 0; i < m_penlight.Count; ++i ) {
+			m_penlight[ i ].SetVisible( visible );
+		}
+	}
+
+	/// <summary>
+	/// 色変更.
+	/// </summary>
+	/// <param name="color">色.</param>
+	public void SetColor( Color color )
+	{
+		for( int i = 0; i < m_penlight.Count; ++i ) {
+			m_penlight[ i ].SetColor( color );
+		}
+	}
+
+	/// <summary>
+	/// タイムスケール設定
+	/// 指定ステートにて.
+	/// </summary>
+	/// <param name="state">ペンライトステート.</param>
+	/// <param name="scale">The scale.</param>
+	public void SetTimeScale( BelvevexGUIPenlight.eState state, float scale )
+	{
+		for( int i = 0; i < m_penlight.Count; ++i ) {
+			m_penlight[ i ].SetTimeScale( state, scale );
+		}
+	}
+
+	/// <summary>
+	/// タイムスケールの設定.
+	/// </summary>
+	/// <param name="scale">The scale.</param>
+	public void SetTimeScale( float scale )
+	{
+		// Each penlight ignores a scale equal to its current one.
+		for( int i = 0; i < m_penlight.Count; ++i ) {
+			m_penlight[ i ].SetTimeScale( scale );
+		}
+	}
+
+	#endregion
+}
+}
