@@ -109,7 +109,7 @@ public class TortezaFlowBase : MonoBehaviour {
 			// Reset each frame of this state so the check below only sees a wipe started here.
 			m_wipe_play_flg = false;
 			// Only follow up with a wipe-out when the manager last played a wipe-in.
-			if(m_wipe_manager != null && m_wipe_manager.GetPlayMode() == TortezaWipeManager.PLAY_MODE_WIPE_OUT) {
+			if(m_wipe_manager != null && m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipeMode.in_anim) {
 				// ローディングアニメーション再生中は再度、ウィプアウトを再生しないように
 				if(!m_wipe_manager.IsWipeAnime() && !m_wipe_play_flg && !m_wipe_auto_cancel_flg) {
 					m_wipe_manager.WipeOutPlay();

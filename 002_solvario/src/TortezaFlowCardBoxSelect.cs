@@ -335,7 +335,7 @@ public class TortezaFlowCardBoxSelect : TortezaFlowBase
 	protected override void OutAnimeWaitCalc()
 	{
 		// アウトアニメーション終了を待つ
-		if( m_in_out.state == eGuiState.none )
+		if( m_in_out.state == eGuiState.non )
 		{
 			m_mode = 7;
 		}

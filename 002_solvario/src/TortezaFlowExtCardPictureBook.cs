@@ -314,7 +314,7 @@ public class TortezaFlowExtCardPictureBook : TortezaFlowBase
 
 	protected override void OutAnimeWaitCalc()
 	{
-		if (m_in_out.state == eGuiState.move_close_end)
+		if (m_in_out.state == eGuiState.non)
 		{
 			m_mode = 7;
 		}

@@ -1094,7 +1094,7 @@ public class TortezaFlowExtOshiChange : TortezaFlowBase
 	// インアニメ開始処理.
 	override protected void InAnimeStartCalc()
 	{
-		if(m_wipe_manager.GetPlayMode() == CmdWipeManager.eMode.WipeOutPlay)
+		if(m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipeMode.in_anim)
 		{
 			m_wipe_manager.WipeOutPlay();
 		}

@@ -7,6 +7,14 @@ using UnityEngine.EventSystems;
 /// </summary>
 public class TortezaFlowExtPictureBookTop : TortezaFlowBase
 {
+	// m_mode に入れる値 (TortezaFlowBase.MODE_xxx)。m_mode へそのまま代入するので int の定数
+	private static class eMode
+	{
+		public const int In = MODE_IN_ANIME_WAIT;
+		public const int Out = MODE_OUT_ANIME_WAIT;
+		public const int Out_Fin = MODE_OUT_ANIME_END;
+	}
+
 	private enum eButton
 	{
 		Chara,

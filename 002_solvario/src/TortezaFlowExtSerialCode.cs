@@ -9,6 +9,15 @@ using System;
 /// </summary>
 public class TortezaFlowExtSerialCode : TortezaFlowBase
 {
+	// m_mode に入れる値 (TortezaFlowBase.MODE_xxx)。m_mode へそのまま代入するので int の定数
+	private static class eMode
+	{
+		public const int In = MODE_IN_ANIME_WAIT;
+		public const int Calc = MODE_CALC;
+		public const int Out = MODE_OUT_ANIME_WAIT;
+		public const int Out_Fin = MODE_OUT_ANIME_END;
+	}
+
 	private enum eBtnID
 	{
 		eBtn01Ok,

@@ -2,6 +2,15 @@ using UnityEngine;
 
 public class TortezaFlowExtTop : TortezaFlowBase
 {
+	// m_mode に入れる値 (TortezaFlowBase.MODE_xxx)
+	private enum eMode
+	{
+		in_anime_wait = MODE_IN_ANIME_WAIT,
+		idle = MODE_CALC,
+		out_anime_wait = MODE_OUT_ANIME_WAIT,
+		out_end = MODE_OUT_ANIME_END,
+	}
+
 	private enum eObjTbl
 	{
 		btn01,
@@ -217,7 +226,7 @@ public class TortezaFlowExtTop : TortezaFlowBase
 	protected override void InAnimeStartCalc()
 	{
 		// ワイプ遷移
-		if(m_wipe_manager.GetPlayMode() == TortezaWipeManager.WIPE_PLAY_MODE.IN)
+		if(m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipeMode.in_anim)
 		{
 			m_wipe_manager.WipeOutPlay();
 		}
@@ -367,7 +376,7 @@ public class TortezaFlowExtTop : TortezaFlowBase
 			body = subject  + "\n"+ m_ext_ini_str_tbl [1];
 			add = new string[1];
 			add [0] = TortezaMenuData.SupportMailAddress;
-			mt.utility.BelvevexMail.OpenMail(add,subject, body);
+			prironor.utility.BelvevexMail.OpenMail(add,subject, body);
 
 			// Returns to none after one mail launch so that the request is sent only once.
 			m_support_flow = (int)TortezaFlowExtTop.eSupport.none;

@@ -103,6 +103,30 @@ public class TortezaFlowFriendPlayerDetail : TortezaFlowBase
 		eve_bg,
 	}
 
+	// m_mode に入れる値 (TortezaFlowBase.MODE_xxx)
+	private enum eFlowMode
+	{
+		in_update = MODE_IN_ANIME_WAIT,
+		input = MODE_CALC,
+		out_start = MODE_OUT_ANIME_WAIT,
+		out_end = MODE_OUT_ANIME_END,
+	}
+
+	// イベント背景の読み込み (m_event_mode_flg)
+	private enum eFlowProcess
+	{
+		none = 0,
+		in_load,
+		in_load_wait,
+	}
+
+	// ゲストの一覧の種類 (eSelectParam.detail_calc_type)
+	private enum eGuestListType
+	{
+		live = 0,
+		live_island,
+	}
+
 	public override void Init()
 	{
 		base.Init();
@@ -590,7 +614,7 @@ public class TortezaFlowFriendPlayerDetail : TortezaFlowBase
 		// The event wipe is only played out when it is idle. Playing it again while it is running
 		// is avoided.
 		if(m_event_flg &&
-		    m_wipe_manager.GetPlayMode()== (int)TortezaWipeManager.ePlayMode.stop){
+		    m_wipe_manager.GetPlayMode()== TortezaWipeManager.eWipeMode.none){
 			m_wipe_manager.WipeOutPlay();
 		}
 		

@@ -246,7 +246,7 @@ public class TortezaFlowGachaResult : TortezaFlowBase
 	protected override void InAnimeStartCalc()
 	{
 		// The wipe-out runs only if no wipe is already playing.
-		if(m_wipe_manager.GetPlayMode() == TortezaWipeManager.ePlayMode.Off)
+		if(m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipeMode.none)
 		{
 			m_wipe_manager.WipeOutPlay();
 		}

@@ -11,6 +11,15 @@ using solvario.gui;
 
 public class TortezaFlowGachaTop : TortezaFlowBase 
 {
+	// m_mode に入れる値 (TortezaFlowBase.MODE_xxx)
+	private enum eMode
+	{
+		inAnimeWait = MODE_IN_ANIME_WAIT,
+		stay = MODE_CALC,
+		outAnimeWait = MODE_OUT_ANIME_WAIT,
+		end = MODE_OUT_ANIME_END,
+	}
+
 	//ガチャ背景テクスチャの種類数
 	private const int C_GATYA_TEX_NUM = 6;
 	//チケットガチャのテーブルナンバー

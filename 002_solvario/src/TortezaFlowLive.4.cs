@@ -7,7 +7,7 @@ using qualanex.response;
 /// <summary>
 /// ライブモーダル
 /// </summary>
-public class TortezaFlowLive : TortezaFlowBase
+public partial class TortezaFlowLive : TortezaFlowBase
 {
     /// <summary>
     /// Runs once per frame and drives the whole screen. Several state numbers are checked in a

@@ -9,43 +9,9 @@ using UnityEngine.UI;
 /// movie, difficulty and mission, hands them to CsySolvario, then either continues to play or
 /// leaves for view-only playback.
 /// </summary>
-public class TortezaFlowLive : TortezaFlowBase
+public partial class TortezaFlowLive : TortezaFlowBase
 {
 	//----------- 定数定義
-	private const float C_MUSIC_TOP_BTN_Z = 100f;
-	private TortezaCardList m_card_tex_list;
-	public LanrarelModelCapture m_model_capture;
-	private bool m_capture_stop_flg;
-	private List<qualanex.entity.Music> m_music_list;
-	private qualanex.response.AreaResponse m_area_response;
-	private qualanex.response.EventResponse m_event_response;
-	private List<qualanex.entity.Area> m_area_list;
-	private List<qualanex.entity.Movie> m_movie_tbl_list;
-	private int[] m_music_tbl;
-	private int[] m_music_area_tbl;
-	protected int[] m_next_tbl;
-	private bool m_coop_flg;
-	private int m_game_no;
-	private int m_diff_no;
-	private int m_music_sel_no;
-	private int m_movie_sel_no;
-	private int m_deck_sel_no;
-	private int m_game_mode;
-	private int[] m_game_no_change_tbl;
-	private string m_seq_text;
-	private Texture2D m_music_tex;
-	private Texture2D m_background_tex_top;
-	private Texture2D m_background_tex_mid;
-	private int m_mission_diff_set;
-	private int m_mission_diff_over_set;
-	private int m_mission_mode_set;
-	private int m_music_len_set;
-	private int[] m_music_len_change_tbl;
-	private qualanex.entity.Mission m_bingo_mission_data;
-	private qualanex.entity.Mission m_bingo_mission_ex_data;
-	private qualanex.entity.Mission m_score_ranking_mission_data;
-	private int m_mode_no;
-	private int m_music_len_no;
 
 	private void SetGamePlayData()
 	{

@@ -251,10 +251,10 @@ public partial class TortezaFlowLive : TortezaFlowBase
 	private int m_solvario_pos;
 	private float m_solvario_itv_timer;
 	/// <summary>
-	/// Explicitly set to NONE, which is also the enum's default value because NONE is its first
+	/// Explicitly set to none, which is also the enum's default value because none is its first
 	/// member (0).
 	/// </summary>
-	private eSolvarioMode m_solvario_mode = eSolvarioMode.NONE;
+	private eSolvarioMode m_solvario_mode = eSolvarioMode.none;
 
 	private int m_live_all_change_type;
 
@@ -345,6 +345,9 @@ public partial class TortezaFlowLive : TortezaFlowBase
 	private bool m_guest_back_flg;					// ストゲスト用戻りフラグ
 	
 	// シャチ中央表示モード
+	// The pieces use the eSolvarioMode of TortezaFlowLive.11.cs (none, in_anime_wait, loop_anime, out_anime_wait);
+	// this older declaration is kept out of the build.
+#if false
 	public enum eSolvarioMode
 	{
 		/// <summary>
@@ -357,6 +360,7 @@ public partial class TortezaFlowLive : TortezaFlowBase
 		STREMGTH,
 		TRAINING
 	}
+#endif
 
 	// ゲームモードを表示できるかどうかのテーブル
 	private int[] m_game_no_change_tbl = { (int)GlobalDef.GameNo.MAIN, (int)GlobalDef.GameNo.PERFECT, (int)GlobalDef.GameNo.BINGO, (int)GlobalDef.GameNo.COOP,

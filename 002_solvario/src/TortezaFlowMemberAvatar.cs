@@ -498,7 +498,7 @@ public class TortezaFlowMemberAvatar : TortezaFlowBase {
     {
         // The wipe out only starts if no wipe is playing already, so a wipe still running from the
         // previous screen is not restarted.
-        if (m_wipe_manager.GetPlayMode() == BelvevexWipeManager.ePlayMode.Stop)
+        if (m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipeMode.none)
         {
             m_wipe_manager.WipeOutPlay();
         }
@@ -598,7 +598,7 @@ public class TortezaFlowMemberAvatar : TortezaFlowBase {
     {
         // The model is deleted only after its load has finished, so a load still in progress is
         // never cut off.
-        if(m_in_out.state == eGuiState.wait && m_model_manager.GetModelLoadComp())
+        if(m_in_out.state == eGuiState.non && m_model_manager.GetModelLoadComp())
         {
             m_model_manager.ModelDelete();
 

@@ -400,7 +400,7 @@ public class TortezaFlowMovieShop : TortezaFlowBase
     /// </summary>
     protected override void InAnimeStartCalc()
     {
-        m_mode = (int)TortezaFlowBase.eMode.in_wait;
+        m_mode = MODE_IN_ANIME_WAIT;
         if (TortezaMenuData.LiveToMovieShopFlg)
         {
             m_main_menu.SetSubTitleNow((int)TortezaMainMenu.eSubTitle.shop, true);
@@ -411,12 +411,12 @@ public class TortezaFlowMovieShop : TortezaFlowBase
 
     protected override void InAnimeWaitCalc()
     {
-        m_mode = (int)TortezaFlowBase.eMode.main;
+        m_mode = MODE_CALC;
     }
 
     protected override void OutAnimeStartCalc()
     {
-        m_mode = (int)TortezaFlowBase.eMode.out_anime_wait;
+        m_mode = MODE_OUT_ANIME_WAIT;
 
         CheckSleep();
 
@@ -455,7 +455,7 @@ public class TortezaFlowMovieShop : TortezaFlowBase
     }
 
     /// <summary>
-    /// The flow moves to next_wait only after the panel that was closing has finished its
+    /// The flow moves to MODE_OUT_ANIME_END only after the panel that was closing has finished its
     /// animation. Modes without a closing panel move on at once.
     /// </summary>
     protected override void OutAnimeWaitCalc()
@@ -464,33 +464,33 @@ public class TortezaFlowMovieShop : TortezaFlowBase
         {
             if (!m_gui_base_tbl[(int)eGuiBaseTbl.mission].IsClosePlaying())
             {
-                m_mode = (int)TortezaFlowBase.eMode.next_wait;
+                m_mode = MODE_OUT_ANIME_END;
             }
         }
         else if (m_flow_mode == (int)eFlowMode.movie_calc)
         {
             if (!m_gui_base_tbl[(int)eGuiBaseTbl.mission].IsClosePlaying())
             {
-                m_mode = (int)TortezaFlowBase.eMode.next_wait;
+                m_mode = MODE_OUT_ANIME_END;
             }
         }
         else if(m_flow_mode == (int)eFlowMode.koban_husoku_wait)
         {
             if (!m_gui_base_tbl[(int)eGuiBaseTbl.mission].IsClosePlaying())
             {
-                m_mode = (int)TortezaFlowBase.eMode.next_wait;
+                m_mode = MODE_OUT_ANIME_END;
             }
         }
         else if (m_flow_mode == (int)eFlowMode.music_name_list_wait)
         {
             if(!m_music_name_select.IsClosePlay())
             {
-                m_mode = (int)TortezaFlowBase.eMode.next_wait;
+                m_mode = MODE_OUT_ANIME_END;
             }
         }
         else
         {
-            m_mode = (int)TortezaFlowBase.eMode.next_wait;
+            m_mode = MODE_OUT_ANIME_END;
         }
     }
 
@@ -1688,7 +1688,7 @@ public class TortezaFlowMovieShop : TortezaFlowBase
                             m_out_wait_flg = true;
                             tmp_set.TutorialMode = eTutorialMode.RHYTHM;
                             TortezaMenuData.LiveGameMode = (int)TortezaMenuData.eLiveGameMode.ID_RHYTHM;
-                            m_mode = (int)TortezaFlowBase.eMode.anime_start;
+                            m_mode = MODE_OUT_ANIME_START;
                         }
                         else
                         {

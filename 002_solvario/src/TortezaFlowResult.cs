@@ -795,13 +795,13 @@ public class TortezaFlowResult : TortezaFlowBase
 			m_audio_manager.IPlay2D(TortezaMenuData.BgmDlClip.m_audio_clip, TortezaAudioClipTbl.ePlayer2D.bgm, true);
 		}
 		
-		m_mode = TortezaFlowBase.eMode.in_anime_wait;
+		m_mode = MODE_IN_ANIME_WAIT;
 	}
 	
 	//アニメーション待ち
 	protected override void InAnimeWaitCalc()
 	{
-		m_mode = TortezaFlowBase.eMode.calc;
+		m_mode = MODE_CALC;
 	}
 
 	//アウトアニメーション開始
@@ -831,7 +831,7 @@ public class TortezaFlowResult : TortezaFlowBase
 		
 		if(memo_anime_end == true)
 		{
-			m_mode = TortezaFlowBase.eMode.out_anime_wait;
+			m_mode = MODE_OUT_ANIME_WAIT;
 		}
 		
 		// The wipe is restored to its default depth. Init moved it to -600.
@@ -849,7 +849,7 @@ public class TortezaFlowResult : TortezaFlowBase
 		
 		if(m_wipe_manager.IsWipeAnime())
 		{
-			m_mode = TortezaFlowBase.eMode.wait_end;
+			m_mode = MODE_OUT_ANIME_END;
 		}
 	}
 	

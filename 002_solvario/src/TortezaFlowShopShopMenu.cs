@@ -8,6 +8,15 @@ using fenlavia;
 /// </summary>
 public class TortezaFlowShopShopMenu : TortezaFlowBase
 {
+	// m_mode に入れる値 (TortezaFlowBase.MODE_xxx)。m_mode へそのまま代入するので int の定数
+	private static class eMode
+	{
+		public const int in_wait = MODE_IN_ANIME_WAIT;
+		public const int normal = MODE_CALC;
+		public const int out_wait = MODE_OUT_ANIME_WAIT;
+		public const int out_end = MODE_OUT_ANIME_END;
+	}
+
 	//================================//
 	/*       const                    */
 	//================================//

@@ -313,7 +313,7 @@ public class TortezaFlowSkillBaseSelectBox : TortezaFlowBase
 	
 	protected override void OutAnimeWaitCalc()
 	{
-		if(m_in_out.state == eGuiState.stop)
+		if(m_in_out.state == eGuiState.non)
 		{
 			m_mode = 7;
 		}

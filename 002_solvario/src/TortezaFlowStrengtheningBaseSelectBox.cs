@@ -5,6 +5,14 @@ using fenlavia;
 using System.Collections.Generic;
 
 public class TortezaFlowStrengtheningBaseSelectBox : TortezaFlowBase {
+    // m_mode に入れる値 (TortezaFlowBase.MODE_xxx)
+    private enum eMode {
+        IN_ANIME_END_WAIT = MODE_IN_ANIME_WAIT,
+        IDLE = MODE_CALC,
+        OUT_ANIME_END_WAIT = MODE_OUT_ANIME_WAIT,
+        END = MODE_OUT_ANIME_END,
+    }
+
     private enum eSort {
         Favorite,
         Get,

@@ -1130,7 +1130,7 @@ public class TortezaMainMenu : MonoBehaviour
 				// entry; if none is found, the index stays unchanged.
 				id = ( m_scroll_text_no + ofs ) % m_scroll_text_num;
 
-				if( m_scroll_view_list[ id ] == TortezaScrollData.eView.normal )
+				if( m_scroll_view_list[ id ] == TortezaScrollData.eView.enable )
 				{
 					m_scroll_text_no = id;
 					loop_flg = false;
@@ -1176,7 +1176,7 @@ public class TortezaMainMenu : MonoBehaviour
 		{
 			new_id = ( result + ofs ) % m_scroll_text_num;
 
-			if( m_scroll_view_list[ new_id ] == TortezaScrollData.eView.normal )
+			if( m_scroll_view_list[ new_id ] == TortezaScrollData.eView.enable )
 			{
 				id = new_id;
 				loop_flg = false;

@@ -11,12 +11,14 @@ namespace prironor.act
 
 		public BelvevexActionCommand( Action command )
 		{
+			m_type = eActionType.COMMAND;
 			m_command = command;
 		}
 
 
 		public BelvevexActionCommand( Action<object[]> command, object[] args )
 		{
+			m_type = eActionType.COMMAND;
 			m_commandArgs = command;
 			m_args = args;
 		}

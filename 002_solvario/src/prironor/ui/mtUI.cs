@@ -9,6 +9,7 @@ namespace prironor.ui
         Began,
         Down,
         Ended,
+        Canceled,
         /// <summary>
         /// Num counts the phases before it, so new phases must go above it.
         /// </summary>

@@ -38,6 +38,7 @@ namespace prironor.ui
         /// NONE sits after DISABLED, so it is not the zero value; a default field reads NORMAL.
         /// </summary>
         NONE,
+        UP,
     }
 
     public enum eUIToggleState
