@@ -26,7 +26,8 @@ public class ConnectTest : MonoBehaviour
 
     public virtual void  getHostUrl()
     {
-        HOST_URL = "http://localhost:8080/qualanex";
+        // The server the game is set to (LorvariaHttp), so the test reaches the same host.
+        HOST_URL = LorvariaHttp.GetHostUrl() + "/qualanex";
     }
 
     /// <summary>

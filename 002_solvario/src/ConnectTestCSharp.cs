@@ -206,7 +206,7 @@ public class ConnectTestCSharp : UnityEngine.MonoBehaviour {
             break;
         case 5:
             // メンバー通知変更.
-            client.RequestChangeMemberPush(qualanex.common.define.eSetupMemberPushType.BLOCK);
+            client.RequestChangeMemberPush(global::eSetupMemberPushType.BLOCK);
             break;
         }
 
@@ -288,7 +288,7 @@ public class ConnectTestCSharp : UnityEngine.MonoBehaviour {
             break;
         case 2:
             // リスト.
-            client.RequestUseItemList(qualanex.common.define.eItemType.NONE);
+            client.RequestUseItemList(global::eItemType.NONE);
             break;
         case 3:
             // 個数取得.
@@ -757,11 +757,11 @@ public class ConnectTestCSharp : UnityEngine.MonoBehaviour {
         case 6:
             // ゲーム終了（クリア）.
             regions[0] = 0;
-            client.RequestFinish(this.m_UserId, this.m_PlayKeyNo, this.m_UserPlayId, qualanex.common.define.eAreaFinishType.CLEAR, regions, 1, 1.0, qualanex.common.define.eAreaRank.D, qualanex.common.define.eAreaRank.D, qualanex.common.define.eAreaTotalRank.D, 1, qualanex.common.define.eAreaFullComboType.MISS);
+            client.RequestFinish(this.m_UserId, this.m_PlayKeyNo, this.m_UserPlayId, global::eAreaFinishType.CLEAR, regions, 1, 1.0, global::eAreaRank.D, global::eAreaRank.D, global::eAreaTotalRank.D, 1, global::eAreaFullComboType.MISS);
             break;
         case 7:
             // ゲーム終了（リタイア）.
-            client.RequestFinish(this.m_UserId, this.m_PlayKeyNo, this.m_UserPlayId, qualanex.common.define.eAreaFinishType.RETIRE);
+            client.RequestFinish(this.m_UserId, this.m_PlayKeyNo, this.m_UserPlayId, global::eAreaFinishType.RETIRE);
             break;
         }
 
@@ -921,19 +921,19 @@ public class ConnectTestCSharp : UnityEngine.MonoBehaviour {
             break;
         case 3:
             // ランキングアイテム.
-            client.RequestRankingItem(1, qualanex.common.define.eEventRankingType.RANK, 1);
+            client.RequestRankingItem(1, global::eEventRankingType.RANK, 1);
             break;
         case 4:
             // ランキング楽曲.
-            client.RequestRankingMusic(1, 1, qualanex.common.define.eEventRankingType.RANK, 1);
+            client.RequestRankingMusic(1, 1, global::eEventRankingType.RANK, 1);
             break;
         case 5:
             // ランキングアバターメンバー.
-            client.RequestRankingAvatarMemberEx(1, qualanex.common.define.eEventPeriodType.MONTHLY, qualanex.common.define.eEventRankingType.RANK, 1);
+            client.RequestRankingAvatarMemberEx(1, global::eEventPeriodType.MONTHLY, global::eEventRankingType.RANK, 1);
             break;
         case 6:
             // ランキングターゲットアバターメンバー.
-            client.RequestRankingTargetAvatarMemberEx(1, 2015, 7, qualanex.common.define.eEventRankingType.RANK, 1);
+            client.RequestRankingTargetAvatarMemberEx(1, 2015, 7, global::eEventRankingType.RANK, 1);
             break;
         case 7:
             // ビンゴリスト.

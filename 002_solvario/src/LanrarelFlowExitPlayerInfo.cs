@@ -7,6 +7,12 @@ using UnityEngine;
 /// </summary>
 public class LanrarelFlowExitPlayerInfo : TortezaFlowBase
 {
+    // 画面の状態 (TortezaFlowBase.m_mode)
+    private enum eMode
+    {
+        InAnimeWait = MODE_IN_ANIME_WAIT,
+        OutAnimeWait = MODE_OUT_ANIME_WAIT,
+    }
     public CguiBase m_in_out;
     public CguiBase[] m_gui_base_tbl;
     public CguiBtnBase[] m_btn_base_tbl;

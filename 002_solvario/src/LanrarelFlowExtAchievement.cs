@@ -5,6 +5,12 @@ using talvanex;
 using qualanex.entity;
 
 public class LanrarelFlowExtAchievement : TortezaFlowBase {
+	// 画面の状態 (TortezaFlowBase.m_mode)
+	private enum eMode {
+		INANIME_WAIT	= MODE_IN_ANIME_WAIT,
+		OUTANIME_WAIT	= MODE_OUT_ANIME_WAIT,
+		FADEOUT_WAIT	= MODE_OUT_ANIME_END,
+	}
 
 	private const int c_FILTER_CNT = 6;
 

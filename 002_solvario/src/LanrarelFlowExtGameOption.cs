@@ -11,6 +11,12 @@ using solvario;
 */
 //------------------------------------------------------------------------
 public class LanrarelFlowExtGameOption : TortezaFlowBase {
+	// 画面の状態 (TortezaFlowBase.m_mode)
+	private static class eMode {
+		public const int INANIME	= MODE_IN_ANIME_WAIT;
+		public const int OUTANIME	= MODE_OUT_ANIME_WAIT;
+		public const int WAIT		= MODE_OUT_ANIME_END;
+	}
 	//------------------------------------------------------------------------
 	/** メンバ変数
 	*/
@@ -240,7 +246,7 @@ public class LanrarelFlowExtGameOption : TortezaFlowBase {
 	protected override void InAnimeStartCalc()
 	{
 		// フローがオプションではない場合はワイプアウト実行.
-		if( m_wipe_manager.GetPlayMode() == TortezaFlowWipe.ePlayMode.In || 
+		if( m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipeMode.in_anim || 
 			TortezaMenuData.GetDetailPrevMode() != TortezaMenuData.eDetailPrev.None ) {
 			m_wipe_manager.WipeOutPlay();
 		}
@@ -281,7 +287,7 @@ public class LanrarelFlowExtGameOption : TortezaFlowBase {
 		// ダイアログ表示時の処理.
 		if( m_dialog_f == true ) {
 			// 「決定」押下時の動作.
-			if( m_dialog_manager.GetTouchResult() == TortezaDialogManager.DefaultBtn.Determine ) {
+			if( m_dialog_manager.GetTouchResult() == TortezaDialogManager.C_YES ) {
 				// ダイアログIDごとに実行処理を分岐させる.
 				if( m_dialog_id == (int)eDialogID.CustomIn ) {
 					if( m_out_wait_flg == false ) {
@@ -304,7 +310,7 @@ public class LanrarelFlowExtGameOption : TortezaFlowBase {
 				m_dialog_id = -1;
 			}
 			// 「キャンセル」押下時の動作.
-			if( m_dialog_manager.GetTouchResult() == TortezaDialogManager.DefaultBtn.Cancel ) {
+			if( m_dialog_manager.GetTouchResult() == TortezaDialogManager.C_NO ) {
 				if( m_dialog_id == (int)eDialogID.CustomIn ) {
 					m_btn_ef_tbl[ GetBtnNo( (int)eBtnGroup.IconCustom, 0 ) ].PlayAe( LanrarelButtonEffect.eAeType.OffAe );
 				}
@@ -533,8 +539,8 @@ public class LanrarelFlowExtGameOption : TortezaFlowBase {
 		case (int)eBtnGroup.IconCustom:
 			// カスタムなら次へ.
 			if( m_btn_group_tbl[ btn_group_no].GetSelectBtnNo() == 0 ) {
-				m_dialog_manager.SetDialogType( TortezaDialogManager.DialogType.Check );
-				m_dialog_manager.SetButtonType( TortezaDialogManager.ButtonType.CancelDetermine );
+				m_dialog_manager.SetDialogType( (int)TortezaDialogManager.eDialogType.two );
+				m_dialog_manager.SetButtonType( (int)TortezaDialogManager.eButtonType.horizontal );
 				m_dialog_manager.SetTitle( 0 );
 				m_dialog_manager.SetButtonTex( 0, 1 );
 				m_dialog_manager.SetButtonTex( 1, 2 );
@@ -546,8 +552,8 @@ public class LanrarelFlowExtGameOption : TortezaFlowBase {
 			}
 			// リセットならダイアログを出す.
 			else if( m_btn_group_tbl[ btn_group_no ].GetSelectBtnNo() == 1 ) {
-				m_dialog_manager.SetDialogType( TortezaDialogManager.DialogType.Notice );
-				m_dialog_manager.SetButtonType( TortezaDialogManager.ButtonType.CancelDetermine );
+				m_dialog_manager.SetDialogType( (int)TortezaDialogManager.eDialogType.one );
+				m_dialog_manager.SetButtonType( (int)TortezaDialogManager.eButtonType.horizontal );
 				m_dialog_manager.SetTitle( 0 );
 				m_dialog_manager.SetButtonTex( 0, 1 );
 				m_dialog_manager.SetButtonTex( 1, 2 );

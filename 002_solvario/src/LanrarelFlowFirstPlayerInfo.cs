@@ -8,6 +8,11 @@ using System.Collections.Generic;
 /// m_now_flow; Calc acts on it on its next pass.
 /// </summary>
 public class LanrarelFlowFirstPlayerInfo : TortezaFlowBase {
+	// 画面の状態 (TortezaFlowBase.m_mode)
+	private enum eMode {
+		WaitTouch	= MODE_IN_ANIME_WAIT,
+		FadeOut		= MODE_OUT_ANIME_WAIT,
+	}
 
 
 	/// <summary>

@@ -9,6 +9,14 @@ using talvanex;
 /// </summary>
 public class LanrarelFlowGachaDataAvatarBox : TortezaFlowBase
 {
+    // 画面の状態 (TortezaFlowBase.m_mode)
+    enum eMode
+    {
+        InAnimeWait = MODE_IN_ANIME_WAIT,
+        Main = MODE_IN_ANIME_END,
+        OutAnimeWait = MODE_OUT_ANIME_WAIT,
+        PreInitialize = MODE_OUT_ANIME_END,
+    }
     /// <summary>
     /// Sort orders shown in the sort dialog; No through Set are the nine values 0..8, and
     /// SortTypeCnt aliases Set rather than counting past it.

@@ -6,6 +6,13 @@ using prironor.ui;
 /// </summary>
 public class LanrarelFlowGachaDataAvatarTop: TortezaFlowBase
 {
+    // 画面の状態 (TortezaFlowBase.m_mode)
+    enum eMode
+    {
+        InAnimeWait = MODE_IN_ANIME_WAIT,
+        OutAnimeWait = MODE_OUT_ANIME_WAIT,
+        PreInitialize = MODE_OUT_ANIME_END,
+    }
     enum eAvatar
     {
         Head,       //　頭 or 覆面

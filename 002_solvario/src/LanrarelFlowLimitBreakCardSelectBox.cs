@@ -318,7 +318,7 @@ public class LanrarelFlowLimitBreakCardSelectBox : TortezaFlowBase
 			m_dialog = true;
 			m_dialog_open = true;
 			m_scroll.MoveStop();
-			m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s));
+			m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s), false);
 		}
 	}
 
@@ -376,7 +376,7 @@ public class LanrarelFlowLimitBreakCardSelectBox : TortezaFlowBase
 				m_dialog_tbl[1].SetSprite(1, 2, 1);
 				m_dialog_tbl[1].SetSprite(1, 3, 1);
 				m_dialog_tbl[1].SetSprite(2, 0, 0);
-				m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s));
+				m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s), false);
 			}
 		}
 	}
@@ -617,7 +617,7 @@ public class LanrarelFlowLimitBreakCardSelectBox : TortezaFlowBase
 		{
 		case 0:
 			m_card_data = TortezaMenuData.GetCard(m_list_buf[m_select_id]);
-			m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s));
+			m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s), false);
 			// A material still at level 1, limit 0, and skill level 1 (or without a skill) is sent
 			// immediately. Any grown card first shows the check dialog listing what would be lost.
 			if (m_card_data.Lv == 1 && m_card_data.OverLv == 0 && (m_card_data.SkillLv == 1 || m_card_data.SkillMaxLv == 0))
@@ -639,7 +639,7 @@ public class LanrarelFlowLimitBreakCardSelectBox : TortezaFlowBase
 			}
 			break;
 		case 1:
-			m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s));
+			m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s), false);
 			m_dialog_close = true;
 			break;
 		}
@@ -658,10 +658,10 @@ public class LanrarelFlowLimitBreakCardSelectBox : TortezaFlowBase
 			TortezaMenuData.SetSelectParam(0, TortezaMenuData.GetCardTexNo(m_list_buf[m_select_id]));
 			m_connect_limit = true;
 			m_connect.CompGetOverResponse();
-			m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s));
+			m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s), false);
 			break;
 		case 1:
-			m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s));
+			m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s), false);
 			m_dialog_close = true;
 			break;
 		}
@@ -706,12 +706,12 @@ public class LanrarelFlowLimitBreakCardSelectBox : TortezaFlowBase
 				m_list_buf = ListSort(num);
 				m_scroll.setListBuf(m_list_buf);
 				m_scroll.ObjectListUpdate();
-				m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s));
+				m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s), false);
 			}
 			m_dialog_close = true;
 			break;
 		case 12:
-			m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s));
+			m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s), false);
 			m_dialog_close = true;
 			break;
 		}

@@ -312,7 +312,7 @@ public class LanrarelFlowSkillCardSelectBox : TortezaFlowBase
                         m_dialog = true;
                         m_dialog_open = true;
                         m_scroll.MoveStop();
-                        m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s));
+                        m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s), false);
                     }
                 }
                 break;
@@ -405,7 +405,7 @@ public class LanrarelFlowSkillCardSelectBox : TortezaFlowBase
                     m_dialog_tbl[(int)eSubWin.SelectCard].SetSprite(2, 0, 0);
                 }
                 m_dialog_tbl[(int)eSubWin.SelectCard].SetTextTable(m_text);
-                m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s));
+                m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s), false);
             }
         }
     }
@@ -715,12 +715,12 @@ public class LanrarelFlowSkillCardSelectBox : TortezaFlowBase
                         m_connect_skill = true;
                         //-----------------------------
                     }
-                    m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s));
+                    m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s), false);
                 }
                 break;
             case 1:
                 m_dialog_close = true;
-                m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s));
+                m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s), false);
                 break;
         }
     }
@@ -744,11 +744,11 @@ public class LanrarelFlowSkillCardSelectBox : TortezaFlowBase
                 m_connect.CompSkillResponse(0);
                 m_connect_skill = true;
                 //-----------------------------
-                m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s));
+                m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s), false);
                 break;
             case 1:
                 m_dialog_close = true;
-                m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s));
+                m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s), false);
                 break;
         }
     }
@@ -794,7 +794,7 @@ public class LanrarelFlowSkillCardSelectBox : TortezaFlowBase
                     m_list_buf = ListSort(num);
                     m_scroll.setListBuf(m_list_buf);
                     m_scroll.ObjectListUpdate();
-                    m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s));
+                    m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s), false);
                 }
                 m_dialog_close = true;
                 break;
@@ -802,7 +802,7 @@ public class LanrarelFlowSkillCardSelectBox : TortezaFlowBase
             // type, which closes the dialog.
             case (int)eSort.SortTypeCnt:
                 m_dialog_close = true;
-                m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s));
+                m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s), false);
                 break;
         }
     }

@@ -508,7 +508,7 @@ public class LanrarelFlowStrengtheningLvup : TortezaFlowBase
 				m_next_flow_no = m_next_tbl[6];
 				m_out_wait_flg = true;
 			}
-			m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s));
+			m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s), false);
 			break;
 		case 1:
 			m_ae_obj[m_result + 3].SetVisible(false);
@@ -524,7 +524,7 @@ public class LanrarelFlowStrengtheningLvup : TortezaFlowBase
 			// shows it once.
 			if (!m_first_skill_up)
 			{
-				m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.result_rank_up));
+				m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.result_rank_up), false);
 				m_ae_obj[2].Play();
 				m_first_skill_up = true;
 			}
@@ -568,7 +568,7 @@ public class LanrarelFlowStrengtheningLvup : TortezaFlowBase
 					// Any overshoot past 1 is dropped, so the next level's fill always starts from
 					// empty.
 					m_gage_par = 0f;
-					m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.result_rank_up));
+					m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.result_rank_up), false);
 					m_ae_obj[2].Play();
 					m_first_skill_up = true;
 					m_up_cnt++;

@@ -252,7 +252,7 @@ public class LanrarelMusicNameList : MonoBehaviour {
 			int no = m_btn_base_tbl[ i ].GetButtonNo();
 			if ( no >= 0 ){
 				m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip
-										( TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s ), false, null );
+										( TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s ), false );
 				m_push_id = no;
 				return;
 			}

@@ -361,7 +361,7 @@ public class LanrarelResultSister : MonoBehaviour {
 				// Mission clear plays its message and sound, then waits for it to end before the
 				// perfect step.
 				PlayAe( ( int ) eAe.Success );
-				m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.result_mission_clear ), false, null );
+				m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.result_mission_clear ), false );
 				m_calc_flow = ( int ) eCalcFlow.SisterWait;
 			} else {
 				m_calc_flow = ( int ) eCalcFlow.Parfect;
@@ -392,14 +392,14 @@ public class LanrarelResultSister : MonoBehaviour {
 					if ( Input.GetMouseButtonDown( 0 ) ){
 						m_ae_tbl[ ( int ) eAe.Success ].SetVisible( false );
 						PlayAe( ( int ) eAe.Perfect );
-						m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.result_mission_clear ), false, null );
+						m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.result_mission_clear ), false );
 						
 						m_calc_flow = ( int ) eCalcFlow.ParfectWait;
 					}
 				} else {
 					m_ae_tbl[ ( int ) eAe.Perfect ].SetVisible( false );
 					PlayAe( ( int ) eAe.Perfect );
-					m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.result_mission_clear ), false, null );
+					m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.result_mission_clear ), false );
 					m_calc_flow = ( int ) eCalcFlow.ParfectWait;
 				}
 			} else {
@@ -411,7 +411,7 @@ public class LanrarelResultSister : MonoBehaviour {
 				// With no rewards the flow skips straight to End without a tap.
 				if ( m_reward_list != null && m_reward_list.Count > 0 ){
 					if ( Input.GetMouseButtonDown( 0 ) ){
-						m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s ), false, null );
+						m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s ), false );
 					
 						m_reward_cnt = 0;
 						m_calc_flow = ( int ) eCalcFlow.RewardOpen;
@@ -426,7 +426,7 @@ public class LanrarelResultSister : MonoBehaviour {
 			int gitf_type = ConvertRewardChangeToGiftIn( m_reward_list[ m_reward_cnt ] );
 			
 			m_get_in.Open( 0, gitf_type, m_reward_num, null );
-			m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.gacha_result ), false, null );
+			m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.gacha_result ), false );
 			
 			// The count moves past the reward just shown; RewardWait compares it with the list
 			// size to decide whether more remain.
@@ -441,7 +441,7 @@ public class LanrarelResultSister : MonoBehaviour {
 					m_get_in.Close();
 					m_calc_flow = ( int ) eCalcFlow.RewardCloseWait;
 				}
-				m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s ), false, null );
+				m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s ), false );
 			}
 			break;
 		case ( int ) eCalcFlow.RewardCloseWait:	//--- 報酬アイテムクローズ待ち
@@ -495,43 +495,43 @@ public class LanrarelResultSister : MonoBehaviour {
 		//--- クラスから持ってきたモードを再変換して報酬アイテムで使っているモード
 		//--- に合わせる
 		switch( rew_type ){
-		case ( int ) PelsanexRewardChanger.eRewardType.Coin:			//--- コイン
+		case ( int ) PelsanexRewardListChangerRewardType.e01_Coin:			//--- コイン
 			m_reward_num = rew.coin;
 			// The return is the gift box mode; different reward types can share a mode, e.g. Coin
 			// and Card both give 1.
 			return 1;
-		case ( int ) PelsanexRewardChanger.eRewardType.BaseCoin:		//--- 基本コイン
+		case ( int ) PelsanexRewardListChangerRewardType.e01_Koban:		//--- 基本コイン
 			m_reward_num = rew.gold;
 			return 0;
-		case ( int ) PelsanexRewardChanger.eRewardType.CoinTicket:		//--- コインチケット
+		case ( int ) PelsanexRewardListChangerRewardType.e02_Tiket_card:		//--- コインチケット
 			m_reward_num = rew.itemQuantity;
 			return 3;
-		case ( int ) PelsanexRewardChanger.eRewardType.HumanTicket:	//--- ヒトツチケット
+		case ( int ) PelsanexRewardListChangerRewardType.e02_Tiket_avter:	//--- ヒトツチケット
 			m_reward_num = rew.itemQuantity;
 			return 4;
-		case ( int ) PelsanexRewardChanger.eRewardType.LannonorP:			//--- しゃちパワー
+		case ( int ) PelsanexRewardListChangerRewardType.e02_Tiket_event_card:			//--- しゃちパワー
 			m_reward_num = rew.itemQuantity;
 			return 5;
-		case ( int ) PelsanexRewardChanger.eRewardType.BambooChild:	//--- タケコ
+		case ( int ) PelsanexRewardListChangerRewardType.e02_Tiket_event_avatar:	//--- タケコ
 			m_reward_num = rew.itemQuantity;
 			return 6;
-		case ( int ) PelsanexRewardChanger.eRewardType.BlueLannonor:		//--- 石１
+		case ( int ) PelsanexRewardListChangerRewardType.e02_Tiket_card_half:		//--- 石１
 			m_reward_num = rew.itemQuantity;
 			return 5;
-		case ( int ) PelsanexRewardChanger.eRewardType.RedLannonor:		//--- 石２
+		case ( int ) PelsanexRewardListChangerRewardType.e02_Tiket_avatar_half:		//--- 石２
 			m_reward_num = rew.itemQuantity;
 			return 6;
-		case ( int ) PelsanexRewardChanger.eRewardType.EventItem:		//--- ミッション
+		case ( int ) PelsanexRewardListChangerRewardType.e02_EventItem:		//--- ミッション
 			m_reward_num = rew.itemQuantity;
 			return 1;
-		case ( int ) PelsanexRewardChanger.eRewardType.EdcNone:		//--- ミッション
+		case ( int ) PelsanexRewardListChangerRewardType.e02_Syougou:		//--- ミッション
 			m_reward_num = rew.itemQuantity;
 			return 1;
-		case  ( int ) PelsanexRewardChanger.eRewardType.Card:			//--- カード
+		case  ( int ) PelsanexRewardListChangerRewardType.e03_Card:			//--- カード
 			m_reward_num = rew.cardQuantity;
 			return 1;
 		// No count is set here, so the quantity from the previous reward is shown.
-		case  ( int ) PelsanexRewardChanger.eRewardType.UniqueReward:	//--- カードと同じ
+		case  ( int ) PelsanexRewardListChangerRewardType.e03_avatarCard:	//--- カードと同じ
 			return 1;
 		default:
 			// -1 is passed to the gift box unchanged for unknown types.

@@ -378,7 +378,7 @@ public class PelsanexBingoSheetGui : CguiBase {
                             m_sheet_mode_stat   = eSheetStat.eTouchBtn;
 
                             // タッチした時のSE
-                            m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s));
+                            m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s), false);
 
                             // Only leaves the for loop; later selected buttons in the same frame
                             // are ignored.
@@ -495,9 +495,9 @@ public class PelsanexBingoSheetGui : CguiBase {
         m_btn_gui[ m_touch_btn_id].PlayResultAnim( get);
 
         if( !get){
-            m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.gacha_box));
+            m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.gacha_box), false);
         }else{
-            m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.gacha_box));
+            m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.gacha_box), false);
         }
     }
 
@@ -726,7 +726,7 @@ public class PelsanexBingoSheetGui : CguiBase {
         m_reach_line_gui[ m_line_arr].Open();
 
         // SE「member_spirit」再生
-        m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.member_spirit));
+        m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.member_spirit), false);
     }
 
     //------------------
@@ -789,7 +789,7 @@ public class PelsanexBingoSheetGui : CguiBase {
         m_bingo_line_gui[ m_line_arr].Open();
 
         // SE「member_success_lv_up」再生
-        m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.member_success_lv_up));
+        m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.member_success_lv_up), false);
     }
 
     //------------------

@@ -237,7 +237,7 @@ public class PelsanexFlowEventBingoGift : PelsanexEventGiftBase
     protected override void InAnimeStartCalc()
     {
         // ビンゴリストとカードリストの情報を取得していないときは可変する必要がある.
-        if ((int)m_wipe_manager.GetPlayMode() == (int)TortezaWipeManager.ePlayMode.NONE)
+        if ((int)m_wipe_manager.GetPlayMode() == (int)TortezaWipeManager.eWipeMode.in_anim)
         {
             m_wipe_manager.WipeOutPlay();
         }
@@ -384,7 +384,7 @@ public class PelsanexFlowEventBingoGift : PelsanexEventGiftBase
                 m_card_obj_Base_tbl[0].SetActive( false );
             }
 
-            if (m_wipe_auto_cancel_flg && m_wipe_manager.GetPlayMode() == TortezaWipeManager.ePlayMode.NONE)
+            if (m_wipe_auto_cancel_flg && m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipeMode.in_anim)
             { 
                 m_wipe_manager.WipeOutPlay();
             }

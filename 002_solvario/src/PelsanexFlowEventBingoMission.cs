@@ -412,7 +412,7 @@ public class PelsanexFlowEventBingoMission : TortezaFlowBase
             m_mode_stat = eModeStat.eStat_open;
 
 		    m_mode = 2;
-		    if (m_wipe_auto_cancel_flg && m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipePlayMode.eWipe_StayMode){
+		    if (m_wipe_auto_cancel_flg && m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipeMode.in_anim){
 			    m_wipe_manager.WipeOutPlay();
 		    }
         }else if (m_connect_stat == eConnectStat.eError){
@@ -421,14 +421,14 @@ public class PelsanexFlowEventBingoMission : TortezaFlowBase
             m_event_end = true;
             OpenConnectErrDialog();
             m_mode = 2;
-	        if (m_wipe_auto_cancel_flg && m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipePlayMode.eWipe_StayMode){
+	        if (m_wipe_auto_cancel_flg && m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipeMode.in_anim){
 	            m_wipe_manager.WipeOutPlay();
 	        }
         }else if (m_connect_stat == eConnectStat.eEventEnd){
             m_event_end = true;
             OpenEventEndDialog();
             m_mode = 2;
-            if (m_wipe_auto_cancel_flg && m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipePlayMode.eWipe_StayMode){
+            if (m_wipe_auto_cancel_flg && m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipeMode.in_anim){
                 m_wipe_manager.WipeOutPlay();
             }
         }

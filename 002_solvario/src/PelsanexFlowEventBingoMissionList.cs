@@ -469,7 +469,7 @@ public class PelsanexFlowEventBingoMissionList : TortezaFlowBase
 
 			// The wipe-out runs only once, on first entry, and only while the wipe is still
 			// playing. The error and event-end branches repeat the same check.
-			if (m_wipe_auto_cancel_flg && (m_wipe_manager.GetPlayMode() == PelsanexWipeManager.ePlayMode.Wipe_Play))
+			if (m_wipe_auto_cancel_flg && (m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipeMode.in_anim))
 			{
 				// モード毎に動作する為、中に入ってきたら１回ワイプアウトを行う
 				m_wipe_manager.WipeOutPlay();
@@ -498,7 +498,7 @@ public class PelsanexFlowEventBingoMissionList : TortezaFlowBase
 		}
 		else if(m_connect_stat == eConnectStat.eError)
 		{
-			if (m_wipe_auto_cancel_flg && (m_wipe_manager.GetPlayMode() == PelsanexWipeManager.ePlayMode.Wipe_Play))
+			if (m_wipe_auto_cancel_flg && (m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipeMode.in_anim))
 			{
 				// モード毎に動作する為、中に入ってきたら１回ワイプアウトを行う
 				m_wipe_manager.WipeOutPlay();
@@ -513,7 +513,7 @@ public class PelsanexFlowEventBingoMissionList : TortezaFlowBase
 		}
 		else if(m_connect_stat == eConnectStat.eConnectEventEnd)
 		{
-			if (m_wipe_auto_cancel_flg && (m_wipe_manager.GetPlayMode() == PelsanexWipeManager.ePlayMode.Wipe_Play))
+			if (m_wipe_auto_cancel_flg && (m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipeMode.in_anim))
 			{
 				// モード毎に動作する為、中に入ってきたら１回ワイプアウトを行う
 				m_wipe_manager.WipeOutPlay();

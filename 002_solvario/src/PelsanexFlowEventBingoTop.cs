@@ -304,7 +304,7 @@ public class PelsanexFlowEventBingoTop : PelsanexEventTopBase
         }
         else if(m_connect_stat == eConnectStat.eEnd )
         {
-            if( m_wipe_manager.GetPlayMode() == cxWipeManager.ePlayMode.In )
+            if( m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipeMode.in_anim )
             {
                 m_wipe_manager.WipeOutPlay();
             }
@@ -334,7 +334,7 @@ public class PelsanexFlowEventBingoTop : PelsanexEventTopBase
             // is in the In mode.
             if( m_wipe_auto_cancel_flg )
             {
-                if( m_wipe_manager.GetPlayMode() == cxWipeManager.ePlayMode.In )
+                if( m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipeMode.in_anim )
                 {
                     m_wipe_manager.WipeOutPlay();
                 }
@@ -356,7 +356,7 @@ public class PelsanexFlowEventBingoTop : PelsanexEventTopBase
         {
            if( m_wipe_auto_cancel_flg )
             {
-                if( m_wipe_manager.GetPlayMode() == cxWipeManager.ePlayMode.In )
+                if( m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipeMode.in_anim )
                 {
                     m_wipe_manager.WipeOutPlay();
                 }
@@ -390,7 +390,7 @@ public class PelsanexFlowEventBingoTop : PelsanexEventTopBase
         {
             if( m_wipe_auto_cancel_flg )
             {
-                if( m_wipe_manager.GetPlayMode() == cxWipeManager.ePlayMode.In )
+                if( m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipeMode.in_anim )
                 {
                     m_wipe_manager.WipeOutPlay();
                 }

@@ -189,7 +189,7 @@ public class PelsanexFlowEventChallengemission : TortezaFlowBase
 			}
 
 			if( m_wipe_auto_cancel_flg == true ){
-				if( m_wipe_manager.GetPlayMode() == TortezaWipeManager.E_MODE.WIPE_IN ){
+				if( m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipeMode.in_anim ){
 					m_wipe_manager.WipeOutPlay();
 				}
 			}

@@ -354,7 +354,7 @@ public class PelsanexFlowEventGiftRanking : PelsanexEventGiftBase
 			}
 
 			//インアニメスキップ
-			if(m_wipe_manager.GetPlayMode() == PelsanexFlowWipe.eWipePlayMode.eIn){
+			if(m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipeMode.in_anim){
 				m_wipe_manager.WipeOutPlay();
 			}
 			

@@ -200,7 +200,7 @@ public class PelsanexFlowEventGiftTotalPoint : PelsanexEventGiftBase
     protected override void InAnimeStartCalc()
     {
         // 画像遷移エフェクト.
-        if (m_wipe_manager.GetPlayMode() == WipeAssetLoadBase.PLAY_MODE_ID.STOP)
+        if (m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipeMode.in_anim)
         {
             m_wipe_manager.WipeOutPlay();
         }
@@ -322,7 +322,7 @@ public class PelsanexFlowEventGiftTotalPoint : PelsanexEventGiftBase
 			AllButtonOpen();
 
 			// カードのチェンジファンクション
-            if (m_prev_flow_no == FLOW.YT_FLOW_ID.EVENTGIFT_DETIL_002)
+            if (m_prev_flow_no == TortezaFlowConst.FLOW_EXT_CARD_DETAIL_PICTURE_BOOK)
             {
                 // コマンドを戻った.
                 m_firstScrollPoint = TortezaMenuData.GetSelectParam(0);
@@ -343,12 +343,12 @@ public class PelsanexFlowEventGiftTotalPoint : PelsanexEventGiftBase
 
 			
 			// 画像遷移エフェクト.
-			if( m_wipe_auto_cancel_flg && m_wipe_manager.GetPlayMode() == WipeAssetLoadBase.PLAY_MODE_ID.STOP )
+			if( m_wipe_auto_cancel_flg && m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipeMode.in_anim )
 			{
 				m_wipe_manager.WipeOutPlay();
 			}
 
-			m_mode = MODE_ID.IN_ANIME_WAIT;
+			m_mode = MODE_IN_ANIME_WAIT;
 		}
 	} // InAnimeStartCalc()
 
@@ -370,7 +370,7 @@ public class PelsanexFlowEventGiftTotalPoint : PelsanexEventGiftBase
 		{
             m_mode_stat = eModeStat.eStay;
 
-			m_mode = MODE_ID.STAY;
+			m_mode = MODE_CALC;
 		} // if()
 	} // InAnimeWaitCalc()
 
@@ -398,14 +398,14 @@ public class PelsanexFlowEventGiftTotalPoint : PelsanexEventGiftBase
                 m_avatar_dialog.Close();
             }
         
-            m_mode = MODE_ID.OUT_ANIME_WAIT;
+            m_mode = MODE_OUT_ANIME_WAIT;
         }
 
         // 画面の移動はここから。
         m_wipe_manager.SetWipeInEnable(true);
         m_wipe_manager.WipeInPlay();
 
-        m_mode = MODE_ID.OUT_ANIME_WAIT;
+        m_mode = MODE_OUT_ANIME_WAIT;
 
         TitleClose();
 	} // OutAnimeStartCalc()
@@ -427,7 +427,7 @@ public class PelsanexFlowEventGiftTotalPoint : PelsanexEventGiftBase
 
 		if( !is_play )
 		{
-			m_mode = MODE_ID.OUT_ANIME_END;
+			m_mode = MODE_OUT_ANIME_END;
 		}
 	} // OutAnimeWaitCalc()
 
@@ -1274,19 +1274,19 @@ public class PelsanexFlowEventGiftTotalPoint : PelsanexEventGiftBase
     // 戻るボタンを呼ぶ時のメソッド.
     public override void TouchBackBtn()
     {
-        int touch_nextNo = FLOW.YT_FLOW_ID.SCROLL_000;
+        int touch_nextNo = TortezaFlowConst.FLOW_LIVE_EVENT_TOP;
         // どのスクロールに遷移すべきかを考える.
         switch( m_eventType )
         {
-            case C_EVENTID_TRIAL01: touch_nextNo = FLOW.YT_FLOW_ID.SCROLL_001;break;
-            case C_EVENTID_TRIAL02: touch_nextNo = FLOW.YT_FLOW_ID.SCROLL_001;break;
-            case C_EVENTID_BINGO: touch_nextNo = FLOW.YT_FLOW_ID.SCROLL_002;break;
-            case C_EVENTID_BATTLE01: touch_nextNo = FLOW.YT_FLOW_ID.SCROLL_003;break;
-            case C_EVENTID_BATTLE02: touch_nextNo = FLOW.YT_FLOW_ID.SCROLL_003;break;
-            case C_EVENTID_SCROERANK: touch_nextNo = FLOW.YT_FLOW_ID.SCROLL_004;break;
-            case C_EVENTID_SCROERANK02: touch_nextNo = FLOW.YT_FLOW_ID.SCROLL_004;break;
-            case C_EVENTID_SCROERANK03: touch_nextNo = FLOW.YT_FLOW_ID.SCROLL_004;break;
-            case C_EVENTID_DERASUGO: touch_nextNo = FLOW.YT_FLOW_ID.SCROLL_005;break;
+            case C_EVENTID_TRIAL01: touch_nextNo = TortezaFlowConst.FLOW_LIVE_EVENT_TRIAL;break;
+            case C_EVENTID_TRIAL02: touch_nextNo = TortezaFlowConst.FLOW_LIVE_EVENT_TRIAL;break;
+            case C_EVENTID_BINGO: touch_nextNo = TortezaFlowConst.FLOW_LIVE_EVENT_BINGO;break;
+            case C_EVENTID_BATTLE01: touch_nextNo = TortezaFlowConst.FLOW_LIVE_EVENT_SCORE_BATTLE;break;
+            case C_EVENTID_BATTLE02: touch_nextNo = TortezaFlowConst.FLOW_LIVE_EVENT_SCORE_BATTLE;break;
+            case C_EVENTID_SCROERANK: touch_nextNo = TortezaFlowConst.FLOW_LIVE_EVENT_SCORE_RANKING;break;
+            case C_EVENTID_SCROERANK02: touch_nextNo = TortezaFlowConst.FLOW_LIVE_EVENT_SCORE_RANKING;break;
+            case C_EVENTID_SCROERANK03: touch_nextNo = TortezaFlowConst.FLOW_LIVE_EVENT_SCORE_RANKING;break;
+            case C_EVENTID_DERASUGO: touch_nextNo = TortezaFlowConst.FLOW_LIVE_EVENT_DERASUGO;break;
             default: Debug.Log("Event Types Error");break;
         } // switch()
 
@@ -1359,7 +1359,7 @@ public class PelsanexFlowEventGiftTotalPoint : PelsanexEventGiftBase
         TortezaMenuData.SetSelectParam( 0, m_scroll_obj.GetScrollPoint() );
         TortezaMenuData.SetSelectParam( 1, m_aout_scroll_obj.GetScrollPoint() );
 
-        m_next_flow_no = FLOW.YT_FLOW_ID.EVENTGIFT_DETIL_002;
+        m_next_flow_no = TortezaFlowConst.FLOW_EXT_CARD_DETAIL_PICTURE_BOOK;
         m_out_wait_flg = true;
         TortezaMenuData.SetDetailCardId(m_hotReward_card_id_list[idx].id);
         TortezaMenuData.SetDetailPrevMode(-1);

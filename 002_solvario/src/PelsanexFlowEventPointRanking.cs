@@ -262,7 +262,7 @@ public class PelsanexFlowEventPointRanking : TortezaFlowBase
 
 			// Wipe-out runs only when the wipe has stopped, so a wipe that is still playing is not
 			// restarted.
-			if(m_wipe_auto_cancel_flg && m_wipe_manager.GetPlayMode() == TortezaWipeManager.ePlayMode.eStop){
+			if(m_wipe_auto_cancel_flg && m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipeMode.in_anim){
 				m_wipe_manager.WipeOutPlay();
 			}
 
@@ -373,7 +373,7 @@ public class PelsanexFlowEventPointRanking : TortezaFlowBase
 
 						m_wipe_manager.SetWipeInEnable(true);
 						m_wipe_manager.WipeInPlay();
-						TortezaMenuData.LiveMode = TortezaLiveMenuData.eLiveMode.Home_Event;
+						TortezaMenuData.LiveMode = TortezaMenuData.eLiveMode.LIVE;
 					}
 				}
 			}

@@ -218,7 +218,7 @@ public class PelsanexFlowEventScoreRanking : PelsanexRankingGuiBase
 		else if( m_connect_stat == eConnectStat.eEnd ){
 			// The wipe-out runs only when auto cancel is on and the wipe is idle in.
 			if(m_wipe_auto_cancel_flg)
-			if(m_wipe_manager.GetPlayMode() == eWipeMode.IDLE_IN){
+			if(m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipeMode.in_anim){
 				m_wipe_manager.WipeOutPlay();
 			}
 			// Every error state also ends here, so mode 2 is reached whether or not ranking data
@@ -387,7 +387,7 @@ public class PelsanexFlowEventScoreRanking : PelsanexRankingGuiBase
 		qualanex.entity.UserMeta player_data = m_eve_res[id].user; 
 		Debug.Log("Player Detil Name : " + player_data.name);
 		TortezaMenuData.SetUserMeta(player_data);
-		TortezaMenuData.SetSelectParam(SelectParamCategory.DIRECT_USERMETA_REQ, 100);
+		TortezaMenuData.SetSelectParam(TortezaMenuData.eSelectParam.prev_flow_type, 100);
 	}
 
 	//! リトライダイアログ
@@ -412,7 +412,7 @@ public class PelsanexFlowEventScoreRanking : PelsanexRankingGuiBase
 
 	//! フローバックボタン処理
 	protected	override	void	PushBackBtn(){
-		int direct = TortezaMenuData.GetSelectParam(SelectParamCategory.MOVE_BACK_CATEGORY);
+		int direct = TortezaMenuData.GetSelectParam(TortezaMenuData.eSelectFlowParam.Login_EventPointRanking);
 
 		// A back category of 0 returns to EVENT_SCORE2. Any other value returns to EVENT_SCORE.
 		if(direct == 0){

@@ -8,6 +8,14 @@ using qualanex.response;
 
 public class PelsanexFlowEventScoreRankingSelect : TortezaFlowBase
 {
+	// 画面の状態 (TortezaFlowBase.m_mode)
+	private enum eMode
+	{
+		InAnimeWait		= MODE_IN_ANIME_WAIT,
+		InAnimeEnd		= MODE_IN_ANIME_END,
+		OutAnimeWait	= MODE_OUT_ANIME_WAIT,
+		OutAnimeEnd		= MODE_OUT_ANIME_END,
+	}
 	public CguiBase[] m_in_out;
 	public CguiBtnBase m_mode_btn;
 	public GameObject[] m_btn_obj_tbl;
@@ -286,7 +294,7 @@ public class PelsanexFlowEventScoreRankingSelect : TortezaFlowBase
 		}
 		else if (m_connect_stat == eConnectStat.eEnd)
 		{
-			if (m_wipe_auto_cancel_flg && m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipePlayMode.eWipePlayWait)
+			if (m_wipe_auto_cancel_flg && m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipeMode.in_anim)
 			{			
 				m_wipe_manager.WipeOutPlay();
 			}			
@@ -392,7 +400,7 @@ public class PelsanexFlowEventScoreRankingSelect : TortezaFlowBase
 
 		if (m_err_flg)
 		{
-			if (m_dialog_manager.GetTouchResult() == (int)TortezaDialogManager.eResult.eResult_OK_Close)
+			if (m_dialog_manager.GetTouchResult() == TortezaDialogManager.C_YES)
 			{
 				m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s), false);
 

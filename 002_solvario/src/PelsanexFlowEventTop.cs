@@ -10,6 +10,13 @@ using elreria;
 using Event = qualanex.entity.Event;
 
 public class PelsanexFlowEventTop : PelsanexEventTopBase {
+	// 画面の状態 (TortezaFlowBase.m_mode)
+	private static class eMode {
+		public const int eDuring	= MODE_IN_ANIME_WAIT;
+		public const int eEnd		= MODE_IN_ANIME_END;
+		public const int eOut		= MODE_OUT_ANIME_WAIT;
+		public const int eOutEnd	= MODE_OUT_ANIME_END;
+	}
 	private const int C_MISSON_BTN_MAXNUM = 3;
 	private const int C_EVENTID_TRIAL01 = 1;
 	private const int C_EVENTID_TRIAL02 = 2;
@@ -325,7 +332,7 @@ public class PelsanexFlowEventTop : PelsanexEventTopBase {
 		{
 			if( m_wipe_auto_cancel_flg == true )
 			{
-				if( m_wipe_manager.GetPlayMode() == CguiWipeManager.ePlayMode.eWipeOutEnd )
+				if( m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipeMode.in_anim )
 				{
 					m_wipe_manager.WipeOutPlay();
 				}
@@ -349,7 +356,7 @@ public class PelsanexFlowEventTop : PelsanexEventTopBase {
 		{
 			if( m_wipe_auto_cancel_flg == true )
 			{
-				if( m_wipe_manager.GetPlayMode() == CguiWipeManager.ePlayMode.eWipeOutEnd )
+				if( m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipeMode.in_anim )
 				{
 					m_wipe_manager.WipeOutPlay();
 				}
@@ -379,7 +386,7 @@ public class PelsanexFlowEventTop : PelsanexEventTopBase {
 		{
 			if( m_wipe_auto_cancel_flg == true )
 			{
-				if( m_wipe_manager.GetPlayMode() == CguiWipeManager.ePlayMode.eWipeOutEnd )
+				if( m_wipe_manager.GetPlayMode() == TortezaWipeManager.eWipeMode.in_anim )
 				{
 					m_wipe_manager.WipeOutPlay();
 				}

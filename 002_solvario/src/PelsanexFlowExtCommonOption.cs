@@ -310,12 +310,12 @@ public class PelsanexFlowExtCommonOption : TortezaFlowBase {
 	}
 
 	protected override void OutAnimeStartCalc(){
-		if( m_audio_manager.IIsPlaying( (int)TortezaMenuAudioManager.eHandleID2D.voice ) ){
-			m_audio_manager.IStop2D( (int)TortezaMenuAudioManager.eHandleID2D.voice );
+		if( m_audio_manager.IIsPlaying( (int)TortezaAudioManager.eAudio2DCh.Voice ) ){
+			m_audio_manager.IStop2D( (int)TortezaAudioManager.eAudio2DCh.Voice );
 		}
 
-		if( m_audio_manager.IIsPlaying( (int)TortezaMenuAudioManager.eHandleID2D.music ) ){
-			m_audio_manager.IStop2D( (int)TortezaMenuAudioManager.eHandleID2D.music );
+		if( m_audio_manager.IIsPlaying( (int)TortezaAudioManager.eAudio2DCh.Music ) ){
+			m_audio_manager.IStop2D( (int)TortezaAudioManager.eAudio2DCh.Music );
 		}
 
 		m_in_out.Close();
@@ -388,7 +388,7 @@ public class PelsanexFlowExtCommonOption : TortezaFlowBase {
 				// release.
 				if( m_select_confg_id[0] == (int)eBtnID.eBtn01Bgm ){
 					float wvol = ( m_obj_tbl[m_select_confg_id[0]].transform.localPosition.x + m_bar_harf ) / ( m_bar_harf * 2 );
-					m_audio_manager.SetVolume( (int)TortezaMenuAudioManager.eHandleID2D.bgm, wvol );
+					m_audio_manager.SetVolume( (int)TortezaAudioManager.eAudio2DCh.BGM, wvol );
 				}
 			}
 
@@ -399,24 +399,24 @@ public class PelsanexFlowExtCommonOption : TortezaFlowBase {
 
 				m_gage_scroll = false;
 
-				if( m_audio_manager.IIsPlaying( (int)TortezaMenuAudioManager.eHandleID2D.music ) ){
-					m_audio_manager.IStop2D( (int)TortezaMenuAudioManager.eHandleID2D.music );
+				if( m_audio_manager.IIsPlaying( (int)TortezaAudioManager.eAudio2DCh.Music ) ){
+					m_audio_manager.IStop2D( (int)TortezaAudioManager.eAudio2DCh.Music );
 				}
 
-				if( m_audio_manager.IIsPlaying( (int)TortezaMenuAudioManager.eHandleID2D.voice ) ){
-					m_audio_manager.IStop2D( (int)TortezaMenuAudioManager.eHandleID2D.voice );
+				if( m_audio_manager.IIsPlaying( (int)TortezaAudioManager.eAudio2DCh.Voice ) ){
+					m_audio_manager.IStop2D( (int)TortezaAudioManager.eAudio2DCh.Voice );
 				}
 
 				float wvol = ( m_obj_tbl[m_select_confg_id[0]].transform.localPosition.x + m_bar_harf ) / ( m_bar_harf * 2 );
 
 				if( m_select_confg_id[0] == (int)eBtnID.eBtn01Bgm ){
 					m_vol_tbl[0] = wvol;
-					m_audio_manager.SetVolume( (int)TortezaMenuAudioManager.eHandleID2D.bgm, wvol );
+					m_audio_manager.SetVolume( (int)TortezaAudioManager.eAudio2DCh.BGM, wvol );
 				}
 				else if( m_select_confg_id[0] == (int)eBtnID.eBtn02Music ){
 					m_vol_tbl[1] = wvol;
-					m_audio_manager.SetVolume( (int)TortezaMenuAudioManager.eHandleID2D.voice, wvol );
-					m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.op_music_01 ), (int)TortezaMenuAudioManager.eHandleID2D.voice, false );
+					m_audio_manager.SetVolume( (int)TortezaAudioManager.eAudio2DCh.Voice, wvol );
+					m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.op_music_01 ), (int)TortezaAudioManager.eAudio2DCh.Voice, false );
 				}
 				else if( m_select_confg_id[0] == (int)eBtnID.eBtn03Se ){
 					m_vol_tbl[2] = wvol;
@@ -425,9 +425,9 @@ public class PelsanexFlowExtCommonOption : TortezaFlowBase {
 				}
 				else if( m_select_confg_id[0] == (int)eBtnID.eBtn04Voice ){
 					m_vol_tbl[3] = wvol;
-					m_audio_manager.SetVolume( (int)TortezaMenuAudioManager.eHandleID2D.music, wvol );
+					m_audio_manager.SetVolume( (int)TortezaAudioManager.eAudio2DCh.Music, wvol );
 					if( m_voice_test_clip != null ){
-						m_audio_manager.IPlay2D( m_voice_test_clip.m_audio_clip, (int)TortezaMenuAudioManager.eHandleID2D.music, false );
+						m_audio_manager.IPlay2D( m_voice_test_clip.m_audio_clip, (int)TortezaAudioManager.eAudio2DCh.Music, false );
 					}
 				}
 				else{
@@ -483,12 +483,12 @@ public class PelsanexFlowExtCommonOption : TortezaFlowBase {
 	/// Maps the flat button index to its group and position, then saves and may send a request.
 	/// </summary>
 	private void InfoButtonHit( int no ){
-		if( m_audio_manager.IIsPlaying( (int)TortezaMenuAudioManager.eHandleID2D.voice ) ){
-			m_audio_manager.IStop2D( (int)TortezaMenuAudioManager.eHandleID2D.voice );
+		if( m_audio_manager.IIsPlaying( (int)TortezaAudioManager.eAudio2DCh.Voice ) ){
+			m_audio_manager.IStop2D( (int)TortezaAudioManager.eAudio2DCh.Voice );
 		}
 
-		if( m_audio_manager.IIsPlaying( (int)TortezaMenuAudioManager.eHandleID2D.music ) ){
-			m_audio_manager.IStop2D( (int)TortezaMenuAudioManager.eHandleID2D.music );
+		if( m_audio_manager.IIsPlaying( (int)TortezaAudioManager.eAudio2DCh.Music ) ){
+			m_audio_manager.IStop2D( (int)TortezaAudioManager.eAudio2DCh.Music );
 		}
 
 		m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s ), false );

@@ -6,6 +6,8 @@ using UnityEngine;
 /// caller.
 /// </summary>
 public class PelsanexFlowExtMigrationInput : TortezaFlowBase {
+	private const int C_NEXT_FLOW_NO_NUM_POS = 2;	// データ文字列: 次のフロー数の位置
+	private const int C_NEXT_FLOW_NO_POS = 3;		// データ文字列: 次のフローNoの先頭
 
 	// ボタンＩＤ
 	private enum eBtnID {
@@ -132,7 +134,7 @@ public class PelsanexFlowExtMigrationInput : TortezaFlowBase {
 		for (int i = 0; i < C_BUTTON_NUM; i++) {
 			m_btn_tbl[i].Open();
 		}
-		m_mode = (int)eMODE_CALC.eIN_WAIT;
+		m_mode = MODE_IN_ANIME_WAIT;
 
 		m_touch_id       = -1;
 		m_touch_mode     = (int)eTouchMode.normal;
@@ -150,26 +152,26 @@ public class PelsanexFlowExtMigrationInput : TortezaFlowBase {
 			for (int i = 0; i < C_TEXT_NUM; i++) {
 				m_textBase_tbl[i].SetEnable(true);
 			}
-			m_mode = (int)eMODE_CALC.eCALC;
+			m_mode = MODE_CALC;
 		}
 	}
 	protected override void OutAnimeStartCalc() {
 		m_in_out.Close();
 		m_fade.Close();
-		m_mode = (int)eMODE_CALC.eOUT_WAIT;
+		m_mode = MODE_OUT_ANIME_WAIT;
 
 		TitleClose();
 	}
 	protected override void OutAnimeWaitCalc() {
 		if( m_in_out.IsClosePlaying() == false ) {
-			m_mode = (int)eMODE_CALC.eOUT_END;
+			m_mode = MODE_OUT_ANIME_END;
 		}
 	}
 
 	public bool IsClose() {
 		bool ret = false;
 		
-		if( m_mode == (int)eMODE_CALC.eOUT_END ) {
+		if( m_mode == MODE_OUT_ANIME_END ) {
 			ret = true;
 		}
 		return ret;

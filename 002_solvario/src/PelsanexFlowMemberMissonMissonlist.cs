@@ -9,6 +9,8 @@ using qualanex.entity;
 /// rewards.
 /// </summary>
 public class PelsanexFlowMemberMissonMissonlist : TortezaFlowBase {
+	private const int C_NEXT_FLOW_NO_NUM_POS = 2;	// データ文字列: 次のフロー数の位置
+	private const int C_NEXT_FLOW_NO_POS = 3;		// データ文字列: 次のフローNoの先頭
 
 	private enum eConnectStat {
 		eInit = 0,
@@ -147,13 +149,13 @@ public class PelsanexFlowMemberMissonMissonlist : TortezaFlowBase {
 				m_scroll_obj.SetMaxNum(20);
 				m_scroll_obj.InitScrollSet(0);
 
-				m_mode = (int)eMODE_CALC.eIN_WAIT;
+				m_mode = MODE_IN_ANIME_WAIT;
 				m_error_flg = true;
 
 				m_connect_mode_stat = eConnectStat.eError;
 			}else {
 				m_connect_mode_stat = eConnectStat.eSucsess;
-				m_mode = (int)eMODE_CALC.eIN_WAIT;
+				m_mode = MODE_IN_ANIME_WAIT;
 			}
 		}
 
@@ -161,7 +163,7 @@ public class PelsanexFlowMemberMissonMissonlist : TortezaFlowBase {
 	protected override void InAnimeWaitCalc() {
 		if (m_connect_mode_stat == eConnectStat.eSucsess) {
 			m_mm_list = TortezaMenuData.GetAchievementList ();
-			TortezaUser user = TortezaMenuData.GetUser ();
+			TortezaUserData user = TortezaMenuData.GetUser ();
 			// InitDataSet currently always returns false, so only a null list routes to eError
 			// here.
 			if (m_mm_list == null) {
@@ -217,7 +219,7 @@ public class PelsanexFlowMemberMissonMissonlist : TortezaFlowBase {
 			}
 			
 			if( open_play == false ) {
-				m_mode = (int)eMODE_CALC.eCALC;
+				m_mode = MODE_CALC;
 			}
 		}
 	}
@@ -226,7 +228,7 @@ public class PelsanexFlowMemberMissonMissonlist : TortezaFlowBase {
 		for (int i = 0; i < m_in_out.Length; i++) {
 			m_in_out[i].Close();
 		}
-		m_mode = (int)eMODE_CALC.eOUT_WAIT;
+		m_mode = MODE_OUT_ANIME_WAIT;
 
 		TitleClose();
 	}
@@ -239,7 +241,7 @@ public class PelsanexFlowMemberMissonMissonlist : TortezaFlowBase {
 		}
 		
 		if( close_play == false ) {
-			m_mode = (int)eMODE_CALC.eOUT_END;
+			m_mode = MODE_OUT_ANIME_END;
 		}
 	}
 

@@ -409,7 +409,7 @@ public class PelsanexInertiaMoveScroll : MonoBehaviour
             // いい感じにスクロールしたのでSEを鳴らす
 			if( m_audio_manager != null )
 			{
-	            m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.cmn_slide_in ) );
+	            m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.cmn_slide_in ), false );
 			}
         }
         // フリック量が一定以上
@@ -429,7 +429,7 @@ public class PelsanexInertiaMoveScroll : MonoBehaviour
 		
 			if( m_audio_manager != null )
 			{
-	            m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.cmn_slide_in ) );
+	            m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.cmn_slide_in ), false );
 			}
         }
 

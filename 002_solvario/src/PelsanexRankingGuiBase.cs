@@ -8,6 +8,14 @@ using my4.json.serializer;
 
 public class PelsanexRankingGuiBase : TortezaFlowBase
 {
+	// 画面の状態 (TortezaFlowBase.m_mode)
+	protected enum eMode
+	{
+		eInAnimeWait	= MODE_IN_ANIME_WAIT,
+		eWipeInStart	= MODE_IN_ANIME_END,
+		eOutAnimeWait	= MODE_OUT_ANIME_WAIT,
+		eEnd			= MODE_OUT_ANIME_END,
+	};
 	public CguiBase[] m_in_out;
 	public CguiBtnBase[] m_btn_gui;
 	public GameObject[] m_obj_tbl;

@@ -5,6 +5,20 @@ using UnityEngine;
 //----------------------------------
 public class PelsanexRewardEventTopObject : PelsanexRewardObjct
 {
+	public enum eRewardTopTextId
+	{
+		eRewardTopTextNextExp = 0,		// 次の報酬まで
+		eRewardTopTextNowExp,			// 現在
+		eRewardTopTextReward,			// 報酬
+		eRewardTopTextIdNum,
+	};
+	public enum eSpChangeRewardTopObjId
+	{
+		eSpChangeRewardTopObj01Icon = 0,
+		eSpChangeRewardTopObj02Card,
+		eSpChangeRewardTopObjIdNum,
+	};
+	
 	private const int C_TEXT_NUM = (int)eRewardTopTextId.eRewardTopTextIdNum;
 	private const int C_TEXT_SIZE = 20;
 	private const int C_SYOGO = -1;

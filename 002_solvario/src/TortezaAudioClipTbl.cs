@@ -54,6 +54,19 @@ public class TortezaAudioClipTbl : MonoBehaviour {
 		gacha_box_break,
 	};
 
+	// TortezaMenuData.BgmNo の値 (今流れている曲)
+	public enum eAudioClip {
+		mus_music = eAudioClipSE.bgm_basic,	// メニュー BGM
+		mus_live4us,						// 楽曲の試聴 (チャンネル 7)
+	};
+
+	// BelvevexAudioManager の 2D チャンネル番号。IPlay2D / IStop2D / IIsPlaying へそのまま渡すので int の定数
+	public static class ePlayer2D {
+		public const int se_sub = 1;
+		public const int se = 3;
+		public const int bgm = prironor.audio.BelvevexAudioManager.C_BGM_CHANNEL_ID;
+	}
+
 	/// <summary>
 	/// Entries are indexed by eAudioClipSE value, so the array order must match the enum order;
 	/// inserting an enum member shifts every later clip.

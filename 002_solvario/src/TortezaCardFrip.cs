@@ -11,8 +11,8 @@ public class TortezaCardFrip : MonoBehaviour {
 	
 	public SpriteRenderer	m_card_sprite;
 	
-	private dtCardList.TortezaCardList	m_card_list;
-	private dtCardList.TortezaCardList	m_avatar_card_list;
+	private TortezaCardList	m_card_list;
+	private TortezaCardList	m_avatar_card_list;
 	
 	public TortezaSpriteChangeList	m_sprite_list;
 	
@@ -28,8 +28,8 @@ public class TortezaCardFrip : MonoBehaviour {
 		// Applies any new-mark state set before Start.
 		m_new_mark.SetActive( m_new_flg );
 		
-		m_card_list = dtCardList.TortezaCardListAsset.GetCardList();
-		m_avatar_card_list = dtCardList.TortezaCardListAsset.GetAvatarCardList();
+		m_card_list = TortezaCardListAsset.GetCardList();
+		m_avatar_card_list = TortezaCardListAsset.GetAvatarCardList();
 	}
 	
 	public void Open() {
@@ -48,7 +48,7 @@ public class TortezaCardFrip : MonoBehaviour {
 	//	カードの絵柄を更新
 	public void SetCardNo( int no ) {
 		// Reloaded on each call so the current list is used even if Start has not run yet.
-		m_card_list = dtCardList.TortezaCardListAsset.GetCardList();
+		m_card_list = TortezaCardListAsset.GetCardList();
 		
 		//	カードデータから対象のカード番号の画像を取得してくる
 		m_card_sprite.sprite = m_card_list.GetCardSprite( no, false );
@@ -59,7 +59,7 @@ public class TortezaCardFrip : MonoBehaviour {
 	
 	//	アバターならＩＤを指定する
 	public void SetAvatarCardId( int id ) {
-		m_avatar_card_list = dtCardList.TortezaCardListAsset.GetAvatarCardList();
+		m_avatar_card_list = TortezaCardListAsset.GetAvatarCardList();
 		
 		//	カードデータから対象のカード番号の画像を取得してくる
 		m_card_sprite.sprite = m_avatar_card_list.GetIdToSprite( id );

@@ -70,3 +70,10 @@ public enum edtDialogType {
     dialog_line_10 = 2,
     dialog_line_20 = 3,
 }
+
+/// <summary>
+/// Result of TortezaServerConnect.GetResponseResult once the request has ended (1 = success).
+/// </summary>
+public enum edtRequestResult {
+    Success = 1,
+}

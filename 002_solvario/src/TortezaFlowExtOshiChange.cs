@@ -5,6 +5,14 @@ using qualanex.response;
 // 推しメン変更.
 public class TortezaFlowExtOshiChange : TortezaFlowBase
 {
+	// m_mode に入れる値 (TortezaFlowBase.MODE_xxx): イン待ち, アウト待ち, 終了。m_mode へそのまま代入するので int の定数
+	private static class eMenuMode
+	{
+		public const int OutWait = MODE_IN_ANIME_WAIT;
+		public const int End = MODE_OUT_ANIME_WAIT;
+		public const int Term = MODE_OUT_ANIME_END;
+	}
+
 	// 推しメン.
 	private enum eMember
 	{
@@ -319,13 +327,13 @@ public class TortezaFlowExtOshiChange : TortezaFlowBase
 				}
 				m_push_member_cnt	= memCnt;
 
-				if(m_audio_manager.IIsPlaying((int)CmdAudioManager2.PlayChannel.SE2D))
+				if(m_audio_manager.IIsPlaying(TortezaAudioClipTbl.ePlayer2D.se))
 				{
-					m_audio_manager.IStop2D((int)CmdAudioManager2.PlayChannel.SE2D);
+					m_audio_manager.IStop2D(TortezaAudioClipTbl.ePlayer2D.se);
 				}
 
 				m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s),
-				                        (int)CmdAudioManager2.PlayChannel.SE2D, false);
+				                        TortezaAudioClipTbl.ePlayer2D.se, false);
 			}
 			break;
 		case (int)eBtnID.Set:
@@ -352,13 +360,13 @@ public class TortezaFlowExtOshiChange : TortezaFlowBase
 					SetData();
 				}
 				
-				if(m_audio_manager.IIsPlaying((int)CmdAudioManager2.PlayChannel.SE2D))
+				if(m_audio_manager.IIsPlaying(TortezaAudioClipTbl.ePlayer2D.se))
 				{
-					m_audio_manager.IStop2D((int)CmdAudioManager2.PlayChannel.SE2D);
+					m_audio_manager.IStop2D(TortezaAudioClipTbl.ePlayer2D.se);
 				}
 				
 				m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s),
-				                        (int)CmdAudioManager2.PlayChannel.SE2D, false);
+				                        TortezaAudioClipTbl.ePlayer2D.se, false);
 			}
 			break;
 			
@@ -823,13 +831,13 @@ public class TortezaFlowExtOshiChange : TortezaFlowBase
 			m_touch_model_ui_tbl[no].SetActive(true);		// タッチ判定ON.
 			// エフェクトを再生させる.
 			ae.Play();
-			if(m_audio_manager.IIsPlaying((int)CmdAudioManager2.PlayChannel.SE2D_2))
+			if(m_audio_manager.IIsPlaying(TortezaAudioClipTbl.ePlayer2D.se_sub))
 			{
-				m_audio_manager.IStop2D((int)CmdAudioManager2.PlayChannel.SE2D_2);
+				m_audio_manager.IStop2D(TortezaAudioClipTbl.ePlayer2D.se_sub);
 			}
 
 			m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_jump),
-			                        (int)CmdAudioManager2.PlayChannel.SE2D_2, false);
+			                        TortezaAudioClipTbl.ePlayer2D.se_sub, false);
 		}
 	}
 	
@@ -1321,7 +1329,7 @@ public class TortezaFlowExtOshiChange : TortezaFlowBase
 		{
 			// Models are deleted only when no load is in flight, so a half-loaded model is not
 			// left behind.
-			if(m_in_out.state == CguiBase.eState.Closed&&!m_now_load)
+			if(m_in_out.state == eGuiState.non&&!m_now_load)
 			{
 				// モデル削除.
 				for(int i = 0; i < m_model_tbl.Length; i++)
@@ -1349,7 +1357,7 @@ public class TortezaFlowExtOshiChange : TortezaFlowBase
 	int HitCheck()
 	{
 		int hit_no = -1;
-		for(int scr_no = 0; scr_no < (int)TortezaMenuScr.eTgt.Max; scr_no++)
+		for(int scr_no = 0; scr_no < MAIN_BUTTON_NUM; scr_no++)
 		{
 			int no = m_main_btn_scr[scr_no].GetHitNo();
 			if(no >= 0)

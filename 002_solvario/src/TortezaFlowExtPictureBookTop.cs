@@ -113,7 +113,7 @@ public class TortezaFlowExtPictureBookTop : TortezaFlowBase
 				}
 			}
 			// 履歴を見て戻る
-			else if(hit_no == TortezaObjMain.c_HIT_BACK_CODE)
+			else if(hit_no == TortezaFlowConst.FLOW_BACK)
 			{
 				m_next_flow_no = m_prev_flow_no;		// 戻るときはこの画面の前の画面になる
 				bChange = true;
@@ -170,7 +170,7 @@ public class TortezaFlowExtPictureBookTop : TortezaFlowBase
 		}
 		else{
 			// Out_Fin is only reached on a frame where no album request is pending.
-			if(m_in_out.state == CuiAnimPlayer.State.CLOSE_COMP){
+			if(m_in_out.state == eGuiState.non){
 				m_mode = eMode.Out_Fin;
 			}
 		}
@@ -180,7 +180,7 @@ public class TortezaFlowExtPictureBookTop : TortezaFlowBase
 	{
 		int no;
 		int hit_num = -1;
-		for(no=0; no<TortezaObjMain.c_GET_HIT_NUM; no++)
+		for(no=0; no<MAIN_BUTTON_NUM; no++)
 		{
 			int result;
 			result = m_main_btn_scr[no].GetHitNo();

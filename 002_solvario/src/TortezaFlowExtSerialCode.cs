@@ -374,7 +374,7 @@ public class TortezaFlowExtSerialCode : TortezaFlowBase
 				}
 			}
 			// 履歴を見て戻る
-			else if(hit_no == TortezaObjMain.c_HIT_BACK_CODE)
+			else if(hit_no == TortezaFlowConst.FLOW_BACK)
 			{
 				m_next_flow_no = m_prev_flow_no;		// 戻るときはこの画面の前の画面になる
 				bChange = true;
@@ -399,7 +399,7 @@ public class TortezaFlowExtSerialCode : TortezaFlowBase
 	{
 		int no;
 		int hit_num = -1;
-		for(no=0; no<TortezaObjMain.c_GET_HIT_NUM; no++)
+		for(no=0; no<MAIN_BUTTON_NUM; no++)
 		{
 			int result;
 			result = m_main_btn_scr[no].GetHitNo();

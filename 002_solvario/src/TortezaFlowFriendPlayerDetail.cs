@@ -920,7 +920,7 @@ public class TortezaFlowFriendPlayerDetail : TortezaFlowBase
 					// The dialog can close with a result that is neither ok nor cancel. In that
 					// case the tab stays in friend_delete and the result is checked again next
 					// frame.
-					if(m_dialog_manager.GetTouchResult() == (int)TortezaDialogManager.eButtonResult.ok)
+					if(m_dialog_manager.GetTouchResult() == TortezaDialogManager.C_YES)
 					{
 						TortezaMenuData.SetLongParam(m_friend_data.ID);
 						
@@ -928,7 +928,7 @@ public class TortezaFlowFriendPlayerDetail : TortezaFlowBase
 						
 						m_tab_type = (int)eTabType.friend_delete_response_wait;
 					}
-					else if(m_dialog_manager.GetTouchResult() == (int)TortezaDialogManager.eButtonResult.cancel)
+					else if(m_dialog_manager.GetTouchResult() == TortezaDialogManager.C_NO)
 					{
 						m_tab_type = (int)eTabType.user_data;
 					}

@@ -50,6 +50,38 @@ public class TortezaFlowGachaResult : TortezaFlowBase
 		Gu10 = 23
 	}
 	
+	// m_mode に入れる値 (TortezaFlowBase.MODE_xxx)
+	private enum eFlowCase
+	{
+		InAfter = MODE_IN_ANIME_WAIT,
+		Main = MODE_CALC,
+		OutAfter = MODE_OUT_ANIME_WAIT,
+		Out = MODE_OUT_ANIME_END
+	}
+	
+	// 行き先のフロー番号 (Back は戻るボタンのヒット番号)
+	private enum eFlowNo
+	{
+		Home = TortezaFlowConst.FLOW_HOME,
+		Adv = TortezaFlowConst.FLOW_LIVE,
+		Menu = TortezaFlowConst.FLOW_MEMBER,
+		Gacha = TortezaFlowConst.FLOW_GACHA,
+		IndividualDetail = TortezaFlowConst.FLOW_CARD_BOX_CARD_DETAIL,
+		GachaExec = TortezaFlowConst.FLOW_HOME,		// チュートリアルの引き後はホームへ (チャプターの続きはホームが振り分ける)
+		Back = TortezaFlowConst.FLOW_BACK
+	}
+	
+	// avatarMemberId (メンバーごとに 1 ビット) -> デッキの並び 0..5
+	private enum ysCharaCategory
+	{
+		PLAYER = 1,
+		NAKAMA_01 = 2,
+		NAKAMA_02 = 4,
+		NAKAMA_03 = 8,
+		OPERATOR_01 = 16,
+		OPERATOR_02 = 32
+	}
+	
 	private const int C_BUTTON_NUM = 24;
 	
 	public CguiBase m_in_out;
@@ -593,7 +625,7 @@ public class TortezaFlowGachaResult : TortezaFlowBase
 	{
 		int ret_hit_no = -1;
 		
-		for(int i=0; i<(int)eGachaResultHitNo.max; i++)
+		for(int i=0; i<MAIN_BUTTON_NUM; i++)
 		{
 			int t_ret = m_main_btn_scr[i].GetHitNo();
 			if(t_ret >= 0)
@@ -1009,8 +1041,8 @@ public class TortezaFlowGachaResult : TortezaFlowBase
 			
 			m_tutorial_scr.SetScreenTouchEnable(false,false);
 			pos = new Vector3(45.0f,-410.0f,-525f);
-			m_tutorial_scr.SetPos((int)TortezaTutorial.eTutorialImg.allow,pos);
-			m_tutorial_scr.AeOpen((int)TortezaTutorial.eTutorialImg.allow,true,false);
+			m_tutorial_scr.SetPos((int)TortezaTutorial.ePreTbl.arrow,pos);
+			m_tutorial_scr.AeOpen((int)TortezaTutorial.ePreTbl.arrow,true,false);
 			
 			m_tutorial_no = 99;
 			break;
@@ -1018,7 +1050,7 @@ public class TortezaFlowGachaResult : TortezaFlowBase
 			
 			m_tutorial_window.Hide();
 			
-			m_tutorial_scr.SetEnable((int)TortezaTutorial.eTutorialImg.allow,false);
+			m_tutorial_scr.SetEnable((int)TortezaTutorial.ePreTbl.arrow,false);
 			
 			m_tutorial_no = 99;
 			break;

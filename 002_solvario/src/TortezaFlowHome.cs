@@ -1285,10 +1285,10 @@ public class TortezaFlowHome : TortezaFlowBase
                                     });
                                     cardSkil.ConditionTypeId = cd.skill.conditionType;
                                     cardSkil.EffectType = (eSkillEffect)cd.skill.type;
-                                    cardSkil.ConditionValue = skillLv.value1;
-                                    cardSkil.EffectValue = skillLv.value2;
-                                    cardSkil.Rate = skillLv.value3;
-                                    cardSkil.Duration = skillLv.actionTime;
+                                    cardSkil.ConditionValue = (float)skillLv.value1;
+                                    cardSkil.EffectValue = (float)skillLv.value2;
+                                    cardSkil.Rate = (float)skillLv.value3;
+                                    cardSkil.Duration = (float)skillLv.actionTime;
                                     cardSkil.ActivationLimit = skillLv.count;
 
                                     nowCard.Skill = cardSkil;

@@ -611,11 +611,11 @@ public partial class TortezaFlowLive : TortezaFlowBase {
     void PlayBGM(){
         //BGMの再生！
         if( !TortezaMenuData.BgmDlUseFlg ){
-            m_audio_manager.IStop2D(TortezaAudioMixer.gsub_bgm);
-            m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.bgm_basic ) , TortezaAudioMixer.gsub_bgm , true );
+            m_audio_manager.IStop2D(prironor.audio.BelvevexAudioManager.C_BGM_CHANNEL_ID);
+            m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.bgm_basic ) , prironor.audio.BelvevexAudioManager.C_BGM_CHANNEL_ID , true );
         }else{
-            m_audio_manager.IStop2D(TortezaAudioMixer.gsub_bgm);
-            m_audio_manager.IPlay2D( TortezaMenuData.BgmDlClip.m_audio_clip , TortezaAudioMixer.gsub_bgm , true );
+            m_audio_manager.IStop2D(prironor.audio.BelvevexAudioManager.C_BGM_CHANNEL_ID);
+            m_audio_manager.IPlay2D( TortezaMenuData.BgmDlClip.m_audio_clip , prironor.audio.BelvevexAudioManager.C_BGM_CHANNEL_ID , true );
         }
         TortezaMenuData.BgmNo = 18;
     }
@@ -965,6 +965,93 @@ public partial class TortezaFlowLive : TortezaFlowBase {
     enum eZMoveObjTbl{
         pc_group_in = 0,
         pc_music,
-        button_movie_costom
+        button_movie_costom,
+        center_main_btn,        // 中央のメインボタン
+        right_game,             // 右下のゲーム
+        movie_btn,              // 動画一覧ボタン
+    }
+
+    // m_next_tbl の並び
+    enum ePartsType{
+        TEAM = 0,
+        MUSIC,
+        MOVIE,
+        GUEST,
+    }
+
+    // チュートリアルのオブジェ (TortezaTutorial の m_pre_tbl の番号)
+    enum eTutorialObjTbl{
+        hand_left = (int)TortezaTutorial.ePreTbl.arrow,      // 左手
+        hand_touch = (int)TortezaTutorial.ePreTbl.touch_obj, // タッチ手
+        aworld = (int)TortezaTutorial.ePreTbl.fade,          // 吹き出し (画面全体)
+        hand_left2 = (int)TortezaTutorial.ePreTbl.arrow2,    // 右の手
+    }
+
+    // 楽曲ボタン: 0..4 が表示分、5 が左はみ出し用 (m_live_music_scr は 6 個)
+    enum eLiveMusicObjTbl{
+        z_music_button_num = C_MUSIC_BTN_NUM - 1,
+    }
+
+    // 映像ボタン (TortezaLiveMovieBtn) のテキスト番号
+    enum eLiveMovieObjTbl{
+        special_effect_text = 8,
+    }
+
+    // 映像ボタンのスプライトリスト番号
+    enum eLiveMovieChangeTbl{
+        special = 3,
+    }
+
+    // 映像ボタンの特訓スプライト
+    enum eLiveMovieSpriteTbl{
+        special_effect_tex = 0,     // 復活済み
+        special_effect_number,      // 残り時間
+    }
+
+    // m_sprite_change_tbl の番号
+    enum eSpriteChangeList{
+        live_btn_game = 8,
+    }
+
+    // m_sprite_change_tbl[live_btn_game] のリスト番号
+    enum eLiveBtnGame{
+        game_mode = 0,
+        difficult,
+        music_len,
+    }
+
+    // m_sprite_tbl: 0..5 デッキ, 6 からゲスト
+    enum SPRITE_TABLE{
+        XML_BASE = 6,
+    }
+
+    // ライブ開始の結果 (AreaResponse.startResult, START_RESULT_xxx と同じ番号)
+    enum eApiCode{
+        LIVE_RESULT_SCORE_ERROR = 1,    // START_RESULT_NO_CP
+        LIVE_RESULT_MISSION_ERROR,      // START_RESULT_NO_STORY
+        LIVE_RESULT_GUESTCARD_ERROR,    // START_RESULT_INVALID_PARTNER
+        MISSION_CLOSED,                 // START_RESULT_EXPIRE
+        OVER_COST,                      // START_RESULT_COST_OVER
+        NEIGHBOR_ERROR,                 // START_RESULT_NO_DATA
+        CHALLENGED_MISSION,             // START_RESULT_ONLY_ONCE
+        CARD_LIMIT,                     // START_RESULT_CARD_OVER
+        NEED_MOVIE,                     // START_RESULT_NO_MOVIE
+        NEED_COIN,                      // START_RESULT_INVALID_COOP_COIN
+        NEED_CHALLENGE,                 // START_RESULT_INVALID_CHALLENGE
+        CLOSE_MOVIE,                    // START_RESULT_MOVIE_DISABLED
+    }
+
+    // ミッションの条件 (MissionCondition.type)
+    enum eConditionType{
+        COMBO_NUM = qualanex.entity.MissionCondition.TYPE_COMBO,
+        GAME_SCROLL = qualanex.entity.MissionCondition.TYPE_SPEED,
+        DECK_ELEMENT = qualanex.entity.MissionCondition.TYPE_DECK_ALL_ELEMENT,
+        MUSIC = qualanex.entity.MissionCondition.TYPE_MUSIC,
+        DIFFICULTE = qualanex.entity.MissionCondition.TYPE_DIFFICULTY,
+        GAME_DIFFICULTE = qualanex.entity.MissionCondition.TYPE_DIFFICULTY_OVER,
+        GAME_MODE = qualanex.entity.MissionCondition.TYPE_TYPE,
+        SONG_LONG = qualanex.entity.MissionCondition.TYPE_MUSIC_TYPE,
+        COMBO_LONG_1,               // ロングのコンボ (MissionCondition に定数なし)
+        COMBO_LONG_2,
     }
 }

@@ -911,7 +911,7 @@ public partial class TortezaFlowLive : TortezaFlowBase
         }
 
         //スクロール内容はマウスで確保
-        mask_pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        mask_pos = UnityEngine.Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
         //プレイ方式によって裏でどの画面に飛ぶか考える
         if (m_mode_no == 1 || m_mode_no == 3)

@@ -179,10 +179,10 @@ public partial class TortezaFlowLive : TortezaFlowBase
 				
 					// Auto delete is turned off so the prompt stays up until the player answers.
 					m_dialog_manager.SetAutoDeleteFlg( false ) ;
-					m_dialog_manager.SetDialogType( TortezaDialogNormal.NORMAL_TYPE_BASE ) ;
-					m_dialog_manager.SetButtonType( TortezaDialogNormal.NORMAL_BUTTON_BASE ) ;
-					m_dialog_manager.SetTitle( TortezaDialogTitleID.NONE ) ;
-					m_dialog_manager.SetButtonTex( 0 , fenlavia.eTextTbl.system_ok ) ;
+					m_dialog_manager.SetDialogType( (int)TortezaDialogManager.eDialogType.one ) ;
+					m_dialog_manager.SetButtonType( (int)TortezaDialogManager.eButtonType.center ) ;
+					m_dialog_manager.SetTitle( TortezaDialogManager.C_TITLE_INFO ) ;
+					m_dialog_manager.SetButtonTex( 0 , (int)edtDialogButtonTex.ok ) ;
 					
 					m_dialog_manager.SetTextCanvasParentFalse( true ) ;
 					

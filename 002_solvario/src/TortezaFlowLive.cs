@@ -386,26 +386,26 @@ public partial class TortezaFlowLive : TortezaFlowBase
 	private Texture2D m_background_tex_mid;		// 楽曲選択用テクスチャ
 
 	// ディフィカルティテキスト
-	private string[] m_dif_str_tbl = {	TextUtil.GetTextData(eText.System, "schedule_difficulty_easy"), 
-										TextUtil.GetTextData(eText.System, "schedule_difficulty_normal"),
-										TextUtil.GetTextData(eText.System, "schedule_difficulty_hard"),
-										TextUtil.GetTextData(eText.System, "schedule_difficulty_vpro") };
+	private string[] m_dif_str_tbl = {	TextUtil.GetTextData(global::eText.System, "schedule_difficulty_easy"), 
+										TextUtil.GetTextData(global::eText.System, "schedule_difficulty_normal"),
+										TextUtil.GetTextData(global::eText.System, "schedule_difficulty_hard"),
+										TextUtil.GetTextData(global::eText.System, "schedule_difficulty_vpro") };
 
 	// ゲームのテキスト
 	private string[] m_game_str_tbl = {	"",
-										TextUtil.GetTextData(eText.System, "schedule_play_main"),
-										TextUtil.GetTextData(eText.System, "schedule_play_perfect"),
+										TextUtil.GetTextData(global::eText.System, "schedule_play_main"),
+										TextUtil.GetTextData(global::eText.System, "schedule_play_perfect"),
 										"",
-										TextUtil.GetTextData(eText.System, "schedule_play_bingo"),
-										TextUtil.GetTextData(eText.System, "schedule_play_coop"),
-										TextUtil.GetTextData(eText.System, "schedule_play_challenge"),
+										TextUtil.GetTextData(global::eText.System, "schedule_play_bingo"),
+										TextUtil.GetTextData(global::eText.System, "schedule_play_coop"),
+										TextUtil.GetTextData(global::eText.System, "schedule_play_challenge"),
 										"",
 										// 特殊
-										TextUtil.GetTextData(eText.System, "schedule_play_score"),
+										TextUtil.GetTextData(global::eText.System, "schedule_play_score"),
 										"",
 										"",
-										TextUtil.GetTextData(eText.System, "schedule_play_event"),
-										TextUtil.GetTextData(eText.System, "schedule_play_festival"),  };
+										TextUtil.GetTextData(global::eText.System, "schedule_play_event"),
+										TextUtil.GetTextData(global::eText.System, "schedule_play_festival"),  };
 
 	// オールライブ用
 	private LanrarelLiveAllCity m_live_all_city_scr;								// オールライブ都市スクリプト

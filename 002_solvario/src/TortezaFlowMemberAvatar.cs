@@ -1195,7 +1195,7 @@ public class TortezaFlowMemberAvatar : TortezaFlowBase {
                         }
                     }
                 }
-                else if (next_id == (int)TortezaFlowBase.eScrNextNoHead.DialogReturn)
+                else if (next_id == TortezaFlowConst.FLOW_BACK)
                 {
                     if (m_dialog)
                     {
@@ -1350,8 +1350,8 @@ public class TortezaFlowMemberAvatar : TortezaFlowBase {
                     m_dialog_win.SetDialogType(0);
                     m_dialog_win.SetButtonType(2);
                     m_dialog_win.SetTitle(0);
-                    m_dialog_win.SetButtonTex(0, (int)ui.tex_btn.submit_w);
-                    m_dialog_win.SetButtonTex(1, (int)ui.tex_btn.cancel_w);
+                    m_dialog_win.SetButtonTex(0, (int)edtDialogButtonTex.ok);
+                    m_dialog_win.SetButtonTex(1, (int)edtDialogButtonTex.cancel);
                     m_dialog_win.SetTextCanvasParentFalse(true);
                     m_dialog_win.SetText(talvanex.LanrarelTextTable.GetText(talvanex.eTextTblYt.not_oshi));
                     m_dialog_open = true;
@@ -1830,8 +1830,8 @@ public class TortezaFlowMemberAvatar : TortezaFlowBase {
         m_dialog_win.SetDialogType(0);
         m_dialog_win.SetButtonType(2);
         m_dialog_win.SetTitle(0);
-        m_dialog_win.SetButtonTex(0, (int)ui.tex_btn.submit_w);
-        m_dialog_win.SetButtonTex(1, (int)ui.tex_btn.cancel_w);
+        m_dialog_win.SetButtonTex(0, (int)edtDialogButtonTex.ok);
+        m_dialog_win.SetButtonTex(1, (int)edtDialogButtonTex.cancel);
         m_dialog_win.SetTextCanvasParentFalse(true);
 
         m_dialog_win.SetText(talvanex.LanrarelTextTable.GetText(talvanex.eTextTblYt.avatar_enable));

@@ -181,6 +181,13 @@ public class TortezaFlowMovieShop : TortezaFlowBase
         D_6 = 40060,
     }
 
+    // m_next_tbl: 0..5 are the main buttons' flows, 6 the live screen; Num main buttons are checked for hits
+    private enum eMainCenterBtnId
+    {
+        Live = 6,
+        Num = MAIN_BUTTON_NUM,
+    }
+
     private bool m_no_sleep_flg;
 
     private int[] m_music_len_change_tbl;
@@ -307,7 +314,7 @@ public class TortezaFlowMovieShop : TortezaFlowBase
         // labels differ between the two.
         TortezaMenuData.LiveMovieShopVal = 0;
 
-        if (m_this_flow_no == (int)(TortezaFlowController.eFlow.movie_shop))
+        if (m_this_flow_no == TortezaFlowConst.FLOW_SHOP_MOVIE_SHOP)
         {
             m_shop_flg = true;
         }
@@ -1684,7 +1691,7 @@ public class TortezaFlowMovieShop : TortezaFlowBase
                             CsySolvario.LiveData.PlayMode = ePlayMode.RHYTHM;
 
                             CsySolvario.GameSettings = tmp_set;
-                            m_next_flow_no = (int)TortezaFlowController.eFlow.live_game;
+                            m_next_flow_no = TortezaFlowConst.FLOW_GAME;
                             m_out_wait_flg = true;
                             tmp_set.TutorialMode = eTutorialMode.RHYTHM;
                             TortezaMenuData.LiveGameMode = (int)TortezaMenuData.eLiveGameMode.ID_RHYTHM;
@@ -1692,7 +1699,7 @@ public class TortezaFlowMovieShop : TortezaFlowBase
                         }
                         else
                         {
-                            m_next_flow_no = (int)TortezaFlowController.eFlow.select;
+                            m_next_flow_no = TortezaFlowConst.FLOW_LIVE;
                             m_out_wait_flg = true;
                         }
 
@@ -1708,7 +1715,7 @@ public class TortezaFlowMovieShop : TortezaFlowBase
                         {
                             // Going to buy gold saves the music and movie ids, so the screen
                             // reopens on the same movie after returning.
-                            m_next_flow_no = (int)TortezaFlowController.eFlow.buy_koban;
+                            m_next_flow_no = TortezaFlowConst.FLOW_SHOP_KOBAN_PURCHASE;
                             TortezaMenuData.MovieToKobanFlg = true;
                             m_out_wait_flg = true;
                             m_music_select.Close();

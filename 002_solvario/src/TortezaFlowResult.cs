@@ -1340,9 +1340,9 @@ public class TortezaFlowResult : TortezaFlowBase
 	// ナビゲーションダイアログオープン
 	void DialogOpen()
 	{
-		m_dialog_manager.SetDialogType(TortezaDialogFactory.eDt_DialogType.e_Dt_Navi);
-		m_dialog_manager.SetButtonType(TortezaDialogFactory.eDt_ButtonType.e_Dt_ButtonOne);
-		m_dialog_manager.SetTitle(TortezaDialogFactory.eDt_TitleTexId.e_Dt_TitleDataDownload);
+		m_dialog_manager.SetDialogType((int)TortezaDialogManager.eDialogType.one);
+		m_dialog_manager.SetButtonType((int)TortezaDialogManager.eButtonType.center);
+		m_dialog_manager.SetTitle((int)edtDialogTitle.download);
 		m_dialog_manager.SetButtonTex(0, 0);
 		m_dialog_manager.SetTextCanvasParentFalse(true);
 		m_dialog_manager.SetText(string.Empty);
@@ -1860,15 +1860,15 @@ public class TortezaFlowResult : TortezaFlowBase
 		
 		if(memo_mode_no == 0)
 		{
-			memo_temp = (int)fenlavia.eTextTbl.tutorial;
+			memo_temp = (int)fenlavia.eTextTbl.game_mode_live;
 		}
 		else if(memo_mode_no == 1)
 		{
-			memo_temp = (int)fenlavia.eTextTbl.band1;
+			memo_temp = (int)fenlavia.eTextTbl.game_mode_rhythm;
 		}
 		else
 		{
-			memo_temp = (int)fenlavia.eTextTbl.asobi_stage;
+			memo_temp = (int)fenlavia.eTextTbl.game_mode_view;
 		}
 		
 		m_result01.SetGameModeText( fenlavia.TortezaTextTable.GetText( memo_temp ) );
@@ -1877,19 +1877,19 @@ public class TortezaFlowResult : TortezaFlowBase
 		memo_temp = (int)TortezaMenuData.GetSelectParam(5);
 		if(memo_temp == 0)
 		{
-			memo_temp = (int)fenlavia.eTextTbl.easy;
+			memo_temp = (int)fenlavia.eTextTbl.diff_beginner;
 		}
 		else if(memo_temp == 1)
 		{
-			memo_temp = (int)fenlavia.eTextTbl.normal;
+			memo_temp = (int)fenlavia.eTextTbl.diff_normal;
 		}
 		else if(memo_temp == 2)
 		{
-			memo_temp = (int)fenlavia.eTextTbl.hard;
+			memo_temp = (int)fenlavia.eTextTbl.diff_hard;
 		}
 		else
 		{
-			memo_temp = (int)fenlavia.eTextTbl.hyouryou;
+			memo_temp = (int)fenlavia.eTextTbl.diff_pro;
 		}
 		
 		m_result01.SetDiffText( fenlavia.TortezaTextTable.GetText( memo_temp ) );
@@ -2510,9 +2510,9 @@ public class TortezaFlowResult : TortezaFlowBase
 					m_audio_manager.IStop2D(TortezaAudioClipTbl.ePlayer2D.se);
 				}
 				
-				m_dialog_manager.SetDialogType(TortezaDialogFactory.eDt_DialogType.e_Dt_Common);
-				m_dialog_manager.SetButtonType(TortezaDialogFactory.eDt_ButtonType.e_Dt_ButtonOne);
-				m_dialog_manager.SetTitle(TortezaDialogFactory.eDt_TitleTexId.e_Dt_TitleRankUp);
+				m_dialog_manager.SetDialogType((int)TortezaDialogManager.eDialogType.one);
+				m_dialog_manager.SetButtonType((int)TortezaDialogManager.eButtonType.center);
+				m_dialog_manager.SetTitle(TortezaDialogManager.C_TITLE_INFO);
 				m_dialog_manager.SetButtonTex(0, 0);
 				m_dialog_manager.SetTextCanvasParentFalse(true);
 				
@@ -3003,7 +3003,7 @@ public class TortezaFlowResult : TortezaFlowBase
 		}
 		else
 		{
-			if(m_touch_sign != null && m_touch_sign.state == CguiBase.eGuiState.Wait)
+			if(m_touch_sign != null && m_touch_sign.state == eGuiState.non)
 			{
 				m_touch_sign.Open();
 			}
@@ -3391,7 +3391,7 @@ public class TortezaFlowResult : TortezaFlowBase
 		if(!m_result_sister.IsPlayingAe())
 		{
 			// タッチ待ち
-			if(m_touch_sign != null && m_touch_sign.state == CguiBase.eGuiState.Wait)
+			if(m_touch_sign != null && m_touch_sign.state == eGuiState.non)
 			{
 				m_touch_sign.Open();
 			}
@@ -3710,7 +3710,7 @@ public class TortezaFlowResult : TortezaFlowBase
 		if(!m_result_sister.IsPlayingAe())
 		{
 			// タッチ待ち
-			if(m_touch_sign != null && m_touch_sign.state == CguiBase.eGuiState.Wait)
+			if(m_touch_sign != null && m_touch_sign.state == eGuiState.non)
 			{
 				m_touch_sign.Open();
 			}
@@ -4116,9 +4116,9 @@ public class TortezaFlowResult : TortezaFlowBase
 			memo_text = fenlavia.TortezaTextTable.GetText(fenlavia.eTextTbl.friend_state_recive);
 		}
 		
-		m_dialog_manager.SetDialogType(TortezaDialogFactory.eDt_DialogType.e_Dt_Common);
-		m_dialog_manager.SetButtonType(TortezaDialogFactory.eDt_ButtonType.e_Dt_ButtonOne);
-		m_dialog_manager.SetTitle(TortezaDialogFactory.eDt_TitleTexId.e_Dt_TitleAnnounce);
+		m_dialog_manager.SetDialogType((int)TortezaDialogManager.eDialogType.one);
+		m_dialog_manager.SetButtonType((int)TortezaDialogManager.eButtonType.center);
+		m_dialog_manager.SetTitle(TortezaDialogManager.C_TITLE_INFO);
 		m_dialog_manager.SetButtonTex(0, 0);
 		m_dialog_manager.SetTextCanvasParentFalse(true);
 		m_dialog_manager.SetText(memo_text);
@@ -4168,7 +4168,7 @@ public class TortezaFlowResult : TortezaFlowBase
 		case (int)eModelMode.init_move_wait:
 			
 			//ループモーションに変更
-			m_model_manager.SetFaceMat((int)TortezaUISprite.eFaceType.egao1_1);
+			m_model_manager.SetFaceMat((int)TortezaModelManager.eFaceType.egao_01);
 			m_model_manager.MotionPlay(1 , 0);
 			
 			memo_speed = m_model_timer * Time.deltaTime;

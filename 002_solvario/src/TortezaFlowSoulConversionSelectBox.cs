@@ -125,6 +125,13 @@ public class TortezaFlowSoulConversionSelectBox : TortezaFlowBase
         Count = 5,
     };
 
+    // m_next_tbl: 0..5 are the main buttons' flows, 6 the card detail; BtnCnt main buttons are checked for hits
+    private enum eBtnMove
+    {
+        Detail = 6,
+        BtnCnt = MAIN_BUTTON_NUM,
+    };
+
     public TortezaWebViewManager m_web_view;
 
     private bool m_next_subwin = false;

@@ -467,7 +467,7 @@ public class TortezaFlowStrengtheningBaseSelectBox : TortezaFlowBase {
     private int HitCheck() {
         int hit_num = -1;
         // The first main button reporting a hit wins; later ones are not checked.
-        for (int i = 0; i < (int)TortezaMain.eMainBtn.MainBtnMax; i++) {
+        for (int i = 0; i < MAIN_BUTTON_NUM; i++) {
             int hit_check = m_main_btn_scr[i].GetHitNo();
             if (hit_check >= 0) {
                 hit_num = hit_check;

@@ -52,6 +52,12 @@ public class TortezaLiveMovieBtn : MonoBehaviour {
 		special_hastu,//報酬
 		info2,//ビデオの情報
 	}
+	// イベントムービーのテキスト (m_text_tbl の番号)
+	public enum eEventTbl{
+		period = 6,//期間
+		effect,//効果
+		future,//復活
+	}
 	
 	private enum eSprite{
 		title = 0,

@@ -830,8 +830,15 @@ public class TortezaMainMenu : MonoBehaviour
 		Debug.Log( "set sub title:" + m_back_flg );
 	}
 
+	// タイトルの文字 (SetSubTitleNow の font_no。dtFlowManager.GetSubTitle のフロー 14, 11 と同じ番号)
+	public enum eSubTitle
+	{
+		shop = 4,
+		song = 15,
+	}
+
 	// インフォがどんな時でも外部から文字列を設定できる
-	public void SetSubTitleNow( int font_no, bool back_flg )
+	public void SetSubTitleNow( int font_no, bool back_flg = false )
 	{
 		m_board_font_no = font_no;
 		m_back_flg = back_flg;

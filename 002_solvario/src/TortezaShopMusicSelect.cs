@@ -255,7 +255,7 @@ public class TortezaShopMusicSelect : MonoBehaviour {
 	/// </summary>
 	public bool IsClose()
 	{
-		if(m_in_out_gui_base.state == CguiWindowBase.eState.INACTIVE) return true;
+		if(m_in_out_gui_base.state == eGuiState.non) return true;
 		
 		return false;
 	}

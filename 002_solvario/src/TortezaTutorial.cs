@@ -15,6 +15,20 @@ public class TortezaTutorial : MonoBehaviour {
 		fade,
 		arrow2
 	};
+	// 手順番号 (SetTutorialObj の no)。名前の数字はチュートリアルデータの番号、値は 1 からの手順
+	public enum eTutorialId
+	{
+		ID_70010 = 1,
+		ID_70020,
+		ID_70021,
+		ID_70030,
+		ID_70040,
+		ID_70050,
+		ID_70060,
+		ID_70070,
+		ID_70080,
+		ID_70090
+	};
 	//-----------------------------------
 	// pubulic
 	//-----------------------------------

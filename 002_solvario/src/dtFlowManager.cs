@@ -520,11 +520,11 @@ public class dtFlowManager : MonoBehaviour
 			
 			// Restores the saved audio volumes on each entry into this scene, including returns
 			// from a game scene.
-			m_audio_manager.SetVolume(prironor.audio.AUDIO_TYPE.BGM, t_common_option.BgmVol);
-			m_audio_manager.SetVolume(prironor.audio.AUDIO_TYPE.MUSIC01, t_common_option.MusicVol);
+			m_audio_manager.SetVolume(prironor.audio.BelvevexAudioManager.C_BGM_CHANNEL_ID, t_common_option.BgmVol);
+			m_audio_manager.SetVolume(prironor.audio.BelvevexAudioManager.C_MUSIC_CHANNEL_ID, t_common_option.MusicVol);
 			m_audio_manager.Set2DVolumevalue(t_common_option.SeVol);
 			
-			m_audio_manager.SetVolume(prironor.audio.AUDIO_TYPE.VOICE01, t_common_option.VoiceCol);
+			m_audio_manager.SetVolume(prironor.audio.BelvevexAudioManager.C_VOICE_CHANNEL_ID, t_common_option.VoiceCol);
 			
 			CkmPushCtrl tmp_ctrl = CkmPushCtrl.Initialize();
 			// Stored globally so other screens can reach the push-notification component.

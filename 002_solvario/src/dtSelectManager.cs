@@ -590,7 +590,7 @@ public class dtSelectManager : MonoBehaviour
 	private void MotionChange(int no, bool play_flg)
 	{
 		if(play_flg == false){
-			m_model_motion.SetMotion(no);
+			m_model_motion.SetMotion(no, false);
 		}else{
 			m_model_motion.SetMotion(no, true);
 		}
@@ -610,7 +610,7 @@ public class dtSelectManager : MonoBehaviour
 			// runs again.
 			if(m_model_mode == 0){
 				if(m_model_motion.GetMovePosFlg() == false){
-					m_model_motion.SetMotion(HAND_UP_R_01_LOOP_ANIME);
+					m_model_motion.SetMotion(HAND_UP_R_01_LOOP_ANIME, false);
 					m_model_motion.SetTargetRot(180, 0.25f);
 					// The model hit box is computed only after the model stops, since its position
 					// changes during the walk.
@@ -627,7 +627,7 @@ public class dtSelectManager : MonoBehaviour
 		bool play_flg = m_model_motion.GetAnimePlay();
 
 		if(motion == HAND_UP_R_02_ANIME && play_flg == false){
-			m_model_motion.SetMotion(WAIT_ANIME);
+			m_model_motion.SetMotion(WAIT_ANIME, false);
 		}
 
 		if(m_motion_change_timer > 0){
@@ -636,7 +636,7 @@ public class dtSelectManager : MonoBehaviour
 				// On timeout the model returns to WAIT only if it is still in the looping wave;
 				// any other motion is left alone.
 				if(motion == HAND_UP_R_01_LOOP_ANIME){
-					m_model_motion.SetMotion(WAIT_ANIME);
+					m_model_motion.SetMotion(WAIT_ANIME, false);
 				}
 			}
 		}

@@ -19,4 +19,6 @@ public enum eTortezaColorChange
     purple,
     green,
     yellow,
+    eTortezaColor06_Mem06 = yellow, // 6人目の色
+    eTortezaColorIdNum,             // 色の数
 };

@@ -4,6 +4,18 @@ using System.IO;
 
 public class TortezaFlowTitle : TortezaFlowBase
 {
+	// m_mode に入れる値 (TortezaFlowBase.MODE_xxx)
+	private enum eMenuMode{
+		in_anime_wait = MODE_IN_ANIME_WAIT,
+		normal = MODE_CALC,
+	}
+	
+	// m_next_flow_no_tbl の添字 (フロー 2 の表: 10 ログイン済み, 3 新規ユーザー)
+	private enum eMenuCallBack{
+		title_login,
+		title_new_login,
+	}
+
 	private enum eFlowMode{
 		normal,
 		next_flow,

@@ -129,3 +129,9 @@ namespace UnityEngine
 		public static void UnloadAsset(Object assetToUnload) { }
 	}
 }
+
+namespace UnityEngine.SocialPlatforms
+{
+	// only a `using` line names this namespace; a namespace exists in an assembly through a type
+	public interface ILocalUser { }
+}

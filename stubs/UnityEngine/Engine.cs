@@ -229,7 +229,7 @@ namespace UnityEngine
 		{
 			object w = c.m_wait;
 			if (w is WaitForEndOfFrame) return endOfFrame;
-			if (endOfFrame) return false;
+			if (endOfFrame || c.m_waitFrame == Time.frameCount) return false;
 			if (w == null) return true;
 			if (w is WaitForSeconds) return Time.time >= c.m_until;
 			if (w is Coroutine) return ((Coroutine)w).m_done;
@@ -255,6 +255,7 @@ namespace UnityEngine
 				object cur = top.Current;
 				if (cur is IEnumerator && !(cur is CustomYieldInstruction)) { c.m_stack.Push((IEnumerator)cur); continue; }
 				c.m_wait = cur;
+				c.m_waitFrame = Time.frameCount;
 				if (cur is WaitForSeconds) c.m_until = Time.time + ((WaitForSeconds)cur).m_seconds;
 				return;
 			}
@@ -320,6 +321,7 @@ namespace UnityEngine
 		internal string m_methodName;
 		internal object m_wait;
 		internal float m_until;
+		internal int m_waitFrame;
 		internal bool m_done;
 	}
 	public class AsyncOperation : YieldInstruction

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: rendering (renderers, materials, textures, sprites, meshes, cameras) as plain state; nothing is drawn.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.Rendering;
 
 namespace UnityEngine.Rendering
@@ -30,81 +31,35 @@ namespace UnityEngine
 	{
 		internal Dictionary<string, object> m_values = new Dictionary<string, object>();
 		internal T Get<T>(string name, T fallback) { object v; return m_values.TryGetValue(name, out v) && v is T ? (T)v : fallback; }
-
-		public bool isEmpty { get { return m_values.Count == 0; } }
-		public void Clear() { m_values.Clear(); }
-		public void SetFloat(string name, float value) { m_values[name] = value; }
-		public void SetFloat(int nameID, float value) { SetFloat(Shader.PropertyName(nameID), value); }
-		public void SetColor(string name, Color value) { m_values[name] = value; }
-		public void SetColor(int nameID, Color value) { SetColor(Shader.PropertyName(nameID), value); }
-		public void SetVector(string name, Vector4 value) { m_values[name] = value; }
-		public void SetVector(int nameID, Vector4 value) { SetVector(Shader.PropertyName(nameID), value); }
-		public void SetTexture(string name, Texture value) { m_values[name] = value; }
-		public void SetTexture(int nameID, Texture value) { SetTexture(Shader.PropertyName(nameID), value); }
-		public void AddTexture(string name, Texture value) { SetTexture(name, value); }
-		public void AddTexture(int nameID, Texture value) { SetTexture(nameID, value); }
-		public float GetFloat(string name) { return Get(name, 0f); }
-		public Color GetColor(string name) { return Get(name, Color.clear); }
-		public Vector4 GetVector(string name) { return Get(name, new Vector4()); }
-		public Texture GetTexture(string name) { return Get<Texture>(name, null); }
+		public void AddTexture(string name, Texture value) { m_values[name] = value; }
 	}
 
 	public class Material : Object
 	{
 		MaterialPropertyBlock m_props = new MaterialPropertyBlock();
 		Material() { shader = Shader.Find("Standard"); }
-		public Material(Shader shader) { this.shader = shader; name = ""; }
-		public Material(Material source)
-		{
-			shader = source.shader; name = source.name; renderQueue = source.renderQueue;
-			m_props.m_values = new Dictionary<string, object>(source.m_props.m_values);
-		}
+		public Material(Shader shader) { this.shader = shader; }
+		public Material(Material source) { shader = source.shader; name = source.name; m_props.m_values = new Dictionary<string, object>(source.m_props.m_values); }
 
 		public Shader shader { get; set; }
-		public int renderQueue { get; set; } = -1;
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+		public Color color { get { return m_props.Get("_Color", Color.white); } set { m_props.m_values["_Color"] = value; } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
-
-		public bool HasProperty(string name) { return m_props.m_values.ContainsKey(name); }
-		public bool HasProperty(int nameID) { return HasProperty(Shader.PropertyName(nameID)); }
-		public void SetFloat(string name, float value) { m_props.SetFloat(name, value); }
-		public void SetFloat(int nameID, float value) { m_props.SetFloat(nameID, value); }
-		public void SetInt(string name, int value) { m_props.SetFloat(name, value); }
-		public void SetColor(string name, Color value) { m_props.SetColor(name, value); }
-		public void SetColor(int nameID, Color value) { m_props.SetColor(nameID, value); }
-		public void SetVector(string name, Vector4 value) { m_props.SetVector(name, value); }
-		public void SetVector(int nameID, Vector4 value) { m_props.SetVector(nameID, value); }
-		public void SetTexture(string name, Texture value) { m_props.SetTexture(name, value); }
-		public void SetTexture(int nameID, Texture value) { m_props.SetTexture(nameID, value); }
-		public void SetTextureOffset(string name, Vector2 value) { m_props.m_values[name + "_ST.offset"] = value; }
-		public void SetTextureScale(string name, Vector2 value) { m_props.m_values[name + "_ST.scale"] = value; }
-		public float GetFloat(string name) { return m_props.GetFloat(name); }
-		public int GetInt(string name) { return (int)m_props.GetFloat(name); }
-		public Color GetColor(string name) { return m_props.Get(name, Color.white); }
-		public Vector4 GetVector(string name) { return m_props.GetVector(name); }
-		public Texture GetTexture(string name) { return m_props.GetTexture(name); }
-		public Vector2 GetTextureOffset(string name) { return m_props.Get(name + "_ST.offset", Vector2.zero); }
-		public Vector2 GetTextureScale(string name) { return m_props.Get(name + "_ST.scale", Vector2.one); }
-		public void CopyPropertiesFromMaterial(Material mat) { m_props.m_values = new Dictionary<string, object>(mat.m_props.m_values); }
+		public void SetInt(string name, int value) { m_props.m_values[name] = (float)value; }
+		public void SetVector(string name, Vector4 value) { m_props.m_values[name] = value; }
+		public void SetVector(int nameID, Vector4 value) { SetVector(Shader.PropertyName(nameID), value); }
+		public void SetTexture(string name, Texture value) { m_props.m_values[name] = value; }
+		public Texture GetTexture(string name) { return m_props.Get<Texture>(name, null); }
 	}
 
 	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12, BGRA32 = 14 }
-	public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
-	public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
 
 	public class Texture : Object
 	{
 		protected int m_width, m_height;
 		internal IntPtr m_native;
 		protected Texture() { }
-		public virtual int width { get { return m_width; } set { m_width = value; } }
-		public virtual int height { get { return m_height; } set { m_height = value; } }
-		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-		public TextureWrapMode wrapMode { get; set; }
-		public int anisoLevel { get; set; } = 1;
-		public IntPtr GetNativeTexturePtr() { return m_native; }
+		public int width { get { return m_width; } }
+		public int height { get { return m_height; } }
 		public int GetNativeTextureID() { return (int)m_native; }
 	}
 
@@ -113,35 +68,58 @@ namespace UnityEngine
 		Color32[] m_pixels;
 		Texture2D() : this(2, 2) { }
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap, bool linear) : this(width, height, format, mipmap) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
-			m_width = width; m_height = height; this.format = format; mipmapCount = mipmap ? 2 : 1;
+			m_width = width; m_height = height; this.format = format;
 		}
 		public TextureFormat format { get; private set; }
-		public int mipmapCount { get; private set; }
 
 		/// <summary>A texture made by a native plugin: it keeps the size and the native handle.</summary>
 		public static Texture2D CreateExternalTexture(int width, int height, TextureFormat format, bool mipmap, bool linear, IntPtr nativeTex)
 		{
 			return new Texture2D(width, height, format, mipmap) { m_native = nativeTex };
 		}
-		public void UpdateExternalTexture(IntPtr nativeTex) { m_native = nativeTex; }
 
 		Color32[] Pixels { get { if (m_pixels == null || m_pixels.Length != m_width * m_height) m_pixels = new Color32[Math.Max(0, m_width * m_height)]; return m_pixels; } }
-		public Color GetPixel(int x, int y)
-		{
-			x = Math.Max(0, Math.Min(x, m_width - 1)); y = Math.Max(0, Math.Min(y, m_height - 1));
-			return m_width > 0 && m_height > 0 ? (Color)Pixels[y * m_width + x] : Color.clear;
-		}
-		public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < m_width && y < m_height) Pixels[y * m_width + x] = color; }
 		public Color32[] GetPixels32() { return (Color32[])Pixels.Clone(); }
 		public void SetPixels32(Color32[] colors) { if (colors != null) Array.Copy(colors, Pixels, Math.Min(colors.Length, Pixels.Length)); }
-		public Color[] GetPixels() { return Array.ConvertAll(Pixels, c => (Color)c); }
-		public void SetPixels(Color[] colors) { if (colors != null) SetPixels32(Array.ConvertAll(colors, c => (Color32)c)); }
 		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
-		public bool Resize(int width, int height) { m_width = width; m_height = height; return true; }
+		public bool Resize(int width, int height) { m_width = width; m_height = height; m_pixels = null; return true; }
+		/// <summary>Nothing was rendered to read: the pixels stay as they are.</summary>
 		public void ReadPixels(Rect source, int destX, int destY) { }
+
+		/// <summary>The pixels as a PNG file (8-bit RGBA, rows from the top as PNG has them).</summary>
+		public byte[] EncodeToPNG()
+		{
+			var raw = new System.IO.MemoryStream();
+			for (int y = m_height - 1; y >= 0; y--)
+			{
+				raw.WriteByte(0);
+				for (int x = 0; x < m_width; x++) { Color32 c = Pixels[y * m_width + x]; raw.Write(new[] { c.r, c.g, c.b, c.a }, 0, 4); }
+			}
+			var z = new System.IO.MemoryStream();
+			using (var zs = new System.IO.Compression.ZLibStream(z, System.IO.Compression.CompressionLevel.Optimal, true)) raw.WriteTo(zs);
+			var png = new System.IO.MemoryStream();
+			png.Write(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A }, 0, 8);
+			Chunk(png, "IHDR", new byte[] { (byte)(m_width >> 24), (byte)(m_width >> 16), (byte)(m_width >> 8), (byte)m_width,
+				(byte)(m_height >> 24), (byte)(m_height >> 16), (byte)(m_height >> 8), (byte)m_height, 8, 6, 0, 0, 0 });
+			Chunk(png, "IDAT", z.ToArray());
+			Chunk(png, "IEND", new byte[0]);
+			return png.ToArray();
+		}
+		static void Chunk(System.IO.Stream s, string type, byte[] data)
+		{
+			byte[] td = new byte[4 + data.Length];
+			System.Text.Encoding.ASCII.GetBytes(type, 0, 4, td, 0);
+			Array.Copy(data, 0, td, 4, data.Length);
+			uint crc = 0xFFFFFFFF;
+			foreach (byte b in td) { crc ^= b; for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1; }
+			crc = ~crc;
+			s.Write(new[] { (byte)(data.Length >> 24), (byte)(data.Length >> 16), (byte)(data.Length >> 8), (byte)data.Length }, 0, 4);
+			s.Write(td, 0, td.Length);
+			s.Write(new[] { (byte)(crc >> 24), (byte)(crc >> 16), (byte)(crc >> 8), (byte)crc }, 0, 4);
+		}
 
 		/// <summary>Takes the size from a PNG or JPEG header; the pixels are not decoded (nothing is drawn).</summary>
 		public bool LoadImage(byte[] data)
@@ -184,47 +162,43 @@ namespace UnityEngine
 		public RenderTexture(int width, int height, int depth) { m_width = width; m_height = height; this.depth = depth; }
 		public static RenderTexture active { get; set; }
 		public int depth { get; set; }
+		/// <summary>Made when first rendered into, as in Unity.</summary>
 		public bool IsCreated() { return m_created; }
-		bool m_created;
-		public bool Create() { m_created = true; return true; }
-		public void Release() { m_created = false; }
+		internal bool m_created;
 	}
 
 	public class Sprite : Object
 	{
-		Sprite() { }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create(texture, rect, pivot, 100f); }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
+		// a placeholder (Resources.Load) has a blank texture of its own
+		Sprite() : this(new Texture2D(2, 2), new Rect(0f, 0f, 2f, 2f), new Vector2(0.5f, 0.5f), 100f) { }
+		Sprite(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
 		{
-			return new Sprite { texture = texture, rect = rect, pivot = Vector2.Scale(pivot, rect.size), pixelsPerUnit = pixelsPerUnit };
+			this.texture = texture; this.rect = rect; this.pivot = Vector2.Scale(pivot, rect.size); this.pixelsPerUnit = pixelsPerUnit;
 		}
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create(texture, rect, pivot, 100f); }
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) { return new Sprite(texture, rect, pivot, pixelsPerUnit); }
 		public Texture2D texture { get; private set; }
 		public Rect rect { get; private set; }
-		public Rect textureRect { get { return rect; } }
 		/// <summary>In pixels from the rect's bottom-left corner, as Unity gives it.</summary>
 		public Vector2 pivot { get; private set; }
-		public float pixelsPerUnit { get; private set; } = 100f;
+		public float pixelsPerUnit { get; private set; }
 	}
 
 	public class Mesh : Object
 	{
 		public Mesh() { }
 		public Vector3[] vertices { get; set; } = new Vector3[0];
-		public Vector3[] normals { get; set; } = new Vector3[0];
 		public Vector2[] uv { get; set; } = new Vector2[0];
-		public Vector2[] uv2 { get; set; } = new Vector2[0];
 		public Color[] colors { get; set; } = new Color[0];
 		public Color32[] colors32 { get { return Array.ConvertAll(colors, c => (Color32)c); } set { colors = Array.ConvertAll(value, c => (Color)c); } }
 		public int[] triangles { get; set; } = new int[0];
 		public int vertexCount { get { return vertices.Length; } }
-		public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; uv2 = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
+		public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
 		public void RecalculateBounds() { }
 		public void RecalculateNormals() { }
-		public void MarkDynamic() { }
 		internal Mesh Copy()
 		{
-			return new Mesh { name = name, vertices = (Vector3[])vertices.Clone(), normals = (Vector3[])normals.Clone(), uv = (Vector2[])uv.Clone(),
-				uv2 = (Vector2[])uv2.Clone(), colors = (Color[])colors.Clone(), triangles = (int[])triangles.Clone() };
+			return new Mesh { name = name, vertices = (Vector3[])vertices.Clone(), uv = (Vector2[])uv.Clone(), colors = (Color[])colors.Clone(), triangles = (int[])triangles.Clone() };
 		}
 	}
 
@@ -250,14 +224,10 @@ namespace UnityEngine
 		static readonly Shader s_defaultShader = Shader.Find("Standard");
 		Material[] m_materials = new Material[0];
 		bool[] m_instanced = new bool[0];
-		MaterialPropertyBlock m_block;
 		public bool enabled { get; set; } = true;
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
-		public int sortingOrder { get; set; }
-		public string sortingLayerName { get; set; } = "Default";
-		public int sortingLayerID { get; set; }
 		public bool receiveShadows { get; set; } = true;
 		public ShadowCastingMode shadowCastingMode { get; set; } = ShadowCastingMode.On;
+		public bool castShadows { get { return shadowCastingMode != ShadowCastingMode.Off; } set { shadowCastingMode = value ? ShadowCastingMode.On : ShadowCastingMode.Off; } }
 
 		public Material sharedMaterial
 		{
@@ -267,7 +237,7 @@ namespace UnityEngine
 		public Material[] sharedMaterials
 		{
 			get { return (Material[])m_materials.Clone(); }
-			set { m_materials = (Material[])value.Clone(); m_instanced = new bool[m_materials.Length]; }
+			set { m_materials = value != null ? (Material[])value.Clone() : new Material[0]; m_instanced = new bool[m_materials.Length]; }
 		}
 		/// <summary>As in Unity: this renderer's own copy of its first material, made on first use.</summary>
 		public Material material
@@ -291,21 +261,10 @@ namespace UnityEngine
 			return m_materials[i];
 		}
 		internal virtual Shader DefaultShader { get { return s_defaultShader; } }
-
-		public void SetPropertyBlock(MaterialPropertyBlock properties) { m_block = properties == null ? null : new MaterialPropertyBlock { m_values = new Dictionary<string, object>(properties.m_values) }; }
-		public void GetPropertyBlock(MaterialPropertyBlock dest)
-		{
-			dest.m_values = m_block == null ? new Dictionary<string, object>() : new Dictionary<string, object>(m_block.m_values);
-		}
 	}
 
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer
-	{
-		public Mesh sharedMesh { get; set; }
-		public Transform rootBone { get; set; }
-		public Transform[] bones { get; set; } = new Transform[0];
-	}
+	public class SkinnedMeshRenderer : Renderer { }
 
 	public sealed class SpriteRenderer : Renderer
 	{
@@ -315,11 +274,7 @@ namespace UnityEngine
 		internal override Shader DefaultShader { get { return s_spriteShader; } }
 		public Sprite sprite { get; set; }
 		public Color color { get; set; } = Color.white;
-		public bool flipX { get; set; }
-		public bool flipY { get; set; }
 	}
-
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
 	/// <summary>
 	/// A camera's projection, for real: it looks down its transform's forward axis (scale is ignored, as in
@@ -342,11 +297,7 @@ namespace UnityEngine
 		public float orthographicSize { get; set; } = 5f;
 		public float fieldOfView { get; set; } = 60f;
 		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
 		public float depth { get; set; }
-		public int cullingMask { get; set; } = -1;
-		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-		public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
 		public RenderTexture targetTexture { get; set; }
 		/// <summary>The viewport rect, 0..1 of the screen.</summary>
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
@@ -358,15 +309,20 @@ namespace UnityEngine
 				return new Rect(rect.x * w, rect.y * h, rect.width * w, rect.height * h);
 			}
 		}
-		public int pixelWidth { get { return (int)pixelRect.width; } }
-		public int pixelHeight { get { return (int)pixelRect.height; } }
 		public float aspect
 		{
 			get { Rect r = pixelRect; return m_aspect > 0f ? m_aspect : r.height > 0f ? r.width / r.height : 1f; }
 			set { m_aspect = value; }
 		}
-		public void ResetAspect() { m_aspect = -1f; }
-		public void Render() { }
+		/// <summary>Nothing is drawn; the scripts on the camera's object get OnPreRender and OnPostRender, as in Unity.</summary>
+		public void Render()
+		{
+			if (targetTexture != null) targetTexture.m_created = true;
+			foreach (MonoBehaviour b in GetComponents<MonoBehaviour>()) if (b.isActiveAndEnabled) Messages.Call(b, "OnPreRender");
+			foreach (MonoBehaviour b in GetComponents<MonoBehaviour>()) if (b.isActiveAndEnabled) Messages.Call(b, "OnPostRender");
+		}
+		/// <summary>For the frame loop: every enabled camera of an active object renders, by depth.</summary>
+		internal static void RenderAll() { foreach (Camera c in allCameras.OrderBy(c => c.depth)) c.Render(); }
 
 		// camera space: x right, y up, z the distance ahead of the camera
 		Vector3 ViewportToLocal(Vector3 v)
@@ -376,11 +332,11 @@ namespace UnityEngine
 		}
 		Vector3 LocalToWorld(Vector3 p) { return transform.position + transform.rotation * p; }
 
-		public Vector3 ScreenToViewportPoint(Vector3 p) { Rect r = pixelRect; return new Vector3((p.x - r.x) / r.width, (p.y - r.y) / r.height, p.z); }
-		public Vector3 ViewportToScreenPoint(Vector3 v) { Rect r = pixelRect; return new Vector3(r.x + v.x * r.width, r.y + v.y * r.height, v.z); }
-		public Vector3 ViewportToWorldPoint(Vector3 v) { return LocalToWorld(ViewportToLocal(v)); }
+		Vector3 ScreenToViewportPoint(Vector3 p) { Rect r = pixelRect; return new Vector3((p.x - r.x) / r.width, (p.y - r.y) / r.height, p.z); }
+		Vector3 ViewportToScreenPoint(Vector3 v) { Rect r = pixelRect; return new Vector3(r.x + v.x * r.width, r.y + v.y * r.height, v.z); }
+		Vector3 ViewportToWorldPoint(Vector3 v) { return LocalToWorld(ViewportToLocal(v)); }
 		public Vector3 ScreenToWorldPoint(Vector3 p) { return ViewportToWorldPoint(ScreenToViewportPoint(p)); }
-		public Vector3 WorldToViewportPoint(Vector3 w)
+		Vector3 WorldToViewportPoint(Vector3 w)
 		{
 			Vector3 p = Quaternion.Inverse(transform.rotation) * (w - transform.position);
 			float half = orthographic ? orthographicSize : (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * p.z;
@@ -388,7 +344,7 @@ namespace UnityEngine
 		}
 		public Vector3 WorldToScreenPoint(Vector3 w) { return ViewportToScreenPoint(WorldToViewportPoint(w)); }
 		/// <summary>From the near clip plane: along forward for an orthographic camera, away from the eye for a perspective one.</summary>
-		public Ray ViewportPointToRay(Vector3 v)
+		Ray ViewportPointToRay(Vector3 v)
 		{
 			Vector3 origin = ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane));
 			return new Ray(origin, orthographic ? transform.forward : origin - transform.position);
@@ -398,34 +354,9 @@ namespace UnityEngine
 
 	public sealed class ParticleSystem : Component
 	{
-		bool m_playing;
-		public bool isPlaying { get { return m_playing; } }
-		public bool isStopped { get { return !m_playing; } }
-		public bool loop { get; set; } = true;
 		public float emissionRate { get; set; } = 10f;
+		public bool enableEmission { get; set; } = true;
 		public Color startColor { get; set; } = Color.white;
-		public float startSize { get; set; } = 1f;
-		public float startSpeed { get; set; } = 5f;
-		public float startLifetime { get; set; } = 5f;
-		public float playbackSpeed { get; set; } = 1f;
-		public int particleCount { get { return 0; } }
-		public void Play() { Play(true); }
-		public void Play(bool withChildren) { m_playing = true; if (withChildren) foreach (ParticleSystem p in Children()) p.m_playing = true; }
-		public void Stop() { Stop(true); }
-		public void Stop(bool withChildren) { m_playing = false; if (withChildren) foreach (ParticleSystem p in Children()) p.m_playing = false; }
-		public void Pause() { m_playing = false; }
 		public void Clear() { }
-		public void Emit(int count) { }
-		ParticleSystem[] Children() { return GetComponentsInChildren<ParticleSystem>(true); }
-	}
-
-	/// <summary>Editor drawing aids: nothing is drawn.</summary>
-	public static class Gizmos
-	{
-		public static Color color { get; set; } = Color.white;
-		public static void DrawLine(Vector3 from, Vector3 to) { }
-		public static void DrawRay(Ray r) { }
-		public static void DrawRay(Vector3 from, Vector3 direction) { }
-		public static void DrawWireCube(Vector3 center, Vector3 size) { }
 	}
 }

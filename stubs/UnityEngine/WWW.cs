@@ -25,6 +25,7 @@ namespace UnityEngine
 		long m_received, m_length = -1;
 		byte[] m_bytes;
 		string m_error;
+		AssetBundle m_assetBundle;
 		Dictionary<string, string> m_responseHeaders = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
 		public WWW(string url) : this(url, (byte[])null, null) { }
@@ -53,6 +54,25 @@ namespace UnityEngine
 				using (StreamReader reader = new StreamReader(new MemoryStream(bytes), Encoding.UTF8, true)) {
 					return reader.ReadToEnd();
 				}
+			}
+		}
+
+		/// <summary>The bundle the bytes make, made once (see AssetBundle.LoadFromMemory).</summary>
+		public AssetBundle assetBundle
+		{
+			get {
+				if ((object)m_assetBundle == null && m_done) m_assetBundle = AssetBundle.LoadFromMemory(bytes);
+				return m_assetBundle;
+			}
+		}
+
+		/// <summary>A new texture of the image's size each time; 8x8 when the bytes are no PNG or JPEG, as in Unity.</summary>
+		public Texture2D texture
+		{
+			get {
+				Texture2D t = new Texture2D(2, 2);
+				if (!t.LoadImage(bytes)) t.Resize(8, 8);
+				return t;
 			}
 		}
 

@@ -2106,7 +2106,7 @@ namespace solvario
 
 				// Full-combo card skill conditions count consecutive good hits. Any combo break in
 				// OnComboMiss zeroes them, even on active skills.
-				if (skill.ConditionType == eSkillCondition.FULL_COMBO)
+				if (skill.ConditionType == eSkillCondition.COMBO)
 				{
 					skill.ConditionCount ++;
 				}
@@ -2144,7 +2144,7 @@ namespace solvario
 					continue;
 				}
 
-				if (skill.ConditionType == eSkillCondition.FULL_COMBO)
+				if (skill.ConditionType == eSkillCondition.COMBO)
 				{
 					skill.ConditionCount = 0;
 				}
@@ -3016,7 +3016,7 @@ namespace solvario
 					if (!skill.Active)
 						continue;
 
-					if (skill.Target == eSkillTarget.DECK_ALL)
+					if (skill.Target == eSkillTarget.ALL_CARDS)
 					{
 						LeaderSkillApplyOnCard(skill, card);
 					}
@@ -3198,7 +3198,7 @@ namespace solvario
 						CsyCard card = m_deck.Card[i];
 						if (card != null)
 						{
-							if (card.Attribute != (CsyStructs.Attribute)condition.Value)
+							if (card.Attribute != (eSolvarioAttribute)condition.Value)
 							{
 								condition.Cleared = false;
 							}
@@ -3310,7 +3310,7 @@ namespace solvario
 						CsyCard card = m_deck.Card[i];
 						if (card != null)
 						{
-							if (card.Attribute != (CsyStructs.Attribute)condition.Value)
+							if (card.Attribute != (eSolvarioAttribute)condition.Value)
 							{
 								return false;
 							}

@@ -82,9 +82,9 @@ public class CsyNoteSprite : MonoBehaviour {
 			}
 		}
 		if(m_spriteCallEnd != null) {
-			// The end call marker appears only for TAP and RANGE notes with a non-zero end call
+			// The end call marker appears only for SIMPLE and RANGE notes with a non-zero end call
 			// ID.
-			if(note.NoteDataEnd.CallId != 0 && ((note.NoteType.SuperType == CsyNoteType.eSuperType.TAP) || (note.NoteType.SuperType == CsyNoteType.eSuperType.RANGE))) {
+			if(note.NoteDataEnd.CallId != 0 && ((note.NoteType.SuperType == CsyNoteType.eSuperType.SIMPLE) || (note.NoteType.SuperType == CsyNoteType.eSuperType.RANGE))) {
 				m_spriteCallEnd.gameObject.SetActive(true);
 			} else {
 				m_spriteCallEnd.gameObject.SetActive(false);

@@ -599,9 +599,9 @@ public class CsyTutorialController : BelvevexStateManager {
             // チュートリアル・ステートが終了した時点でのデバッグ
             Debug.Log( "DONE" );
 
-			// TAP freezes the game, waits for the pad, and OnPadDown then advances. AUTO advances
+			// TOUCH freezes the game, waits for the pad, and OnPadDown then advances. AUTO advances
 			// right away. Any other value just marks the state done.
-			if( TutorialData.AdvMethod == eAdvMethod.TAP ) {
+			if( TutorialData.AdvMethod == eAdvMethod.TOUCH ) {
 				// HINT : ポーズしパッドを有効にしてクリックで次へ
 				m_controller.SetGameTutPause( true );
 				m_controller.m_pad.gameObject.SetActive( true );

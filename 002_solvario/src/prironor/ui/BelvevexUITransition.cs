@@ -32,9 +32,6 @@ namespace prironor.ui {
 		protected Vector3				m_vecTo			= Vector3.one;
 		[SerializeField]
 		protected int					m_spriteIndex;
-		/// <summary>
-		/// Empty plays the Animation's default clip.
-		/// </summary>
 		[SerializeField]
 		protected string				m_animationName;
 
@@ -98,11 +95,7 @@ namespace prironor.ui {
 				if( m_object != null ) {
 					Animation anim	= m_object.GetComponent<Animation>();
 					if( anim != null ) {
-						if( string.IsNullOrEmpty(m_animationName) ) {
-							anim.Play();
-						} else {
-							anim.Play(m_animationName);
-						}
+						anim.Play(m_animationName);
 					}
 				}
 				break;

@@ -133,7 +133,7 @@ namespace solvario.gui
 			// ダイアログの初期化
 			if (m_dialog == null)
 			{
-				CsyGameControllerBase.Instance.GetGUIGameBase().GetGUIDialog();
+				m_dialog = CsyGameControllerBase.Instance.GetGUIGameBase().GetGUIDialog();
 			} 
 		}
 

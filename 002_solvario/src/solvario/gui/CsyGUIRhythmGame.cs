@@ -78,10 +78,10 @@ public class CsyGUIRhythmGame : CsyGUIGameBase {
 		SetToggleDirection(gameSettings.NoteDirection);
 		Vector3 v = Vector3.zero;
 		Vector3 s = Vector3.one;
-		// UP puts the note, colour and effect roots at negative X; the other direction mirrors the
+		// LEFT puts the note, colour and effect roots at negative X; the other direction mirrors the
 		// lane and moves them to positive X. Abs keeps the result the same no matter how often it
 		// is applied.
-		if(gameSettings.NoteDirection == CsyGameSettings.eNoteDirection.UP) {
+		if(gameSettings.NoteDirection == CsyGameSettings.eNoteDirection.LEFT) {
 			m_spriteLane.localScale = Vector3.one;
 			v = m_rootNote.transform.localPosition;
 			float x = -Mathf.Abs(v.x);
@@ -138,7 +138,7 @@ public class CsyGUIRhythmGame : CsyGUIGameBase {
 		}
 	}
 	public void SetToggleDirection(CsyGameSettings.eNoteDirection direction) {
-		if(direction == CsyGameSettings.eNoteDirection.UP) {
+		if(direction == CsyGameSettings.eNoteDirection.LEFT) {
 			m_toggleDirection.SetToggleState(eUIToggleState.ON);
 		} else {
 			m_toggleDirection.SetToggleState(eUIToggleState.OFF);

@@ -370,7 +370,7 @@ namespace solvario.live
 			}
 			
 			// In auto play nothing presses the pad, so a normal note is released at once.
-			if ( m_gameSettings.AutoPlay && note.NoteType.SuperType == CsyNoteType.eSuperType.NORMAL )
+			if ( m_gameSettings.AutoPlay && note.NoteType.SuperType == CsyNoteType.eSuperType.SIMPLE )
 			{
 				m_penlightModule.Command( BelvevexGUIPenlight.eCommand.RELEASE, BelvevexPenlightModule.ePenlightGroup.ALL, false );
 			}

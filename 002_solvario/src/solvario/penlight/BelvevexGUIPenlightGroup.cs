@@ -91,6 +91,24 @@ public class BelvevexGUIPenlightGroup : MonoBehaviour
 	}
 
 	/// <summary>
+	/// コマンドのアニメを読み込む.
+	/// </summary>
+	/// <param name="command">コマンド.</param>
+	public void LoadCommandResource( BelvevexGUIPenlight.eCommand command )
+	{
+		for( int i = 0; i < m_penlight.Count; ++i ) {
+			m_penlight[ i ].LoadCommandResource( command );
+		}
+	}
+
+	public void LoadCommandResource( int commandId )
+	{
+		for( int i = 0; i < m_penlight.Count; ++i ) {
+			m_penlight[ i ].LoadCommandResource( commandId );
+		}
+	}
+
+	/// <summary>
 	/// 表示切替.
 	/// </summary>
 	/// <param name="visible">表示する.</param>
@@ -109,6 +127,29 @@ public class BelvevexGUIPenlightGroup : MonoBehaviour
 	{
 		for( int i = 0; i < m_penlight.Count; ++i ) {
 			m_penlight[ i ].SetColor( color );
+		}
+	}
+
+	/// <summary>
+	/// 色をリストからランダムに選んで変更.
+	/// </summary>
+	/// <param name="colors">色のリスト.</param>
+	public void SetColorRandom( IList<Color> colors )
+	{
+		// Each penlight draws its own colour, so members of one group may differ.
+		for( int i = 0; i < m_penlight.Count; ++i ) {
+			m_penlight[ i ].SetColor( colors[ BelvevexRandom.Int( 0, colors.Count - 1 ) ] );
+		}
+	}
+
+	/// <summary>
+	/// 透明度設定.
+	/// </summary>
+	/// <param name="alpha">アルファ値.</param>
+	public void SetAlpha( float alpha )
+	{
+		for( int i = 0; i < m_penlight.Count; ++i ) {
+			m_penlight[ i ].SetAlpha( alpha );
 		}
 	}
 
