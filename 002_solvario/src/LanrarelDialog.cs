@@ -7,6 +7,13 @@ using prironor.ae;
 /// ダイアログ制御
 /// </summary>
 public class LanrarelDialog : MonoBehaviour {
+    // 押されたボタン (PushNum)
+    public enum eSelect
+    {
+        YES = 0,
+        NO = 1,
+    }
+
     public CguiBase m_dialog_in_out;                    // ダイアログの開閉
     public CguiBase m_dialog_board;                     // ダイアログボード
     public CguiBtnBase[] m_btn_base_tbl;                // ボタンベーステーブル

@@ -252,7 +252,7 @@ public class LanrarelFlowExitPlayerInfo : TortezaFlowBase
         this.m_place_list = new string[47];
         for (i = 0; i < this.m_place_list.Length; ++i)
         {
-            this.m_place_list[i] = fenlavia.TortezaTextTable.GetText(fenlavia.eTextTbl.todofuken1 + i);
+            this.m_place_list[i] = fenlavia.TortezaTextTable.GetText(fenlavia.eTextTbl.ken01 + i);
         }
         this.m_dialog_isopen = false;
         {
@@ -918,7 +918,7 @@ public class LanrarelFlowExitPlayerInfo : TortezaFlowBase
                     next = true;
                 }
             }
-            else if(i == (int)shn.TortezaSubMenu.ButtonNo.BACK)
+            else if(i == TortezaFlowConst.FLOW_BACK)
             {
                 // BACK closes the open sub-view without sending anything. Edits made in it are
                 // thrown away, because TopInit redraws from the m_player_* values.
@@ -1214,7 +1214,7 @@ public class LanrarelFlowExitPlayerInfo : TortezaFlowBase
     private int HitCheck()
     {
         int hit_no = -1;
-        for(int i = 0; i < (int)shn.TortezaSubMenu.ButtonNo.MAX; ++i)
+        for(int i = 0; i < MAIN_BUTTON_NUM; ++i)
         {
             int check = this.m_main_btn_scr[i].GetHitNo();
             if (check >= 0)

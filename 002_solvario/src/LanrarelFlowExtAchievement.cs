@@ -499,7 +499,7 @@ public class LanrarelFlowExtAchievement : TortezaFlowBase {
 					m_next_flow_no = m_next_tbl [hit_no];
 					out_f = true;
 				}
-			} else if (hit_no == (int)eGuiHitNo.HIT_GUI_BACK) {
+			} else if (hit_no == TortezaFlowConst.FLOW_BACK) {
 				// In the list view, back only returns to the top view of this screen. The click is
 				// cleared so a pending row press is not acted on.
 				if (m_now_flow == eFlow.Main) {
@@ -557,7 +557,7 @@ public class LanrarelFlowExtAchievement : TortezaFlowBase {
 	private int HitCheck()
 	{
 		int hit_no = -1;
-		for (int i = 0; i < (int)(eGuiHitNo.HIT_GUI_MAX); i++) {
+		for (int i = 0; i < MAIN_BUTTON_NUM; i++) {
 			int tmp_hit_no = m_main_btn_scr [i].GetHitNo ();
 			if (tmp_hit_no >= 0) {
 				hit_no = tmp_hit_no;

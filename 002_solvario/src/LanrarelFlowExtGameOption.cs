@@ -458,7 +458,7 @@ public class LanrarelFlowExtGameOption : TortezaFlowBase {
 	protected override void OutAnimeWaitCalc()
 	{
 		if( m_in_out != null ) {
-			if( m_in_out.state == CguiBase.eState.OPEN ) {
+			if( m_in_out.state == eGuiState.non ) {
 				// カスタム画面に行く場合.
 				if( m_next_flow_no == m_next_tbl[ 6 ] ) {
 					TortezaMenuData.SetDetailPrevMode( TortezaMenuData.eDetailPrev.GameOption );

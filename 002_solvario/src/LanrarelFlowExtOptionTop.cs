@@ -136,7 +136,7 @@ public class LanrarelFlowExtOptionTop : TortezaFlowBase
 		if( m_in_out != null )
 		{
 			// Waits for the close animation to finish; without m_in_out it moves on at once.
-			if( m_in_out.state == CguiBase.eSTATE.OUT_END )
+			if( m_in_out.state == eGuiState.non )
 			{
 				m_mode = 7;
 			}

@@ -332,13 +332,13 @@ public class LanrarelFlowFirstPlayerInfo : TortezaFlowBase {
 
 
 
-		// Holds 47 names taken in enum order starting at place_hokkaido. PlaceInputInit and the
+		// Holds 47 names taken in enum order starting at ken01. PlaceInputInit and the
 		// place scroll code also hardcode 47, so all of these must change together.
 		m_place_list = new string[47];
 
 		for(int i=0;i<m_place_list.Length;++i)
 		{
-			m_place_list[i] = fenlavia.TortezaTextTable.GetText((fenlavia.eTextTbl)(fenlavia.eTextTbl.place_hokkaido + i));
+			m_place_list[i] = fenlavia.TortezaTextTable.GetText((fenlavia.eTextTbl)(fenlavia.eTextTbl.ken01 + i));
 		}
 
 

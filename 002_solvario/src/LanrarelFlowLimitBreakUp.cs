@@ -255,7 +255,7 @@ public class LanrarelFlowLimitBreakUp : TortezaFlowBase
 
             // The movie starts only after the card sprites are loaded. Until then this step
             // repeats every frame.
-            m_mode = (int)talvanex.GameProcessYT.eSceneMode.InAnimateWait;
+            m_mode = MODE_IN_ANIME_WAIT;
 
             m_back_obj.SetActive(true);
 
@@ -385,7 +385,7 @@ public class LanrarelFlowLimitBreakUp : TortezaFlowBase
                 m_fade.Close();
                 m_in_out.Close();
 
-                m_mode = (int)talvanex.GameProcessYT.eSceneMode.OutAnimateWait;
+                m_mode = MODE_OUT_ANIME_WAIT;
             }
         }
     }
@@ -394,9 +394,9 @@ public class LanrarelFlowLimitBreakUp : TortezaFlowBase
     {
         if (m_in_out != null && m_main != null)
         {
-            if (m_in_out.state == eState.CLOSE)
+            if (m_in_out.state == eGuiState.non)
             {
-                m_mode = (int)talvanex.GameProcessYT.eSceneMode.AllEnd;
+                m_mode = MODE_OUT_ANIME_END;
 
                 // Either the basic BGM or a downloaded clip is restored on the GameBGM channel
                 // before the flow ends.
@@ -415,7 +415,7 @@ public class LanrarelFlowLimitBreakUp : TortezaFlowBase
         }
         else
         {
-            m_mode = (int)talvanex.GameProcessYT.eSceneMode.AllEnd;
+            m_mode = MODE_OUT_ANIME_END;
         }
     }
     

@@ -178,7 +178,7 @@ public class LanrarelFlowLimitBreakView : TortezaFlowBase
                 m_main.Open();
             }
 
-            m_mode = (int)talvanex.GameProcessYT.eSceneMode.InAnimateWait;
+            m_mode = MODE_IN_ANIME_WAIT;
         }
     }
 
@@ -235,7 +235,7 @@ public class LanrarelFlowLimitBreakView : TortezaFlowBase
 
                 m_in_out.Close();
 
-                m_mode = (int)talvanex.GameProcessYT.eSceneMode.OutAnimateWait;
+                m_mode = MODE_OUT_ANIME_WAIT;
             }
         }
     }
@@ -244,14 +244,14 @@ public class LanrarelFlowLimitBreakView : TortezaFlowBase
     {
         if (m_in_out != null && m_main != null)
         {
-            if (m_in_out.state == eState.CLOSE)
+            if (m_in_out.state == eGuiState.non)
             {
-                m_mode = (int)talvanex.GameProcessYT.eSceneMode.AllEnd;
+                m_mode = MODE_OUT_ANIME_END;
             }
         }
         else
         {
-            m_mode = (int)talvanex.GameProcessYT.eSceneMode.AllEnd;
+            m_mode = MODE_OUT_ANIME_END;
         }
     }
     

@@ -498,7 +498,7 @@ public class LanrarelFlowSkillLvup : TortezaFlowBase
 	{
 		if( m_in_out != null && m_main != null)
 		{
-			if( m_in_out.state == CguiBase.eState.NONE)
+			if( m_in_out.state == eGuiState.non)
 			{
 				m_mode = 7;
 				

@@ -493,7 +493,7 @@ public class LanrarelFlowSkillView : TortezaFlowBase
 	{
 		if( m_in_out != null && m_main != null)
 		{
-			if( m_in_out.state == CguiBase.eState.NONE)
+			if( m_in_out.state == eGuiState.non)
 			{
 				m_mode = 7;
 			}

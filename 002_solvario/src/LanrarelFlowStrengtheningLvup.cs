@@ -220,7 +220,7 @@ public class LanrarelFlowStrengtheningLvup : TortezaFlowBase
 		m_next_exp = TortezaMenuData.GetNextExpCardId(m_card_data.CardID, m_card_data.Lv - m_up_level);
 		for (int l = 0; l < m_text_object.Length; l++)
 		{
-			m_text_object[l].SetCanvasParentFalse();
+			m_text_object[l].SetCanvasParentFalse(true);
 			m_text_object[l].CreateText();
 			m_text_object[l].m_ofs_pos += new Vector3(0f, 0f, -10f);
 		}
@@ -436,7 +436,7 @@ public class LanrarelFlowStrengtheningLvup : TortezaFlowBase
 	{
 		if (m_in_out != null && m_main != null)
 		{
-			if (m_in_out.state == eState.Close)
+			if (m_in_out.state == eGuiState.non)
 			{
 				m_mode = 7;
 				// Returning restores the menu BGM on channel 4, which Init stopped. A downloaded

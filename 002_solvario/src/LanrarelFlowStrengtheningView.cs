@@ -405,7 +405,7 @@ public class LanrarelFlowStrengtheningView : TortezaFlowBase
 		{
 			// The next mode is entered only after the in/out panel reports it has closed. Without
 			// the panels, it is entered at once.
-			if( m_in_out.state == CguiBase.eState.CLOSE )
+			if( m_in_out.state == eGuiState.non )
 			{
 				m_mode = 7;
 			}

@@ -146,7 +146,7 @@ public class LanrarelFlowSupportTop : TortezaFlowBase
 	/// アウトアニメ待ち時処理計算
 	protected override void OutAnimeWaitCalc(){
 		if( m_in_out != null ){
-			if( m_in_out.state == CguiBase.eState.NONE ){
+			if( m_in_out.state == eGuiState.non ){
 				m_mode = 7;
 			}
 		}

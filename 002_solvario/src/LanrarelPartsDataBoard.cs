@@ -310,7 +310,7 @@ public class LanrarelPartsDataBoard : MonoBehaviour {
 	/// </summary>
 	/// <returns><c>true</c> if this instance is close; otherwise, <c>false</c>.</returns>
 	public bool IsClose() {
-		if (m_gui_base.state == eGuiState.none || m_gui_base.state == eGuiState.close) {
+		if (m_gui_base.state == eGuiState.non || m_gui_base.state == eGuiState.close) {
 			return true;
 		}
 		return false;

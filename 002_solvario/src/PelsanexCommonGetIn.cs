@@ -258,7 +258,7 @@ const int 	C_NO_NUM=6;
   public bool IsClose()
   {
     // closeアニメーション終了判定
-    if( m_in_out.state == CguiBase.stateType.OPEN )
+    if( m_in_out.state == eGuiState.non )
       return false;
     return true;
   }

@@ -68,6 +68,12 @@ public class PelsanexEventTopBase : TortezaFlowBase
   protected bool m_eventtble_non;
   protected bool m_eventEnd;
 
+  //タイトルのスプライト番号 (the mission title blinks)
+  public enum eYmEventTopTitleId
+  {
+    eMission = 1,
+  };
+
   protected enum eModeNoType
   {
     live_all = 0,

@@ -10,6 +10,13 @@ using Event = qualanex.entity.Event;
 /// shows it. The web button opens that event's all-points page.
 /// </summary>
 public class PelsanexFlowEventAllUserTotalPoint : TortezaFlowBase {
+	// 画面の状態 (TortezaFlowBase.m_mode)
+	private static class eFlowMode {
+		public const int INPUT			= MODE_IN_ANIME_WAIT;
+		public const int INPUT_WAIT		= MODE_IN_ANIME_END;
+		public const int OUT_WIPE_WAIT	= MODE_OUT_ANIME_WAIT;
+		public const int OUT_END		= MODE_OUT_ANIME_END;
+	}
 
     /// <summary>
     /// 13 nines, the largest value the number display is allowed to show.

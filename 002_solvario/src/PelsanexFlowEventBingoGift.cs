@@ -1422,7 +1422,7 @@ public class PelsanexFlowEventBingoGift : PelsanexEventGiftBase
     public override void ModeChangeButtonHit(int no)
     {
         // 次シーン.
-        if ( m_btn_tex == eModeBtnTex.eGift )
+        if ( m_btn_tex == eModeBtnTex.eTotalPoint )
         {
             m_next_flow_no = 169;
             m_out_wait_flg = true;

@@ -926,7 +926,7 @@ public class PelsanexFlowEventBingoMission : TortezaFlowBase
             {
                 m_bingo_sheet_gui[i].SetClear(j, m_sheet_info[_n].cell_info[j].clear);
             }
-            m_bingo_sheet_gui[i].SetSelectIdx(m_sheet_info[_n].selectPos , m_sheet_info[_n].cell_info[_n].clear);
+            m_bingo_sheet_gui[i].SetSelectIdx(m_sheet_info[_n].selectPos , m_sheet_info[_n].cell_info[m_sheet_info[_n].selectPos].clear);
         }
     }
 

@@ -861,7 +861,7 @@ public class PelsanexFlowEventBingoTop : PelsanexEventTopBase
     private void DrawTitleText(int titleNo)
     {
         m_titleTexNo = titleNo;
-        m_spChange_list_tbl.m_sprite_change_list[(int)TortezaSpriteChangeList.eSpChangeType.Title].SetSprite(m_titleTexNo);
+        m_spChange_list_tbl.m_sprite_change_list[0].SetSprite(m_titleTexNo);
     }
 
     private void InitSetRewardData()

@@ -321,9 +321,9 @@ public class PelsanexFlowEventGiftRanking : PelsanexEventGiftBase
 		else if(m_connect_stat == eConnectStat.eScrollReset)
 		{
 			m_scroll_obj.SetMaxNum(m_list_data_num);
-			m_scroll_obj.InitScrollSet();
+			m_scroll_obj.InitScrollSet(0);
 			m_aout_scroll_obj.SetDataMaxNum(m_card_list_data_num);
-			m_aout_scroll_obj.InitScrollSet();
+			m_aout_scroll_obj.InitScrollSet(0);
 			m_connect_stat = eConnectStat.eEnd;
 		}
 		else if(m_connect_stat == eConnectStat.eEnd)
@@ -663,10 +663,10 @@ public class PelsanexFlowEventGiftRanking : PelsanexEventGiftBase
 					m_reward_obj_tbl[cnt].SetText(0, text);
 					
 					int rd;
-					rd = BelvevexRandom.Int(0, (int)PelsanexRewardListChangerRewardType.e07_card);
+					rd = BelvevexRandom.Int(0, (int)elreria.PelsanexGachaListManager.eGachaListFrameType.eFrame7Card);
 					
 					//カード表示か文字表示か
-					if(rd == (int)PelsanexRewardListChangerRewardType.e07_card){
+					if(rd == (int)elreria.PelsanexGachaListManager.eGachaListFrameType.eFrame7Card){
 						RewardCardEnable(cnt, true);
 						
                         text =    "カード";
@@ -703,7 +703,7 @@ public class PelsanexFlowEventGiftRanking : PelsanexEventGiftBase
 					m_reward_obj_tbl[cnt].SetText(1, m_reward_data_list[index].totleText);
 
 					iconType = m_reward_data_list[index].iconType;
-					if(iconType == (int)PelsanexRewardListChangerRewardType.e07_card){
+					if(iconType == (int)elreria.PelsanexGachaListManager.eGachaListFrameType.eFrame7Card){
 						Sprite card_sp;
 						if(m_reward_data_list[index].avatar == false){
 							card_sp = m_card_tex_list.GetCardSprite(m_reward_data_list[index].visual);
@@ -745,7 +745,7 @@ public class PelsanexFlowEventGiftRanking : PelsanexEventGiftBase
 				m_reward_obj_tbl[4].SetText(1, m_reward_data_list[i].totleText);
 
 				iconType = m_reward_data_list[i].iconType;
-				if(iconType == (int)PelsanexRewardListChangerRewardType.e07_card){
+				if(iconType == (int)elreria.PelsanexGachaListManager.eGachaListFrameType.eFrame7Card){
 					Sprite card_sp;
 					if(m_reward_data_list[i].avatar == false){
 						card_sp = m_card_tex_list.GetCardSprite(m_reward_data_list[i].visual);
@@ -1147,7 +1147,7 @@ public class PelsanexFlowEventGiftRanking : PelsanexEventGiftBase
 	public override void ModeChangeButtonHit(int no)
 	{
 		//ボタンにより飛び先を変更
-		if(m_btn_tex == eModeBtnTex.eRarePickup){
+		if(m_btn_tex == eModeBtnTex.eTotalPoint){
 			// Flow numbers 169 to 171 are the rare pickup, ranking and bingo screens this button
 			// leads to.
 			m_next_flow_no = 169;

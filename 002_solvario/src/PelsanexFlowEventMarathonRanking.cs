@@ -145,7 +145,7 @@ public class PelsanexFlowEventMarathonRanking : PelsanexRankingGuiBase
 			// Type 2 shows the arrow buttons. The other types keep them hidden, as set just above.
 			if( m_rank_type == 2 ){														// 初回はサーチ時点の遷移するランク数をとる
 				
-				ChangeArrowBtnVisible( true );											// リミット表示を隠す
+				ChangeArrowBtnVisible( true , true );											// リミット表示を隠す
 
 			}
 			else if( m_rank_type == 0 ){												// フレンドの場合は
@@ -175,7 +175,7 @@ public class PelsanexFlowEventMarathonRanking : PelsanexRankingGuiBase
 				// The capture sprite lookup in SetAvatarSprite starts from this same scroll point.
 				m_model_scroll_point = sta_pos;
 			}
-			ChangeCateBtnChange( m_rank_type , ChangeFlickStat.eChangeFlickStat_Stop );			// オープンで押した状態を入れておく
+			ChangeCateBtnChange( m_rank_type , 1 );			// オープンで押した状態を入れておく
 			UpdateTimeDraw();
 			m_connect_stat = eConnectStat.eEnd;
 		}

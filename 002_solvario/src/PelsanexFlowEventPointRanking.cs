@@ -431,7 +431,7 @@ public class PelsanexFlowEventPointRanking : TortezaFlowBase
 		// Scans the first seven main buttons for a hit. The menu touch result then always
 		// overwrites res, so the button scan never changes the value returned.
 		for(int ii = 0; ii < 7; ii++){
-			TortezaMainBtn main_btn_scr = m_main_btn_scr[ii];
+			TortezaButton main_btn_scr = m_main_btn_scr[ii];
 			int hit_no = main_btn_scr.GetHitNo();
 			if(hit_no >= 0){
 				res = hit_no;
@@ -749,7 +749,7 @@ public class PelsanexFlowEventPointRanking : TortezaFlowBase
 			else if	(keta == 4){	set_local_pos.x = -24.0f;	}
 			else if	(keta == 5){	set_local_pos.x = -12.0f;	}
 			set_local_pos.z = -9.0f;
-			m_cate_rank_no.m_move_obj[(int)PelsanexNumTexChanger.eDigId.eD100].transform.localPosition =set_local_pos; 
+			m_cate_rank_no.m_move_obj[0].transform.localPosition =set_local_pos; 
 		}
 	}
 

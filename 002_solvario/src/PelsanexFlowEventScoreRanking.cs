@@ -400,13 +400,13 @@ public class PelsanexFlowEventScoreRanking : PelsanexRankingGuiBase
 		// m_err_type was set when the error dialog opened. Types 0 and 2 go to the event main
 		// flow, and type 1 goes to the event score flow.
 		if(m_err_type == 0){
-			m_next_flow_no = (int)flow.SEQ_ID.EVENT_MAIN;		//イベントメイン
+			m_next_flow_no = TortezaFlowConst.FLOW_HOME;		//イベントメイン
 		}
 		else if(m_err_type == 1){
-			m_next_flow_no = (int)flow.SEQ_ID.EVENT_SCORE;		//イベントスコア
+			m_next_flow_no = TortezaFlowConst.FLOW_LIVE_EVENT_SCORE_RANKING;		//イベントスコア
 		}
 		else if(m_err_type == 2){
-			m_next_flow_no = (int)flow.SEQ_ID.EVENT_MAIN;		//イベントメイン
+			m_next_flow_no = TortezaFlowConst.FLOW_HOME;		//イベントメイン
 		}
 	}
 
@@ -416,10 +416,10 @@ public class PelsanexFlowEventScoreRanking : PelsanexRankingGuiBase
 
 		// A back category of 0 returns to EVENT_SCORE2. Any other value returns to EVENT_SCORE.
 		if(direct == 0){
-			m_next_flow_no = (int)flow.SEQ_ID.EVENT_SCORE2;
+			m_next_flow_no = TortezaFlowConst.FLOW_LIVE_EVENT_SCORE_RANKING_SELECT;
 		}
 		else{
-			m_next_flow_no = (int)flow.SEQ_ID.EVENT_SCORE;
+			m_next_flow_no = TortezaFlowConst.FLOW_LIVE_EVENT_SCORE_RANKING;
 		}
 	}
 

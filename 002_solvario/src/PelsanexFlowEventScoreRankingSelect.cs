@@ -420,7 +420,7 @@ public class PelsanexFlowEventScoreRankingSelect : TortezaFlowBase
 		{
 			// Back-range hits are mapped through m_next_tbl. A hit that leads back to this same
 			// flow is ignored.
-			if (hit_no >= (int)eBtnHit.eBack && hit_no <= (int)eBtnHit.eEnd)
+			if (hit_no >= 0 && hit_no <= 5)
 			{
 				if (m_next_tbl[hit_no] == m_this_flow_no)
 				{
@@ -434,7 +434,7 @@ public class PelsanexFlowEventScoreRankingSelect : TortezaFlowBase
 					// next flow begins covered.
 					out_wait_set = true;
 
-					if (m_next_flow_no == (int)eFlowName.FlowEventHome)
+					if (m_next_flow_no == TortezaFlowConst.FLOW_LIVE)
 					{
 						m_wipe_manager.SetWipeInEnable(true);
 						m_wipe_manager.WipeInPlay();
@@ -444,9 +444,9 @@ public class PelsanexFlowEventScoreRankingSelect : TortezaFlowBase
 				}
 			
 			}
-			else if(hit_no == (int)eBtnHit.eHit)
+			else if(hit_no == TortezaFlowConst.FLOW_BACK)
 			{
-				m_next_flow_no = (int)eFlowName.PelsanexFlowEventScoreRanking;
+				m_next_flow_no = TortezaFlowConst.FLOW_LIVE_EVENT_SCORE_RANKING;
 				
 				out_wait_set = true;
 			}
@@ -456,7 +456,7 @@ public class PelsanexFlowEventScoreRankingSelect : TortezaFlowBase
 
 				out_wait_set = true;
 				
-				if (m_next_flow_no == (int)eFlowName.FlowEventHome)
+				if (m_next_flow_no == TortezaFlowConst.FLOW_LIVE)
 				{
 					m_wipe_manager.SetWipeInEnable(true);
 					m_wipe_manager.WipeInPlay();
@@ -514,7 +514,7 @@ public class PelsanexFlowEventScoreRankingSelect : TortezaFlowBase
 
 		case eModeStatId.eModeStatFixWait02:
 		{
-				m_next_flow_no = (int)eFlowName.FlowEventScoreRankingRankingActivity;
+				m_next_flow_no = TortezaFlowConst.FLOW_LIVE_EVENT_SCORE_RANKING_TOP;
 				m_out_wait_flg = true;
 				TortezaMenuData.ScoreRankingMusicId = m_request_musicItemId;
 		
@@ -811,7 +811,7 @@ public class PelsanexFlowEventScoreRankingSelect : TortezaFlowBase
 		// range is filled.
 		if (m_mode_game_type_num == (int)eGameModeType.eNum - 1)
 		{
-			lvmcList = missionConditionList.FindAll(aa => aa.type == (int)MissionCondition.MissionConditionType.LIVE_DIFFICULTY);
+			lvmcList = missionConditionList.FindAll(aa => aa.type == MissionCondition.TYPE_DIFFICULTY);
 			
 			if (lvmcList != null && lvmcList.Count > 0)
 			{
@@ -871,7 +871,7 @@ public class PelsanexFlowEventScoreRankingSelect : TortezaFlowBase
 
 			lvmcList = null;
 
-			lvmcList = missionConditionList.FindAll(aa => aa.type == (int)MissionCondition.MissionConditionType.LIVE_DIFFICULTY_HAVE);
+			lvmcList = missionConditionList.FindAll(aa => aa.type == MissionCondition.TYPE_DIFFICULTY_OVER);
 
 
 			// ライブ判定
@@ -987,7 +987,7 @@ public class PelsanexFlowEventScoreRankingSelect : TortezaFlowBase
 		{	
 			// どちらも
 			// 難易度制限あり
-			lvmcList = missionConditionList.FindAll(aa => aa.type == (int)MissionCondition.MissionConditionType.LIVE_DIFFICULTY);
+			lvmcList = missionConditionList.FindAll(aa => aa.type == MissionCondition.TYPE_DIFFICULTY);
 			
 			if (lvmcList != null && lvmcList.Count > 0)
 			{
@@ -1015,7 +1015,7 @@ public class PelsanexFlowEventScoreRankingSelect : TortezaFlowBase
 			
 			lvmcList = null;
 
-			lvmcList = missionConditionList.FindAll(aa => aa.type == (int)MissionCondition.MissionConditionType.LIVE_DIFFICULTY_HAVE);
+			lvmcList = missionConditionList.FindAll(aa => aa.type == MissionCondition.TYPE_DIFFICULTY_OVER);
 			
 			
 			// ライブ判定
@@ -1127,11 +1127,11 @@ public class PelsanexFlowEventScoreRankingSelect : TortezaFlowBase
 			return;
 		}
 
-		List<qualanex.entity.MusicItem> musicItemList = eventTarget.musicItemList.FindAll(aa => aa.type == (int)MusicItem.MusicItemType.BONUS);
+		List<qualanex.entity.MusicItem> musicItemList = eventTarget.musicItemList.FindAll(aa => aa.type == MusicItem.TYPE_LIVE);
 
 
-		List <MusicItem> LiveTypeListShort = musicItemList.FindAll(aa => aa.musicType == (int)MusicItem.MusicType.LIVE);
-		List <MusicItem> LiveTypeListLong = musicItemList.FindAll(aa => aa.musicType == (int)MusicItem.MusicType.RHYTHM);
+		List <MusicItem> LiveTypeListShort = musicItemList.FindAll(aa => aa.musicType == MusicItem.MUSIC_TYPE_SHORT);
+		List <MusicItem> LiveTypeListLong = musicItemList.FindAll(aa => aa.musicType == MusicItem.MUSIC_TYPE_LONG);
 
 
 
@@ -1141,12 +1141,12 @@ public class PelsanexFlowEventScoreRankingSelect : TortezaFlowBase
 		LiveTypeListLong.Sort((aa, bb) => aa.defficulty - bb.defficulty);
 
 
-		List<qualanex.entity.MusicItem> musicItemListSkip = eventTarget.musicItemList.FindAll(aa => aa.type == (int)MusicItem.MusicItemType.NORMAL);
+		List<qualanex.entity.MusicItem> musicItemListSkip = eventTarget.musicItemList.FindAll(aa => aa.type == MusicItem.TYPE_RHYTHM);
 		
 		
 		
-		List <MusicItem> LiveTypeListShortSkip = musicItemListSkip.FindAll(aa => aa.musicType == (int)MusicItem.MusicType.LIVE);
-		List <MusicItem> LiveTypeListLongSkip = musicItemListSkip.FindAll(aa => aa.musicType == (int)MusicItem.MusicType.RHYTHM);
+		List <MusicItem> LiveTypeListShortSkip = musicItemListSkip.FindAll(aa => aa.musicType == MusicItem.MUSIC_TYPE_SHORT);
+		List <MusicItem> LiveTypeListLongSkip = musicItemListSkip.FindAll(aa => aa.musicType == MusicItem.MUSIC_TYPE_LONG);
 		
 		
 		
@@ -1396,7 +1396,7 @@ public class PelsanexFlowEventScoreRankingSelect : TortezaFlowBase
 			{	
 	
 				m_asset_loader.FileName = tag;
-				m_asset_loader.LocalLoadBundle((int)TortezaAssetLoader.BundleTag.TEXTURE);
+				m_asset_loader.LocalLoadBundle(0);
 
 				m_tex_load_flg = true;
 			}	

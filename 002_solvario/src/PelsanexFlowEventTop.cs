@@ -10,6 +10,15 @@ using elreria;
 using Event = qualanex.entity.Event;
 
 public class PelsanexFlowEventTop : PelsanexEventTopBase {
+	// モードタブのスプライト番号 (eBtnMode01..08 are sprites 0..7)
+	private enum eYmEventTopModetId {
+		eBtnMode01Main						= 0,
+		eBtnMode04Eventpoint				= 3,
+		eBtnMode05KeyOfTasteScoreRanking	= 4,
+		eBtnMode06CharacterPower			= 5,
+		eBtnMode07ScoreRankingOf3million	= 6,
+		eBtnMode08ScoreRanking				= 7,
+	}
 	// 画面の状態 (TortezaFlowBase.m_mode)
 	private static class eMode {
 		public const int eDuring	= MODE_IN_ANIME_WAIT;
@@ -495,7 +504,7 @@ public class PelsanexFlowEventTop : PelsanexEventTopBase {
 		{
 			if( m_dialog_manager.GetTouchResult() == 0 )
 			{
-				m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( elreria.TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s ), false );
+				m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s ), false );
 
 				m_next_flow_no = 10;
 				m_out_wait_flg = true;
@@ -573,7 +582,7 @@ public class PelsanexFlowEventTop : PelsanexEventTopBase {
 					next_flow_chk = true;
 				}
 			}
-			else if( hit_check == (int)eYmEventTopStartBtnTexId.eBtnJumpId_Return )
+			else if( hit_check == TortezaFlowConst.FLOW_BACK )
 			{
 				m_next_flow_no = m_prev_flow_no;
 				next_flow_chk = true;
@@ -804,7 +813,7 @@ public class PelsanexFlowEventTop : PelsanexEventTopBase {
 			m_out_wait_flg = true;
 		}
 
-		m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( elreria.TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s ), false );
+		m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s ), false );
 
 	}
 
@@ -944,7 +953,7 @@ public class PelsanexFlowEventTop : PelsanexEventTopBase {
 			}
 		}
 
-		m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( elreria.TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s ), false );
+		m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s ), false );
 
 	}
 
@@ -1000,7 +1009,7 @@ public class PelsanexFlowEventTop : PelsanexEventTopBase {
 
 		TortezaMenuData.EventScoreRankingLiveFlg = false;
 
-		m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( elreria.TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s ), false );
+		m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip( TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s ), false );
 	}
 
 	/// <summary>
@@ -1447,7 +1456,7 @@ public class PelsanexFlowEventTop : PelsanexEventTopBase {
 			if( fileName != string.Empty )
 			{
 				m_asset_loader.FileName = fileName;
-				m_asset_loader.LocalLoadBundle(CgiAssetLoader.Type.PNG);
+				m_asset_loader.LocalLoadBundle(0);
 
 				m_tex_load_flg = true;
 			}

@@ -162,7 +162,7 @@ public class PelsanexFlowExtMigration : TortezaFlowBase {
 	private int HitCheck(){
 		int hid = -1;
 
-		for( int i = 0 ; i < (int)CiwMainBtn.eBtnNum ; i++ ){
+		for( int i = 0 ; i < MAIN_BUTTON_NUM ; i++ ){
 			int hit = m_main_btn_scr[i].GetHitNo();
 			if( hit >= 0 ){
 				hid = hit;

@@ -6,8 +6,6 @@ using UnityEngine;
 /// caller.
 /// </summary>
 public class PelsanexFlowExtMigrationInput : TortezaFlowBase {
-	private const int C_NEXT_FLOW_NO_NUM_POS = 2;	// データ文字列: 次のフロー数の位置
-	private const int C_NEXT_FLOW_NO_POS = 3;		// データ文字列: 次のフローNoの先頭
 
 	// ボタンＩＤ
 	private enum eBtnID {
@@ -78,11 +76,11 @@ public class PelsanexFlowExtMigrationInput : TortezaFlowBase {
 		int		data_num;
 		
 		// 次のフローNo格納
-		data_num = int.Parse(m_data_str_tbl[C_NEXT_FLOW_NO_NUM_POS]);
+		data_num = int.Parse(m_data_str_tbl[TortezaFlowConst.STR_NEXT_FLOW_NO_TBL_POS]);
 		if (data_num > 0) {
 			m_next_tbl = new int[ data_num ];
 			for (int i = 0; i < data_num; i++) {
-				int no = C_NEXT_FLOW_NO_POS + i;
+				int no = TortezaFlowConst.STR_NEXT_FLOW_NO_TBL_START + i;
 				m_next_tbl[i] = int.Parse( m_data_str_tbl[no] );
 			}
 		}

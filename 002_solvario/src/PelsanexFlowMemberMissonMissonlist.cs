@@ -9,8 +9,6 @@ using qualanex.entity;
 /// rewards.
 /// </summary>
 public class PelsanexFlowMemberMissonMissonlist : TortezaFlowBase {
-	private const int C_NEXT_FLOW_NO_NUM_POS = 2;	// データ文字列: 次のフロー数の位置
-	private const int C_NEXT_FLOW_NO_POS = 3;		// データ文字列: 次のフローNoの先頭
 
 	private enum eConnectStat {
 		eInit = 0,
@@ -93,11 +91,11 @@ public class PelsanexFlowMemberMissonMissonlist : TortezaFlowBase {
 		int		no, data_num;
 
 		// 次のフローNo格納
-		data_num = int.Parse(m_data_str_tbl[C_NEXT_FLOW_NO_NUM_POS]);
+		data_num = int.Parse(m_data_str_tbl[TortezaFlowConst.STR_NEXT_FLOW_NO_TBL_POS]);
 		if (data_num > 0) {
 			m_next_tbl = new int[ data_num ];
 			for (int i = 0; i < data_num; i++) {
-				no = C_NEXT_FLOW_NO_POS + i;
+				no = TortezaFlowConst.STR_NEXT_FLOW_NO_TBL_START + i;
 				m_next_tbl[i] = int.Parse( m_data_str_tbl[no] );
 			}
 		}

@@ -7,6 +7,14 @@ using System.Collections.Generic;
 /// </summary>
 public class PelsanexFlowMemberMissonTop : TortezaFlowBase
 {
+    // 画面の状態 (TortezaFlowBase.m_mode)
+    enum mode
+    {
+        eAnimIn_WAIT    = MODE_IN_ANIME_WAIT,
+        eMain_Start     = MODE_IN_ANIME_END,
+        eMain_END       = MODE_OUT_ANIME_WAIT,
+        eAfterCalcEnd   = MODE_OUT_ANIME_END,
+    }
     private const int C_MEMBER_NUM      = 6;
 
     enum eBoardMode

@@ -10,7 +10,7 @@ public class PelsanexResultExpBoardObject : CguiBase
 	[System.NonSerialized]
 	public PelsanexTextListObject m_textlist_obj;
 
-	public TortezaColorChange m_col_change;
+	public TortezaSpriteColorChange m_col_change;
 	private GameObject m_canvas;
 	
 	private enum eTextId
@@ -24,6 +24,12 @@ public class PelsanexResultExpBoardObject : CguiBase
 		eNum,
 	};
 	private const int m_text_num = (int)eTextId.eNum;
+
+	// メンバー種別 (0 is the oshi member, as PelsanexFlowMemberMissonTop sets it)
+	private enum eMemberType
+	{
+		eNormal = 1,
+	};
 
 	/// <summary>
 	/// Must be called before Init runs, because Init creates the texts under this canvas.

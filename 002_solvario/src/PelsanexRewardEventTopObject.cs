@@ -5,13 +5,6 @@ using UnityEngine;
 //----------------------------------
 public class PelsanexRewardEventTopObject : PelsanexRewardObjct
 {
-	public enum eRewardTopTextId
-	{
-		eRewardTopTextNextExp = 0,		// 次の報酬まで
-		eRewardTopTextNowExp,			// 現在
-		eRewardTopTextReward,			// 報酬
-		eRewardTopTextIdNum,
-	};
 	public enum eSpChangeRewardTopObjId
 	{
 		eSpChangeRewardTopObj01Icon = 0,
@@ -19,7 +12,7 @@ public class PelsanexRewardEventTopObject : PelsanexRewardObjct
 		eSpChangeRewardTopObjIdNum,
 	};
 	
-	private const int C_TEXT_NUM = (int)eRewardTopTextId.eRewardTopTextIdNum;
+	private const int C_TEXT_NUM = (int)eYmEventTopTextId.eTextNum;
 	private const int C_TEXT_SIZE = 20;
 	private const int C_SYOGO = -1;
 	private const float C_TEXT_XMOVE = -5.0f;
@@ -32,18 +25,18 @@ public class PelsanexRewardEventTopObject : PelsanexRewardObjct
 	public override void Init(GameObject canvas, bool canvasParent = false)
 	{
 		//-- 初期化 --//
-		InitSetTextNum( (int)eRewardTopTextId.eRewardTopTextIdNum );
+		InitSetTextNum( (int)eYmEventTopTextId.eTextNum );
 		InitSetSpChangeNum( (int)eSpChangeRewardTopObjId.eSpChangeRewardTopObjIdNum );
 		base.Init(canvas, canvasParent);
 		
 		//-- 色変え --//
-		for(int i = 0; i < (int)eRewardTopTextId.eRewardTopTextIdNum; i ++)
+		for(int i = 0; i < (int)eYmEventTopTextId.eTextNum; i ++)
 		{
 			Color col;
 			col.a = 1f;
 			
 			//-- 報酬 --//
-			if(i == (int)eRewardTopTextId.eRewardTopTextReward)				col = Color.white;
+			if(i == (int)eYmEventTopTextId.eText03NextReward)				col = Color.white;
 			//-- 次経験値と現在経験値は--//
 			else															col = new Color(68.0f/255.0f, 68.0f/255.0f, 68.0f/255.0f);
 			
@@ -55,15 +48,15 @@ public class PelsanexRewardEventTopObject : PelsanexRewardObjct
 	public void DrawNowPoint(int nextPt, int totalPt)
 	{
 		// Points still needed for the next reward and the running total.
-		m_textlist_obj.m_text_tbl[(int)eRewardTopTextId.eRewardTopTextNextExp].text = nextPt.ToString();
-		m_textlist_obj.m_text_tbl[(int)eRewardTopTextId.eRewardTopTextNowExp].text = totalPt.ToString();
+		m_textlist_obj.m_text_tbl[(int)eYmEventTopTextId.eText01NextPoint].text = nextPt.ToString();
+		m_textlist_obj.m_text_tbl[(int)eYmEventTopTextId.eText02TotalPoint].text = totalPt.ToString();
 	}
 	
 	//----------------------------------
 	public void DrawNowPointMax()
 	{
 		// Shows dashes in place of a number, for when no next threshold exists.
-		m_textlist_obj.m_text_tbl[(int)eRewardTopTextId.eRewardTopTextNextExp].text = "----";
+		m_textlist_obj.m_text_tbl[(int)eYmEventTopTextId.eText01NextPoint].text = "----";
 	}
 	//----------------------------------
 	// 報酬:Iconタイプ（C_SYOGOは消し)
@@ -73,7 +66,7 @@ public class PelsanexRewardEventTopObject : PelsanexRewardObjct
 		SetRewardType(iconType, card, rea, sp);
 		
 		//-- 文字設定 --//
-		m_textlist_obj.m_text_tbl[(int)eRewardTopTextId.eRewardTopTextReward].text = text;
+		m_textlist_obj.m_text_tbl[(int)eYmEventTopTextId.eText03NextReward].text = text;
 		
 		//-- 移動させる --//
 		m_tiket_flg = false;
@@ -99,7 +92,7 @@ public class PelsanexRewardEventTopObject : PelsanexRewardObjct
 		}else
 		{
 			// With C_SYOGO the row keeps its last position and the reward text is cleared.
-			m_textlist_obj.m_text_tbl[(int)eRewardTopTextId.eRewardTopTextReward].text = "";
+			m_textlist_obj.m_text_tbl[(int)eYmEventTopTextId.eText03NextReward].text = "";
 		}
 	}
 	

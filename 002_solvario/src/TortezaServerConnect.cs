@@ -5008,7 +5008,3 @@ public class TortezaServerConnect : MonoBehaviour {
 		return ret_flg;
 	}
 }
-
-// CrowProject.Http.Wrapper: 上のusingで名前を挙げる名前空間. この中の型は使われていない.
-namespace CrowProject.Http.Wrapper {
-}

@@ -5,6 +5,14 @@ using UnityEngine;
 /// </summary>
 public class TortezaSpriteChange : MonoBehaviour {
 	/// <summary>
+	/// 画像番号 (eSPID_nn is entry nn-1 of m_sprite_tbl)
+	/// </summary>
+	public enum eSPID {
+		eSPID_01 = 0,
+		eSPID_14 = 13,
+	}
+
+	/// <summary>
 	/// 差し替えようの画像
 	/// </summary>
 	public Sprite[]				m_sprite_tbl;

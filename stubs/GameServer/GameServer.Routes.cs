@@ -328,7 +328,7 @@ namespace GameServerStandIn
 			foreach ( UserAvatarMember m in s.Members ) m.favorite = members.Contains( m.avatarMemberId );
 			int leader = f.Int( "leaderMemberId" );
 			UserAvatarMember lead = s.Members.Find( m => m.avatarMemberId == leader );
-			UserDeck first = s.Decks.Find( d => d.no == 0 );
+			UserDeck first = s.Decks.Find( d => d.no == 1 );
 			if ( lead != null && first != null )
 			{
 				first.userAvatarMemberId = lead.id;

@@ -444,7 +444,8 @@ namespace GameServerStandIn
 			for ( int d = 0; d < 6; d++ )
 			{
 				int m = d + 1;
-				Decks.Add( new UserDeck { id = 101 + d, userId = User.id, no = d, name = "Deck " + (d + 1), userAvatarMemberId = m,
+				// deck numbers count from 1 (the client's UseDeckNo is UserDeck.no)
+				Decks.Add( new UserDeck { id = 101 + d, userId = User.id, no = d + 1, name = "Deck " + (d + 1), userAvatarMemberId = m,
 					headUserAvatarPartsId = PartsId( m, AvatarParts.PART_HEAD ), bodyUserAvatarPartsId = PartsId( m, AvatarParts.PART_BODY ),
 					goodsUserAvatarPartsId = PartsId( m, AvatarParts.PART_GOODS ), bgUserAvatarPartsId = PartsId( m, AvatarParts.PART_BG ),
 					userCardId1 = 1, userCardId2 = 2, userCardId3 = 3, userCardId4 = 4, userCardId5 = 5, userCardId6 = 6 } );
@@ -594,7 +595,7 @@ namespace GameServerStandIn
 				UserAvatarParts body = new UserAvatarParts { id = uid * 100 + 12, userId = uid, avatarPartsId = PartsId( member, AvatarParts.PART_BODY ), skillLv = 1, createDate = now };
 				UserAvatarParts goods = new UserAvatarParts { id = uid * 100 + 13, userId = uid, avatarPartsId = PartsId( member, AvatarParts.PART_GOODS ), skillLv = 1, createDate = now };
 				UserAvatarParts bg = new UserAvatarParts { id = uid * 100 + 14, userId = uid, avatarPartsId = PartsId( member, AvatarParts.PART_BG ), skillLv = 1, createDate = now };
-				UserDeck deck = new UserDeck { id = uid * 100 + 1, userId = uid, no = 0, name = "Deck 1", userAvatarMemberId = uam.id,
+				UserDeck deck = new UserDeck { id = uid * 100 + 1, userId = uid, no = 1, name = "Deck 1", userAvatarMemberId = uam.id,
 					headUserAvatarPartsId = head.id, bodyUserAvatarPartsId = body.id, goodsUserAvatarPartsId = goods.id, bgUserAvatarPartsId = bg.id,
 					userAvatarMember = uam, headUserAvatarParts = head, bodyUserAvatarParts = body, goodsUserAvatarParts = goods, bgUserAvatarParts = bg };
 				Others.Add( new UserMeta { id = uid, name = "Fan " + (i + 1), lv = 5 + i * 3, friendCode = "10000000" + uid, selectUserDeckId = (int)deck.id,

@@ -35,7 +35,7 @@ namespace UnityEngine
 		{
 			this.url = url;
 			Dictionary<string, string> h = headers == null ? null : new Dictionary<string, string>(headers);
-			Task.Run(() => Run(postData, h));
+			Engine.TrackIO(Task.Run(() => Run(postData, h)));
 		}
 
 		/// <summary>No cache here: the bundle is downloaded each time.</summary>
