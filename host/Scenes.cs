@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
 	public const string MainMenu = "SceneSolvarioMainMenu";
 	public const string Loader = "SceneSolvarioLoader";
@@ -49,12 +49,20 @@ public static class Scenes
 	public static void RegisterAll()
 	{
 		Engine.RegisterScene(MainMenu, BuildMainMenu);
+		Engine.RegisterScene(Loader, () => new GameObject("SceneLoader", typeof(BelvevexSceneLoader)));
+		RegisterGameScenes();
+		RegisterViewerScenes();
 	}
 
-	static Type GameType(string name) { return typeof(dtFlowManager).Assembly.GetType(name); }
+	/// <summary>The rhythm game and live player scenes (GameScenes.cs).</summary>
+	static partial void RegisterGameScenes();
+	/// <summary>The model viewer and the developers' tool scenes (ViewerScenes.cs).</summary>
+	static partial void RegisterViewerScenes();
+
+	internal static Type GameType(string name) { return typeof(dtFlowManager).Assembly.GetType(name); }
 
 	/// <summary>Adds the named game classes (those in the build) to an object.</summary>
-	static void AddAll(SceneBuilder b, GameObject go, params string[] classes)
+	internal static void AddAll(SceneBuilder b, GameObject go, params string[] classes)
 	{
 		foreach (string name in classes)
 		{
@@ -63,7 +71,7 @@ public static class Scenes
 		}
 	}
 
-	static GameObject Camera(GameObject root)
+	internal static GameObject Camera(GameObject root)
 	{
 		var cam = new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
 		cam.transform.SetParent(root.transform, false);
@@ -76,6 +84,8 @@ public static class Scenes
 		var b = new SceneBuilder();
 		b.Lengths["BelvevexAudioManager.m_audioSource2D"] = 9;
 		b.Lengths["TortezaAudioClipTbl.m_audio_clip_tbl"] = Enum.GetValues(typeof(TortezaAudioClipTbl.eAudioClipSE)).Length;
+		// each GUI part opens with its first AE and closes with its second
+		b.Setting<CguiBase>(g => { SceneBuilder.Set(g, "m_openIdx", new[] { 0 }); SceneBuilder.Set(g, "m_closeIdx", new[] { 1 }); });
 		var root = new GameObject("MainMenu");
 		root.SetActive(false);
 		var cam = Camera(root).GetComponent<Camera>();
@@ -95,6 +105,9 @@ public static class Scenes
 		b.Share(ui.AddComponent<TortezaMainMenu>());
 		foreach (Component c in b.Shared.Values.ToList()) if (c != cam) b.Add(c.gameObject, c.GetType());
 
+		var iap = new GameObject("IAP");
+		iap.transform.SetParent(root.transform, false);
+		b.Add(iap, typeof(TortezaIAP));
 		Resources.Register("Push/pushCtrl", Engine.CreatePrefab("pushCtrl", go => AddAll(b, go, "TortezaPushCall", "kyRemoteNotificationScript", "CkmPushCtrl")));
 
 		flow.m_flow_obj = new GameObject[FlowSlots.Length];

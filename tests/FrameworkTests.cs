@@ -37,8 +37,8 @@ public class FrameworkTests : GameTest
 
 	static void Near(Vector3 expected, Vector3 actual) { Assert.True(expected == actual, "expected " + expected + ", got " + actual); }
 
-	// a camera at the origin looking along +z, the event system, and a 100x100 button 200 units ahead in the screen's centre
-	static BelvevexUIButtonAdvanced MakeButton(List<eEventType> log)
+	// a camera at the origin looking along +z, the event system, and a 100x100 button 200 units ahead, pressed in the screen's centre
+	static void PressButton(List<eEventType> log)
 	{
 		new GameObject("Camera", typeof(Camera)).tag = "MainCamera";
 		new GameObject("EventSystem").AddComponent<BelvevexUIEventSystem>();
@@ -54,14 +54,13 @@ public class FrameworkTests : GameTest
 		Input.SetMousePosition(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f));
 		Input.SetMouseButton(0, true);
 		Engine.Frame();
-		return button;
 	}
 
 	[Fact]
 	public void ButtonInput_ClickOnTheButton_RunsItsClickDelegate()
 	{
 		var log = new List<eEventType>();
-		MakeButton(log);
+		PressButton(log);
 		Input.SetMouseButton(0, false);
 		Engine.Run(2);
 
@@ -73,7 +72,7 @@ public class FrameworkTests : GameTest
 	public void ButtonInput_PressDraggedOffTheButton_CancelsWithoutClick()
 	{
 		var log = new List<eEventType>();
-		MakeButton(log);
+		PressButton(log);
 		Input.SetMousePosition(new Vector3(5f, 5f, 0f));
 		Engine.Frame();
 		Input.SetMouseButton(0, false);

@@ -186,7 +186,7 @@ public partial class TortezaFlowLive : TortezaFlowBase
 		}
 
 		// サウンド
-		m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s));
+		m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s), false);
 	}
 
 	/*
@@ -1361,6 +1361,6 @@ public partial class TortezaFlowLive : TortezaFlowBase
 	void TouchSound()
 	{
 		// Plays the same confirm sound that TouchLiveAllChange uses.
-		m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s));
+		m_audio_manager.IPlay2D(m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.cmn_ok_s), false);
 	}
 }

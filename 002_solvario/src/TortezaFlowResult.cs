@@ -2323,7 +2323,7 @@ public class TortezaFlowResult : TortezaFlowBase
 		// that amount.
 		memo_get_type = ConvertRewardChangeToGiftIn(m_reward_buf_list[m_count]);
 		
-		m_get_in.Open(PelsanexCommonGetIn.eAnimeType.Type_Player , memo_get_type , m_reward_num);
+		m_get_in.Open((int)PelsanexCommonGetIn.eGetNameInTexId.eTotalPoint , memo_get_type , m_reward_num);
 		
 		m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.gacha_result), false );
 
@@ -3366,7 +3366,7 @@ public class TortezaFlowResult : TortezaFlowBase
 		if(!m_result_sister.IsOpenPlaying())
 		{
 			// 初回フラグ
-			m_result_sister.PlayAe((int)LanrarelResultSister.eMovie.eMovieFirst);
+			m_result_sister.PlayAe((int)LanrarelResultSister.eAe.Success);
 			m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.result_mission_clear), false );
 			
 			if(m_result_sister.GetMapCheck())
@@ -3376,7 +3376,7 @@ public class TortezaFlowResult : TortezaFlowBase
 					if(m_result_sister.GetCityIdList()[cnt] == TortezaMenuData.SelAreaId)
 					{
 						m_result_sister.SetPinActive(cnt , true);
-						m_result_sister.PlayPin(cnt, (int)LanrarelResultSister.eMovie.eMovieFirst);
+						m_result_sister.PlayPin(cnt, (int)LanrarelResultSister.eAe.Success);
 					}
 				}
 			}
@@ -3441,7 +3441,7 @@ public class TortezaFlowResult : TortezaFlowBase
 	{
 		int memo_get_type;
 		memo_get_type = ConvertRewardChangeToGiftIn(m_reward_buf_list[m_count]);
-		m_get_in.Open(PelsanexCommonGetIn.eAnimeType.Type_Reward , memo_get_type , m_reward_num);
+		m_get_in.Open((int)PelsanexCommonGetIn.eGetNameInTexId.ePerfectClear , memo_get_type , m_reward_num);
 
 		m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.gacha_result), false );
 		
@@ -3685,7 +3685,7 @@ public class TortezaFlowResult : TortezaFlowBase
 		{
 			// 初回フラグ.
 			m_result_sister.m_ae_tbl[0].SetVisible(false);
-			m_result_sister.PlayAe((int)LanrarelResultSister.eMovie.eMovieParfect);
+			m_result_sister.PlayAe((int)LanrarelResultSister.eAe.Perfect);
 			m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.result_mission_clear), false );
 			
 			if(m_result_sister.GetMapCheck())
@@ -3695,7 +3695,7 @@ public class TortezaFlowResult : TortezaFlowBase
 					if(m_result_sister.GetCityIdList()[cnt] == TortezaMenuData.SelAreaId)
 					{
 						m_result_sister.SetPinActive(cnt, true);
-						m_result_sister.PlayPin(cnt, (int)LanrarelResultSister.eMovie.eMovieParfect);
+						m_result_sister.PlayPin(cnt, (int)LanrarelResultSister.eAe.Perfect);
 					}
 				}
 			}
@@ -3754,7 +3754,7 @@ public class TortezaFlowResult : TortezaFlowBase
 	{
 		int memo_get_type;
 		memo_get_type = ConvertRewardChangeToGiftIn(m_reward_buf_list[m_count]);
-		m_get_in.Open(PelsanexCommonGetIn.eAnimeType.Type_Reward , memo_get_type , m_reward_num);
+		m_get_in.Open((int)PelsanexCommonGetIn.eGetNameInTexId.ePerfectClear , memo_get_type , m_reward_num);
 
 		m_audio_manager.IPlay2D( m_audio_clip_tbl.GetAudioClip(TortezaAudioClipTbl.eAudioClipSE.gacha_result), false );
 		
@@ -3897,7 +3897,7 @@ public class TortezaFlowResult : TortezaFlowBase
 	{
 		m_event_result.Calc2();
 		
-		if(m_event_result.ModeStat == (int)PelsanexFlowEventResult.eMode.eTouchWait02)
+		if(m_event_result.ModeStat == (int)PelsanexFlowEventResult.eCalcState.out_anim_start)
 		{
 			SetDialogViewInit(2);
 		}
@@ -4497,7 +4497,7 @@ public class TortezaFlowResult : TortezaFlowBase
 	/// <summary>
 	/// Maps a reward to the get-in icon type and stores the amount to display in m_reward_num.
 	/// Unknown types return -1 and leave m_reward_num unchanged. Several types share an icon. For
-	/// example, speed-rate items use the stamina icon and keys use the sound mark icon.
+	/// example, event tickets use the ticket icons and other items, cards and avatar parts the coin icon.
 	/// </summary>
 	private int ConvertRewardChangeToGiftIn(Reward rew)
 	{
@@ -4505,55 +4505,55 @@ public class TortezaFlowResult : TortezaFlowBase
 		int memo_reward_type = (int)PelsanexRewardListChanger.GetRewardType();
 		
 		
-		switch((PelsanexRewardListChanger.eRewardlType)memo_reward_type)
+		switch((PelsanexRewardListChangerRewardType)memo_reward_type)
 		{
-		case PelsanexRewardListChanger.eRewardlType.Type_Coin:
+		case PelsanexRewardListChangerRewardType.e01_Coin:
 			m_reward_num = rew.coin;
-			return (int)PelsanexCommonGetIn.eReward.REWARD_COIN;
+			return (int)PelsanexCommonGetIn.eRewardTypeId.eRewardType02_Coin;
 			
-		case PelsanexRewardListChanger.eRewardlType.Type_Gold:
+		case PelsanexRewardListChangerRewardType.e01_Koban:
 			m_reward_num = rew.gold;
-			return (int)PelsanexCommonGetIn.eReward.REWARD_GOLD;
+			return (int)PelsanexCommonGetIn.eRewardTypeId.eRewardType01_Koban;
 			
-		case PelsanexRewardListChanger.eRewardlType.Type_BoostItem:
+		case PelsanexRewardListChangerRewardType.e02_Tiket_card:
 			m_reward_num = rew.itemQuantity;
-			return (int)PelsanexCommonGetIn.eReward.ITEM_BOOST_ITEM;
+			return (int)PelsanexCommonGetIn.eRewardTypeId.eRewardType04_Gatya;
 			
-		case PelsanexRewardListChanger.eRewardlType.Type_MissionRecoveryItem:
+		case PelsanexRewardListChangerRewardType.e02_Tiket_avter:
 			m_reward_num = rew.itemQuantity;
-			return (int)PelsanexCommonGetIn.eReward.ITEM_MISSION_RECOVERY;
+			return (int)PelsanexCommonGetIn.eRewardTypeId.eRewardType04_Gatya_Avter;
 			
 		
-		case PelsanexRewardListChanger.eRewardlType.Type_StaminaItem:
+		case PelsanexRewardListChangerRewardType.e02_Tiket_event_card:
 			m_reward_num = rew.itemQuantity;
-			return (int)PelsanexCommonGetIn.eReward.ITEM_STAMINA_RECOVERY;
+			return (int)PelsanexCommonGetIn.eRewardTypeId.eRewardType04_Gatya;
 			
-		case PelsanexRewardListChanger.eRewardlType.Type_SoundSupportItem:
+		case PelsanexRewardListChangerRewardType.e02_Tiket_event_avatar:
 			m_reward_num = rew.itemQuantity;
-			return (int)PelsanexCommonGetIn.eReward.ITEM_SOUND_MARK;
+			return (int)PelsanexCommonGetIn.eRewardTypeId.eRewardType04_Gatya_Avter;
 			
-		case PelsanexRewardListChanger.eRewardlType.Type_SpeedRateConvertItem:
+		case PelsanexRewardListChangerRewardType.e02_Tiket_card_half:
 			m_reward_num = rew.itemQuantity;
-			return (int)PelsanexCommonGetIn.eReward.ITEM_STAMINA_RECOVERY;
+			return (int)PelsanexCommonGetIn.eRewardTypeId.eRewardType04_Gatya_half;
 			
-		case PelsanexRewardListChanger.eRewardlType.Type_Key:
+		case PelsanexRewardListChangerRewardType.e02_Tiket_avatar_half:
 			m_reward_num = rew.itemQuantity;
-			return (int)PelsanexCommonGetIn.eReward.ITEM_SOUND_MARK;
+			return (int)PelsanexCommonGetIn.eRewardTypeId.eRewardType04_Gatya_Avter_half;
 
-		case PelsanexRewardListChanger.eRewardlType.Type_Point:
-			m_reward_num = rew.itemQuantity;
-			return (int)PelsanexCommonGetIn.eReward.ITEM_KEY;
+		case PelsanexRewardListChangerRewardType.e01_Kon:
+			m_reward_num = rew.point;
+			return (int)PelsanexCommonGetIn.eRewardTypeId.eRewardType03_Kon;
 
-		case PelsanexRewardListChanger.eRewardlType.Type_SkillPoint:
+		case PelsanexRewardListChangerRewardType.e02_EventItem:
 			m_reward_num = rew.itemQuantity;
-			return (int)PelsanexCommonGetIn.eReward.REWARD_COIN;
+			return (int)PelsanexCommonGetIn.eRewardTypeId.eRewardType02_Coin;
 			
-		case PelsanexRewardListChanger.eRewardlType.Type_AvatarParts:
+		case PelsanexRewardListChangerRewardType.e03_avatarCard:
 			m_reward_num = rew.cardQuantity;
-			return (int)PelsanexCommonGetIn.eReward.REWARD_COIN;
+			return (int)PelsanexCommonGetIn.eRewardTypeId.eRewardType02_Coin;
 			
-		case PelsanexRewardListChanger.eRewardlType.Type_kioku:
-			return (int)PelsanexCommonGetIn.eReward.REWARD_COIN;
+		case PelsanexRewardListChangerRewardType.e03_Card:
+			return (int)PelsanexCommonGetIn.eRewardTypeId.eRewardType02_Coin;
 			
 		default:
 			break;

@@ -524,6 +524,20 @@ public class TortezaFlowShopKobanPurchase : TortezaFlowBase {
 		return ret;
 	}
 
+	// m_mode に入れる値 (TortezaFlowBase.MODE_xxx)
+	private enum eMode {
+		in_anime_wait = MODE_IN_ANIME_WAIT,
+		main_play = MODE_CALC,
+		main_play_end = MODE_OUT_ANIME_WAIT,
+		next_select = MODE_OUT_ANIME_END,
+	}
+
+	// フッターのボタン番号: 0～5 は m_next_tbl の行き先、6 は戻る (TortezaFlowBase.MAIN_BUTTON_BACK_NO)
+	private enum eMain {
+		eMaxBtn = MAIN_BUTTON_BACK_NO,
+		exit_1 = MAIN_BUTTON_BACK_NO,
+	}
+
 	private enum eGameMode {
 		data_check,
 		data_check_out_wait,

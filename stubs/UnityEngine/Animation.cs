@@ -90,6 +90,9 @@ namespace UnityEngine
 			if (s != null) s.m_clip = clip; else Add(clip, newName);
 		}
 
+		/// <summary>Plays the default (first) state; false when there is none.</summary>
+		public bool Play() { Sync(); return m_states.Count > 0 && Play(m_states[0].m_name); }
+
 		/// <summary>Plays that state (from where its time stands) and stops the others; the fade is instant.</summary>
 		public bool Play(string animation)
 		{

@@ -343,7 +343,9 @@ namespace UnityEngine
 		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
+		static readonly System.Diagnostics.Stopwatch s_clock = System.Diagnostics.Stopwatch.StartNew();
+		/// <summary>Real (wall-clock) time: scripts that poll it inside one frame see it move.</summary>
+		public static float realtimeSinceStartup { get { return (float)s_clock.Elapsed.TotalSeconds; } }
 		public static float timeSinceLevelLoad { get; internal set; }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;

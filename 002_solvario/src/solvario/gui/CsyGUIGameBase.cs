@@ -85,10 +85,17 @@ namespace solvario.gui
 			SetRatingLimit(gameSettings.RatingLimit);
 		}
 
+		/// <summary>
+		/// The score starts at 0 and, unless the mode hides it (view, intro), is shown so its "+"
+		/// figure runs.
+		/// </summary>
 		public virtual void Begin()
 		{
 			m_guiScore.Reset();
-			m_guiScore.Show();
+			if (m_scoreEnabled)
+			{
+				m_guiScore.Show();
+			}
 			SetTouchHelpShow(false);
 		}
 

@@ -1,0 +1,86 @@
+// The model viewer scene and the developers' song-select tool scene, built in code with the objects their scripts read.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using prironor.ui;
+using solvario;
+using UnityEngine;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+public static partial class Scenes
+{
+	public const string ModelViewer = "SceneSolvarioModelViewer";
+	public const string SongSelect = "SceneSongSelect";
+
+	static partial void RegisterViewerScenes()
+	{
+		Engine.RegisterScene(ModelViewer, BuildModelViewer);
+		Engine.RegisterScene(SongSelect, BuildSongSelect);
+	}
+
+	/// <summary>
+	/// The avatar viewer (flow 10001). The menu has set the chosen parts and the avatar table; the bundles in the
+	/// data folder name the art: the motion set and the body are registered here, other art is a blank placeholder.
+	/// </summary>
+	public static void BuildModelViewer()
+	{
+		var b = new SceneBuilder();
+		b.Lengths["BelvevexAudioManager.m_audioSource2D"] = 9;
+		b.Lengths["TortezaAudioClipTbl.m_audio_clip_tbl"] = Enum.GetValues(typeof(TortezaAudioClipTbl.eAudioClipSE)).Length;
+		b.Lengths["PelsanexModelViewerManager.m_in_out_ctrl"] = 0;
+		b.Holds["PelsanexModelViewerManager.m_return_btn"] = new[] { typeof(BelvevexUIButtonAdvanced) };
+		Resources.Register("ModelMotionSetPrefab", Engine.CreatePrefab("ModelMotionSetPrefab", go => {
+			var anim = go.AddComponent<Animation>();
+			for (int i = 0; i < (int)TortezaModelManager.eMotion.motion_num; i++)
+				anim.AddClip(new AnimationClip { name = PelsanexSolvarioModelMotionTbl.GetName(i) }, PelsanexSolvarioModelMotionTbl.GetName(i));
+		}));
+		// the body: head attach point (m_obj[0]), its motions and a hit box for the tap
+		Resources.Register("AvatarBody", Engine.CreatePrefab("AvatarBody", go => {
+			foreach (Type t in b.Holds["TortezaModelManager.m_body_model"]) b.Add(go, t);
+			go.AddComponent<BoxCollider>();
+		}));
+
+		var root = new GameObject("ModelViewer");
+		root.SetActive(false);
+		b.Share(root.AddComponent<BelvevexUIEventSystem>());
+		var viewer = root.AddComponent<PelsanexModelViewerManager>();
+		viewer.m_camera_3d_obj = Camera(root);
+		// the back button calls the viewer's TouchBackBtn, as set in the inspector
+		var back = new BelvevexUIInputDelegate();
+		SceneBuilder.Set(back, "m_eventType", eEventType.CLICK);
+		SceneBuilder.Set(back, "m_target", root);
+		SceneBuilder.Set(back, "m_methodName", "TouchBackBtn");
+		b.Setting<BelvevexUIButtonAdvanced>(btn => btn.AddInputDelegate(back));
+		b.Add(root, typeof(PelsanexModelViewerManager));
+		root.SetActive(true);
+	}
+
+	/// <summary>The developers' song select: the movie list, the difficulty buttons and the demo chart.</summary>
+	public static void BuildSongSelect()
+	{
+		// the tables the tool reads from the data folder, where the download puts them
+		foreach (string name in new[] { "call_table", "penlight_state_anim", "penlight_command" })
+		{
+			string file = Path.Combine(Application.persistentDataPath, name + ".csv");
+			if (!File.Exists(file)) File.WriteAllText(file, Resources.Load<TextAsset>("Data/" + name).text);
+		}
+		var b = new SceneBuilder();
+		var root = new GameObject("SongSelect");
+		root.SetActive(false);
+		root.AddComponent<BelvevexFileDownloader>();
+		var ctrl = root.AddComponent<CsySongSelectController>();
+		GameObject button = Engine.CreatePrefab("ButtonSong", go => { go.AddComponent<Button>(); new GameObject("Text", typeof(Text)).transform.SetParent(go.transform, false); });
+		SceneBuilder.Set(b.Share(root.AddComponent<CsyGUISongSelect>()), "m_pfbButtonSong", button);
+		SceneBuilder.Set(b.Share(root.AddComponent<CsyGUIDiffPanel>()), "m_pfbButtonSong", button);
+		SceneBuilder.Set(b.Share(root.AddComponent<CsyMovieDatabase>()), "m_movieDataAsset", Resources.Load<TextAsset>("Data/movie_list"));
+		var charts = new GameObject("NoteDataRhythm").AddComponent<BelvevexObjectIndexer>();
+		charts.transform.SetParent(root.transform, false);
+		SceneBuilder.Set(charts, "m_objects", new List<Object> { new TextAsset(Resources.Load<TextAsset>("Seq/demo_normal").text) { name = "demo_rhythm_normal" } });
+		SceneBuilder.Set(ctrl, "m_noteDataRhythmAssetIndexer", charts);
+		SceneBuilder.Set(ctrl, "m_playMode", ePlayMode.RHYTHM);
+		foreach (Component c in b.Shared.Values) b.Add(c.gameObject, c.GetType());
+		b.Add(root, typeof(CsySongSelectController));
+		root.SetActive(true);
+	}
+}
