@@ -1,5 +1,7 @@
 // The rhythm game and live player scenes: the controller, its note player and GUI, wired as the scenes' inspectors wired them.
+// The menu hands them the play (CsySolvario.LiveData, GameSettings) and the penlight and call tables before it loads them.
 using System.Collections.Generic;
+using System.Reflection;
 using prironor.ae;
 using prironor.audio;
 using prironor.ui;
@@ -22,10 +24,25 @@ public static partial class Scenes
 	static void BuildGame<TCtl, TNotes, TGui>(ePlayMode mode, ScreenOrientation orientation)
 		where TCtl : CsyGameControllerBase where TNotes : BelvevexNotePlayerModule where TGui : CsyGUIGameBase
 	{
+		T Get<T>(object target, string field)
+		{
+			for (System.Type t = target.GetType(); ; t = t.BaseType)
+			{
+				FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+				if (f != null) return (T)f.GetValue(target);
+			}
+		}
+		T Child<T>(GameObject parent) where T : Component
+		{
+			var go = new GameObject(typeof(T).Name);
+			go.transform.SetParent(parent.transform, false);
+			return go.AddComponent<T>();
+		}
+
 		var b = new SceneBuilder();
 		b.Lengths["CsyGUIDialog.m_button"] = b.Lengths["CsyGUIDialog.m_buttonFont"] = 3;
 		b.Lengths["BelvevexPenlightModule.m_group"] = 4;
-		b.Lengths["BelvevexUISpriteAnimator.m_sprites"] = 16;
+		b.Lengths["BelvevexUISpriteAnimator.m_sprites"] = 10;	// the digits
 		b.Holds["BelvevexNotePlayerModule.m_pfbPopup_Hit"] = new[] { typeof(BelvevexAEController) };
 		b.Holds["CsyGUIGameBase.m_guiAction"] = new[] { typeof(BelvevexAEStateController) };
 		b.Setting<BelvevexNotePlayerModule>(n => SceneBuilder.Set(n, "m_vecMaxOffset", new Vector3(400f, 0f, 0f)));
@@ -38,8 +55,9 @@ public static partial class Scenes
 			foreach (var s in new[] { BelvevexGUIPenlight.eState.WAIT, BelvevexGUIPenlight.eState.TAP, BelvevexGUIPenlight.eState.TAP_AUTORETURN })
 				states.Add(new BelvevexGUIPenlight.BelvevexGUIPenlightState { State = s, NextState = s == BelvevexGUIPenlight.eState.TAP_AUTORETURN ? BelvevexGUIPenlight.eState.WAIT : BelvevexGUIPenlight.eState.NONE });
 		});
-		// the live player's two glow-sticks per group
-		b.Setting<BelvevexGUIPenlightGroup>(g => { for (int i = 0; i < 2; i++) g.Add(new GameObject("Penlight" + i, typeof(BelvevexGUIPenlight)) { transform = { parent = g.transform } }.GetComponent<BelvevexGUIPenlight>()); });
+		// the live player's two glow-sticks per group (their states come from the penlight tables)
+		b.Setting<BelvevexGUIPenlightGroup>(g => { for (int i = 0; i < 2; i++) g.Add(Child<BelvevexGUIPenlight>(g.gameObject)); });
+
 		var root = new GameObject(typeof(TCtl).Name);
 		root.SetActive(false);
 		Camera(root);
@@ -56,37 +74,19 @@ public static partial class Scenes
 		gui.GetGUIPad().AddInputDelegate(eEventType.PRESS, ctl.OnPadPress);
 		gui.GetGUIPad().AddInputDelegate(eEventType.RELEASE, ctl.OnPadRelease);
 		gui.GetButtonMenu().AddInputDelegate(eEventType.CLICK, ctl.OnButtonMenuClick);
-		CsyGUIPauseMenu pause = gui.GetGUIPauseMenu();
-		Get<BelvevexUIButtonAdvanced>(pause, "m_buttonReturn").AddInputDelegate(eEventType.CLICK, ctl.OnButtonPauseBack);
-		Get<BelvevexUIButtonAdvanced>(pause, "m_buttonRetire").AddInputDelegate(eEventType.CLICK, ctl.OnButtonPauseQuit);
+		Get<BelvevexUIButtonAdvanced>(gui.GetGUIPauseMenu(), "m_buttonReturn").AddInputDelegate(eEventType.CLICK, ctl.OnButtonPauseBack);
+		Get<BelvevexUIButtonAdvanced>(gui.GetGUIPauseMenu(), "m_buttonRetire").AddInputDelegate(eEventType.CLICK, ctl.OnButtonPauseQuit);
 		CsyGUIDialog dialog = gui.GetGUIDialog();
 		var buttons = Get<BelvevexUIButtonAdvanced[]>(dialog, "m_button");
 		for (int i = 0; i < buttons.Length; i++) buttons[i].AddInputDelegate(eEventType.CLICK, dialog.OnButtonClick, i);
 		// the appeal gauge is its own button
 		gui.GetGUIAppeal().gameObject.AddComponent<BelvevexUIButtonAdvanced>().AddInputDelegate(eEventType.CLICK, ctl.OnButtonAppealClick);
 		var rhythm = gui as CsyGUIRhythmGame;
-		if (rhythm != null)
-			for (int i = 0; i < 6; i++)
-			{
-				rhythm.GetButtonColor(i).AddInputDelegate(eEventType.PRESS, rhythm.OnButtonSolvarioDown, i + 1);
-				rhythm.GetButtonColor(i).AddInputDelegate(eEventType.RELEASE, rhythm.OnButtonSolvarioRelease, i + 1);
-			}
-		root.SetActive(true);
-	}
-
-	static T Get<T>(object target, string field)
-	{
-		for (System.Type t = target.GetType(); ; t = t.BaseType)
+		for (int i = 0; rhythm != null && i < 6; i++)
 		{
-			var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly);
-			if (f != null) return (T)f.GetValue(target);
+			rhythm.GetButtonColor(i).AddInputDelegate(eEventType.PRESS, rhythm.OnButtonSolvarioDown, i + 1);
+			rhythm.GetButtonColor(i).AddInputDelegate(eEventType.RELEASE, rhythm.OnButtonSolvarioRelease, i + 1);
 		}
-	}
-
-	static T Child<T>(GameObject root) where T : Component
-	{
-		var go = new GameObject(typeof(T).Name);
-		go.transform.SetParent(root.transform, false);
-		return go.AddComponent<T>();
+		root.SetActive(true);
 	}
 }

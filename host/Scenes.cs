@@ -83,6 +83,7 @@ public static partial class Scenes
 	{
 		var b = new SceneBuilder();
 		b.Lengths["BelvevexAudioManager.m_audioSource2D"] = 9;
+		b.Lengths["TortezaFlowShopKobanPurchase.m_info_parent_tbl"] = 8;
 		b.Lengths["TortezaAudioClipTbl.m_audio_clip_tbl"] = Enum.GetValues(typeof(TortezaAudioClipTbl.eAudioClipSE)).Length;
 		// each GUI part opens with its first AE and closes with its second
 		b.Setting<CguiBase>(g => { SceneBuilder.Set(g, "m_openIdx", new[] { 0 }); SceneBuilder.Set(g, "m_closeIdx", new[] { 1 }); });

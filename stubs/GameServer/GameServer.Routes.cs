@@ -15,9 +15,13 @@ namespace GameServerStandIn
 
 		private Answer Route( string path, Form f )
 		{
+			if ( path.StartsWith( RES_PREFIX, StringComparison.Ordinal ) )
+			{
+				// The resource files: GameServer.Res.cs.
+				return Res( path.Substring( RES_PREFIX.Length ) );
+			}
 			if ( !path.StartsWith( PREFIX, StringComparison.Ordinal ) )
 			{
-				// Asset bundles (/qualanex_res/...) and anything else: not served here.
 				return new Answer { Status = 404, ContentType = "text/plain", Body = "not found" };
 			}
 			GameState s = State;

@@ -1,7 +1,8 @@
 // Stand-in for the game's server (a game's server is not rebuilt). A small HTTP server on 127.0.0.1 that
 // keeps one user's state in memory and answers each /qualanex/... path of LorvariaHttp with the
-// WWWResponse<T> envelope and the response class that the client's LitJson parses. Purchases
-// (androidPurchase/*, IOSPurchase/*) always answer unpaid. Nothing here is the game's real server.
+// WWWResponse<T> envelope and the response class that the client's LitJson parses, and the resource files
+// under /qualanex_res/ (GameServer.Res.cs). Purchases (androidPurchase/*, IOSPurchase/*) always answer
+// unpaid. Nothing here is the game's real server.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -107,7 +108,7 @@ namespace GameServerStandIn
 					string requestLine = ReadLine( stream );
 					if ( string.IsNullOrEmpty( requestLine ) ) return;
 					string[] parts = requestLine.Split( ' ' );
-					if ( parts.Length < 2 ) { WriteAnswer( stream, 400, "text/plain", "bad request", null ); return; }
+					if ( parts.Length < 2 ) { WriteAnswer( stream, 400, "text/plain", Encoding.UTF8.GetBytes( "bad request" ), null ); return; }
 					string method = parts[0].ToUpperInvariant();
 					string target = parts[1];
 
@@ -136,7 +137,7 @@ namespace GameServerStandIn
 					if ( q >= 0 ) { path = target.Substring( 0, q ); query = target.Substring( q + 1 ); }
 
 					Answer answer = Handle( method, path, new Form( query, Encoding.UTF8.GetString( body ) ) );
-					WriteAnswer( stream, answer.Status, answer.ContentType, answer.Body, answer.SetCookie );
+					WriteAnswer( stream, answer.Status, answer.ContentType, answer.Bytes ?? Encoding.UTF8.GetBytes( answer.Body ?? string.Empty ), answer.SetCookie );
 				}
 				catch ( IOException ) { }
 				catch ( SocketException ) { }
@@ -192,9 +193,8 @@ namespace GameServerStandIn
 			return buf;
 		}
 
-		private static void WriteAnswer( Stream s, int status, string contentType, string body, string setCookie )
+		private static void WriteAnswer( Stream s, int status, string contentType, byte[] data, string setCookie )
 		{
-			byte[] data = Encoding.UTF8.GetBytes( body ?? string.Empty );
 			StringBuilder head = new StringBuilder();
 			head.Append( "HTTP/1.1 " ).Append( status ).Append( ' ' ).Append( Reason( status ) ).Append( "\r\n" );
 			head.Append( "Content-Type: " ).Append( contentType ).Append( "\r\n" );
@@ -223,6 +223,8 @@ namespace GameServerStandIn
 			public int Status = 200;
 			public string ContentType = "application/json; charset=utf-8";
 			public string Body;
+			/// <summary>A body that is not text (an image); sent instead of Body when set.</summary>
+			public byte[] Bytes;
 			public string SetCookie;
 		}
 	}

@@ -97,12 +97,16 @@ namespace GameServerStandIn
 		// =====================================================================
 		// master data
 		// =====================================================================
-		/// <summary>The 12 master resources: id, the resource path asked by login/master, and the list it fills.</summary>
+		/// <summary>
+		/// The 12 master resources: id, the resource path asked by login/master, and the list it fills. The client
+		/// keeps each under its path and takes a "card" file for an earlier download (TortezaFlowUserConf,
+		/// TortezaAssetLoader.CashClear), so the paths are those file names.
+		/// </summary>
 		public static readonly string[] MasterPaths = {
 			null,
-			"master_card.dat", "master_avatar_member.dat", "master_avatar_parts.dat", "master_item.dat",
-			"master_music.dat", "master_movie.dat", "master_player_lv.dat", "master_tips.dat",
-			"master_achievement.dat", "master_live_place.dat", "master_terms.dat", "master_card_voice.dat",
+			"card", "avatarMember", "avatarParts", "item",
+			"music", "movie", "playerLv", "tips",
+			"achievement", "livePlace", "terms", "cardVoice",
 		};
 
 		public const int ITEM_TICKET = 1;
@@ -120,7 +124,7 @@ namespace GameServerStandIn
 			for ( int id = 1; id < MasterPaths.Length; id++ )
 			{
 				Master.masterResourceList.Add( new MasterResource {
-					id = id, type = id, name = MasterPaths[id].Replace( ".dat", "" ), resourcePath = MasterPaths[id],
+					id = id, type = id, name = MasterPaths[id], resourcePath = MasterPaths[id],
 					resourceType = 0, preload = true, masterVersion = 1, lastUpdate = new DateTime( 2015, 1, 1 ) } );
 			}
 
