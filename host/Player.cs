@@ -1,5 +1,6 @@
 // The player's part for the start and the tests: taps what the current screen waits for.
 using System.Linq;
+using System.Reflection;
 using prironor.ui;
 using UnityEngine;
 
@@ -14,6 +15,34 @@ public static class Player
 		touch.End();
 		Engine.Frame();
 	}
+
+	static object Get(object o, string field)
+	{
+		return o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+	}
+
+	/// <summary>The new player's screen (flow 3): types a name, keeps the offered birthday and home town, confirms.</summary>
+	static bool NewPlayer(LanrarelFlowFirstPlayerInfo info)
+	{
+		string step = Get(info, "m_now_flow").ToString();
+		if (step == "NameInput") { info.m_keyboard_manager.EndEditEvent(Name); return true; }
+		// the screen's buttons: 0 name OK, 1 birthday OK, 3 home town OK, 5 confirm OK, 9 name field
+		int button = step == "Name" ? ((string)Get(info, "m_player_name") == "" ? 9 : 0) : step == "Birth" ? 1 : step == "Place" ? 3 : step == "Check" ? 5 : -1;
+		if (button < 0) return false;
+		Tap(info.m_ui_btn_tbl[button]);
+		return true;
+	}
+
+	/// <summary>The favourite-member screen (flows 5, 504): picks the first member, then sets.</summary>
+	static bool Favourite(TortezaFlowExtOshiChange oshi)
+	{
+		// buttons 0..5: the members, 6: set
+		Tap(oshi.m_ui_btn_tbl[(int)Get(oshi, "m_push_member_cnt") == 0 ? 0 : 6]);
+		return true;
+	}
+
+	/// <summary>The name the player types.</summary>
+	public static string Name = "Player";
 
 	/// <summary>A tap anywhere on the screen (screens that wait for any touch).</summary>
 	public static void TapScreen()
@@ -35,7 +64,15 @@ public static class Player
 		if (dialog != null) { Tap(dialog.m_button_tbl[0]); return true; }
 		TortezaWebViewManager web = Object.FindObjectsOfType<TortezaWebViewManager>().FirstOrDefault(w => w.GetView());
 		if (web != null && frame % 30 == 0) { web.SendMessage("TouchButton", 0); return true; }
-		if (frame % 60 == 0) { TapScreen(); return true; }
-		return false;
+		if (frame % 30 != 0) return false;
+		var info = Object.FindObjectOfType<LanrarelFlowFirstPlayerInfo>();
+		if (info != null) return NewPlayer(info);
+		var oshi = Object.FindObjectOfType<TortezaFlowExtOshiChange>();
+		if (oshi != null) return Favourite(oshi);
+		// the screens' full-screen touch areas, as the scene joined them to their handlers
+		TortezaFlowTitle title = Object.FindObjectOfType<TortezaFlowTitle>();
+		if (title != null) title.SendMessage("ScreenTouch");
+		else TapScreen();
+		return true;
 	}
 }

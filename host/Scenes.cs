@@ -20,28 +20,28 @@ public static partial class Scenes
 		175, 176, 177, 178, 9000, 9000 };
 
 	/// <summary>The screen class of each flow's prefab.</summary>
-	public static readonly Dictionary<int, string> FlowClasses = new Dictionary<int, string> {
-		{ 0, "TortezaFlowLogo" }, { 1, "TortezaFlowUserConf" }, { 2, "TortezaFlowTitle" }, { 3, "LanrarelFlowFirstPlayerInfo" },
-		{ 4, "TortezaFlowSetupInit" }, { 5, "TortezaFlowExtOshiChange" }, { 10, "TortezaFlowHome" }, { 11, "TortezaFlowLive" },
-		{ 12, "TortezaFlowMemberTop" }, { 13, "TortezaFlowFanmapTop" }, { 14, "TortezaFlowShopTop" }, { 15, "TortezaFlowExtTop" },
-		{ 115, "TortezaFlowResult" }, { 133, "TortezaFlowResult" }, { 135, "TortezaFlowFriendPlayerDetail" },
-		{ 150, "PelsanexFlowMemberMissonTop" }, { 151, "PelsanexFlowMemberMissonMissonlist" },
-		{ 201, "TortezaFlowMemberFormation" }, { 210, "TortezaFlowMemberAvatar" }, { 222, "TortezaMemberDeckOneSelectBox" },
-		{ 223, "TortezaFlowMemberDeckMultiSelectBox" }, { 226, "LanrarelFlowLeaderInfo" },
-		{ 230, "TortezaFlowStrengtheningBaseSelectBox" }, { 233, "LanrarelFlowStrengtheningView" }, { 234, "LanrarelFlowStrengtheningLvup" },
-		{ 240, "TortezaFlowSkillBaseSelectBox" }, { 243, "LanrarelFlowSkillView" }, { 245, "LanrarelFlowSkillCardSelectBox" }, { 248, "LanrarelFlowSkillLvup" },
-		{ 260, "TortezaFlowLimitBreakBaseSelectBox" }, { 263, "LanrarelFlowLimitBreakView" }, { 264, "LanrarelFlowLimitBreakCardSelectBox" }, { 267, "LanrarelFlowLimitBreakUp" },
-		{ 280, "TortezaFlowSoulConversionSelectBox" }, { 290, "TortezaFlowCardBoxSelect" },
-		{ 402, "TortezaFlowGachaTop" }, { 434, "TortezaFlowGachaProduction" }, { 460, "TortezaFlowGachaProduction" },
-		{ 435, "TortezaFlowGachaResult" }, { 461, "TortezaFlowGachaResult" },
-		{ 470, "LanrarelFlowGachaDataCardBox" }, { 471, "LanrarelFlowGachaDataAvatarTop" }, { 472, "LanrarelFlowGachaDataAvatarBox" },
-		{ 403, "TortezaFlowShopShopMenu" }, { 441, "TortezaFlowShopKobanPurchase" }, { 462, "TortezaFlowMovieShop" },
-		{ 501, "TortezaFlowExtMemberList" }, { 502, "TortezaFlowExtMemberProfile" }, { 503, "TortezaFlowExtSerialCode" },
-		{ 504, "TortezaFlowExtOshiChange" }, { 505, "TortezaFlowExtPictureBookTop" }, { 506, "TortezaFlowExtCardPictureBook" },
-		{ 507, "TortezaFlowExtAvatarPictureBook" }, { 510, "LanrarelFlowExtOptionTop" }, { 511, "PelsanexFlowExtCommonOption" },
-		{ 512, "LanrarelFlowExtGameOption" }, { 516, "LanrarelFlowExtGameOptionCustom" }, { 513, "PelsanexFlowExtMigration" },
-		{ 514, "LanrarelFlowSupportTop" }, { 517, "LanrarelFlowExtAchievement" }, { 518, "LanrarelFlowExitPlayerInfo" },
-		{ 161, "PelsanexFlowEventTop" }, { 9000, "TortezaFlowButtonTest" },
+	public static readonly Dictionary<int, Type> FlowClasses = new Dictionary<int, Type> {
+		{ 0, typeof(TortezaFlowLogo) }, { 1, typeof(TortezaFlowUserConf) }, { 2, typeof(TortezaFlowTitle) }, { 3, typeof(LanrarelFlowFirstPlayerInfo) },
+		{ 4, typeof(TortezaFlowSetupInit) }, { 5, typeof(TortezaFlowExtOshiChange) }, { 10, typeof(TortezaFlowHome) }, { 11, typeof(TortezaFlowLive) },
+		{ 12, typeof(TortezaFlowMemberTop) }, { 13, typeof(TortezaFlowFanmapTop) }, { 14, typeof(TortezaFlowShopTop) }, { 15, typeof(TortezaFlowExtTop) },
+		{ 115, typeof(TortezaFlowResult) }, { 133, typeof(TortezaFlowResult) }, { 135, typeof(TortezaFlowFriendPlayerDetail) },
+		{ 150, typeof(PelsanexFlowMemberMissonTop) }, { 151, typeof(PelsanexFlowMemberMissonMissonlist) },
+		{ 201, typeof(TortezaFlowMemberFormation) }, { 210, typeof(TortezaFlowMemberAvatar) }, { 222, typeof(TortezaMemberDeckOneSelectBox) },
+		{ 223, typeof(TortezaFlowMemberDeckMultiSelectBox) }, { 226, typeof(LanrarelFlowLeaderInfo) },
+		{ 230, typeof(TortezaFlowStrengtheningBaseSelectBox) }, { 233, typeof(LanrarelFlowStrengtheningView) }, { 234, typeof(LanrarelFlowStrengtheningLvup) },
+		{ 240, typeof(TortezaFlowSkillBaseSelectBox) }, { 243, typeof(LanrarelFlowSkillView) }, { 245, typeof(LanrarelFlowSkillCardSelectBox) }, { 248, typeof(LanrarelFlowSkillLvup) },
+		{ 260, typeof(TortezaFlowLimitBreakBaseSelectBox) }, { 263, typeof(LanrarelFlowLimitBreakView) }, { 264, typeof(LanrarelFlowLimitBreakCardSelectBox) }, { 267, typeof(LanrarelFlowLimitBreakUp) },
+		{ 280, typeof(TortezaFlowSoulConversionSelectBox) }, { 290, typeof(TortezaFlowCardBoxSelect) },
+		{ 402, typeof(TortezaFlowGachaTop) }, { 434, typeof(TortezaFlowGachaProduction) }, { 460, typeof(TortezaFlowGachaProduction) },
+		{ 435, typeof(TortezaFlowGachaResult) }, { 461, typeof(TortezaFlowGachaResult) },
+		{ 470, typeof(LanrarelFlowGachaDataCardBox) }, { 471, typeof(LanrarelFlowGachaDataAvatarTop) }, { 472, typeof(LanrarelFlowGachaDataAvatarBox) },
+		{ 403, typeof(TortezaFlowShopShopMenu) }, { 441, typeof(TortezaFlowShopKobanPurchase) }, { 462, typeof(TortezaFlowMovieShop) },
+		{ 501, typeof(TortezaFlowExtMemberList) }, { 502, typeof(TortezaFlowExtMemberProfile) }, { 503, typeof(TortezaFlowExtSerialCode) },
+		{ 504, typeof(TortezaFlowExtOshiChange) }, { 505, typeof(TortezaFlowExtPictureBookTop) }, { 506, typeof(TortezaFlowExtCardPictureBook) },
+		{ 507, typeof(TortezaFlowExtAvatarPictureBook) }, { 510, typeof(LanrarelFlowExtOptionTop) }, { 511, typeof(PelsanexFlowExtCommonOption) },
+		{ 512, typeof(LanrarelFlowExtGameOption) }, { 516, typeof(LanrarelFlowExtGameOptionCustom) }, { 513, typeof(PelsanexFlowExtMigration) },
+		{ 514, typeof(LanrarelFlowSupportTop) }, { 517, typeof(LanrarelFlowExtAchievement) }, { 518, typeof(LanrarelFlowExitPlayerInfo) },
+		{ 161, typeof(PelsanexFlowEventTop) }, { 9000, typeof(TortezaFlowButtonTest) },
 	};
 
 	static readonly Dictionary<string, Action> s_builders = new Dictionary<string, Action>();
@@ -59,16 +59,33 @@ public static partial class Scenes
 	/// <summary>The model viewer and the developers' tool scenes (ViewerScenes.cs).</summary>
 	static partial void RegisterViewerScenes();
 
-	internal static Type GameType(string name) { return typeof(dtFlowManager).Assembly.GetType(name); }
-
-	/// <summary>Adds the named game classes (those in the build) to an object.</summary>
-	internal static void AddAll(SceneBuilder b, GameObject go, params string[] classes)
+	/// <summary>
+	/// The art that the downloaded bundles name (a bundle here holds its asset's name): the motion set, the avatar
+	/// body with its attach points (head, hand), and the picture lists; other art is a blank placeholder.
+	/// </summary>
+	internal static void RegisterArt(SceneBuilder b)
 	{
-		foreach (string name in classes)
-		{
-			Type t = GameType(name);
-			if (t != null) b.Add(go, t);
-		}
+		Resources.Register("ModelMotionSetPrefab", Engine.CreatePrefab("ModelMotionSetPrefab", go => {
+			var anim = go.AddComponent<Animation>();
+			for (int i = 0; i < (int)TortezaModelManager.eMotion.motion_num; i++)
+				anim.AddClip(new AnimationClip { name = PelsanexSolvarioModelMotionTbl.GetName(i) }, PelsanexSolvarioModelMotionTbl.GetName(i));
+		}));
+		b.Lengths["dtObjArray.m_obj"] = 2;
+		Resources.Register("AvatarBody", Engine.CreatePrefab("AvatarBody", go => {
+			foreach (Type t in b.Holds["TortezaModelManager.m_body_model"]) b.Add(go, t);
+			go.AddComponent<BoxCollider>();
+		}));
+		foreach (string list in new[] { "music_title_list", "CongnomenList", "movie_thumbnail_list" })
+			Resources.Register(list, Engine.CreatePrefab(list, go => b.Add(go, typeof(TortezaCardList))));
+	}
+
+	/// <summary>A builder with what the menu scenes share: the audio manager's 2D channels (up to 8) and a clip per sound.</summary>
+	internal static SceneBuilder Builder()
+	{
+		var b = new SceneBuilder();
+		b.Lengths["BelvevexAudioManager.m_audioSource2D"] = 9;
+		b.Lengths["TortezaAudioClipTbl.m_audio_clip_tbl"] = Enum.GetValues(typeof(TortezaAudioClipTbl.eAudioClipSE)).Length;
+		return b;
 	}
 
 	internal static GameObject Camera(GameObject root)
@@ -81,10 +98,16 @@ public static partial class Scenes
 
 	public static void BuildMainMenu()
 	{
-		var b = new SceneBuilder();
-		b.Lengths["BelvevexAudioManager.m_audioSource2D"] = 9;
+		SceneBuilder b = Builder();
+		b.Lengths["dtFlowManager.m_flow_obj"] = 0;
 		b.Lengths["TortezaFlowShopKobanPurchase.m_info_parent_tbl"] = 8;
-		b.Lengths["TortezaAudioClipTbl.m_audio_clip_tbl"] = Enum.GetValues(typeof(TortezaAudioClipTbl.eAudioClipSE)).Length;
+		b.Lengths["LanrarelFlowFirstPlayerInfo.m_ui_btn_tbl"] = 14;
+		b.Lengths["TortezaFlowExtTop.m_parent_tbl"] = 8;
+		b.Lengths["TortezaFlowExtOshiChange.m_ui_btn_tbl"] = 8;
+		// the card lists' button slots
+		foreach (string cls in new[] { "TortezaFlowStrengtheningBaseSelectBox", "TortezaFlowSkillBaseSelectBox", "TortezaFlowLimitBreakBaseSelectBox",
+			"TortezaFlowSoulConversionSelectBox", "TortezaFlowMemberDeckMultiSelectBox", "TortezaFlowExtAvatarPictureBook" })
+			b.Lengths[cls + ".m_chara_btn_parent"] = 24;
 		// each GUI part opens with its first AE and closes with its second
 		b.Setting<CguiBase>(g => { SceneBuilder.Set(g, "m_openIdx", new[] { 0 }); SceneBuilder.Set(g, "m_closeIdx", new[] { 1 }); });
 		var root = new GameObject("MainMenu");
@@ -103,22 +126,28 @@ public static partial class Scenes
 		flow.m_btn_base_obj = Engine.CreatePrefab("MainButton", go => b.Add<TortezaButton>(go));
 		var ui = new GameObject("MainMenuUI");
 		ui.transform.SetParent(root.transform, false);
-		b.Share(ui.AddComponent<TortezaMainMenu>());
+		TortezaMainMenu menu = b.Share(ui.AddComponent<TortezaMainMenu>());
 		foreach (Component c in b.Shared.Values.ToList()) if (c != cam) b.Add(c.gameObject, c.GetType());
 
+		// the back button answers 9999 to the screens, as the scene joined it to the menu's TouchButton
+		menu.m_back_btn_obj.GetComponent<prironor.ui.BelvevexUIButtonAdvanced>().AddInputDelegate<int>(prironor.ui.eEventType.CLICK, no => menu.SendMessage("TouchButton", no), 9999);
+		RegisterArt(b);
 		var iap = new GameObject("IAP");
 		iap.transform.SetParent(root.transform, false);
 		b.Add(iap, typeof(TortezaIAP));
-		Resources.Register("Push/pushCtrl", Engine.CreatePrefab("pushCtrl", go => AddAll(b, go, "TortezaPushCall", "kyRemoteNotificationScript", "CkmPushCtrl")));
+		Resources.Register("Push/pushCtrl", Engine.CreatePrefab("pushCtrl", go => {
+			b.Add(go, typeof(TortezaPushCall));
+			b.Add(go, typeof(kyRemoteNotificationScript));
+			b.Add(go, typeof(CkmPushCtrl));
+		}));
 
 		flow.m_flow_obj = new GameObject[FlowSlots.Length];
 		flow.m_flow_name = new string[FlowSlots.Length];
 		flow.m_asset_bundle_flg = new bool[FlowSlots.Length];
 		for (int slot = 0; slot < FlowSlots.Length; slot++)
 		{
-			string cls;
 			Type t;
-			if (!FlowClasses.TryGetValue(FlowSlots[slot], out cls) || (t = GameType(cls)) == null) continue;
+			if (!FlowClasses.TryGetValue(FlowSlots[slot], out t)) continue;
 			flow.m_flow_obj[slot] = Engine.CreatePrefab("Flow" + FlowSlots[slot], go => b.Add(go, t));
 		}
 		root.SetActive(true);

@@ -25,21 +25,10 @@ public static partial class Scenes
 	/// </summary>
 	public static void BuildModelViewer()
 	{
-		var b = new SceneBuilder();
-		b.Lengths["BelvevexAudioManager.m_audioSource2D"] = 9;
-		b.Lengths["TortezaAudioClipTbl.m_audio_clip_tbl"] = Enum.GetValues(typeof(TortezaAudioClipTbl.eAudioClipSE)).Length;
+		SceneBuilder b = Builder();
 		b.Lengths["PelsanexModelViewerManager.m_in_out_ctrl"] = 0;
 		b.Holds["PelsanexModelViewerManager.m_return_btn"] = new[] { typeof(BelvevexUIButtonAdvanced) };
-		Resources.Register("ModelMotionSetPrefab", Engine.CreatePrefab("ModelMotionSetPrefab", go => {
-			var anim = go.AddComponent<Animation>();
-			for (int i = 0; i < (int)TortezaModelManager.eMotion.motion_num; i++)
-				anim.AddClip(new AnimationClip { name = PelsanexSolvarioModelMotionTbl.GetName(i) }, PelsanexSolvarioModelMotionTbl.GetName(i));
-		}));
-		// the body: head attach point (m_obj[0]), its motions and a hit box for the tap
-		Resources.Register("AvatarBody", Engine.CreatePrefab("AvatarBody", go => {
-			foreach (Type t in b.Holds["TortezaModelManager.m_body_model"]) b.Add(go, t);
-			go.AddComponent<BoxCollider>();
-		}));
+		RegisterArt(b);
 
 		var root = new GameObject("ModelViewer");
 		root.SetActive(false);
