@@ -44,19 +44,9 @@ public static class Player
 	/// <summary>The name the player types.</summary>
 	public static string Name = "Player";
 
-	/// <summary>A tap anywhere on the screen (screens that wait for any touch).</summary>
-	public static void TapScreen()
-	{
-		Input.SetMousePosition(new Vector3(Screen.width / 2, Screen.height / 2, 0f));
-		Input.SetMouseButton(0, true);
-		Engine.Frame();
-		Input.SetMouseButton(0, false);
-		Engine.Frame();
-	}
-
 	/// <summary>
 	/// Answers what the screen waits for: an open dialog's first (left, OK/yes) button, the web view's first button
-	/// (agree), else a tap on the screen now and then. Returns whether it tapped.
+	/// (agree), the title's touch, the new player's entries, the first favourite member. Returns whether it tapped.
 	/// </summary>
 	public static bool Step(int frame)
 	{
@@ -69,10 +59,10 @@ public static class Player
 		if (info != null) return NewPlayer(info);
 		var oshi = Object.FindObjectOfType<TortezaFlowExtOshiChange>();
 		if (oshi != null) return Favourite(oshi);
-		// the screens' full-screen touch areas, as the scene joined them to their handlers
+		// the title's full-screen touch area, as the scene joined it to its handler
 		TortezaFlowTitle title = Object.FindObjectOfType<TortezaFlowTitle>();
-		if (title != null) title.SendMessage("ScreenTouch");
-		else TapScreen();
+		if (title == null) return false;
+		title.SendMessage("ScreenTouch");
 		return true;
 	}
 }

@@ -68,7 +68,7 @@ public static partial class Scenes
 		Resources.Register("ModelMotionSetPrefab", Engine.CreatePrefab("ModelMotionSetPrefab", go => {
 			var anim = go.AddComponent<Animation>();
 			for (int i = 0; i < (int)TortezaModelManager.eMotion.motion_num; i++)
-				anim.AddClip(new AnimationClip { name = PelsanexSolvarioModelMotionTbl.GetName(i) }, PelsanexSolvarioModelMotionTbl.GetName(i));
+				anim.AddClip(new AnimationClip { name = PelsanexSolvarioModelMotionTbl.GetName(i), length = 1f, wrapMode = WrapMode.ClampForever }, PelsanexSolvarioModelMotionTbl.GetName(i));
 		}));
 		b.Lengths["dtObjArray.m_obj"] = 2;
 		Resources.Register("AvatarBody", Engine.CreatePrefab("AvatarBody", go => {

@@ -25,7 +25,7 @@ namespace GameServerStandIn
 
 		/// <summary>
 		/// assetbundle/common/NAME: the files of res/assetbundle/common/, the avatar table made from the parts
-		/// master, a blank image for each card (00001.jpg, 00001_half.jpg) and each avatar part (1.jpg, 1_half.jpg);
+		/// master, a blank image for each card (00001.jpg, 00001_half.jpg) and each avatar part (119001.jpg, 119001_half.jpg);
 		/// assetbundle/android_5/NAME.unity3d: each bundle the two lists name, as the text of its main asset's name
 		/// (the engine stand-in reads a bundle so); static_page/...html: a blank page.
 		/// </summary>

@@ -1,6 +1,7 @@
 // Stand-in for the game's server: the one user's state and the master data, kept in memory.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using qualanex.entity;
 using qualanex.response.common;
 
@@ -152,7 +153,8 @@ namespace GameServerStandIn
 			}
 			Master.cardList = new List<Card>();
 			Master.cardVoiceList = new List<CardVoice>();
-			for ( int c = 1; c <= 12; c++ )
+			// twelve cards, and the six that the home screen's tutorial deals (133..138, one per leader colour)
+			foreach ( int c in Enumerable.Range( 1, 12 ).Concat( Enumerable.Range( 133, 6 ) ) )
 			{
 				int member = ((c - 1) % 6) + 1;
 				Card card = new Card {
@@ -183,7 +185,7 @@ namespace GameServerStandIn
 				for ( int p = AvatarParts.PART_HEAD; p <= AvatarParts.PART_BG; p++ )
 				{
 					Master.avatarPartsList.Add( new AvatarParts {
-						id = PartsId( m, p ), avatarMemberId = m, orderNo = PartsId( m, p ), part = p, rare = 1,
+						id = PartsId( m, p ), avatarMemberId = m, orderNo = (m - 1) * 4 + p + 1, part = p, rare = 1,
 						name = partNames[p] + " of member " + m, summary = "", avatarPartsSkillName = "",
 						avatarPartsSkillConditionId = 0, avatarPartsSkillEffectId = 0, allowPlay = true } );
 				}
@@ -259,7 +261,13 @@ namespace GameServerStandIn
 				excScore = 1000000, sScore = 800000, aScore = 600000, bScore = 400000, borderScore = 200000, value1 = 0 };
 		}
 
-		public static int PartsId( int member, int part ) { return (member - 1) * 4 + part + 1; }
+		/// <summary>
+		/// The id of member <paramref name="member"/>'s part of kind <paramref name="part"/> (the user holds it under
+		/// the same id), in the client's scheme: the member number, the kind (part + 1), then the part's number in
+		/// 4 digits. The first-favourite screen (TortezaFlowExtOshiChange) shows each member's head m19001 and body m25013.
+		/// </summary>
+		public static int PartsId( int member, int part ) { return member * 100000 + (part + 1) * 10000 + PARTS_NO[part]; }
+		private static readonly int[] PARTS_NO = { 9001, 5013, 1, 1 };
 
 		/// <summary>The master data holding only the list of master resource <paramref name="id"/> (login/master).</summary>
 		public MasterData MasterFor( int id )
