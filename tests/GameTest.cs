@@ -15,6 +15,7 @@ public abstract class GameTest : IDisposable
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Application.persistentDataPath);
 		Engine.Reset();
+		TortezaMenuData.ValInit();			// the menu state of a fresh start, as the title's restart resets it
 	}
 
 	public virtual void Dispose()
