@@ -85,6 +85,9 @@ public static partial class Scenes
 		var b = new SceneBuilder();
 		b.Lengths["BelvevexAudioManager.m_audioSource2D"] = 9;
 		b.Lengths["TortezaAudioClipTbl.m_audio_clip_tbl"] = Enum.GetValues(typeof(TortezaAudioClipTbl.eAudioClipSE)).Length;
+		// the AE files the scene named: a blank animation of ten frames, so that each open and close plays to its end
+		var ae = new TextAsset(new prironor.ae.AEData { frameNum = 10, frameRate = 30 }.Serialize()) { name = "blank_ae" };
+		b.Setting<prironor.ae.BelvevexAEController>(c => SceneBuilder.Set(c, "m_aeData", ae));
 		return b;
 	}
 

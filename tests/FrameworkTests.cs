@@ -97,7 +97,7 @@ public class FrameworkTests : GameTest
 			new AESpriteData { index = 1, frameNum = 3, parent = 0, source = "b", label = "b", frameData = new[] {
 				Key(0, Vector3.zero, Vector3.one, 0f, Color.white, true), Key(1, Vector3.zero, Vector3.one, 0f, Color.white, true),
 				Key(2, new Vector3(15f, 25f, 0f), Vector3.one, 0f, Color.white, false) } } } };
-		var asset = (TextAsset)Activator.CreateInstance(typeof(TextAsset), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { data.Serialize() }, null);
+		var asset = new TextAsset(data.Serialize());
 
 		var ae = new GameObject("AE").AddComponent<BelvevexAEController>();
 		ae.InitSpriteArray(2);

@@ -531,10 +531,10 @@ public class LanrarelFlowExtAchievement : TortezaFlowBase {
 			}
 			if (flg) {
 				TitleClose ();
-				if (m_in_out.state != eGuiState.idle) {
+				if (m_in_out.state != eGuiState.non) {
 					m_in_out.Close ();
 				}
-				if (m_main_in_out.state != eGuiState.idle) {
+				if (m_main_in_out.state != eGuiState.non) {
 					m_main_in_out.Close ();
 					m_bar_in_out.Close ();
 				}
@@ -546,7 +546,7 @@ public class LanrarelFlowExtAchievement : TortezaFlowBase {
 	protected override void OutAnimeWaitCalc()
 	{
 	if (m_in_out != null) {
-			if ((m_in_out.state == eGuiState.idle)&& (m_main_in_out.state == eGuiState.idle)) {	// 他のpanelが残っている時もあるため
+			if ((m_in_out.state == eGuiState.non)&& (m_main_in_out.state == eGuiState.non)) {	// 他のpanelが残っている時もあるため
 				m_mode = (int)eMode.FADEOUT_WAIT;
 			}
 		} else {

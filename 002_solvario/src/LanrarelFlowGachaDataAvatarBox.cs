@@ -382,7 +382,7 @@ public class LanrarelFlowGachaDataAvatarBox : TortezaFlowBase
 
     protected override void OutAnimeWaitCalc()
     {
-        if (m_in_out.state == eGuiState.idle)
+        if (m_in_out.state == eGuiState.non)
         {
             m_mode = (int)eMode.PreInitialize;
         }

@@ -146,7 +146,7 @@ public class LanrarelFlowGachaDataAvatarTop: TortezaFlowBase
     {
         if (m_in_out != null)
         {
-            if (m_in_out.state == eGuiState.idle)
+            if (m_in_out.state == eGuiState.non)
             {
                 m_mode = (int)eMode.PreInitialize;
             }

@@ -406,7 +406,7 @@ public class LanrarelFlowLeaderInfo : TortezaFlowBase {
 	{
 		if (m_in_out != null)
 		{
-			if (m_in_out.state == eGuiState.idle)
+			if (m_in_out.state == eGuiState.non)
 			{
 				m_mode = 7;
 			}

@@ -302,7 +302,7 @@ public class LanrarelFlowLimitBreakCardSelectBox : TortezaFlowBase
 
 	protected override void OutAnimeWaitCalc()
 	{
-		if (m_in_out.state == eGuiState.idle)
+		if (m_in_out.state == eGuiState.non)
 		{
 			m_mode = 7;
 		}

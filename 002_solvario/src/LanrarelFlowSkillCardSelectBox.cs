@@ -292,7 +292,7 @@ public class LanrarelFlowSkillCardSelectBox : TortezaFlowBase
     //-----------------------------------
     protected override void OutAnimeWaitCalc()
     {
-        if (m_in_out.state == eGuiState.idle)
+        if (m_in_out.state == eGuiState.non)
         {
             m_mode = 7;
         }

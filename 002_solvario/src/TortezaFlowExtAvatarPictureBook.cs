@@ -269,7 +269,7 @@ public class TortezaFlowExtAvatarPictureBook : TortezaFlowBase
 		}
 	}
 	override protected void OutAnimeWaitCalc(){
-		if(m_in_out.state == eGuiState.idle){
+		if(m_in_out.state == eGuiState.non){
 			m_mode = 7;
 		}
 	}

@@ -308,7 +308,7 @@ public class TortezaFlowLimitBreakBaseSelectBox : TortezaFlowBase
 	//--
 	protected override void OutAnimeWaitCalc()
 	{
-		if(m_in_out.state == eGuiState.idle) {
+		if(m_in_out.state == eGuiState.non) {
 			m_mode = 7;
 		}
 	}

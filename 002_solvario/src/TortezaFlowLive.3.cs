@@ -327,9 +327,9 @@ public partial class TortezaFlowLive : TortezaFlowBase
 			error = m_connect.GetResponseResult();
 		}
 
-		// The exit continues only when the panel is idle, the capture order is complete and the
+		// The exit continues only when the panel has closed, the capture order is complete and the
 		// response is not negative.
-		if ((int)m_in_out.state == (int)eGuiState.idle &&
+		if ((int)m_in_out.state == (int)eGuiState.non &&
 				is_anime_comp &&
 				error >= 0)
 		{

@@ -451,7 +451,7 @@ public class TortezaFlowMemberDeckMultiSelectBox : TortezaFlowBase
 	//* アウトアニメ待機時に呼ばれます
 	protected override void OutAnimeWaitCalc()
 	{
-		if(m_in_out.state == eGuiState.idle)
+		if(m_in_out.state == eGuiState.non)
 		{
 			m_mode = 7;
 		}

@@ -124,7 +124,7 @@ public class TortezaFlowMemberTop : TortezaFlowBase
 	
 	protected override void OutAnimeWaitCalc(){
 		HitCheck();
-		if( m_in_out.state == eGuiState.idle ){
+		if( m_in_out.state == eGuiState.non ){
 			// 一応テキストを飛ばすこと
 			for (int i = 0; i < m_text_tbl.Length; ++i)
 			{

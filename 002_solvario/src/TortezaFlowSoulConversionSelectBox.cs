@@ -404,7 +404,7 @@ public class TortezaFlowSoulConversionSelectBox : TortezaFlowBase
     // 閉じる時に動きの待ち.
     protected override void OutAnimeWaitCalc()
     {
-        if (eGuiState.idle == m_in_out.state)
+        if (eGuiState.non == m_in_out.state)
         {
             m_mode = 7;
         }

@@ -44,7 +44,7 @@ namespace UnityEngine
 		readonly byte[] m_bytes;
 		public TextAsset() : this(new byte[0]) { }
 		public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text)) { }
-		internal TextAsset(byte[] bytes) { m_bytes = bytes; }
+		public TextAsset(byte[] bytes) { m_bytes = bytes; }
 		public byte[] bytes { get { return m_bytes; } }
 		public string text
 		{
