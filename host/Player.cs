@@ -2,6 +2,7 @@
 using System.Linq;
 using System.Reflection;
 using prironor.ui;
+using solvario;
 using UnityEngine;
 
 public static class Player
@@ -19,6 +20,80 @@ public static class Player
 	static object Get(object o, string field)
 	{
 		return o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+	}
+
+	/// <summary>A tap anywhere on the screen (the tutorial's "touch to go on").</summary>
+	static void ScreenTap()
+	{
+		Input.SetMouseButton(0, true);
+		Engine.Frame();
+		Input.SetMouseButton(0, false);
+		Engine.Frame();
+	}
+
+	/// <summary>A tap on a button of a list, as the prefab joined the button to its script's touch handler.</summary>
+	static bool Touch(Component button, string handler = "TouchButton")
+	{
+		if (button == null || !button.gameObject.activeInHierarchy) return false;
+		button.SendMessage(handler);
+		Engine.Frame();
+		return true;
+	}
+
+	/// <summary>The game buttons of live select: the rhythm game (button 1), then the normal difficulty (button 4; 3..6 are the difficulties).</summary>
+	static bool GameAndDifficulty(TortezaFlowLive live)
+	{
+		var game = (TortezaButtonBase[])Get(live.m_live_btn_game_in_scr, "m_btn_base_tbl");
+		if (TortezaMenuData.LiveGameMode != 1) return Touch(game[1]);
+		if (TortezaMenuData.LiveDiff != 1) return Touch(game[4]);
+		return false;
+	}
+
+	/// <summary>
+	/// Live select (flow 11). Outside the tutorial: its music button (to the song list), the rhythm game and a difficulty,
+	/// the first song, the first movie, the first guest, then start; back from the result, the home button of the menu.
+	/// A new player's tutorial keeps the city mode and shows hints: the first city, its first mission, the rhythm game and
+	/// a difficulty, the first song, the first movie, the first guest, then the start of the deck shown; a hint that waits
+	/// for a touch of the screen gets one.
+	/// </summary>
+	static bool Live(TortezaFlowLive live)
+	{
+		if ((int)Get(live, "m_mode") != 4) return false;
+		bool tutorial = TortezaMenuData.TutorialFlg || TortezaMenuData.TutorialLocalFlg;
+		if (TortezaMenuData.OldFlowNo == 115 || TortezaMenuData.OldFlowNo == 133)
+		{
+			// a song was played: the tutorial goes on from here to the shop; a player who has done it goes home
+			if (tutorial) return false;
+			Object.FindObjectOfType<TortezaMainMenu>().SendMessage("TouchButton", 0);
+			Engine.Frame();
+			return true;
+		}
+		var hint = (TortezaTutorial)Get(live, "m_tutorial_scr");
+		if (tutorial && hint != null && hint.m_screen_touch.activeInHierarchy) { ScreenTap(); return true; }
+		if ((int)Get(live, "m_mode_no") == 0)
+		{
+			if (!tutorial) return Touch(live, "TouchModeChange");
+			switch ((int)Get(live, "m_live_all_mode"))
+			{
+			case 0: return Touch(((LanrarelLiveAllCityButton[])Get(live.m_live_all_city_obj.GetComponent<LanrarelLiveAllCity>(), "m_city_btn_tbl"))[0]);
+			case 3: return Touch(((TortezaButtonMissionLiveAll[])Get(live.m_live_all_mission_obj.GetComponent<TortezaLiveAllMissionIn>(), "m_btn_scr_tbl"))[0]);
+			case 4: return GameAndDifficulty(live) || Touch(((TortezaLiveMusicBtn[])Get(live.m_live_all_music_obj.GetComponent<TortezaLiveMusicList>(), "m_btn_scr_tbl"))[0], "TouchClick");
+			case 5: return Touch(((TortezaLiveMovieBtn[])Get(live.m_live_all_movie_obj.GetComponent<TortezaLiveMovieList>(), "m_btn_scr_tbl"))[0], "TouchClick");
+			case 6: return Touch(((TortezaLiveGuestBtn[])Get(live, "m_live_guest_scr"))[0], "TouchWaku");
+			// the deck shown: its start button
+			case 7: return Touch(live, "TouchPlayGame");
+			}
+			return false;
+		}
+		switch ((int)Get(live, "m_game_mode"))
+		{
+		case 6: return GameAndDifficulty(live) || Touch(((TortezaLiveMusicBtn[])Get(live, "m_live_music_scr"))[0], "TouchClick");
+		case 10: return Touch(((TortezaLiveMovieBtn[])Get(live, "m_live_movie_scr"))[0], "TouchClick");
+		case 11: return Touch(((TortezaLiveGuestBtn[])Get(live, "m_live_guest_scr"))[0], "TouchWaku");
+		// the play confirmation: its start button
+		case 12: return Touch(live, "TouchPlayGame");
+		}
+		return false;
 	}
 
 	/// <summary>The new player's screen (flow 3): types a name, keeps the offered birthday and home town, confirms.</summary>
@@ -41,6 +116,53 @@ public static class Player
 		return true;
 	}
 
+	/// <summary>The home's question whether to play the tutorial's live first: the player answers no (button 1) and goes to live select.</summary>
+	static bool HomeTutorialQuestion()
+	{
+		var home = Object.FindObjectOfType<TortezaFlowHome>();
+		return home != null && Get(home, "m_tutorial_dialog_flow").ToString() == "dialog_wait";
+	}
+
+	static int s_note;
+
+	/// <summary>
+	/// The rhythm game while it plays: when a note reaches its time, a finger on the note's colour button and one on the
+	/// pad, lifted on the next frame (the buttons have no layout: a finger is taken to stay on its button).
+	/// </summary>
+	static bool Game(CsyGameControllerBase ctl)
+	{
+		if (Get(ctl, "m_state").ToString() != "PLAY") { s_note = 0; return false; }
+		var notes = CsySolvario.LiveData.SeqData.SongData.NoteData;
+		// the song time moves 1000/30 ms a frame: the press lands within half a frame of the note
+		if (s_note >= notes.Count || ctl.PlaybackPos < notes[s_note].Time - 16f) return false;
+		var gui = Object.FindObjectOfType<solvario.gui.CsyGUIGameBase>();
+		var buttons = new[] { gui.GetButtonColor(CsyNoteType.GetType(notes[s_note++].Type).ColorId - 1), gui.GetGUIPad() };
+		var touches = buttons.Select(b => { b.CanHoldOutside = true; var t = new UITouch(); t.Begin(); b.OnTouchDown(t, Vector3.zero); return t; }).ToList();
+		Engine.Frame();
+		touches.ForEach(t => t.End());
+		Engine.Frame();
+		return true;
+	}
+
+	/// <summary>
+	/// The result (flows 115, 133): a touch of the screen to go on (it waits for one at each of its steps), the OK
+	/// button of a reward it shows, and no friend request to a guest who is not a friend.
+	/// </summary>
+	static bool Result(TortezaFlowResult result)
+	{
+		if ((int)Get(result, "m_mode") != 4) return false;
+		if (Get(result.m_get_in, "m_mode_stat").ToString() == "eStat_Wait") return Touch(result.m_get_in);
+		// the guest who is not a friend yet: the button that sends no friend request
+		if (Get(result, "m_result_mode").ToString() == "result04_touch_wait" && !(bool)Get(result, "m_friend_flg"))
+		{
+			result.m_result04.SendMessage("TouchRequest", false);
+			Engine.Frame();
+			return true;
+		}
+		ScreenTap();
+		return true;
+	}
+
 	/// <summary>The name the player types.</summary>
 	public static string Name = "Player";
 
@@ -50,8 +172,10 @@ public static class Player
 	/// </summary>
 	public static bool Step(int frame)
 	{
+		var ctl = Object.FindObjectOfType<CsyGameControllerBase>();
+		if (ctl != null) return Game(ctl);
 		TortezaDialogManager dialog = Object.FindObjectsOfType<TortezaDialogManager>().FirstOrDefault(d => d.IsOpen() && d.m_button_tbl.Length > 0 && d.m_button_tbl[0].gameObject.activeInHierarchy);
-		if (dialog != null) { Tap(dialog.m_button_tbl[0]); return true; }
+		if (dialog != null) { Tap(dialog.m_button_tbl[HomeTutorialQuestion() ? 1 : 0]); return true; }
 		TortezaWebViewManager web = Object.FindObjectsOfType<TortezaWebViewManager>().FirstOrDefault(w => w.GetView());
 		if (web != null && frame % 30 == 0) { web.SendMessage("TouchButton", 0); return true; }
 		if (frame % 30 != 0) return false;
@@ -59,6 +183,10 @@ public static class Player
 		if (info != null) return NewPlayer(info);
 		var oshi = Object.FindObjectOfType<TortezaFlowExtOshiChange>();
 		if (oshi != null) return Favourite(oshi);
+		var live = Object.FindObjectOfType<TortezaFlowLive>();
+		if (live != null) return Live(live);
+		var result = Object.FindObjectOfType<TortezaFlowResult>();
+		if (result != null) return Result(result);
 		// the title's full-screen touch area, as the scene joined it to its handler
 		TortezaFlowTitle title = Object.FindObjectOfType<TortezaFlowTitle>();
 		if (title == null) return false;

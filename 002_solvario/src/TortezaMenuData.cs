@@ -68,8 +68,9 @@ public static class TortezaMenuData
 	public enum eLiveGameMode {
 		ID_RHYTHM = 1,
 	}
+	// the game (LiveGameMode) that starts without a guest: the view (2), which SetGamePlayData plays without a friend deck
 	public enum eClearRate {
-		keyboard = 1,
+		keyboard = 2,
 	}
 
 	// 難易度 (0 beginner .. 3 pro)
@@ -1182,9 +1183,11 @@ public static class TortezaMenuData
 			m_avatar_parts_part_tbl[part] = list.ToArray();
 		}
 	}
+	// 色の初期化 (each part takes its member's colour, 0..5 as GetDeckLeaderColorNo; a part without a master takes color)
 	public static void SetAvatarPartsColorInit( int color ) {
 		for( int i = 0; i < m_avatar_parts_tbl.Count; i++ ) {
-			m_avatar_parts_tbl[i].ColorNo = color;
+			AvatarParts master = GetAvatarPartsMasterList( m_avatar_parts_tbl[i].AvatarPartsId );
+			m_avatar_parts_tbl[i].ColorNo = master != null ? GetMemberColorNo( master.avatarMemberId ) : color;
 		}
 	}
 	public static int[] GetAvatarPartsHeadTbl() {

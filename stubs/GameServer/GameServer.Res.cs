@@ -38,6 +38,7 @@ namespace GameServerStandIn
 				byte[] file = ResFile( COMMON + name );
 				if ( file != null ) return new Answer { ContentType = "text/plain; charset=utf-8", Bytes = file };
 				if ( ImageNames().Contains( name ) ) return new Answer { ContentType = "image/png", Bytes = ResFile( "blank.png" ) };
+				if ( IsChart( name ) ) return new Answer { ContentType = "text/plain; charset=utf-8", Bytes = ResFile( CHART ) };
 			}
 			else if ( path.StartsWith( BUNDLES, StringComparison.Ordinal ) )
 			{
@@ -124,9 +125,32 @@ namespace GameServerStandIn
 			return bundles;
 		}
 
+		/// <summary>The one chart (the notes of a song) that every song, game and difficulty plays.</summary>
+		private const string CHART = "chart.txt";
+
 		/// <summary>
-		/// The card images (TortezaCardList: the card id in 5 digits, "_half" for the small one) and the avatar
-		/// part images (the parts id as it is), of the master's cards and parts.
+		/// A song's chart as live select names it (TortezaFlowLive): the movie's music file name, the game ("_live",
+		/// "_rhythm") and the difficulty ("_beginner", "_normal", "_hard", "_pro"), ".txt".
+		/// </summary>
+		private bool IsChart( string name )
+		{
+			foreach ( Movie m in State.Master.movieList )
+			{
+				foreach ( string game in new[] { "_live", "_rhythm" } )
+				{
+					foreach ( string difficulty in new[] { "_beginner", "_normal", "_hard", "_pro" } )
+					{
+						if ( name == m.musicFileName + game + difficulty + ".txt" ) return true;
+					}
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// The card images (TortezaCardList: the card id in 5 digits, "_half" for the small one), the avatar
+		/// part images (the parts id as it is), of the master's cards and parts, and each song's title image as
+		/// the game loads it before a live ("music_game_title_" and the song id in 3 digits).
 		/// </summary>
 		private HashSet<string> ImageNames()
 		{
@@ -140,6 +164,10 @@ namespace GameServerStandIn
 			{
 				names.Add( p.id + ".jpg" );
 				names.Add( p.id + "_half.jpg" );
+			}
+			foreach ( Music m in State.Master.musicList )
+			{
+				names.Add( "music_game_title_" + m.id.ToString( "D3" ) + ".png" );
 			}
 			return names;
 		}

@@ -209,16 +209,23 @@ namespace GameServerStandIn
 			{
 				Music music = new Music { id = s, orderNo = s, name = "Song " + s, bpmMax = 120 + s * 10, bpmMin = 120 + s * 10,
 					artist = "The group", music = "Composer", songwriter = "Writer", masterResourceId = 5, enabled = true, musicItemList = new List<MusicItem>() };
+				// what live select offers: both lengths; the rhythm game in four difficulties, the live in three
 				int no = 0;
-				for ( int d = MusicItem.DEFICULTY_BEGINNER; d <= MusicItem.DEFICULTY_HARD; d++ )
+				foreach ( int length in new[] { MusicItem.MUSIC_TYPE_LONG, MusicItem.MUSIC_TYPE_SHORT } )
 				{
-					music.musicItemList.Add( MakeMusicItem( s, ++no, MusicItem.TYPE_RHYTHM, d, 5 ) );
+					for ( int d = MusicItem.DEFICULTY_BEGINNER; d <= MusicItem.DEFICULTY_PRO; d++ )
+					{
+						music.musicItemList.Add( MakeMusicItem( s, ++no, MusicItem.TYPE_RHYTHM, length, d, 5 ) );
+					}
+					for ( int d = MusicItem.DEFICULTY_BEGINNER; d <= MusicItem.DEFICULTY_HARD; d++ )
+					{
+						music.musicItemList.Add( MakeMusicItem( s, ++no, MusicItem.TYPE_LIVE, length, d, 10 ) );
+					}
 				}
-				music.musicItemList.Add( MakeMusicItem( s, ++no, MusicItem.TYPE_LIVE, MusicItem.DEFICULTY_NORMAL, 10 ) );
 				Master.musicList.Add( music );
 
 				Master.movieList.Add( new Movie { id = s, type = 0, orderNo = s, musicId = s, name = "Movie " + s, element = s % 3,
-					summary = "The movie of song " + s + ".", livePlaceId = 1, cameraId = 1, shortTime = 60000, fadeTime = 1000, shortFadeTime = 1000,
+					summary = "The movie of song " + s + ".", livePlaceId = 1, cameraId = 1, shortTime = 10000, fadeTime = 1000, shortFadeTime = 1000,
 					movieFileName = "movie" + s.ToString( "D3" ), musicFileName = "music" + s.ToString( "D3" ), wordsFileName = "words" + s.ToString( "D3" ),
 					goldPrice = s == 3 ? 3 : 0, avatarMemberEx = 10, masterResourceId = 6, enabled = true } );
 			}
@@ -254,9 +261,9 @@ namespace GameServerStandIn
 			};
 		}
 
-		private static MusicItem MakeMusicItem( int musicId, int no, int type, int difficulty, int cpCost )
+		private static MusicItem MakeMusicItem( int musicId, int no, int type, int length, int difficulty, int cpCost )
 		{
-			return new MusicItem { id = musicId * 10 + no, orderNo = no, musicId = musicId, type = type, musicType = MusicItem.MUSIC_TYPE_LONG,
+			return new MusicItem { id = musicId * 100 + no, orderNo = no, musicId = musicId, type = type, musicType = length,
 				defficulty = difficulty, displayDefficulty = difficulty + 1, cpCost = cpCost, nota = 300 + difficulty * 100, shortNota = 100,
 				excScore = 1000000, sScore = 800000, aScore = 600000, bScore = 400000, borderScore = 200000, value1 = 0 };
 		}
@@ -348,7 +355,7 @@ namespace GameServerStandIn
 			Area first = MakeArea( 1, Area.TYPE_NORMAL, "Street stage", 0, new[] { 101, 102, 103 } );
 			first.upStoryNo = 1000;   // clearing the first area ends the story of a new player (CheckStoryNo)
 			Areas.Add( first );
-			Areas.Add( MakeArea( 2, Area.TYPE_LIVE, "Live hall", 0, new[] { 201 } ) );
+			Areas.Add( MakeArea( 2, Area.TYPE_LIVE, "Live hall", 0, new[] { 201, 202, 203 } ) );
 			Area bingoArea = MakeArea( 3, Area.TYPE_EVENT_BINGO, "Bingo stage", 1, new[] { 301, 302, 303 } );
 			bingoArea.bingo = new Bingo { id = 1, areaId = 3, no = 1, clearBingoiCount = 3, display = true, color = 0, displayOption1 = "", displayOption2 = "",
 				bingoLineList = new List<BingoLine>(), bingoCompRewardList = new List<Reward> { new Reward { id = 10, coin = 1000 } } };
@@ -409,7 +416,8 @@ namespace GameServerStandIn
 					m.missionDifficultyList.Add( new MissionDifficulty { id = mid * 10 + dn, missionId = mid, orderNo = dn,
 						type = type == Area.TYPE_LIVE ? MusicItem.TYPE_LIVE : MusicItem.TYPE_RHYTHM, musicType = MusicItem.MUSIC_TYPE_LONG, defficulty = d, missDamage = 10 } );
 				}
-				m.missionConditionList.Add( new MissionCondition { id = mid, missionId = mid, orderNo = 1, type = 1, value1 = song, value2 = 0 } );
+				// the mission's song (live select finds each song's live area by it)
+				m.missionConditionList.Add( new MissionCondition { id = mid, missionId = mid, orderNo = 1, type = MissionCondition.TYPE_MUSIC, value1 = song, value2 = 0 } );
 				a.missionList.Add( m );
 			}
 			return a;
