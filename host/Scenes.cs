@@ -135,6 +135,7 @@ public static partial class Scenes
 		// the back button answers 9999 to the screens, as the scene joined it to the menu's TouchButton
 		menu.m_back_btn_obj.GetComponent<prironor.ui.BelvevexUIButtonAdvanced>().AddInputDelegate<int>(prironor.ui.eEventType.CLICK, no => menu.SendMessage("TouchButton", no), 9999);
 		RegisterArt(b);
+		BuildShopScreens(b);
 		var iap = new GameObject("IAP");
 		iap.transform.SetParent(root.transform, false);
 		b.Add(iap, typeof(TortezaIAP));

@@ -821,7 +821,8 @@ namespace GameServerStandIn
 			}
 			int count = Math.Max( 1, f.Int( "buyCount", 1 ) );
 			if ( count > 1 && !g.allowSeveral ) return Refused( new GachaResponse { success = false, invalidAllowSeveral = true }, null, "one at a time" );
-			if ( s.Cards.Count + count > s.User.maxCardSize ) return Refused( new GachaResponse { success = false, maxInventorySize = true }, null, "card box is full" );
+			bool parts = g.type >= Gacha.TYPE_NORMAL_AVATAR;		// types 3-5 draw avatar parts
+			if ( !parts && s.Cards.Count + count > s.User.maxCardSize ) return Refused( new GachaResponse { success = false, maxInventorySize = true }, null, "card box is full" );
 
 			UserItem ticket = null;
 			if ( f.Has( "itemPriceId" ) )
@@ -844,7 +845,8 @@ namespace GameServerStandIn
 			int total = 0;
 			foreach ( GachaItem gi in g.gachaItemList ) total += Math.Max( 0, gi.rate );
 			List<UserCard> plus = new List<UserCard>();
-			List<int> newIds = new List<int>();
+			List<UserAvatarParts> plusParts = new List<UserAvatarParts>(), updateParts = new List<UserAvatarParts>();
+			List<int> newIds = new List<int>(), newParts = new List<int>();
 			for ( int i = 0; i < count; i++ )
 			{
 				int r = s.NextRandom( Math.Max( 1, total ) );
@@ -854,14 +856,35 @@ namespace GameServerStandIn
 					if ( r < gi.rate ) { pick = gi; break; }
 					r -= Math.Max( 0, gi.rate );
 				}
+				if ( parts )
+				{
+					// a part held already levels its skill; a new one joins the player's parts
+					UserAvatarParts held = s.Parts.Find( p => p.avatarPartsId == pick.avatarPartsId );
+					if ( held != null )
+					{
+						held.skillLv++;
+						if ( !updateParts.Contains( held ) ) updateParts.Add( held );
+						continue;
+					}
+					held = new UserAvatarParts { id = s.NextId(), userId = s.User.id, avatarPartsId = pick.avatarPartsId, skillLv = 1, createDate = GameState.Now };
+					s.Parts.Add( held );
+					plusParts.Add( held );
+					newParts.Add( pick.avatarPartsId );
+					continue;
+				}
 				bool known = s.LogCards.Exists( l => l.cardId == pick.cardId );
 				if ( !known && !newIds.Contains( pick.cardId ) ) newIds.Add( pick.cardId );
 				plus.Add( s.AddCard( pick.cardId ) );
 			}
 			UpdateData u = Cards();
-			u.plusUserCardList = plus;
+			if ( parts )
+			{
+				u.plusUserAvatarPartsList = plusParts;
+				u.updateUserAvatarPartsList = updateParts;
+			}
+			else u.plusUserCardList = plus;
 			if ( ticket != null ) u.userItemList = s.Items;
-			return Ok( new GachaResponse { success = true, newCardIdList = newIds, effectNo = plus.Exists( c => { Card m = s.CardMaster( c.cardId ); return m != null && m.rare >= 4; } ) ? 1 : 0,
+			return Ok( new GachaResponse { success = true, newCardIdList = newIds, AvatarPartsIdList = newParts, effectNo = plus.Exists( c => { Card m = s.CardMaster( c.cardId ); return m != null && m.rare >= 4; } ) ? 1 : 0,
 				userGachaItemList = new List<UserGachaItem>() }, u );
 		}
 

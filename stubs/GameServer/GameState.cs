@@ -327,6 +327,15 @@ namespace GameServerStandIn
 			}
 			Gachas.Add( normal );
 			Gachas.Add( rare );
+			// the avatar gacha (the shop's second page): draws the members' parts with coins
+			Gacha avatar = new Gacha { id = 3, orderNo = 3, name = "Avatar gacha", type = Gacha.TYPE_NORMAL_AVATAR, summary = "Draw avatar parts with coins.",
+				allowOnce = true, allowSeveral = true, several10 = true, viewLineup = true, coinPrice = 100, viewValid = true, viewGacha = true,
+				gachaItemList = new List<GachaItem>() };
+			foreach ( AvatarParts ap in Master.avatarPartsList )
+			{
+				avatar.gachaItemList.Add( new GachaItem { id = 300 + avatar.gachaItemList.Count + 1, gachaId = 3, type = 0, avatarPartsId = ap.id, lv = 1, rate = 1, orderNo = ap.orderNo } );
+			}
+			Gachas.Add( avatar );
 
 			int[] gold = { 1, 5, 10, 26, 45, 80 };
 			int[] yen = { 120, 600, 1200, 3000, 4800, 8000 };

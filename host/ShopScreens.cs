@@ -1,0 +1,33 @@
+// The friends, shop, gacha, member mission and option screens of the main menu: the prefabs their scripts load and
+// instantiate, and the tables they index, as the scene and its prefabs held them.
+using System;
+using System.Reflection;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	/// <summary>What the friends, shop, gacha, member mission and option screens read beyond their fields (BuildMainMenu).</summary>
+	static void BuildShopScreens(SceneBuilder b)
+	{
+		// the tutorial overlay the shop, gacha and result screens load: arrow, touch, fade, arrow2 and its window
+		b.Lengths["TortezaTutorial.m_pre_tbl"] = Enum.GetValues(typeof(TortezaTutorial.ePreTbl)).Length;
+		Resources.Register("TortezaTutorial", Engine.CreatePrefab("TortezaTutorial", go => b.Add(go, typeof(TortezaTutorial))));
+		// the gacha production's jukebox, player and arm models: motions 0 and 1 (the player's two, the arm's two)
+		b.Setting<TortezaModelMotionChange>(m => {
+			m.m_motion_name = new[] { "motion0", "motion1" };
+			foreach (string name in m.m_motion_name)
+				m.m_anim.AddClip(new AnimationClip { name = name, length = 1f, wrapMode = WrapMode.Once }, name);
+		});
+		// the production's disks: their mesh shows the first of their materials (normal, rare, gold)
+		b.Setting<TortezaMaterialChange>(m => m.m_render.sharedMaterial = m.m_mat_tbl[0]);
+		// the gacha production's masked card frames: the frame and its mask each show their art (blank here)
+		b.Setting<prironor.ui.BelvevexUIMaskedSprite>(m => {
+			m.GetComponent<SpriteRenderer>().sprite = BlankSprite();
+			((GameObject)typeof(prironor.ui.BelvevexUIMaskedSprite).GetField("m_maskSprite", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(m))
+				.GetComponent<SpriteRenderer>().sprite = BlankSprite();
+		});
+	}
+
+	/// <summary>A blank sprite, where the scene named a piece of art.</summary>
+	static Sprite BlankSprite() { return Sprite.Create(new Texture2D(2, 2), new Rect(0f, 0f, 2f, 2f), new Vector2(0.5f, 0.5f)); }
+}

@@ -1,0 +1,136 @@
+extern alias server;
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using GameServer = server::GameServerStandIn.GameServer;
+
+// The friends, shop, gacha, member mission and option screens in the main-menu scene as the host builds it, logged in
+// to the server stand-in, each reached from the screen that leads to it.
+public class ShopOptionScreensTests : GameTest
+{
+	const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+	static object Get(object obj, string name)
+	{
+		for (Type t = obj.GetType(); ; t = t.BaseType)
+			if (t.GetField(name, Fields | BindingFlags.DeclaredOnly) is FieldInfo f) return f.GetValue(obj);
+	}
+
+	static dtFlowManager s_manager;
+	static int FlowNo { get { return (int)Get(s_manager, "m_this_flow_no"); } }
+	static TortezaFlowBase Screen { get { return (TortezaFlowBase)Get(s_manager, "m_this_flow_script"); } }
+	static bool Open { get { return Screen != null && (int)Get(Screen, "m_mode") == TortezaFlowBase.MODE_CALC; } }
+
+	GameServer m_server;
+
+	static void Log(string what) { System.IO.File.AppendAllText("/tmp/t17a.log", DateTime.Now.ToString("HH:mm:ss.fff") + " " + what + "\n"); }
+
+	// A frame in which the host's player answers what waits for it (dialogs, the title).
+	static void Step(int i)
+	{
+		if (!Player.Step(i)) Engine.Frame();
+	}
+
+	// The player the server knows logs in from the title; the title then leads to the given flow (the home's leaving is
+	// issue 14's part), and that screen opens.
+	void LogInAndGoTo(int flow)
+	{
+		Log("start");
+		m_server = new GameServer(0).Start();
+		LorvariaHttp.SetHostForwardUrl(m_server.Url);
+		PlayerPrefs.SetInt(CConstant.PARAM_USER_ID, (int)m_server.State.User.id);
+		PlayerPrefs.SetString(CConstant.PARAM_PASSWORD, m_server.State.User.password);
+		PlayerPrefs.SetInt("TUTORIAL_CHAPTER_NO", 700);
+		Scenes.RegisterAll();
+		Engine.LoadScene(Scenes.MainMenu);
+		s_manager = UnityEngine.Object.FindObjectOfType<dtFlowManager>();
+		Log("built");
+		int last = -9;
+		for (int i = 0; i < 3000 && !(FlowNo == 2 && (int)Get(s_manager, "m_next_flow_no") == 10); i++)
+		{
+			if (FlowNo != last) Log("frame " + i + " flow " + (last = FlowNo));
+			Input.SetMouseButton(0, FlowNo == 0 && i % 2 == 0);		// taps skip the logo's warnings
+			Step(i);
+		}
+		Log("title done");
+		Set(s_manager, "m_next_flow_no", flow);					// the title leaves for the flow
+		Reach(flow);
+	}
+
+	static void Set(object obj, string name, object value)
+	{
+		for (Type t = obj.GetType(); ; t = t.BaseType)
+			if (t.GetField(name, Fields | BindingFlags.DeclaredOnly) is FieldInfo f) { f.SetValue(obj, value); return; }
+	}
+
+	// What a button of the screen does, as the scene joined it: a message to the screen.
+	static void Press(string message, object arg = null)
+	{
+		Screen.SendMessage(message, arg);
+		Engine.Frame();
+	}
+
+	// A button of the menu's footer (0 home .. 5 extras), as the scene joined it to the menu.
+	static void Footer(int no)
+	{
+		s_manager.m_main_menu.SendMessage("TouchButton", no);
+		Engine.Frame();
+	}
+
+	// Runs frames (the host's player answering dialogs, taps on the screen when tapping) until the flow is reached and
+	// its screen waits for input.
+	static void Reach(int flow, int frames = 600, bool tapping = false)
+	{
+		for (int i = 0; i < frames && !(FlowNo == flow && Open); i++)
+		{
+			if (tapping) Input.SetMouseButton(0, i % 2 == 0);
+			Step(i);
+		}
+		Input.SetMouseButton(0, false);
+		Log("reach " + flow + " " + FlowNo + " ex " + Engine.Exceptions.Count + " " + string.Join(" | ", Engine.Exceptions.Take(3).Select(e => e.Message + e.StackTrace.Split('\n').FirstOrDefault(l => l.Contains(".cs:line")))));
+		Assert.True(FlowNo == flow && Open, "flow " + flow + " reached (now " + FlowNo + ")");
+	}
+
+	static void NoScriptErrors()
+	{
+		Assert.Empty(Engine.Exceptions.Select(e => e.GetType().Name + ": " + e.Message + " " + e.StackTrace.Split('\n').FirstOrDefault(l => l.Contains(".cs:line"))));
+	}
+
+	public override void Dispose()
+	{
+		m_server?.Dispose();
+		TortezaMenuData.ValInit();
+		base.Dispose();
+	}
+
+	[Fact]
+	public void Gacha_DrawOnTheShopsCardPage_PlaysTheProductionAndShowsTheCards()
+	{
+		LogInAndGoTo(14);
+		Press("TouchButton", 0);								// the shop's card gacha
+		Reach(402);
+		int cards = m_server.State.Cards.Count;
+		Press("ButtonTouch", 0);								// draw once; the host's player answers the dialog's OK
+		Reach(434);
+		Assert.Equal(cards + 1, m_server.State.Cards.Count);
+		Press("TouchButton");									// the jukebox
+		Reach(435, 1000, true);
+		var result = (TortezaFlowGachaResult)Screen;
+		Assert.Equal(1, Get(result, "m_btn_num"));
+		Assert.True(((GameObject[])Get(result, "m_btn_tbl"))[0].activeSelf);
+
+		Footer(4);												// the shop, then its avatar gacha
+		Reach(14);
+		Press("TouchButton", 1);
+		Reach(402);
+		Press("ButtonTouch", 0);
+		Reach(460);
+		Press("TouchButton");
+		Reach(461, 1000, true);
+		result = (TortezaFlowGachaResult)Screen;
+		Assert.Equal(1, Get(result, "m_btn_num"));				// the part drawn
+		NoScriptErrors();
+	}
+}
