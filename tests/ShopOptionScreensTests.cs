@@ -133,4 +133,24 @@ public class ShopOptionScreensTests : GameTest
 		Assert.Equal(1, Get(result, "m_btn_num"));				// the part drawn
 		NoScriptErrors();
 	}
+
+	[Fact]
+	public void Shop_KobanBoughtFromTheShopMenu_TheStoreAnswersUnpaid()
+	{
+		LogInAndGoTo(14);
+		Press("TouchButton", 3);								// the shop menu
+		Reach(403);
+		Press("TouchButton", 0);								// koban
+		Reach(441);
+		var shop = (TortezaFlowShopKobanPurchase)Screen;
+		int gold = m_server.State.User.gold;
+		Press("TouchButton", 2);								// the price tier without a monthly cap: the server's list
+		Assert.True(Engine.RunUntil(() => Get(shop, "m_game_mode").ToString() == "2", 300));
+		var button = ((TortezaKobanInfoBtn[])Get(shop, "m_info_btn_scr_tbl"))[0];
+		button.SendMessage("TouchButton");						// the first product
+		Assert.True(Engine.RunUntil(() => shop.m_dialog_manager.IsOpen(), 60));
+		Assert.EndsWith("\n" + fenlavia.TortezaTextTable.GetText(fenlavia.eTextTbl.koban_shop_error), (string)Get(shop.m_dialog_manager, "m_text"));
+		Assert.Equal(gold, m_server.State.User.gold);
+		NoScriptErrors();
+	}
 }
