@@ -42,6 +42,7 @@ public static partial class Scenes
 		{ 512, typeof(LanrarelFlowExtGameOption) }, { 516, typeof(LanrarelFlowExtGameOptionCustom) }, { 513, typeof(PelsanexFlowExtMigration) },
 		{ 514, typeof(LanrarelFlowSupportTop) }, { 517, typeof(LanrarelFlowExtAchievement) }, { 518, typeof(LanrarelFlowExitPlayerInfo) },
 		{ 161, typeof(PelsanexFlowEventTop) }, { 9000, typeof(TortezaFlowButtonTest) },
+		{ 350, typeof(TortezaFlowFriendPlayerDetail) },
 	};
 
 	static readonly Dictionary<string, Action> s_builders = new Dictionary<string, Action>();

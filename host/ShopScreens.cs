@@ -9,6 +9,19 @@ public static partial class Scenes
 	/// <summary>What the friends, shop, gacha, member mission and option screens read beyond their fields (BuildMainMenu).</summary>
 	static void BuildShopScreens(SceneBuilder b)
 	{
+		// the parts board of a friend's row lies further down than the builder fills: its GUI part, texts and colour
+		// changers get what their scripts read all the same
+		Deeper(b, typeof(LanrarelPartsDataBoard));
+		// a model capture films its own model (it loads and deletes it) with a camera of its own (it turns it off when
+		// done): not the home's model and the scene's main camera
+		b.Setting<LanrarelModelCapture>(m => {
+			var cam = new GameObject("m_cap_cam", typeof(Camera));
+			cam.transform.SetParent(m.transform, false);
+			m.m_cap_cam = cam.GetComponent<Camera>();
+			var model = new GameObject("m_model_manager");
+			model.transform.SetParent(m.transform, false);
+			m.m_model_manager = (TortezaModelManager)b.Add(model, typeof(TortezaModelManager));
+		});
 		// the tutorial overlay the shop, gacha and result screens load: arrow, touch, fade, arrow2 and its window
 		b.Lengths["TortezaTutorial.m_pre_tbl"] = Enum.GetValues(typeof(TortezaTutorial.ePreTbl)).Length;
 		Resources.Register("TortezaTutorial", Engine.CreatePrefab("TortezaTutorial", go => b.Add(go, typeof(TortezaTutorial))));
@@ -26,6 +39,22 @@ public static partial class Scenes
 			((GameObject)typeof(prironor.ui.BelvevexUIMaskedSprite).GetField("m_maskSprite", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(m))
 				.GetComponent<SpriteRenderer>().sprite = BlankSprite();
 		});
+	}
+
+	/// <summary>The parts that a component of this type names are filled too (where the builder stopped at its depth).</summary>
+	static void Deeper(SceneBuilder b, Type type)
+	{
+		Action<Component> set;
+		b.Settings.TryGetValue(type, out set);
+		b.Settings[type] = c => {
+			if (set != null) set(c);
+			foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+			{
+				object v = f.GetValue(c);
+				foreach (object part in v is Array ? (Array)v : new[] { v })
+					if (part is Component && (Component)part) b.Add(((Component)part).gameObject, part.GetType());
+			}
+		};
 	}
 
 	/// <summary>A blank sprite, where the scene named a piece of art.</summary>

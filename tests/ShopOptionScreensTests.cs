@@ -38,6 +38,7 @@ public class ShopOptionScreensTests : GameTest
 	void LogInAndGoTo(int flow)
 	{
 		Log("start");
+		Debug.Output = new System.IO.StreamWriter("/tmp/t17a-debug.log") { AutoFlush = true };
 		m_server = new GameServer(0).Start();
 		LorvariaHttp.SetHostForwardUrl(m_server.Url);
 		PlayerPrefs.SetInt(CConstant.PARAM_USER_ID, (int)m_server.State.User.id);
@@ -87,9 +88,10 @@ public class ShopOptionScreensTests : GameTest
 		{
 			if (tapping) Input.SetMouseButton(0, i % 2 == 0);
 			Step(i);
+			if (i % 100 == 0) Log("  frame " + i + " flow " + FlowNo + " objects " + Engine.Objects.Count() + " ex " + Engine.Exceptions.Count);
 		}
 		Input.SetMouseButton(0, false);
-		Log("reach " + flow + " " + FlowNo + " ex " + Engine.Exceptions.Count + " " + string.Join(" | ", Engine.Exceptions.Take(3).Select(e => e.Message + e.StackTrace.Split('\n').FirstOrDefault(l => l.Contains(".cs:line")))));
+		Log("reach " + flow + " " + FlowNo + " ex " + Engine.Exceptions.Count + " " + string.Join(" | ", Engine.Exceptions.Take(1).Select(e => e.Message + string.Join("", e.StackTrace.Split('\n').Where(l => l.Contains(".cs:line")).Take(5)))));
 		Assert.True(FlowNo == flow && Open, "flow " + flow + " reached (now " + FlowNo + ")");
 	}
 
@@ -151,6 +153,26 @@ public class ShopOptionScreensTests : GameTest
 		Assert.True(Engine.RunUntil(() => shop.m_dialog_manager.IsOpen(), 60));
 		Assert.EndsWith("\n" + fenlavia.TortezaTextTable.GetText(fenlavia.eTextTbl.koban_shop_error), (string)Get(shop.m_dialog_manager, "m_text"));
 		Assert.Equal(gold, m_server.State.User.gold);
+		NoScriptErrors();
+	}
+
+	[Fact]
+	public void Friends_CodeSearchedFindsTheFan_WhoseDetailOpens()
+	{
+		LogInAndGoTo(13);
+		var friends = (TortezaFlowFanmapTop)Screen;
+		var cams = Engine.Objects.SelectMany(o => o.GetComponents<Camera>()).ToList();
+		Log("main " + (Camera.main != null) + " cams " + string.Join(",", cams.Select(c => c.gameObject.name + ":" + c.tag + ":" + c.enabled + ":" + c.gameObject.activeInHierarchy)));
+		Press("TouchPage", 1);									// the search page
+		friends.m_friend_kensaku_in.SendMessage("TouchCode");	// the code field: the keyboard
+		Engine.Frame();
+		friends.m_keyboard_manager.EndEditEvent("100000004");
+		Engine.Frame();
+		friends.m_friend_kensaku_in.SendMessage("TouchSearch");
+		Assert.True(Engine.RunUntil(() => Get(friends, "m_game_type").Equals(4), 120), "the fan is found: type " + Get(friends, "m_game_type") + " page " + Get(friends, "m_page_no") + " code " + Get(friends, "m_friend_code") + " ex " + string.Join(" | ", Engine.Exceptions.Take(2).Select(e => e.Message + e.StackTrace.Split('\n').FirstOrDefault(l => l.Contains(".cs:line")))));
+		Assert.Equal("Fan 3", TortezaMenuData.GetUserMeta().Name);
+		friends.m_friend_touroku_in.m_board.SendMessage("TouchButton", 2);	// the found fan's detail
+		Reach(350);
 		NoScriptErrors();
 	}
 }

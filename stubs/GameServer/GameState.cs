@@ -621,7 +621,7 @@ namespace GameServerStandIn
 					userAvatarMember = uam, headUserAvatarParts = head, bodyUserAvatarParts = body, goodsUserAvatarParts = goods, bgUserAvatarParts = bg };
 				Others.Add( new UserMeta { id = uid, name = "Fan " + (i + 1), lv = 5 + i * 3, friendCode = "10000000" + uid, selectUserDeckId = (int)deck.id,
 					selectItemId = 0, homeCity = 13, birthday = new DateTime( 1998, 5, 5 ), inviteCode = "INV000" + uid, lastPlayDate = now.AddHours( -i ),
-					selectUserDeck = deck, userAvatarMemberList = new List<UserAvatarMember> { uam } } );
+					selectUserDeck = deck, userAvatarMemberList = OthersMembers( uid, uam ) } );
 			}
 			// Fan 1 is a friend already; Fan 2 has sent an offer; Fan 3 is unknown.
 			Friends.Add( new UserFriend { id = NextId(), fromUserId = User.id, targetUserId = 2, targetUser = Others[0], friendPoint = 0,
@@ -629,6 +629,17 @@ namespace GameServerStandIn
 			Friends.Add( new UserFriend { id = NextId(), fromUserId = User.id, targetUserId = 3, targetUser = Others[1], friendPoint = 0,
 				friendState = UserFriend.FRIEND_STATE_RECIVE, offerDate = now.AddHours( -3 ) } );
 			CountFriends();
+		}
+
+		/// <summary>Every player has the six members (as the player does): the leader, and the five others at level 1.</summary>
+		private static List<UserAvatarMember> OthersMembers( long uid, UserAvatarMember leader )
+		{
+			List<UserAvatarMember> list = new List<UserAvatarMember>();
+			for ( int m = 1; m <= 6; m++ )
+			{
+				list.Add( m == leader.avatarMemberId ? leader : new UserAvatarMember { id = uid * 100 + m, userId = uid, avatarMemberId = m, lv = 1 } );
+			}
+			return list;
 		}
 
 		public UserMeta OtherById( long id ) { return Others.Find( o => o.id == id ); }
