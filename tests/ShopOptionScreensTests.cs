@@ -175,4 +175,17 @@ public class ShopOptionScreensTests : GameTest
 		Reach(350);
 		NoScriptErrors();
 	}
+
+	[Fact]
+	public void MemberMissions_MissionButton_ListsTheServersMissionsWithTheirClears()
+	{
+		LogInAndGoTo(150);
+		Press("ClickButton", 0);								// the member missions
+		Reach(151);
+		var list = (PelsanexFlowMemberMissonMissonlist)Screen;
+		Assert.Equal(m_server.State.Master.achievementList.Count, Get(list, "m_data_num"));
+		bool[] clear = (bool[])Get(list, "m_data_arr_clear");
+		Assert.Equal(m_server.State.UserAchievements.Count, clear.Count(c => c));		// the player's achievements are the cleared ones
+		NoScriptErrors();
+	}
 }
