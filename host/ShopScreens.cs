@@ -22,6 +22,9 @@ public static partial class Scenes
 			model.transform.SetParent(m.transform, false);
 			m.m_model_manager = (TortezaModelManager)b.Add(model, typeof(TortezaModelManager));
 		});
+		// the custom layouts (portrait, landscape) of the game option: each button's half size, from its art (blank here)
+		b.Setting<solvario.rhythm.CsyGUICustomizeRhythm>(c => SceneBuilder.Set(c, "m_btn_half_len",
+			new float[((Array)typeof(solvario.rhythm.CsyGUICustomizeRhythm).GetField("m_btn_tbl", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(c)).Length]));
 		// the tutorial overlay the shop, gacha and result screens load: arrow, touch, fade, arrow2 and its window
 		b.Lengths["TortezaTutorial.m_pre_tbl"] = Enum.GetValues(typeof(TortezaTutorial.ePreTbl)).Length;
 		Resources.Register("TortezaTutorial", Engine.CreatePrefab("TortezaTutorial", go => b.Add(go, typeof(TortezaTutorial))));

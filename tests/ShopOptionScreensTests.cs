@@ -188,4 +188,50 @@ public class ShopOptionScreensTests : GameTest
 		Assert.Equal(m_server.State.UserAchievements.Count, clear.Count(c => c));		// the player's achievements are the cleared ones
 		NoScriptErrors();
 	}
+
+	static prironor.ui.BelvevexUIButtonAdvanced Button(object screen, string table, int no)
+	{
+		return ((prironor.ui.BelvevexUIButtonAdvanced[])Get(screen, table))[no];
+	}
+
+	[Fact]
+	public void Options_NoticeOffAndCustomLayout_AreSavedOnTheServerAndInThePlayersSettings()
+	{
+		LogInAndGoTo(510);
+		Press("ButtonHit", 0);									// the common options
+		Reach(511);
+		Player.Tap(Button(Screen, "m_ui_info_btn_tbl", 1));		// notices: off
+		Assert.True(Engine.RunUntil(() => !m_server.State.User.allowPush, 60), "the server keeps the notices off");
+		Assert.False(TortezaMenuData.GetCommonOption().NoticeFlg);
+		Footer(9999);											// back to the option top, then the game options
+		Reach(510);
+		Press("ButtonHit", 1);
+		Reach(512);
+		Player.Tap(Button(Screen, "m_ui_btn_tbl", 2));			// live note speed x2
+		Assert.Equal(2, TortezaMenuData.GetGameOptionIconSpeedLive());
+		Assert.Equal(2, PlayerPrefs.GetInt("OPTION_SPEED_LIVE"));
+		Player.Tap(Button(Screen, "m_ui_btn_tbl", 26));			// custom layout; the host's player answers yes
+		Reach(516);
+		Player.Tap(Button(Screen, "m_custom_menu_btn", 0));		// set; yes
+		Reach(512);
+		NoScriptErrors();
+	}
+
+	[Fact]
+	public void PlayerInfo_NameChangedOnTheExtrasPlayerInfo_IsSavedOnTheServer()
+	{
+		LogInAndGoTo(15);
+		((GameObject[])Get(Screen, "m_btn_obj_tbl"))[0].SendMessage("TouchButton");	// the first entry: player info
+		Reach(518);
+		var info = (LanrarelFlowExitPlayerInfo)Screen;
+		Player.Tap(info.m_ui_btn_tbl[4]);						// the name
+		Assert.True(Engine.RunUntil(() => Get(info, "m_now_flow").ToString() == "Name", 60));
+		Player.Tap(info.m_ui_btn_tbl[7]);						// the name field: the keyboard
+		Engine.Frame();
+		info.m_keyboard_manager.EndEditEvent("Renamed");
+		Assert.True(Engine.RunUntil(() => Get(info, "m_now_flow").ToString() == "Name", 60));
+		Player.Tap(info.m_ui_btn_tbl[1]);						// OK
+		Assert.True(Engine.RunUntil(() => m_server.State.User.name == "Renamed", 60), "the server has the new name");
+		NoScriptErrors();
+	}
 }
