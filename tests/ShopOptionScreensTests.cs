@@ -234,4 +234,38 @@ public class ShopOptionScreensTests : GameTest
 		Assert.True(Engine.RunUntil(() => m_server.State.User.name == "Renamed", 60), "the server has the new name");
 		NoScriptErrors();
 	}
+
+	[Fact]
+	public void Migration_IdAndPasswordEnteredOnTheTitle_TakeTheAccountOverAndRestart()
+	{
+		m_server = new GameServer(0).Start();					// a new device: no player saved
+		LorvariaHttp.SetHostForwardUrl(m_server.Url);
+		Scenes.RegisterAll();
+		Engine.LoadScene(Scenes.MainMenu);
+		s_manager = UnityEngine.Object.FindObjectOfType<dtFlowManager>();
+		for (int i = 0; i < 3000 && !(FlowNo == 2 && Open); i++)
+		{
+			Input.SetMouseButton(0, FlowNo == 0 && i % 2 == 0);	// taps skip the logo's warnings
+			Step(i);
+		}
+		var title = (TortezaFlowTitle)Screen;
+		Press("ButtonTouch", 0);								// the title's data transfer
+		PelsanexFlowExtMigrationInput input = title.m_migration_input;
+		Assert.True(Engine.RunUntil(() => (int)Get(input, "m_mode") == TortezaFlowBase.MODE_CALC, 120), "the transfer input opens");
+		foreach (string text in new[] { m_server.State.User.userCode, m_server.State.User.password })
+		{
+			input.ButtonHit(text == m_server.State.User.userCode ? 0 : 1);	// the ID field, then the password field
+			Engine.Frame();
+			input.m_keyboard_manager.EndEditEvent(text);
+			Engine.Frame();
+			Engine.Frame();
+		}
+		input.ButtonHit(2);										// send; the host's player answers yes, then the notice
+		for (int i = 0; i < 600 && FlowNo != 0; i++)
+			if (!Player.Step(1)) Engine.Frame();				// dialogs only (the title's touch would start a new player)
+		Assert.Equal(0, FlowNo);
+		Assert.Equal((int)m_server.State.User.id, PlayerPrefs.GetInt(CConstant.PARAM_USER_ID));
+		Assert.Equal(m_server.State.User.password, PlayerPrefs.GetString(CConstant.PARAM_PASSWORD));
+		NoScriptErrors();
+	}
 }
