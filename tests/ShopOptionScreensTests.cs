@@ -25,37 +25,37 @@ public class ShopOptionScreensTests : GameTest
 
 	GameServer m_server;
 
-	static void Log(string what) { System.IO.File.AppendAllText("/tmp/t17a.log", DateTime.Now.ToString("HH:mm:ss.fff") + " " + what + "\n"); }
-
 	// A frame in which the host's player answers what waits for it (dialogs, the title).
 	static void Step(int i)
 	{
 		if (!Player.Step(i)) Engine.Frame();
 	}
 
+	// The main menu from its start until the condition holds (the logo's warnings skipped with taps).
+	void StartMenu(Func<bool> until)
+	{
+		m_server = m_server ?? new GameServer(0).Start();
+		LorvariaHttp.SetHostForwardUrl(m_server.Url);
+		Scenes.RegisterAll();
+		Engine.LoadScene(Scenes.MainMenu);
+		s_manager = UnityEngine.Object.FindObjectOfType<dtFlowManager>();
+		for (int i = 0; i < 3000 && !until(); i++)
+		{
+			Input.SetMouseButton(0, FlowNo == 0 && i % 2 == 0);
+			Step(i);
+		}
+		Input.SetMouseButton(0, false);
+	}
+
 	// The player the server knows logs in from the title; the title then leads to the given flow (the home's leaving is
 	// issue 14's part), and that screen opens.
 	void LogInAndGoTo(int flow)
 	{
-		Log("start");
-		Debug.Output = new System.IO.StreamWriter("/tmp/t17a-debug.log") { AutoFlush = true };
 		m_server = new GameServer(0).Start();
-		LorvariaHttp.SetHostForwardUrl(m_server.Url);
 		PlayerPrefs.SetInt(CConstant.PARAM_USER_ID, (int)m_server.State.User.id);
 		PlayerPrefs.SetString(CConstant.PARAM_PASSWORD, m_server.State.User.password);
 		PlayerPrefs.SetInt("TUTORIAL_CHAPTER_NO", 700);
-		Scenes.RegisterAll();
-		Engine.LoadScene(Scenes.MainMenu);
-		s_manager = UnityEngine.Object.FindObjectOfType<dtFlowManager>();
-		Log("built");
-		int last = -9;
-		for (int i = 0; i < 3000 && !(FlowNo == 2 && (int)Get(s_manager, "m_next_flow_no") == 10); i++)
-		{
-			if (FlowNo != last) Log("frame " + i + " flow " + (last = FlowNo));
-			Input.SetMouseButton(0, FlowNo == 0 && i % 2 == 0);		// taps skip the logo's warnings
-			Step(i);
-		}
-		Log("title done");
+		StartMenu(() => FlowNo == 2 && (int)Get(s_manager, "m_next_flow_no") == 10);
 		Set(s_manager, "m_next_flow_no", flow);					// the title leaves for the flow
 		Reach(flow);
 	}
@@ -88,10 +88,8 @@ public class ShopOptionScreensTests : GameTest
 		{
 			if (tapping) Input.SetMouseButton(0, i % 2 == 0);
 			Step(i);
-			if (i % 100 == 0) Log("  frame " + i + " flow " + FlowNo + " objects " + Engine.Objects.Count() + " ex " + Engine.Exceptions.Count);
 		}
 		Input.SetMouseButton(0, false);
-		Log("reach " + flow + " " + FlowNo + " ex " + Engine.Exceptions.Count + " " + string.Join(" | ", Engine.Exceptions.Take(1).Select(e => e.Message + string.Join("", e.StackTrace.Split('\n').Where(l => l.Contains(".cs:line")).Take(5)))));
 		Assert.True(FlowNo == flow && Open, "flow " + flow + " reached (now " + FlowNo + ")");
 	}
 
@@ -161,15 +159,13 @@ public class ShopOptionScreensTests : GameTest
 	{
 		LogInAndGoTo(13);
 		var friends = (TortezaFlowFanmapTop)Screen;
-		var cams = Engine.Objects.SelectMany(o => o.GetComponents<Camera>()).ToList();
-		Log("main " + (Camera.main != null) + " cams " + string.Join(",", cams.Select(c => c.gameObject.name + ":" + c.tag + ":" + c.enabled + ":" + c.gameObject.activeInHierarchy)));
 		Press("TouchPage", 1);									// the search page
 		friends.m_friend_kensaku_in.SendMessage("TouchCode");	// the code field: the keyboard
 		Engine.Frame();
 		friends.m_keyboard_manager.EndEditEvent("100000004");
 		Engine.Frame();
 		friends.m_friend_kensaku_in.SendMessage("TouchSearch");
-		Assert.True(Engine.RunUntil(() => Get(friends, "m_game_type").Equals(4), 120), "the fan is found: type " + Get(friends, "m_game_type") + " page " + Get(friends, "m_page_no") + " code " + Get(friends, "m_friend_code") + " ex " + string.Join(" | ", Engine.Exceptions.Take(2).Select(e => e.Message + e.StackTrace.Split('\n').FirstOrDefault(l => l.Contains(".cs:line")))));
+		Assert.True(Engine.RunUntil(() => Get(friends, "m_game_type").Equals(4), 120), "the fan is found");
 		Assert.Equal("Fan 3", TortezaMenuData.GetUserMeta().Name);
 		friends.m_friend_touroku_in.m_board.SendMessage("TouchButton", 2);	// the found fan's detail
 		Reach(350);
@@ -238,16 +234,7 @@ public class ShopOptionScreensTests : GameTest
 	[Fact]
 	public void Migration_IdAndPasswordEnteredOnTheTitle_TakeTheAccountOverAndRestart()
 	{
-		m_server = new GameServer(0).Start();					// a new device: no player saved
-		LorvariaHttp.SetHostForwardUrl(m_server.Url);
-		Scenes.RegisterAll();
-		Engine.LoadScene(Scenes.MainMenu);
-		s_manager = UnityEngine.Object.FindObjectOfType<dtFlowManager>();
-		for (int i = 0; i < 3000 && !(FlowNo == 2 && Open); i++)
-		{
-			Input.SetMouseButton(0, FlowNo == 0 && i % 2 == 0);	// taps skip the logo's warnings
-			Step(i);
-		}
+		StartMenu(() => FlowNo == 2 && Open);					// a new device (no player saved) at the title
 		var title = (TortezaFlowTitle)Screen;
 		Press("ButtonTouch", 0);								// the title's data transfer
 		PelsanexFlowExtMigrationInput input = title.m_migration_input;
