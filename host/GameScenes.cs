@@ -87,6 +87,7 @@ public static partial class Scenes
 			rhythm.GetButtonColor(i).AddInputDelegate(eEventType.PRESS, rhythm.OnButtonSolvarioDown, i + 1);
 			rhythm.GetButtonColor(i).AddInputDelegate(eEventType.RELEASE, rhythm.OnButtonSolvarioRelease, i + 1);
 		}
+		BuildTutorial(b, root);
 		root.SetActive(true);
 	}
 }

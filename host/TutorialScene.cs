@@ -1,0 +1,48 @@
+// The tutorial of the game scenes (the home's tutorial lives): the controller with the window, pad, touch icon and
+// arrow that its fields name, the tutorial charts the scene file held, and its pad joined to it as the scene joined it.
+using System.Collections.Generic;
+using prironor.ae;
+using prironor.ui;
+using solvario;
+using solvario.gui;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	/// <summary>The tutorial charts (Resources/Seq): the live tutorial's and the rhythm tutorial's.</summary>
+	public const string TutorialChartLive = "Seq/tutorial_live", TutorialChartRhythm = "Seq/tutorial_rhythm";
+
+	static void BuildTutorial(SceneBuilder b, GameObject root)
+	{
+		// the touch icon plays one AE state per animation (CsyGUITutorialIcon.eAnim)
+		b.Setting<CsyGUITutorialIcon>(icon =>
+		{
+			var states = Field<BelvevexAEStateController>(icon, "m_stateController");
+			var list = Field<List<BelvevexAEState>>(states, "m_listState");
+			foreach (CsyGUITutorialIcon.eAnim anim in System.Enum.GetValues(typeof(CsyGUITutorialIcon.eAnim)))
+			{
+				var state = new BelvevexAEState();
+				SceneBuilder.Set(state, "m_name", anim.ToString());
+				list.Add(state);
+			}
+		});
+		var go = new GameObject(nameof(CsyTutorialController));
+		go.transform.SetParent(root.transform, false);
+		var tutorial = (CsyTutorialController)b.Add(go, typeof(CsyTutorialController));
+		SceneBuilder.Set(tutorial, "m_noteDataLive", new TextAsset(Resources.Load<TextAsset>(TutorialChartLive).text) { name = "tutorial_live" });
+		SceneBuilder.Set(tutorial, "m_noteDataRhythm", new TextAsset(Resources.Load<TextAsset>(TutorialChartRhythm).text) { name = "tutorial_rhythm" });
+		// the pad is up only while a step waits for a tap
+		var pad = Field<BelvevexUIButtonAdvanced>(tutorial, "m_pad");
+		pad.AddInputDelegate(eEventType.PRESS, tutorial.OnPadPress);
+		pad.gameObject.SetActive(false);
+	}
+
+	static T Field<T>(object target, string field)
+	{
+		for (System.Type t = target.GetType(); ; t = t.BaseType)
+		{
+			var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly);
+			if (f != null) return (T)f.GetValue(target);
+		}
+	}
+}
