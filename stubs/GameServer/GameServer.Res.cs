@@ -20,12 +20,15 @@ namespace GameServerStandIn
 		public const string LOAD_LIST = "LoadDataList_5_android.ini";
 		/// <summary>The avatar model table (TortezaModelManager): "parts id,model bundle,material bundle[,...]" a line.</summary>
 		public const string AVATAR_LIST = "AvatarDataList_5.ini";
+		/// <summary>The home's banners (TortezaFlowHome): "id,image,page,on" a line.</summary>
+		public const string HOME_BANNER_LIST = "HomeBanner.ini";
 		/// <summary>The one body prefab (host) that all body bundles hold.</summary>
 		public const string AVATAR_BODY_ASSET = "AvatarBody";
 
 		/// <summary>
 		/// assetbundle/common/NAME: the files of res/assetbundle/common/, the avatar table made from the parts
-		/// master, a blank image for each card (00001.jpg, 00001_half.jpg) and each avatar part (119001.jpg, 119001_half.jpg);
+		/// master, a blank image for each card (00001.jpg, 00001_half.jpg), each avatar part (119001.jpg, 119001_half.jpg)
+		/// and each home banner;
 		/// assetbundle/android_5/NAME.unity3d: each bundle the two lists name, as the text of its main asset's name
 		/// (the engine stand-in reads a bundle so); static_page/...html: a blank page.
 		/// </summary>
@@ -126,7 +129,8 @@ namespace GameServerStandIn
 
 		/// <summary>
 		/// The card images (TortezaCardList: the card id in 5 digits, "_half" for the small one) and the avatar
-		/// part images (the parts id as it is), of the master's cards and parts.
+		/// part images (the parts id as it is), of the master's cards and parts, and the home's banner images
+		/// (column 1 of HomeBanner.ini).
 		/// </summary>
 		private HashSet<string> ImageNames()
 		{
@@ -140,6 +144,11 @@ namespace GameServerStandIn
 			{
 				names.Add( p.id + ".jpg" );
 				names.Add( p.id + "_half.jpg" );
+			}
+			foreach ( string line in Encoding.UTF8.GetString( ResFile( COMMON + HOME_BANNER_LIST ) ).Split( '\n' ) )
+			{
+				string[] cells = line.Split( ',' );
+				if ( cells.Length > 1 ) names.Add( cells[1].Trim() );
 			}
 			return names;
 		}

@@ -1,0 +1,144 @@
+extern alias server;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using solvario;
+using UnityEngine;
+using Xunit;
+using GameServer = server::GameServerStandIn.GameServer;
+
+// The home (flow 10) and the tutorial lives its question leads to, through the scenes as the host builds them,
+// played by the host's player from the title of a player the server stand-in knows.
+public class HomeTests : GameTest
+{
+	static object Get(object o, string name)
+	{
+		for (Type t = o.GetType(); ; t = t.BaseType)
+			if (t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) is FieldInfo f) return f.GetValue(o);
+	}
+
+	static dtFlowManager s_menu;
+	static dtFlowManager Menu { get { if (s_menu == null) s_menu = UnityEngine.Object.FindObjectOfType<dtFlowManager>(); return s_menu; } }
+	static int Flow { get { return Menu == null ? -1 : (int)Get(Menu, "m_this_flow_no"); } }
+	static TortezaFlowBase Screen { get { return Menu == null ? null : (TortezaFlowBase)Get(Menu, "m_this_flow_script"); } }
+	static int Mode(TortezaFlowBase screen) { return (int)Get(screen, "m_mode"); }
+	static int TutorialStep
+	{
+		get
+		{
+			CsyTutorialController tutorial = CsyTutorialController.Instance;
+			return tutorial == null || tutorial.CurrentState == null ? 0 : ((CsyTutorialController.CsyTutorialState)tutorial.CurrentState).ID;
+		}
+	}
+
+	int m_frame;
+
+	/// <summary>Runs frames, the host's player tapping what each screen waits for, until the condition holds.</summary>
+	bool Play(Func<bool> until, int frames, Action each = null)
+	{
+		for (int i = 0; i < frames; i++, m_frame++)
+		{
+			if (until()) return true;
+			each?.Invoke();
+			if (!Player.Step(m_frame)) Engine.Frame();
+		}
+		return until();
+	}
+
+	/// <summary>
+	/// The server stand-in's player at the given story and tutorial chapter, from the terms and login (flow 1, the
+	/// screen after the logo) through the title.
+	/// </summary>
+	static GameServer Start(int storyNo, int chapter)
+	{
+		GameServer s = new GameServer(0).Start();
+		s.State.User.storyNo = storyNo;
+		LorvariaHttp.SetHostForwardUrl(s.Url);
+		PlayerPrefs.SetInt(CConstant.PARAM_USER_ID, (int)s.State.User.id);
+		PlayerPrefs.SetString(CConstant.PARAM_PASSWORD, s.State.User.password);
+		TortezaMenuData.SetTutorialChapterNo(chapter);
+		Scenes.RegisterAll();
+		Engine.LoadScene(Scenes.MainMenu);
+		Menu.m_init_flow = 1;
+		return s;
+	}
+
+	/// <summary>A footer button of the menu (dtFlowManager's main buttons: 0..5 are flows 10..15 on the top screens).</summary>
+	static void TapMainButton(int no)
+	{
+		var button = ((GameObject[])Get(Menu, "m_btn_obj"))[no].GetComponent<TortezaButton>();
+		button.m_button.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+	}
+
+	public override void Dispose()
+	{
+		CsySolvario.GameSettings = null;
+		CsySolvario.LiveData = null;
+		TortezaMenuData.LiveGameMode = 0;
+		TortezaMenuData.GameOptionPatternType = 0;
+		base.Dispose();
+	}
+
+	[Fact]
+	public void Home_PastTheTutorial_OpensAndTheScreenItOpensGoesBackThroughItsOutAnimation()
+	{
+		using (GameServer s = Start(1000, 700))
+		{
+			// open: the notice number of home.ini read, the banner of HomeBanner.ini loaded, the buttons on
+			Assert.True(Play(() => Screen is TortezaFlowHome && Get(Screen, "m_anim_waitMode").ToString() == "eEnd", 3000));
+			var home = (TortezaFlowHome)Screen;
+			Assert.Equal(TortezaFlowBase.MODE_CALC, Mode(home));
+			Assert.Equal("0", ((string[])Get(home, "m_home_ini_str_tbl"))[1]);
+			Assert.Equal(1, (int)Get(home, "m_page_num"));
+			Assert.NotNull(((Sprite[])Get(home, "m_banner_sprite_tbl"))[0]);
+
+			TapMainButton(2);
+			Assert.True(Play(() => Flow == 12 && Mode(Screen) == TortezaFlowBase.MODE_CALC && !UnityEngine.Object.FindObjectsOfType<TortezaWebViewManager>().Any(w => w.GetView()), 600));
+			Assert.True(home == null);
+			TortezaFlowBase members = Screen;
+			var modes = new List<int>();
+			TapMainButton(0);
+			Assert.True(Play(() => Flow == 10, 600, () => { if (members != null && (modes.Count == 0 || modes[modes.Count - 1] != Mode(members))) modes.Add(Mode(members)); }));
+			Assert.Equal(new[] { 4, 6, 7, 0 }, modes);					// its out-animation to its end (5 is left within the frame)
+			Assert.True(Play(() => Mode(Screen) == TortezaFlowBase.MODE_CALC, 600));
+			Assert.IsType<TortezaFlowHome>(Screen);
+			Assert.Empty(Engine.Exceptions);
+		}
+	}
+
+	/// <summary>
+	/// From the home's question (answered yes) through the tutorial game to the menu scene it goes back to. The menu
+	/// is not built again (its live select, where it resumes, is a screen of its own): the test notes its loading.
+	/// </summary>
+	List<int> PlayTutorial(int chapter, string scene)
+	{
+		var steps = new List<int>();
+		using (GameServer s = Start(0, chapter))
+		{
+			Assert.True(Play(() => Engine.CurrentScene == scene, 3000));
+			Engine.RegisterScene(Scenes.MainMenu, () => { });
+			Assert.True(Play(() => Engine.CurrentScene == Scenes.MainMenu, 12000, () => {
+				if (TutorialStep != 0 && !steps.Contains(TutorialStep)) steps.Add(TutorialStep);
+			}));
+			Assert.Empty(Engine.Exceptions);
+			Assert.Equal(11, TortezaMenuData.GetGameBackFlowNo());		// the live select, where a game started in the tutorial comes back
+		}
+		Engine.RegisterScene(Scenes.MainMenu, Scenes.BuildMainMenu);
+		return steps;
+	}
+
+	[Fact]
+	public void TutorialLive_YesToTheHomesQuestion_PlaysToItsEndAndTheMenuComesBack()
+	{
+		List<int> steps = PlayTutorial(0, CsySolvario.SCENE_NAME_LIVE);
+		Assert.Equal(Enumerable.Range(1, 18).Select(i => 10000 + 10 * i), steps);
+	}
+
+	[Fact]
+	public void RhythmTutorial_YesToTheHomesQuestion_PlaysToItsEndAndTheMenuComesBack()
+	{
+		List<int> steps = PlayTutorial(400, CsySolvario.SCENE_NAME_RHYTHM_PORTRAIT);
+		Assert.Equal(Enumerable.Range(1, 13).Select(i => 50000 + 10 * i), steps);
+	}
+}
