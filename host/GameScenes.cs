@@ -18,10 +18,11 @@ public static partial class Scenes
 	{
 		Engine.RegisterScene(CsySolvario.SCENE_NAME_RHYTHM, () => BuildGame<CsyRhythmGameController, CsyNotePlayerRythm, CsyGUIRhythmGame>(ePlayMode.RHYTHM, ScreenOrientation.LandscapeLeft));
 		Engine.RegisterScene(CsySolvario.SCENE_NAME_RHYTHM_PORTRAIT, () => BuildGame<CsyRhythmGameController, CsyNotePlayerRythm, CsyGUIRhythmGame>(ePlayMode.RHYTHM, ScreenOrientation.Portrait));
-		Engine.RegisterScene(CsySolvario.SCENE_NAME_LIVE, () => BuildGame<CsyLivePlayerController, BelvevexNotePlayerModule, CsyGUILivePlayer>(ePlayMode.LIVE, ScreenOrientation.Portrait));
+		// a play that no one set up (the prototype's select) returns to the prototype's result
+		Engine.RegisterScene(CsySolvario.SCENE_NAME_LIVE, () => BuildGame<CsyLivePlayerController, BelvevexNotePlayerModule, CsyGUILivePlayer>(ePlayMode.LIVE, ScreenOrientation.Portrait, PrototypeResult));
 	}
 
-	static void BuildGame<TCtl, TNotes, TGui>(ePlayMode mode, ScreenOrientation orientation)
+	static void BuildGame<TCtl, TNotes, TGui>(ePlayMode mode, ScreenOrientation orientation, string returnScene = null)
 		where TCtl : CsyGameControllerBase where TNotes : BelvevexNotePlayerModule where TGui : CsyGUIGameBase
 	{
 		T Get<T>(object target, string field)
@@ -47,7 +48,7 @@ public static partial class Scenes
 		b.Holds["CsyGUIGameBase.m_guiAction"] = new[] { typeof(BelvevexAEStateController) };
 		b.Setting<BelvevexNotePlayerModule>(n => SceneBuilder.Set(n, "m_vecMaxOffset", new Vector3(400f, 0f, 0f)));
 		b.Setting<CsyNotePlayerRythm>(n => SceneBuilder.Set(n, "m_maxColorSprites", 8));
-		b.Setting<CsyGameControllerBase>(c => { SceneBuilder.Set(c, "m_defaultPlayMode", mode); SceneBuilder.Set(c, "m_screenOrientation", orientation); });
+		b.Setting<CsyGameControllerBase>(c => { SceneBuilder.Set(c, "m_defaultPlayMode", mode); SceneBuilder.Set(c, "m_screenOrientation", orientation); Get<CsyGameSettings>(c, "m_gameSettings").ReturnScene = returnScene; });
 		// the rhythm game's glow-stick: waits, taps and returns by itself once let go
 		b.Setting<BelvevexGUIPenlight>(p =>
 		{

@@ -17,6 +17,7 @@ public static partial class Scenes
 	{
 		Engine.RegisterScene(ModelViewer, BuildModelViewer);
 		Engine.RegisterScene(SongSelect, BuildSongSelect);
+		RegisterToolScenes();
 	}
 
 	/// <summary>

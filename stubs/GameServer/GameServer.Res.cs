@@ -1,6 +1,6 @@
 // Stand-in for the game's server: the resource files under /qualanex_res/ that the client's TortezaAssetLoader
 // (assetbundle/common/ and assetbundle/android_5/) and web view (static_page/) fetch. The art of the game is
-// not here: every image and bundle the lists name is a blank placeholder.
+// not here: every image, movie and bundle the lists name is a blank placeholder.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -25,7 +25,8 @@ namespace GameServerStandIn
 
 		/// <summary>
 		/// assetbundle/common/NAME: the files of res/assetbundle/common/, the avatar table made from the parts
-		/// master, a blank image for each card (00001.jpg, 00001_half.jpg) and each avatar part (119001.jpg, 119001_half.jpg);
+		/// master, a blank image for each card (00001.jpg, 00001_half.jpg) and each avatar part (119001.jpg, 119001_half.jpg),
+		/// a blank movie for each movie of the master (movie001.dat);
 		/// assetbundle/android_5/NAME.unity3d: each bundle the two lists name, as the text of its main asset's name
 		/// (the engine stand-in reads a bundle so); static_page/...html: a blank page.
 		/// </summary>
@@ -38,6 +39,7 @@ namespace GameServerStandIn
 				byte[] file = ResFile( COMMON + name );
 				if ( file != null ) return new Answer { ContentType = "text/plain; charset=utf-8", Bytes = file };
 				if ( ImageNames().Contains( name ) ) return new Answer { ContentType = "image/png", Bytes = ResFile( "blank.png" ) };
+				if ( State.Master.movieList.Exists( m => m.movieFileName + ".dat" == name ) ) return new Answer { ContentType = "application/octet-stream", Bytes = new byte[0] };
 			}
 			else if ( path.StartsWith( BUNDLES, StringComparison.Ordinal ) )
 			{

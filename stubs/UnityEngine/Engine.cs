@@ -87,6 +87,9 @@ namespace UnityEngine
 			List<Component> comps = Objects.SelectMany(o => o.m_components).Where(c => c is MonoBehaviour).ToList();
 			foreach (Component c in comps)
 				if (c.IsRunning && c.m_awoken && !c.m_started) { c.m_started = true; Messages.Call(c, "Start"); }
+			// one fixed step a frame: the time step is fixed already
+			foreach (Component c in comps)
+				if (c.IsRunning && c.m_started) Messages.Call(c, "FixedUpdate");
 			foreach (Component c in comps)
 				if (c.IsRunning && c.m_started) Messages.Call(c, "Update");
 			RunCoroutines(false);

@@ -24,8 +24,8 @@ namespace solvario
 		// Update is called once per frame
 		void Update()
 		{
-			// m_filemeta is set in OnButtonDownload before the flag is raised, so the progress
-			// read here has a source.
+			// m_filemeta is set in OnButtonDownload in the same call that raises the flag, so the
+			// progress read here has a source.
 			if( m_downloading )
 			{
 				m_textConsole.text = "Downloading : " + ( m_filemeta.DownloadProgress * 100 ) + "%";
@@ -38,11 +38,12 @@ namespace solvario
 			string url = m_serverUrl + m_movieFilename;
 			string localFile = BelvevexDataUtils.DataPath() + m_localPath;
 			Debug.Log( "Downloading to : " + localFile );
-			// A new press replaces m_filemeta, and the progress then shows only the latest
-			// download.
-			m_filemeta = m_fileManager.DownloadFile( m_movieFilename, localFile, url, OnDownloadDone );
 			m_textConsole.text = "Download Start";
 			m_downloading = true;
+			// A new press replaces m_filemeta, and the progress then shows only the latest
+			// download. A file already there calls OnDownloadDone at once, so the flag is raised
+			// before.
+			m_filemeta = m_fileManager.DownloadFile( m_movieFilename, localFile, url, OnDownloadDone );
 		}
 		public void OnButtonStartPlayer()
 		{

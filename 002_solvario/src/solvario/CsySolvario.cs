@@ -112,7 +112,14 @@ namespace solvario {
         //! 再生情報の設定
         public static bool SetupLiveData(int movieId, eDifficulty diff)
         {
-            return true;
+            // The movie and its sequence by id and difficulty; the rest keeps the values of new
+            // ones, as the other form gives them.
+            CsyMovieData movieData = new CsyMovieData();
+            movieData.ID = movieId;
+            CsySeqData seqData = new CsySeqData();
+            seqData.MovieID = movieId;
+            seqData.Difficulty = diff;
+            return SetupLiveData(movieData, seqData, null);
         }
 
         //! 再生情報の設定
