@@ -96,7 +96,9 @@ public class SceneTests : GameTest
 			NoScriptErrors("CsyDownloadTest");
 			Engine.Reset();
 
-			// the shop test: its store set up with its product, no purchase (the editor has no store to answer)
+			// the shop test: its store set up with its product, no purchase (the editor has no store to answer);
+			// no list of the server's products yet, as at a fresh start
+			TortezaMenuData.SetShopPurchaseList(null);
 			Assert.Contains("console: Init IAP with skus:  com.elvilor.koban_1", Play("CsyShopTest", 60, "skus"));
 			Assert.DoesNotContain(server.RequestLog, p => p.Contains("Purchase"));
 			NoScriptErrors("CsyShopTest");
