@@ -36,13 +36,4 @@ public static partial class Scenes
 		pad.AddInputDelegate(eEventType.PRESS, tutorial.OnPadPress);
 		pad.gameObject.SetActive(false);
 	}
-
-	static T Field<T>(object target, string field)
-	{
-		for (System.Type t = target.GetType(); ; t = t.BaseType)
-		{
-			var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly);
-			if (f != null) return (T)f.GetValue(target);
-		}
-	}
 }
