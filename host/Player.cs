@@ -46,7 +46,7 @@ public static class Player
 
 	/// <summary>
 	/// Answers what the screen waits for: an open dialog's first (left, OK/yes) button, the web view's first button
-	/// (agree), the tutorial live's pad, the title's touch, the new player's entries, the first favourite member.
+	/// (agree), the tutorial's pad, the title's touch, the new player's entries, the first favourite member.
 	/// Returns whether it tapped.
 	/// </summary>
 	public static bool Step(int frame)
@@ -56,7 +56,7 @@ public static class Player
 		TortezaWebViewManager web = Object.FindObjectsOfType<TortezaWebViewManager>().FirstOrDefault(w => w.GetView());
 		if (web != null && frame % 30 == 0) { web.SendMessage("TouchButton", 0); return true; }
 		if (frame % 30 != 0) return false;
-		// the tutorial live's pad, up while a step waits for a tap
+		// the pad of the tutorial live or the rhythm tutorial, up while a step waits for a tap
 		var tutorial = Object.FindObjectOfType<solvario.CsyTutorialController>();
 		var pad = tutorial != null ? (BelvevexUIButtonAdvanced)Get(tutorial, "m_pad") : null;
 		if (pad != null && pad.gameObject.activeInHierarchy) { Tap(pad); return true; }

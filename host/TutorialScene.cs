@@ -9,9 +9,6 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	/// <summary>The tutorial charts (Resources/Seq): the live tutorial's and the rhythm tutorial's.</summary>
-	public const string TutorialChartLive = "Seq/tutorial_live", TutorialChartRhythm = "Seq/tutorial_rhythm";
-
 	static void BuildTutorial(SceneBuilder b, GameObject root)
 	{
 		// the touch icon plays one AE state per animation (CsyGUITutorialIcon.eAnim)
@@ -29,8 +26,9 @@ public static partial class Scenes
 		var go = new GameObject(nameof(CsyTutorialController));
 		go.transform.SetParent(root.transform, false);
 		var tutorial = (CsyTutorialController)b.Add(go, typeof(CsyTutorialController));
-		SceneBuilder.Set(tutorial, "m_noteDataLive", new TextAsset(Resources.Load<TextAsset>(TutorialChartLive).text) { name = "tutorial_live" });
-		SceneBuilder.Set(tutorial, "m_noteDataRhythm", new TextAsset(Resources.Load<TextAsset>(TutorialChartRhythm).text) { name = "tutorial_rhythm" });
+		// the charts of the live tutorial and the rhythm tutorial
+		SceneBuilder.Set(tutorial, "m_noteDataLive", Resources.Load<TextAsset>("Seq/tutorial_live"));
+		SceneBuilder.Set(tutorial, "m_noteDataRhythm", Resources.Load<TextAsset>("Seq/tutorial_rhythm"));
 		// the pad is up only while a step waits for a tap
 		var pad = Field<BelvevexUIButtonAdvanced>(tutorial, "m_pad");
 		pad.AddInputDelegate(eEventType.PRESS, tutorial.OnPadPress);
