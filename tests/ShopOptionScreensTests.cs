@@ -47,17 +47,22 @@ public class ShopOptionScreensTests : GameTest
 		Input.SetMouseButton(0, false);
 	}
 
-	// The player the server knows logs in from the title; the title then leads to the given flow (the home's leaving is
-	// issue 14's part), and that screen opens.
-	void LogInAndGoTo(int flow)
+	// The player the server knows logs in (title, then the home, which opens) and the home's footer button leads to
+	// the screen (3 friends, 4 shop, 5 extras), which opens.
+	void LogInAndGoTo(int footer)
+	{
+		LogIn(() => Screen is TortezaFlowHome && Get(Screen, "m_anim_waitMode").ToString() == "eEnd");
+		Footer(footer);
+		Reach(10 + footer);
+	}
+
+	void LogIn(Func<bool> until)
 	{
 		m_server = new GameServer(0).Start();
 		PlayerPrefs.SetInt(CConstant.PARAM_USER_ID, (int)m_server.State.User.id);
 		PlayerPrefs.SetString(CConstant.PARAM_PASSWORD, m_server.State.User.password);
 		PlayerPrefs.SetInt("TUTORIAL_CHAPTER_NO", 700);
-		StartMenu(() => FlowNo == 2 && (int)Get(s_manager, "m_next_flow_no") == 10);
-		Set(s_manager, "m_next_flow_no", flow);					// the title leaves for the flow
-		Reach(flow);
+		StartMenu(until);
 	}
 
 	static void Set(object obj, string name, object value)
@@ -73,9 +78,12 @@ public class ShopOptionScreensTests : GameTest
 		Engine.Frame();
 	}
 
-	// A button of the menu's footer (0 home .. 5 extras), as the scene joined it to the menu.
+	// A footer button (0..5: flows 10..15, 9999: back): the flow manager's button and the menu's own button under it
+	// (a screen reads one or the other), as the scene joined them.
 	static void Footer(int no)
 	{
+		var button = ((GameObject[])Get(s_manager, "m_btn_obj"))[no == 9999 ? TortezaFlowBase.MAIN_BUTTON_BACK_NO : no].GetComponent<TortezaButton>();
+		button.m_button.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 		s_manager.m_main_menu.SendMessage("TouchButton", no);
 		Engine.Frame();
 	}
@@ -108,7 +116,7 @@ public class ShopOptionScreensTests : GameTest
 	[Fact]
 	public void Gacha_DrawOnTheShopsCardPage_PlaysTheProductionAndShowsTheCards()
 	{
-		LogInAndGoTo(14);
+		LogInAndGoTo(4);
 		Press("TouchButton", 0);								// the shop's card gacha
 		Reach(402);
 		int cards = m_server.State.Cards.Count;
@@ -137,7 +145,7 @@ public class ShopOptionScreensTests : GameTest
 	[Fact]
 	public void Shop_KobanBoughtFromTheShopMenu_TheStoreAnswersUnpaid()
 	{
-		LogInAndGoTo(14);
+		LogInAndGoTo(4);
 		Press("TouchButton", 3);								// the shop menu
 		Reach(403);
 		Press("TouchButton", 0);								// koban
@@ -157,7 +165,7 @@ public class ShopOptionScreensTests : GameTest
 	[Fact]
 	public void Friends_CodeSearchedFindsTheFan_WhoseDetailOpens()
 	{
-		LogInAndGoTo(13);
+		LogInAndGoTo(3);
 		var friends = (TortezaFlowFanmapTop)Screen;
 		Press("TouchPage", 1);									// the search page
 		friends.m_friend_kensaku_in.SendMessage("TouchCode");	// the code field: the keyboard
@@ -175,7 +183,9 @@ public class ShopOptionScreensTests : GameTest
 	[Fact]
 	public void MemberMissions_MissionButton_ListsTheServersMissionsWithTheirClears()
 	{
-		LogInAndGoTo(150);
+		LogIn(() => FlowNo == 2 && (int)Get(s_manager, "m_next_flow_no") == 10);
+		Set(s_manager, "m_next_flow_no", 150);					// the title leaves for it (its live select, 11, is issue 15's)
+		Reach(150);
 		Press("ClickButton", 0);								// the member missions
 		Reach(151);
 		var list = (PelsanexFlowMemberMissonMissonlist)Screen;
@@ -191,9 +201,11 @@ public class ShopOptionScreensTests : GameTest
 	}
 
 	[Fact]
-	public void Options_NoticeOffAndCustomLayout_AreSavedOnTheServerAndInThePlayersSettings()
+	public void Options_NoticesCustomLayoutAndPlayerName_AreSavedOnTheServerAndInThePlayersSettings()
 	{
-		LogInAndGoTo(510);
+		LogInAndGoTo(5);
+		((GameObject[])Get(Screen, "m_btn_obj_tbl"))[5].SendMessage("TouchButton");	// the extras' sixth entry: options
+		Reach(510);
 		Press("ButtonHit", 0);									// the common options
 		Reach(511);
 		Player.Tap(Button(Screen, "m_ui_info_btn_tbl", 1));		// notices: off
@@ -210,14 +222,12 @@ public class ShopOptionScreensTests : GameTest
 		Reach(516);
 		Player.Tap(Button(Screen, "m_custom_menu_btn", 0));		// set; yes
 		Reach(512);
-		NoScriptErrors();
-	}
 
-	[Fact]
-	public void PlayerInfo_NameChangedOnTheExtrasPlayerInfo_IsSavedOnTheServer()
-	{
-		LogInAndGoTo(15);
-		((GameObject[])Get(Screen, "m_btn_obj_tbl"))[0].SendMessage("TouchButton");	// the first entry: player info
+		Footer(9999);											// back to the extras, then the player info
+		Reach(510);
+		Footer(9999);
+		Reach(15);
+		((GameObject[])Get(Screen, "m_btn_obj_tbl"))[0].SendMessage("TouchButton");
 		Reach(518);
 		var info = (LanrarelFlowExitPlayerInfo)Screen;
 		Player.Tap(info.m_ui_btn_tbl[4]);						// the name
