@@ -25,6 +25,9 @@ public static partial class Scenes
 		// the custom layouts (portrait, landscape) of the game option: each button's half size, from its art (blank here)
 		b.Setting<solvario.rhythm.CsyGUICustomizeRhythm>(c => SceneBuilder.Set(c, "m_btn_half_len",
 			new float[((Array)typeof(solvario.rhythm.CsyGUICustomizeRhythm).GetField("m_btn_tbl", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(c)).Length]));
+		// the option buttons' pictures: one per eBtnTexID (on, off, x1, pattern 1, custom ...) of the common and game options
+		b.Setting<PelsanexFlowExtCommonOption>(o => SpriteTables(o.m_btn_pre, EnumMax(typeof(PelsanexFlowExtCommonOption), "eBtnTexID")));
+		b.Setting<LanrarelFlowExtGameOption>(o => SpriteTables(o.m_base_btn, EnumMax(typeof(LanrarelFlowExtGameOption), "eBtnTexID")));
 		// the tutorial overlay the shop, gacha and result screens load: arrow, touch, fade, arrow2 and its window
 		b.Lengths["TortezaTutorial.m_pre_tbl"] = Enum.GetValues(typeof(TortezaTutorial.ePreTbl)).Length;
 		Resources.Register("TortezaTutorial", Engine.CreatePrefab("TortezaTutorial", go => b.Add(go, typeof(TortezaTutorial))));
@@ -58,6 +61,22 @@ public static partial class Scenes
 					if (part is Component && (Component)part) b.Add(((Component)part).gameObject, part.GetType());
 			}
 		};
+	}
+
+	/// <summary>The Max of a class's own enum (the count of the values before it).</summary>
+	static int EnumMax(Type owner, string name)
+	{
+		return (int)Enum.Parse(owner.GetNestedType(name, BindingFlags.NonPublic), "Max");
+	}
+
+	/// <summary>The pictures of each sprite changer of a template's list (blank art).</summary>
+	static void SpriteTables(GameObject template, int count)
+	{
+		foreach (TortezaSpriteChange change in template.GetComponent<TortezaSpriteChangeList>().m_sprite_change_list)
+		{
+			change.m_sprite_tbl = new Sprite[count];
+			for (int i = 0; i < count; i++) change.m_sprite_tbl[i] = BlankSprite();
+		}
 	}
 
 	/// <summary>A blank sprite, where the scene named a piece of art.</summary>
