@@ -25,6 +25,12 @@ public class ShopOptionScreensTests : GameTest
 
 	GameServer m_server;
 
+	// A new start of the app: no purchase left unfinished (an earlier test's store answer stays in the menu data).
+	public ShopOptionScreensTests()
+	{
+		TortezaMenuData.NotFinishFlg = false;
+	}
+
 	// A frame in which the host's player answers what waits for it (dialogs, the title).
 	static void Step(int i)
 	{
