@@ -107,10 +107,8 @@ public static partial class Scenes
 		b.Lengths["LanrarelFlowFirstPlayerInfo.m_ui_btn_tbl"] = 14;
 		b.Lengths["TortezaFlowExtTop.m_parent_tbl"] = 8;
 		b.Lengths["TortezaFlowExtOshiChange.m_ui_btn_tbl"] = 8;
-		// the card lists' button slots
-		foreach (string cls in new[] { "TortezaFlowStrengtheningBaseSelectBox", "TortezaFlowSkillBaseSelectBox", "TortezaFlowLimitBreakBaseSelectBox",
-			"TortezaFlowSoulConversionSelectBox", "TortezaFlowMemberDeckMultiSelectBox", "TortezaFlowExtAvatarPictureBook" })
-			b.Lengths[cls + ".m_chara_btn_parent"] = 24;
+		// the card lists' button slots and the member screens' prefabs (MemberScreens.cs)
+		MemberScreens(b);
 		// each GUI part opens with its first AE and closes with its second
 		b.Setting<CguiBase>(g => { SceneBuilder.Set(g, "m_openIdx", new[] { 0 }); SceneBuilder.Set(g, "m_closeIdx", new[] { 1 }); });
 		var root = new GameObject("MainMenu");

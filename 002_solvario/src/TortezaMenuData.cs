@@ -1182,9 +1182,12 @@ public static class TortezaMenuData
 			m_avatar_parts_part_tbl[part] = list.ToArray();
 		}
 	}
+	// 色の初期化: each part takes its member's colour, the log-2 slot of the member id as the screens read it
+	// (TortezaFlowMemberAvatar.SetDeck finds the leader by it); a part the master does not know takes color
 	public static void SetAvatarPartsColorInit( int color ) {
 		for( int i = 0; i < m_avatar_parts_tbl.Count; i++ ) {
-			m_avatar_parts_tbl[i].ColorNo = color;
+			AvatarParts master = GetAvatarPartsMasterList( m_avatar_parts_tbl[i].AvatarPartsId );
+			m_avatar_parts_tbl[i].ColorNo = master != null ? (int)Mathf.Log( master.avatarMemberId, 2f ) : color;
 		}
 	}
 	public static int[] GetAvatarPartsHeadTbl() {

@@ -1,0 +1,64 @@
+// The member, deck and card screens (flows 201-292, 470-474, 505-509): the inspector values of their card lists
+// and the prefabs their scripts instantiate, derived from the scripts.
+using System;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	/// <summary>A setting of the builder for a type, after any it already has.</summary>
+	static void Also(SceneBuilder b, Type type, Action<Component> set)
+	{
+		Action<Component> before;
+		b.Settings.TryGetValue(type, out before);
+		b.Settings[type] = c => { before?.Invoke(c); set(c); };
+	}
+
+	/// <summary>
+	/// A card list: its button slots m_chara_btn_parent, laid out by its LanrarelScrollView m_scroll in rows of
+	/// width with one hidden row above and one below the visible ones (the scripts call CalcPlane on the second
+	/// row, slots width..2*width-1, and on the last row, and the view shows data entry i + (row - 1) * width in
+	/// slot i, blank above the first).
+	/// </summary>
+	static void CardGrid(SceneBuilder b, Type screen, int width, int rows)
+	{
+		b.Lengths[screen.Name + ".m_chara_btn_parent"] = width * rows;
+		Also(b, screen, c => {
+			var scroll = (LanrarelScrollView)screen.GetField("m_scroll").GetValue(c);
+			scroll.m_widthCount = width;
+			scroll.m_heightCount = rows;
+			scroll.m_space_upper = 1;
+			scroll.m_space_under = 1;
+			scroll.m_vertical = true;
+		});
+	}
+
+	/// <summary>The member, deck and card screens' parts that the scene held beyond what scene-fields.txt lists.</summary>
+	static void MemberScreens(SceneBuilder b)
+	{
+		// rows of four cards: slots 4-7 and the last row get CalcPlane in Init
+		foreach (Type t in new[] { typeof(TortezaMemberDeckOneSelectBox), typeof(TortezaFlowStrengtheningBaseSelectBox), typeof(TortezaFlowSkillBaseSelectBox),
+			typeof(LanrarelFlowSkillCardSelectBox), typeof(TortezaFlowLimitBreakBaseSelectBox), typeof(LanrarelFlowLimitBreakCardSelectBox),
+			typeof(TortezaFlowCardBoxSelect), typeof(LanrarelFlowGachaDataCardBox), typeof(LanrarelFlowGachaDataAvatarBox),
+			typeof(TortezaFlowExtCardPictureBook), typeof(TortezaFlowExtAvatarPictureBook) })
+			CardGrid(b, t, 4, 6);
+		// the last row is 16-19
+		CardGrid(b, typeof(TortezaFlowMemberDeckMultiSelectBox), 4, 5);
+		CardGrid(b, typeof(TortezaFlowSoulConversionSelectBox), 4, 5);
+		// the avatar parts: slot 5 is the first shown (the view's switch element 0, put at slot m_space_upper * width)
+		CardGrid(b, typeof(TortezaFlowMemberAvatar), 5, 6);
+
+		// the formation panel's six deck cards (DeckOne0..5 after its four buttons): one card prefab under each of
+		// six parents, taken as m_btn_pre.GetObjTbl()[0] and fetched like the buttons of m_btn_tbl
+		GameObject deckCard = Engine.CreatePrefab("FormationDeckCard", go => { foreach (Type t in b.Holds["LanrarelFormationData.m_btn_tbl"]) b.Add(go, t); });
+		Also(b, typeof(LanrarelFormationData), c => {
+			LanrarelPrefabInstantiate pre = ((LanrarelFormationData)c).m_btn_pre;
+			pre.m_prefab = new[] { deckCard };
+			pre.m_parent = new GameObject[6];
+			for (int i = 0; i < pre.m_parent.Length; i++)
+			{
+				pre.m_parent[i] = new GameObject("deck_card" + i);
+				pre.m_parent[i].transform.SetParent(pre.transform, false);
+			}
+		});
+	}
+}
