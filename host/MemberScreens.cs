@@ -1,6 +1,7 @@
 // The member, deck and card screens (flows 201-292, 470-474, 505-509): the inspector values of their card lists
 // and the prefabs their scripts instantiate, derived from the scripts.
 using System;
+using System.Linq;
 using UnityEngine;
 
 public static partial class Scenes
@@ -32,6 +33,18 @@ public static partial class Scenes
 		});
 	}
 
+	/// <summary>
+	/// The text objects of a screen's dialog (LanrarelDialog in its m_dialog_tbl): as many as the strings that the
+	/// screen hands to the dialog's SetTextTable, which sets one string on each.
+	/// </summary>
+	static void DialogTexts(SceneBuilder b, Type screen, int dialog, int texts)
+	{
+		Also(b, screen, c => {
+			LanrarelDialog d = ((LanrarelDialog[])screen.GetField("m_dialog_tbl").GetValue(c))[dialog];
+			d.m_text_object = d.m_text_object.Take(texts).ToArray();
+		});
+	}
+
 	/// <summary>The member, deck and card screens' parts that the scene held beyond what scene-fields.txt lists.</summary>
 	static void MemberScreens(SceneBuilder b)
 	{
@@ -46,6 +59,16 @@ public static partial class Scenes
 		CardGrid(b, typeof(TortezaFlowSoulConversionSelectBox), 4, 5);
 		// the avatar parts: slot 5 is the first shown (the view's switch element 0, put at slot m_space_upper * width)
 		CardGrid(b, typeof(TortezaFlowMemberAvatar), 5, 6);
+
+		// the dialogs' fade, a prefab that each dialog instantiates on its first Open (a part of the scene would have
+		// closed itself, CguiBase's Begin, and its button would never wake)
+		GameObject fade = Engine.CreatePrefab("DialogFade", go => { foreach (Type t in b.Holds["LanrarelDialog.m_fade"]) b.Add(go, t); });
+		Also(b, typeof(LanrarelDialog), c => ((LanrarelDialog)c).m_fade = fade);
+
+		// the card check dialogs (number, name, status)
+		foreach (Type t in new[] { typeof(TortezaMemberDeckOneSelectBox), typeof(TortezaFlowStrengtheningBaseSelectBox), typeof(TortezaFlowSkillBaseSelectBox),
+			typeof(TortezaFlowLimitBreakBaseSelectBox), typeof(TortezaFlowCardBoxSelect) })
+			DialogTexts(b, t, 1, 3);
 
 		// the formation panel's six deck cards (DeckOne0..5 after its four buttons): one card prefab under each of
 		// six parents, taken as m_btn_pre.GetObjTbl()[0] and fetched like the buttons of m_btn_tbl

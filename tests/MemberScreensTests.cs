@@ -1,0 +1,152 @@
+extern alias server;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using prironor.ui;
+using UnityEngine;
+using Xunit;
+using GameServer = server::GameServerStandIn.GameServer;
+using SrvState = server::GameServerStandIn.GameState;
+
+// The member, deck and card screens in the main-menu scene as the host builds it, logged in to the server
+// stand-in, each reached from the screen before it with the taps its player makes.
+public class MemberScreensTests : GameTest
+{
+	const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+	GameServer m_server;
+	dtFlowManager m_fm;
+
+	static FieldInfo Field(Type t, string name)
+	{
+		for (; t != null; t = t.BaseType) { FieldInfo f = t.GetField(name, Any | BindingFlags.DeclaredOnly); if (f != null) return f; }
+		throw new MissingFieldException(name);
+	}
+	static object Get(object o, string name) { return Field(o.GetType(), name).GetValue(o); }
+
+	int FlowNo { get { return (int)Get(m_fm, "m_this_flow_no"); } }
+	TortezaFlowBase Screen { get { return (TortezaFlowBase)Get(m_fm, "m_this_flow_script"); } }
+	bool Open { get { return (int)Get(Screen, "m_mode") == TortezaFlowBase.MODE_CALC; } }
+
+	// Script errors of the screens and the parts they drive.
+	static List<Exception> Errors() { return Engine.Exceptions.ToList(); }
+
+	/// <summary>
+	/// Starts the server stand-in and the main menu with its player, a player past the tutorial, plays the start to the
+	/// home screen, then comes back into the main menu at the flow as the game does from a game scene (the flow to
+	/// come back to set), and runs until that screen is open.
+	/// </summary>
+	SrvState Start(int flow)
+	{
+		m_server = new GameServer(0).Start();
+		SrvState s = m_server.State;
+		LorvariaHttp.SetHostForwardUrl(m_server.Url);
+		PlayerPrefs.SetInt(CConstant.PARAM_USER_ID, (int)s.User.id);
+		PlayerPrefs.SetString(CConstant.PARAM_PASSWORD, s.User.password);
+		PlayerPrefs.SetInt("TUTORIAL_CHAPTER_NO", TortezaFlowConst.TUTO_END);
+		Scenes.RegisterAll();
+		Engine.LoadScene(Scenes.MainMenu);
+		m_fm = UnityEngine.Object.FindObjectOfType<dtFlowManager>();
+		var sw = System.Diagnostics.Stopwatch.StartNew();
+		Assert.True(Play(() => FlowNo == 10, 3000));
+		Console.WriteLine("home " + sw.ElapsedMilliseconds);
+		TortezaMenuData.SetGameBackFlowNo(flow);
+		Engine.LoadScene(Scenes.MainMenu);
+		m_fm = UnityEngine.Object.FindObjectOfType<dtFlowManager>();
+		Reach(flow);
+		return s;
+	}
+
+	// The screen asks for a flow, as its Calc does when a button chose it.
+	void Ask(int flow)
+	{
+		Field(typeof(TortezaFlowBase), "m_next_flow_no").SetValue(Screen, flow);
+		Field(typeof(TortezaFlowBase), "m_out_wait_flg").SetValue(Screen, true);
+	}
+
+	public override void Dispose()
+	{
+		m_server?.Stop();
+		base.Dispose();
+	}
+
+	// Runs frames, the host's player closing what opens over the screens (web views, dialogs), until the condition.
+	static bool Play(Func<bool> until, int frames)
+	{
+		for (int i = 0; i < frames; i++)
+		{
+			if (until()) return true;
+			if (!Player.Step(i)) Engine.Frame();
+		}
+		return until();
+	}
+
+	// Runs frames until the flow's screen is open (waiting for the player).
+	void Reach(int flow)
+	{
+		var sw = System.Diagnostics.Stopwatch.StartNew();
+		bool ok = Play(() => FlowNo == flow && Open, 900);
+		Console.WriteLine("reach " + flow + " " + ok + " " + sw.ElapsedMilliseconds + "ms flow " + FlowNo + " mode " + Get(Screen, "m_mode") + " " + string.Join("\n", Errors().Select(e => e.ToString())));
+		Assert.True(ok, "flow " + flow + " does not open");
+	}
+
+	// The member top's buttons 0-5 lead to formation 201, strengthening 230, skill 240, limit break 260,
+	// conversion 280 and the card box 290.
+	void Member(int button, int flow)
+	{
+		Assert.True(Play(() => !UnityEngine.Object.FindObjectsOfType<TortezaWebViewManager>().Any(w => w.GetView()), 120));
+		Player.Tap(((TortezaFlowMemberTop)Screen).m_ui_btn_tbl[button]);
+		Reach(flow);
+	}
+
+
+	T At<T>() where T : TortezaFlowBase { return Assert.IsType<T>(Screen); }
+
+	// A tap on a button, then frames until the condition holds.
+	void Tap(BelvevexUIButtonAdvanced button, Func<bool> until, int frames = 300)
+	{
+		Player.Tap(button);
+		bool ok = Play(until, frames);
+		if (!ok) Console.WriteLine("tap: flow " + FlowNo + " mode " + Get(Screen, "m_mode") + " " + string.Join("\n", Errors().Select(e => e.ToString())));
+		Assert.True(ok);
+	}
+
+	// The slot of a card list that shows the player's card (its table number in the list the screen sorted).
+	static BelvevexUIButtonAdvanced CardSlot(TortezaFlowBase list, long userCardId)
+	{
+		var scroll = (LanrarelScrollView)Get(list, "m_scroll");
+		var slots = (BelvevexUIButtonAdvanced[])Get(list, "m_chara_btn_tbl");
+		var cards = (int[])Get(list, "m_list_buf");
+		int at = Array.FindIndex(cards, no => TortezaMenuData.GetTableNoToId(no) == userCardId);
+		return slots[at - scroll.getProgress()];
+	}
+
+	// The check dialog of a card list, once open.
+	static LanrarelDialog Dialog(TortezaFlowBase screen, int no)
+	{
+		return ((LanrarelDialog[])Get(screen, "m_dialog_tbl"))[no];
+	}
+
+	[Fact]
+	public void Deck_FormationCardSlot_DeckOneSelectPutsTheCardInAndSavesTheDeck()
+	{
+		SrvState s = Start(12);
+		Member(0, 201);
+		LanrarelFormationData panel = At<TortezaFlowMemberFormation>().m_Formation_tbl[0].GetComponent<LanrarelFormationData>();
+		Tap(panel.m_btn_tbl[4].GetComponent<BelvevexUIButtonAdvanced>(), () => FlowNo == 222 && Open);
+		var one = At<TortezaMemberDeckOneSelectBox>();
+		Tap(CardSlot(one, 7), () => Dialog(one, 1).getIsActive());
+		Tap(Dialog(one, 1).m_ui_btn_tbl[0], () => FlowNo == 201 && Open);
+		Assert.Equal(7, s.DeckById(101).userCardId1);
+		Assert.Empty(Errors());
+	}
+
+	[Fact]
+	public void Formation_Opens2()
+	{
+		Start(12);
+		Member(0, 201);
+		Assert.Empty(Errors());
+	}
+}
