@@ -86,7 +86,7 @@ public class MemberScreensTests : GameTest
 	void Reach(int flow)
 	{
 		var sw = System.Diagnostics.Stopwatch.StartNew();
-		bool ok = Play(() => FlowNo == flow && Open, 900);
+		bool ok = Play(() => FlowNo == flow && Open && !UnityEngine.Object.FindObjectsOfType<TortezaWebViewManager>().Any(w => w.GetView()), 900);
 		Console.WriteLine("reach " + flow + " " + ok + " " + sw.ElapsedMilliseconds + "ms flow " + FlowNo + " mode " + Get(Screen, "m_mode") + " " + string.Join("\n", Errors().Select(e => e.ToString())));
 		Assert.True(ok, "flow " + flow + " does not open");
 	}
@@ -95,7 +95,6 @@ public class MemberScreensTests : GameTest
 	// conversion 280 and the card box 290.
 	void Member(int button, int flow)
 	{
-		Assert.True(Play(() => !UnityEngine.Object.FindObjectsOfType<TortezaWebViewManager>().Any(w => w.GetView()), 120));
 		Player.Tap(((TortezaFlowMemberTop)Screen).m_ui_btn_tbl[button]);
 		Reach(flow);
 	}
@@ -106,8 +105,10 @@ public class MemberScreensTests : GameTest
 	// A tap on a button, then frames until the condition holds.
 	void Tap(BelvevexUIButtonAdvanced button, Func<bool> until, int frames = 300)
 	{
+		// a button that has just appeared takes touches from its Start on
+		Engine.RunUntil(() => Get(button, "m_state").ToString() != "NONE", 5);
 		Player.Tap(button);
-		bool ok = Play(until, frames);
+		bool ok = Engine.RunUntil(until, frames);
 		if (!ok) Console.WriteLine("tap: flow " + FlowNo + " mode " + Get(Screen, "m_mode") + " " + string.Join("\n", Errors().Select(e => e.ToString())));
 		Assert.True(ok);
 	}
@@ -139,6 +140,26 @@ public class MemberScreensTests : GameTest
 		Tap(CardSlot(one, 7), () => Dialog(one, 1).getIsActive());
 		Tap(Dialog(one, 1).m_ui_btn_tbl[0], () => FlowNo == 201 && Open);
 		Assert.Equal(7, s.DeckById(101).userCardId1);
+
+		// the formation's deck button: clear the deck, pick two cards, decide
+		panel = At<TortezaFlowMemberFormation>().m_Formation_tbl[0].GetComponent<LanrarelFormationData>();
+		Tap(panel.m_btn_tbl[1].GetComponent<BelvevexUIButtonAdvanced>(), () => FlowNo == 223 && Open);
+		var multi = At<TortezaFlowMemberDeckMultiSelectBox>();
+		Player.Tap(multi.m_ui_btn_tbl[1]);
+		Player.Tap(CardSlot(multi, 8));
+		Player.Tap(CardSlot(multi, 9));
+		Tap(multi.m_ui_btn_tbl[2], () => FlowNo == 201 && Open);
+		Assert.Equal(new long[] { 8, 9, 0, 0, 0, 0 }, new[] { s.DeckById(101).userCardId1, s.DeckById(101).userCardId2, s.DeckById(101).userCardId3,
+			s.DeckById(101).userCardId4, s.DeckById(101).userCardId5, s.DeckById(101).userCardId6 });
+
+		// the formation's avatar button: the goods tab, take the goods off, set
+		panel = At<TortezaFlowMemberFormation>().m_Formation_tbl[0].GetComponent<LanrarelFormationData>();
+		Tap(panel.m_btn_tbl[0].GetComponent<BelvevexUIButtonAdvanced>(), () => FlowNo == 210 && Open);
+		var avatar = At<TortezaFlowMemberAvatar>();
+		Tap(avatar.m_ui_btn_tbl[2], () => avatar.m_ui_btn_tbl[8].gameObject.activeInHierarchy);
+		Tap(avatar.m_ui_btn_tbl[8], () => ((int[])Get(avatar, "m_select"))[2] == -1);
+		Tap(avatar.m_ui_btn_tbl[4], () => FlowNo == 201 && Open);
+		Assert.Equal(0, s.DeckById(101).goodsUserAvatarPartsId);
 		Assert.Empty(Errors());
 	}
 
