@@ -167,8 +167,9 @@ namespace UnityEngine
 					foreach (Component c in t.gameObject.m_components.ToList()) DestroyComponent(c);
 					t.gameObject.m_destroyed = true;
 					s_known.Remove(t.gameObject);
-					s_objects.Remove(t.gameObject);
 				}
+				// one pass over the objects for the whole hierarchy
+				s_objects.RemoveAll(g => g.m_destroyed);
 				Transform tr = go.transform;
 				if (tr.m_parent != null) { tr.m_parent.m_children.Remove(tr); tr.m_parent = null; }
 				return;
