@@ -39,6 +39,7 @@ public class MemberScreensTests : GameTest
 	/// </summary>
 	SrvState Start(int flow)
 	{
+		var w0 = System.Diagnostics.Stopwatch.StartNew();
 		m_server = new GameServer(0).Start();
 		SrvState s = m_server.State;
 		LorvariaHttp.SetHostForwardUrl(m_server.Url);
@@ -51,6 +52,7 @@ public class MemberScreensTests : GameTest
 		var sw = System.Diagnostics.Stopwatch.StartNew();
 		Assert.True(Play(() => FlowNo == 10, 3000));
 		Console.WriteLine("home " + sw.ElapsedMilliseconds);
+		Console.WriteLine("START " + w0.ElapsedMilliseconds);
 		TortezaMenuData.SetGameBackFlowNo(flow);
 		Engine.LoadScene(Scenes.MainMenu);
 		m_fm = UnityEngine.Object.FindObjectOfType<dtFlowManager>();
@@ -86,7 +88,9 @@ public class MemberScreensTests : GameTest
 	void Reach(int flow)
 	{
 		var sw = System.Diagnostics.Stopwatch.StartNew();
+		int f0 = Time.frameCount;
 		bool ok = Play(() => FlowNo == flow && Open && !UnityEngine.Object.FindObjectsOfType<TortezaWebViewManager>().Any(w => w.GetView()), 900);
+		Console.WriteLine("frames " + (Time.frameCount - f0));
 		Console.WriteLine("reach " + flow + " " + ok + " " + sw.ElapsedMilliseconds + "ms flow " + FlowNo + " mode " + Get(Screen, "m_mode") + " " + string.Join("\n", Errors().Select(e => e.ToString())));
 		Assert.True(ok, "flow " + flow + " does not open");
 	}
@@ -105,10 +109,13 @@ public class MemberScreensTests : GameTest
 	// A tap on a button, then frames until the condition holds.
 	void Tap(BelvevexUIButtonAdvanced button, Func<bool> until, int frames = 300)
 	{
-		// a button that has just appeared takes touches from its Start on
-		Engine.RunUntil(() => Get(button, "m_state").ToString() != "NONE", 5);
+		// a button that has just appeared takes touches from its Start on, one just lit from the screen's next Calc
+		Engine.RunUntil(() => Get(button, "m_state").ToString() != "NONE" && button.Enabled, 5);
 		Player.Tap(button);
-		bool ok = Engine.RunUntil(until, frames);
+		var w = System.Diagnostics.Stopwatch.StartNew(); int f0 = Time.frameCount;
+		bool ok = Engine.RunUntil(() => { if (w.ElapsedMilliseconds > 50) Console.WriteLine("  slow frame " + w.ElapsedMilliseconds + " flow " + FlowNo + " mode " + Get(Screen, "m_mode")); w.Restart(); return until(); }, frames);
+		Console.WriteLine("TAP " + button.name + " " + w.ElapsedMilliseconds + "ms " + (Time.frameCount - f0) + " frames");
+		if (!ok) Console.WriteLine("requests " + string.Join(" ", m_server.RequestLog.Skip(Math.Max(0, m_server.RequestLog.Count - 5))) + " result " + m_fm.m_connect.GetResponseResult());
 		if (!ok) Console.WriteLine("tap: flow " + FlowNo + " mode " + Get(Screen, "m_mode") + " " + string.Join("\n", Errors().Select(e => e.ToString())));
 		Assert.True(ok);
 	}
@@ -145,6 +152,7 @@ public class MemberScreensTests : GameTest
 		panel = At<TortezaFlowMemberFormation>().m_Formation_tbl[0].GetComponent<LanrarelFormationData>();
 		Tap(panel.m_btn_tbl[1].GetComponent<BelvevexUIButtonAdvanced>(), () => FlowNo == 223 && Open);
 		var multi = At<TortezaFlowMemberDeckMultiSelectBox>();
+		{ var w = System.Diagnostics.Stopwatch.StartNew(); Engine.Run(50); Console.WriteLine("PERF 50 frames " + w.ElapsedMilliseconds + " objects " + Engine.Objects.Count() + " comps " + Engine.Objects.Sum(o => o.GetComponents<Component>().Length)); }
 		Player.Tap(multi.m_ui_btn_tbl[1]);
 		Player.Tap(CardSlot(multi, 8));
 		Player.Tap(CardSlot(multi, 9));
@@ -160,6 +168,27 @@ public class MemberScreensTests : GameTest
 		Tap(avatar.m_ui_btn_tbl[8], () => ((int[])Get(avatar, "m_select"))[2] == -1);
 		Tap(avatar.m_ui_btn_tbl[4], () => FlowNo == 201 && Open);
 		Assert.Equal(0, s.DeckById(101).goodsUserAvatarPartsId);
+		Assert.Empty(Errors());
+	}
+
+	// A card list's check dialog for the player's card, then its first button (take this card).
+	void Choose(TortezaFlowBase list, long userCardId, int next)
+	{
+		Tap(CardSlot(list, userCardId), () => Dialog(list, 1).getIsActive());
+		Tap(Dialog(list, 1).m_ui_btn_tbl[0], () => FlowNo == next && Open);
+	}
+
+	[Fact]
+	public void CardGrowth_BaseCardChosen_StrengthensSkillsUpAndBreaksTheLimit()
+	{
+		SrvState s = Start(12);
+		// strengthening: the base card, one level more, decide
+		Member(1, 230);
+		Choose(Screen, 7, 233);
+		var view = At<LanrarelFlowStrengtheningView>();
+		Tap(view.m_ui_btn_tbl[1], () => (int)Get(view, "m_up_level") == 1);
+		Tap(view.m_ui_btn_tbl[2], () => FlowNo == 234 && Open);
+		Assert.Equal(2, s.CardById(7).lv);
 		Assert.Empty(Errors());
 	}
 
