@@ -69,6 +69,11 @@ public static partial class Scenes
 		foreach (Type t in new[] { typeof(TortezaMemberDeckOneSelectBox), typeof(TortezaFlowStrengtheningBaseSelectBox), typeof(TortezaFlowSkillBaseSelectBox),
 			typeof(TortezaFlowLimitBreakBaseSelectBox), typeof(TortezaFlowCardBoxSelect) })
 			DialogTexts(b, t, 1, 3);
+		// the material dialogs: use (and lose) this card, OK; and for a grown card its number, name and status
+		DialogTexts(b, typeof(LanrarelFlowSkillCardSelectBox), 1, 2);
+		DialogTexts(b, typeof(LanrarelFlowSkillCardSelectBox), 2, 4);
+		DialogTexts(b, typeof(LanrarelFlowLimitBreakCardSelectBox), 1, 2);
+		DialogTexts(b, typeof(LanrarelFlowLimitBreakCardSelectBox), 2, 4);
 
 		// the formation panel's six deck cards (DeckOne0..5 after its four buttons): one card prefab under each of
 		// six parents, taken as m_btn_pre.GetObjTbl()[0] and fetched like the buttons of m_btn_tbl

@@ -171,6 +171,22 @@ public class MemberScreensTests : GameTest
 		Assert.Empty(Errors());
 	}
 
+	// A main button of the menu (0 home, 1 live, 2 members, 3 friends, 4 shop, 5 other; the screen's table of
+	// flows), clicked as the scene joined it to TortezaButton.HitCheck.
+	void MainButton(int no, int flow)
+	{
+		var buttons = (GameObject[])Get(m_fm, "m_btn_obj");
+		buttons[no].GetComponentInChildren<UnityEngine.UI.Button>(true).onClick.Invoke();
+		Reach(flow);
+	}
+
+	// A result screen (skill up, limit broken): skip its movie, then OK once its window is open.
+	void Result(BelvevexUIButtonAdvanced[] buttons, CguiBase window, int next)
+	{
+		Tap(buttons[1], () => window.state == eGuiState.idle);
+		Tap(buttons[0], () => FlowNo == next && Open);
+	}
+
 	// A card list's check dialog for the player's card, then its first button (take this card).
 	void Choose(TortezaFlowBase list, long userCardId, int next)
 	{
@@ -189,6 +205,31 @@ public class MemberScreensTests : GameTest
 		Tap(view.m_ui_btn_tbl[1], () => (int)Get(view, "m_up_level") == 1);
 		Tap(view.m_ui_btn_tbl[2], () => FlowNo == 234 && Open);
 		Assert.Equal(2, s.CardById(7).lv);
+		// the level-up: skip the movie and the gauge, OK back to the strengthening view
+		var lvup = At<LanrarelFlowStrengtheningLvup>();
+		Tap(lvup.m_ui_btn_tbl[1], () => (bool)Get(lvup, "m_win_init"));
+		Tap(lvup.m_ui_btn_tbl[2], () => (bool)Get(lvup, "m_gage_end"));
+		Tap(lvup.m_ui_btn_tbl[0], () => FlowNo == 233 && Open);
+
+		// skill: the same base card, a card as material, use it
+		MainButton(2, 12);
+		Member(2, 240);
+		Choose(Screen, 7, 243);
+		Tap(At<LanrarelFlowSkillView>().m_ui_btn_tbl[0], () => FlowNo == 245 && Open);
+		var materials = At<LanrarelFlowSkillCardSelectBox>();
+		Choose(materials, 8, 248);
+		Assert.Equal(2, s.CardById(7).skillLv);
+		Assert.Null(s.CardById(8));
+		Result(At<LanrarelFlowSkillLvup>().m_ui_btn_tbl, At<LanrarelFlowSkillLvup>().m_in_out, 243);
+
+		// limit break: the base card, the limit-break card as material, use it
+		MainButton(2, 12);
+		Member(3, 260);
+		Choose(Screen, 7, 263);
+		Tap(At<LanrarelFlowLimitBreakView>().m_ui_btn_tbl[0], () => FlowNo == 264 && Open);
+		Choose(Screen, 11, 267);
+		Assert.Equal(1, s.CardById(7).getOverLv);
+		Result(At<LanrarelFlowLimitBreakUp>().m_ui_btn_tbl, At<LanrarelFlowLimitBreakUp>().m_in_out, 263);
 		Assert.Empty(Errors());
 	}
 

@@ -453,6 +453,8 @@ namespace GameServerStandIn
 			{
 				AddCard( c );
 			}
+			// a limit-break card (Card.TYPE_GET_OVER), the one material that breaks any card's limit
+			AddCard( 12 );
 			for ( int d = 0; d < 6; d++ )
 			{
 				int m = d + 1;
