@@ -45,6 +45,22 @@ public static partial class Scenes
 		});
 	}
 
+	/// <summary>The sprite renderers of a screen's dialog: as many as the highest slot the screen sets, plus one.</summary>
+	static void DialogSprites(SceneBuilder b, Type screen, int dialog, int sprites)
+	{
+		Also(b, screen, c => {
+			LanrarelDialog d = ((LanrarelDialog[])screen.GetField("m_dialog_tbl").GetValue(c))[dialog];
+			var all = d.m_sprite_render.ToList();
+			while (all.Count < sprites)
+			{
+				var go = new GameObject("m_sprite_render" + all.Count, typeof(SpriteRenderer));
+				go.transform.SetParent(d.transform, false);
+				all.Add(go.GetComponent<SpriteRenderer>());
+			}
+			d.m_sprite_render = all.ToArray();
+		});
+	}
+
 	/// <summary>The member, deck and card screens' parts that the scene held beyond what scene-fields.txt lists.</summary>
 	static void MemberScreens(SceneBuilder b)
 	{
@@ -74,6 +90,13 @@ public static partial class Scenes
 		DialogTexts(b, typeof(LanrarelFlowSkillCardSelectBox), 2, 4);
 		DialogTexts(b, typeof(LanrarelFlowLimitBreakCardSelectBox), 1, 2);
 		DialogTexts(b, typeof(LanrarelFlowLimitBreakCardSelectBox), 2, 4);
+		// the conversion's check dialogs (1 the chosen cards, 2 below the lowest rarity): one line of text; up to ten
+		// card pictures in the slots of its StartPos (0-25), the labels 27 and 28
+		foreach (int dialog in new[] { 1, 2 })
+		{
+			DialogTexts(b, typeof(TortezaFlowSoulConversionSelectBox), dialog, 1);
+			DialogSprites(b, typeof(TortezaFlowSoulConversionSelectBox), dialog, 29);
+		}
 
 		// the formation panel's six deck cards (DeckOne0..5 after its four buttons): one card prefab under each of
 		// six parents, taken as m_btn_pre.GetObjTbl()[0] and fetched like the buttons of m_btn_tbl

@@ -234,6 +234,24 @@ public class MemberScreensTests : GameTest
 	}
 
 	[Fact]
+	public void CardBox_ChosenCards_ConvertToSouls()
+	{
+		SrvState s = Start(12);
+		int point = s.User.point;
+		// conversion: two cards, OK, convert
+		Member(4, 280);
+		var sell = At<TortezaFlowSoulConversionSelectBox>();
+		Player.Tap(CardSlot(sell, 9));
+		Player.Tap(CardSlot(sell, 10));
+		Tap(sell.m_ui_btn_tbl[2], () => Dialog(sell, 1).getIsActive());
+		Tap(Dialog(sell, 1).m_ui_btn_tbl[0], () => !(bool)Get(sell, "m_dialog"));
+		Assert.Null(s.CardById(9));
+		Assert.Null(s.CardById(10));
+		Assert.True(s.User.point > point);
+		Assert.Empty(Errors());
+	}
+
+	[Fact]
 	public void Formation_Opens2()
 	{
 		Start(12);
