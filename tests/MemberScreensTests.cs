@@ -171,12 +171,14 @@ public class MemberScreensTests : GameTest
 		Assert.Empty(Errors());
 	}
 
-	// A main button of the menu (0 home, 1 live, 2 members, 3 friends, 4 shop, 5 other; the screen's table of
-	// flows), clicked as the scene joined it to TortezaButton.HitCheck.
+	// A tap on a button of the menu's bottom bar (0 home, 1 live, 2 members, 3 friends, 4 shop, 5 other; the
+	// screen's table of flows): it reaches the hit button over it, as the scene joined that to TortezaButton.HitCheck,
+	// and the menu's own button, joined to its TouchButton; a screen reads one or the other.
 	void MainButton(int no, int flow)
 	{
 		var buttons = (GameObject[])Get(m_fm, "m_btn_obj");
 		buttons[no].GetComponentInChildren<UnityEngine.UI.Button>(true).onClick.Invoke();
+		m_fm.m_main_menu.SendMessage("TouchButton", no);
 		Reach(flow);
 	}
 
@@ -248,6 +250,20 @@ public class MemberScreensTests : GameTest
 		Assert.Null(s.CardById(9));
 		Assert.Null(s.CardById(10));
 		Assert.True(s.User.point > point);
+
+		// the card box shows the box's size; the shop's box extension (main button 4: shop top 14, its shop menu
+		// button 3: 403, its box button 2, yes) makes it larger
+		MainButton(2, 12);
+		Member(5, 290);
+		int max = (int)Get(Screen, "m_card_cnt_max");
+		MainButton(4, 14);
+		Screen.SendMessage("TouchButton", 3);
+		Reach(403);
+		Screen.SendMessage("TouchButton", 2);
+		Assert.True(Play(() => s.User.maxCardSize > max && Get(Screen, "m_game_flow").ToString() == "menu", 300));
+		MainButton(2, 12);
+		Member(5, 290);
+		Assert.Equal(s.User.maxCardSize, (int)Get(Screen, "m_card_cnt_max"));
 		Assert.Empty(Errors());
 	}
 
