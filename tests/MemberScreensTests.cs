@@ -178,7 +178,7 @@ public class MemberScreensTests : GameTest
 	{
 		var buttons = (GameObject[])Get(m_fm, "m_btn_obj");
 		buttons[no].GetComponentInChildren<UnityEngine.UI.Button>(true).onClick.Invoke();
-		m_fm.m_main_menu.SendMessage("TouchButton", no);
+		m_fm.m_main_menu.SendMessage("TouchButton", no == 6 ? 9999 : no);
 		Reach(flow);
 	}
 
@@ -264,6 +264,24 @@ public class MemberScreensTests : GameTest
 		MainButton(2, 12);
 		Member(5, 290);
 		Assert.Equal(s.User.maxCardSize, (int)Get(Screen, "m_card_cnt_max"));
+		Assert.Empty(Errors());
+	}
+
+	[Fact]
+	public void PictureBooks_FromTheirTop_ListTheCardsAndTheAvatarParts()
+	{
+		Start(15);
+		// the other menu's picture book entry (its list of entries as ext.ini orders them)
+		var ext = At<TortezaFlowExtTop>();
+		var order = (int[])Get(ext, "m_tex_tbl");
+		var flows = (int[])Get(ext, "m_flow_tbl");
+		ext.SendMessage("TouchButton", Array.FindIndex(order, code => flows[code] == 9) - (int)Get(ext, "m_scroll_point"));
+		Reach(505);
+		var top = At<TortezaFlowExtPictureBookTop>();
+		Tap(top.m_ui_btn_tbl[0], () => FlowNo == 506 && Open);
+		Assert.Contains("/qualanex/card/album", m_server.RequestLog);
+		MainButton(6, 505);
+		Tap(At<TortezaFlowExtPictureBookTop>().m_ui_btn_tbl[1], () => FlowNo == 507 && Open);
 		Assert.Empty(Errors());
 	}
 
