@@ -111,6 +111,7 @@ public static partial class Scenes
 		MemberScreens(b);
 		// each GUI part opens with its first AE and closes with its second
 		b.Setting<CguiBase>(g => { SceneBuilder.Set(g, "m_openIdx", new[] { 0 }); SceneBuilder.Set(g, "m_closeIdx", new[] { 1 }); });
+		ButtonTestSettings(b);
 		var root = new GameObject("MainMenu");
 		root.SetActive(false);
 		var cam = Camera(root).GetComponent<Camera>();
