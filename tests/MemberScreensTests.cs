@@ -286,6 +286,32 @@ public class MemberScreensTests : GameTest
 	}
 
 	[Fact]
+	public void GachaLineups_FromTheGachaTop_ListTheCardsAndTheAvatarParts()
+	{
+		SrvState s = Start(14);
+		// the shop top's gacha button, the gacha's line-up
+		Screen.SendMessage("TouchButton", 0);
+		Reach(402);
+		Screen.SendMessage("RewardListTouch");
+		Reach(470);
+		Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 }, (int[])Get(Screen, "m_card_id_tbl"));
+		Assert.Equal(1, TortezaMenuData.GetDetailPrevMode());		// the coin gacha's line-up
+
+		// the premium avatar gacha (the shop top's second gacha button; the gacha top opens on the avatar page seen
+		// last, here that gacha's), its line-up, the heads
+		MainButton(4, 14);
+		TortezaMenuData.AvatarGachaPageNo = s.Gachas.FindAll(g => g.viewGacha && g.type >= qualanex.entity.Gacha.TYPE_NORMAL_AVATAR)
+			.FindIndex(g => g.type == qualanex.entity.Gacha.TYPE_PURCHASE_AVATAR);
+		Screen.SendMessage("TouchButton", 1);
+		Reach(402);
+		Screen.SendMessage("RewardListTouch");
+		Reach(471);
+		Tap(((BelvevexUIButtonAdvanced[])Get(At<LanrarelFlowGachaDataAvatarTop>(), "m_ui_btn_tbl"))[0], () => FlowNo == 472 && Open);
+		Assert.Equal(6, ((int[])Get(Screen, "m_list")).Length);
+		Assert.Empty(Errors());
+	}
+
+	[Fact]
 	public void Formation_Opens2()
 	{
 		Start(12);

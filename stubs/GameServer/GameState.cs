@@ -385,6 +385,14 @@ namespace GameServerStandIn
 						rewardList = new List<Reward> { new Reward { id = 32, itemId = ITEM_CP_RECOVER, itemQuantity = 2 } } } } } );
 			GiftCodes["WELCOME2015"] = 1;
 			GiftCodes["CHOOSE2015"] = 2;
+
+			// the premium avatar gacha (Gacha.TYPE_PURCHASE_AVATAR: the one type whose line-up the gacha top opens, as
+			// the avatar list 471): the members' heads and bodies, for gold
+			Gacha avatars = new Gacha { id = 4, orderNo = 4, name = "Premium avatar gacha", type = Gacha.TYPE_PURCHASE_AVATAR, summary = "Draw avatar parts with gold.",
+				startDate = start, endDate = end, allowOnce = true, viewLineup = true, goldPrice = 5, viewValid = true, viewGacha = true, gachaItemList = new List<GachaItem>() };
+			foreach ( AvatarParts ap in Master.avatarPartsList.FindAll( p => p.part == AvatarParts.PART_HEAD || p.part == AvatarParts.PART_BODY ) )
+				avatars.gachaItemList.Add( new GachaItem { id = 400 + avatars.gachaItemList.Count + 1, gachaId = 4, type = 0, avatarPartsId = ap.id, lv = 1, rate = 1, orderNo = ap.orderNo } );
+			Gachas.Add( avatars );
 		}
 
 		private Area MakeArea( int id, int type, string name, int eventId, int[] missionIds )
