@@ -73,6 +73,9 @@ public static partial class Scenes
 		// the last row is 16-19
 		CardGrid(b, typeof(TortezaFlowMemberDeckMultiSelectBox), 4, 5);
 		CardGrid(b, typeof(TortezaFlowSoulConversionSelectBox), 4, 5);
+		// the deck one-select's first slot is the "take the card out" button (its switch elements), which Init turns
+		// off (m_first_change false) only where there is no card to take out
+		Also(b, typeof(TortezaMemberDeckOneSelectBox), c => ((TortezaMemberDeckOneSelectBox)c).m_scroll.m_first_change = true);
 		// the avatar parts: slot 5 is the first shown (the view's switch element 0, put at slot m_space_upper * width)
 		CardGrid(b, typeof(TortezaFlowMemberAvatar), 5, 6);
 

@@ -32,6 +32,11 @@ public static partial class Scenes
 		{ 240, typeof(TortezaFlowSkillBaseSelectBox) }, { 243, typeof(LanrarelFlowSkillView) }, { 245, typeof(LanrarelFlowSkillCardSelectBox) }, { 248, typeof(LanrarelFlowSkillLvup) },
 		{ 260, typeof(TortezaFlowLimitBreakBaseSelectBox) }, { 263, typeof(LanrarelFlowLimitBreakView) }, { 264, typeof(LanrarelFlowLimitBreakCardSelectBox) }, { 267, typeof(LanrarelFlowLimitBreakUp) },
 		{ 280, typeof(TortezaFlowSoulConversionSelectBox) }, { 290, typeof(TortezaFlowCardBoxSelect) },
+		// the member part's screens without a script of their own, by TortezaFlowConst and the tables that lead to them:
+		// body list 217 (FLOW_MEMBER_BODY_LIST), background list 219, body detail 221 (217's table), card box check 291
+		// (290's table), avatar detail 509 (507's table)
+		{ 217, typeof(TortezaFlowMemberBodyList) }, { 219, typeof(TortezaFlowMemberBGList) }, { 221, typeof(TortezaFlowBodyDetail) },
+		{ 291, typeof(TortezaFlowCardCheck) }, { 509, typeof(TortezaFlowExtAvatarDetailPictureBook) },
 		{ 402, typeof(TortezaFlowGachaTop) }, { 434, typeof(TortezaFlowGachaProduction) }, { 460, typeof(TortezaFlowGachaProduction) },
 		{ 435, typeof(TortezaFlowGachaResult) }, { 461, typeof(TortezaFlowGachaResult) },
 		{ 470, typeof(LanrarelFlowGachaDataCardBox) }, { 471, typeof(LanrarelFlowGachaDataAvatarTop) }, { 472, typeof(LanrarelFlowGachaDataAvatarBox) },

@@ -31,6 +31,12 @@ public class MemberScreensTests : GameTest
 
 	// Script errors of the screens and the parts they drive.
 	static List<Exception> Errors() { return Engine.Exceptions.ToList(); }
+	// Where the menu is, for a failure's message.
+	string State()
+	{
+		return "flow " + FlowNo + " mode " + Get(Screen, "m_mode") + ", last requests " + string.Join(" ", m_server.RequestLog.Skip(Math.Max(0, m_server.RequestLog.Count - 3)))
+			+ ", errors " + string.Join(" | ", Errors().Select(e => e.GetType().Name + " " + e.StackTrace.Split('\n')[0].Trim()));
+	}
 
 	/// <summary>
 	/// Starts the server stand-in and the main menu with its player, a player past the tutorial, plays the start to the
@@ -39,7 +45,6 @@ public class MemberScreensTests : GameTest
 	/// </summary>
 	SrvState Start(int flow)
 	{
-		var w0 = System.Diagnostics.Stopwatch.StartNew();
 		m_server = new GameServer(0).Start();
 		SrvState s = m_server.State;
 		LorvariaHttp.SetHostForwardUrl(m_server.Url);
@@ -49,10 +54,7 @@ public class MemberScreensTests : GameTest
 		Scenes.RegisterAll();
 		Engine.LoadScene(Scenes.MainMenu);
 		m_fm = UnityEngine.Object.FindObjectOfType<dtFlowManager>();
-		var sw = System.Diagnostics.Stopwatch.StartNew();
 		Assert.True(Play(() => FlowNo == 10, 3000));
-		Console.WriteLine("home " + sw.ElapsedMilliseconds);
-		Console.WriteLine("START " + w0.ElapsedMilliseconds);
 		TortezaMenuData.SetGameBackFlowNo(flow);
 		Engine.LoadScene(Scenes.MainMenu);
 		m_fm = UnityEngine.Object.FindObjectOfType<dtFlowManager>();
@@ -87,12 +89,8 @@ public class MemberScreensTests : GameTest
 	// Runs frames until the flow's screen is open (waiting for the player).
 	void Reach(int flow)
 	{
-		var sw = System.Diagnostics.Stopwatch.StartNew();
-		int f0 = Time.frameCount;
 		bool ok = Play(() => FlowNo == flow && Open && !UnityEngine.Object.FindObjectsOfType<TortezaWebViewManager>().Any(w => w.GetView()), 900);
-		Console.WriteLine("frames " + (Time.frameCount - f0));
-		Console.WriteLine("reach " + flow + " " + ok + " " + sw.ElapsedMilliseconds + "ms flow " + FlowNo + " mode " + Get(Screen, "m_mode") + " " + string.Join("\n", Errors().Select(e => e.ToString())));
-		Assert.True(ok, "flow " + flow + " does not open");
+		Assert.True(ok, "flow " + flow + " does not open: " + State());
 	}
 
 	// The member top's buttons 0-5 lead to formation 201, strengthening 230, skill 240, limit break 260,
@@ -103,7 +101,6 @@ public class MemberScreensTests : GameTest
 		Reach(flow);
 	}
 
-
 	T At<T>() where T : TortezaFlowBase { return Assert.IsType<T>(Screen); }
 
 	// A tap on a button, then frames until the condition holds.
@@ -112,12 +109,7 @@ public class MemberScreensTests : GameTest
 		// a button that has just appeared takes touches from its Start on, one just lit from the screen's next Calc
 		Engine.RunUntil(() => Get(button, "m_state").ToString() != "NONE" && button.Enabled, 5);
 		Player.Tap(button);
-		var w = System.Diagnostics.Stopwatch.StartNew(); int f0 = Time.frameCount;
-		bool ok = Engine.RunUntil(() => { if (w.ElapsedMilliseconds > 50) Console.WriteLine("  slow frame " + w.ElapsedMilliseconds + " flow " + FlowNo + " mode " + Get(Screen, "m_mode")); w.Restart(); return until(); }, frames);
-		Console.WriteLine("TAP " + button.name + " " + w.ElapsedMilliseconds + "ms " + (Time.frameCount - f0) + " frames");
-		if (!ok) Console.WriteLine("requests " + string.Join(" ", m_server.RequestLog.Skip(Math.Max(0, m_server.RequestLog.Count - 5))) + " result " + m_fm.m_connect.GetResponseResult());
-		if (!ok) Console.WriteLine("tap: flow " + FlowNo + " mode " + Get(Screen, "m_mode") + " " + string.Join("\n", Errors().Select(e => e.ToString())));
-		Assert.True(ok);
+		Assert.True(Engine.RunUntil(until, frames), "after a tap on " + button.name + ": " + State());
 	}
 
 	// The slot of a card list that shows the player's card (its table number in the list the screen sorted).
@@ -137,9 +129,10 @@ public class MemberScreensTests : GameTest
 	}
 
 	[Fact]
-	public void Deck_FormationCardSlot_DeckOneSelectPutsTheCardInAndSavesTheDeck()
+	public void Decks_FormationsSlotsAndAvatar_SaveTheDeck()
 	{
 		SrvState s = Start(12);
+		// the formation's first deck card: a card for that slot
 		Member(0, 201);
 		LanrarelFormationData panel = At<TortezaFlowMemberFormation>().m_Formation_tbl[0].GetComponent<LanrarelFormationData>();
 		Tap(panel.m_btn_tbl[4].GetComponent<BelvevexUIButtonAdvanced>(), () => FlowNo == 222 && Open);
@@ -152,7 +145,6 @@ public class MemberScreensTests : GameTest
 		panel = At<TortezaFlowMemberFormation>().m_Formation_tbl[0].GetComponent<LanrarelFormationData>();
 		Tap(panel.m_btn_tbl[1].GetComponent<BelvevexUIButtonAdvanced>(), () => FlowNo == 223 && Open);
 		var multi = At<TortezaFlowMemberDeckMultiSelectBox>();
-		{ var w = System.Diagnostics.Stopwatch.StartNew(); Engine.Run(50); Console.WriteLine("PERF 50 frames " + w.ElapsedMilliseconds + " objects " + Engine.Objects.Count() + " comps " + Engine.Objects.Sum(o => o.GetComponents<Component>().Length)); }
 		Player.Tap(multi.m_ui_btn_tbl[1]);
 		Player.Tap(CardSlot(multi, 8));
 		Player.Tap(CardSlot(multi, 9));
@@ -168,6 +160,11 @@ public class MemberScreensTests : GameTest
 		Tap(avatar.m_ui_btn_tbl[8], () => ((int[])Get(avatar, "m_select"))[2] == -1);
 		Tap(avatar.m_ui_btn_tbl[4], () => FlowNo == 201 && Open);
 		Assert.Equal(0, s.DeckById(101).goodsUserAvatarPartsId);
+
+		// the leader's detail beside a fan's, as the friends' list leaves the fan chosen (no screen leads there)
+		TortezaMenuData.SetUserMeta(LitJson.JsonMapper.ToObject<qualanex.entity.UserMeta>(LitJson.JsonMapper.ToJson(s.Others[0])));
+		Ask(226);
+		Reach(226);
 		Assert.Empty(Errors());
 	}
 
@@ -236,7 +233,7 @@ public class MemberScreensTests : GameTest
 	}
 
 	[Fact]
-	public void CardBox_ChosenCards_ConvertToSouls()
+	public void CardBox_ChosenCardsConvert_AndTheBoxShowsItsExtension()
 	{
 		SrvState s = Start(12);
 		int point = s.User.point;
@@ -268,9 +265,9 @@ public class MemberScreensTests : GameTest
 	}
 
 	[Fact]
-	public void PictureBooks_FromTheirTop_ListTheCardsAndTheAvatarParts()
+	public void CardLists_PictureBooksAndGachaLineups_ShowTheCardsAndTheAvatarParts()
 	{
-		Start(15);
+		SrvState s = Start(15);
 		// the other menu's picture book entry (its list of entries as ext.ini orders them)
 		var ext = At<TortezaFlowExtTop>();
 		var order = (int[])Get(ext, "m_tex_tbl");
@@ -280,16 +277,12 @@ public class MemberScreensTests : GameTest
 		var top = At<TortezaFlowExtPictureBookTop>();
 		Tap(top.m_ui_btn_tbl[0], () => FlowNo == 506 && Open);
 		Assert.Contains("/qualanex/card/album", m_server.RequestLog);
+		Assert.True(((bool[])Get(Screen, "m_get_card_tbl"))[0]);		// card 1, the player's, is in the album
 		MainButton(6, 505);
 		Tap(At<TortezaFlowExtPictureBookTop>().m_ui_btn_tbl[1], () => FlowNo == 507 && Open);
-		Assert.Empty(Errors());
-	}
 
-	[Fact]
-	public void GachaLineups_FromTheGachaTop_ListTheCardsAndTheAvatarParts()
-	{
-		SrvState s = Start(14);
-		// the shop top's gacha button, the gacha's line-up
+		// the gacha top (main button 4: the shop top 14, its gacha button 0) and the coin gacha's line-up
+		MainButton(4, 14);
 		Screen.SendMessage("TouchButton", 0);
 		Reach(402);
 		Screen.SendMessage("RewardListTouch");
@@ -308,14 +301,6 @@ public class MemberScreensTests : GameTest
 		Reach(471);
 		Tap(((BelvevexUIButtonAdvanced[])Get(At<LanrarelFlowGachaDataAvatarTop>(), "m_ui_btn_tbl"))[0], () => FlowNo == 472 && Open);
 		Assert.Equal(6, ((int[])Get(Screen, "m_list")).Length);
-		Assert.Empty(Errors());
-	}
-
-	[Fact]
-	public void Formation_Opens2()
-	{
-		Start(12);
-		Member(0, 201);
 		Assert.Empty(Errors());
 	}
 }
