@@ -89,8 +89,13 @@ public class MemberScreensTests : GameTest
 	// Runs frames until the flow's screen is open (waiting for the player).
 	void Reach(int flow)
 	{
-		bool ok = Play(() => FlowNo == flow && Open && !UnityEngine.Object.FindObjectsOfType<TortezaWebViewManager>().Any(w => w.GetView()), 900);
-		Assert.True(ok, "flow " + flow + " does not open: " + State());
+		Assert.True(Engine.RunUntil(() => FlowNo == flow && Open, 900), "flow " + flow + " does not open: " + State());
+		// the page a screen shows on its first visit (the tutorial's web view), closed as the host's player does
+		foreach (TortezaWebViewManager web in UnityEngine.Object.FindObjectsOfType<TortezaWebViewManager>().Where(w => w.GetView()))
+		{
+			web.SendMessage("TouchButton", 0);
+			Assert.True(Engine.RunUntil(() => !web.GetView(), 60));
+		}
 	}
 
 	// The member top's buttons 0-5 lead to formation 201, strengthening 230, skill 240, limit break 260,
