@@ -247,7 +247,7 @@ public class ServerTests : GameTest
 	{
 		var s = LoggedIn();
 		Ok(() => m_connect.GachaListResponce());
-		Assert.Equal(2, TortezaMenuData.GetGachaList().Count);
+		Assert.Equal(s.Gachas.Count, TortezaMenuData.GetGachaList().Count);
 
 		int coin = s.User.coin, cards = s.Cards.Count;
 		Ok(() => m_connect.BuyGachaResponse(0, 1, 1));
