@@ -39,26 +39,24 @@ public class MemberScreensTests : GameTest
 	}
 
 	/// <summary>
-	/// Starts the server stand-in and the main menu with its player, a player past the tutorial, plays the start to the
-	/// home screen, then comes back into the main menu at the flow as the game does from a game scene (the flow to
-	/// come back to set), and runs until that screen is open.
+	/// Starts the server stand-in and the main menu with its player, a player past the tutorial, plays the start from
+	/// the terms and login (flow 1, the screen after the logo) to the home screen, and taps the home's footer button
+	/// (2 members, 4 shop, 5 other) for the flow.
 	/// </summary>
-	SrvState Start(int flow)
+	SrvState Start(int button, int flow)
 	{
 		m_server = new GameServer(0).Start();
 		SrvState s = m_server.State;
 		LorvariaHttp.SetHostForwardUrl(m_server.Url);
 		PlayerPrefs.SetInt(CConstant.PARAM_USER_ID, (int)s.User.id);
 		PlayerPrefs.SetString(CConstant.PARAM_PASSWORD, s.User.password);
-		PlayerPrefs.SetInt("TUTORIAL_CHAPTER_NO", TortezaFlowConst.TUTO_END);
+		TortezaMenuData.SetTutorialChapterNo(TortezaFlowConst.TUTO_END);
 		Scenes.RegisterAll();
 		Engine.LoadScene(Scenes.MainMenu);
 		m_fm = UnityEngine.Object.FindObjectOfType<dtFlowManager>();
-		Assert.True(Play(() => FlowNo == 10, 3000));
-		TortezaMenuData.SetGameBackFlowNo(flow);
-		Engine.LoadScene(Scenes.MainMenu);
-		m_fm = UnityEngine.Object.FindObjectOfType<dtFlowManager>();
-		Reach(flow);
+		m_fm.m_init_flow = 1;
+		Assert.True(Play(() => Screen is TortezaFlowHome && Open && Get(Screen, "m_anim_waitMode").ToString() == "eEnd", 3000), "no home: " + State());
+		MainButton(button, flow);
 		return s;
 	}
 
@@ -136,7 +134,7 @@ public class MemberScreensTests : GameTest
 	[Fact]
 	public void Decks_FormationsSlotsAndAvatar_SaveTheDeck()
 	{
-		SrvState s = Start(12);
+		SrvState s = Start(2, 12);
 		// the formation's first deck card: a card for that slot
 		Member(0, 201);
 		LanrarelFormationData panel = At<TortezaFlowMemberFormation>().m_Formation_tbl[0].GetComponent<LanrarelFormationData>();
@@ -201,7 +199,7 @@ public class MemberScreensTests : GameTest
 	[Fact]
 	public void CardGrowth_BaseCardChosen_StrengthensSkillsUpAndBreaksTheLimit()
 	{
-		SrvState s = Start(12);
+		SrvState s = Start(2, 12);
 		// strengthening: the base card, one level more, decide
 		Member(1, 230);
 		Choose(Screen, 7, 233);
@@ -240,7 +238,7 @@ public class MemberScreensTests : GameTest
 	[Fact]
 	public void CardBox_ChosenCardsConvert_AndTheBoxShowsItsExtension()
 	{
-		SrvState s = Start(12);
+		SrvState s = Start(2, 12);
 		int point = s.User.point;
 		// conversion: two cards, OK, convert
 		Member(4, 280);
@@ -272,7 +270,7 @@ public class MemberScreensTests : GameTest
 	[Fact]
 	public void CardLists_PictureBooksAndGachaLineups_ShowTheCardsAndTheAvatarParts()
 	{
-		SrvState s = Start(15);
+		SrvState s = Start(5, 15);
 		// the other menu's picture book entry (its list of entries as ext.ini orders them)
 		var ext = At<TortezaFlowExtTop>();
 		var order = (int[])Get(ext, "m_tex_tbl");
