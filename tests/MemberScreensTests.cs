@@ -9,8 +9,8 @@ using Xunit;
 using GameServer = server::GameServerStandIn.GameServer;
 using SrvState = server::GameServerStandIn.GameState;
 
-// The member, deck and card screens in the main-menu scene as the host builds it, logged in to the server
-// stand-in, each reached from the screen before it with the taps its player makes.
+// The member, deck and card screens in the main-menu scene as the host builds it, with the server stand-in's player,
+// each reached from the screen before it with the taps its player makes, and its job done on the server.
 public class MemberScreensTests : GameTest
 {
 	const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
