@@ -327,15 +327,6 @@ namespace GameServerStandIn
 			}
 			Gachas.Add( normal );
 			Gachas.Add( rare );
-			// the avatar gacha (the shop's second page): draws the members' parts with coins
-			Gacha avatar = new Gacha { id = 3, orderNo = 3, name = "Avatar gacha", type = Gacha.TYPE_NORMAL_AVATAR, summary = "Draw avatar parts with coins.",
-				allowOnce = true, allowSeveral = true, several10 = true, viewLineup = true, coinPrice = 100, viewValid = true, viewGacha = true,
-				gachaItemList = new List<GachaItem>() };
-			foreach ( AvatarParts ap in Master.avatarPartsList )
-			{
-				avatar.gachaItemList.Add( new GachaItem { id = 300 + avatar.gachaItemList.Count + 1, gachaId = 3, type = 0, avatarPartsId = ap.id, lv = 1, rate = 1, orderNo = ap.orderNo } );
-			}
-			Gachas.Add( avatar );
 
 			int[] gold = { 1, 5, 10, 26, 45, 80 };
 			int[] yen = { 120, 600, 1200, 3000, 4800, 8000 };
@@ -394,6 +385,14 @@ namespace GameServerStandIn
 						rewardList = new List<Reward> { new Reward { id = 32, itemId = ITEM_CP_RECOVER, itemQuantity = 2 } } } } } );
 			GiftCodes["WELCOME2015"] = 1;
 			GiftCodes["CHOOSE2015"] = 2;
+
+			// the premium avatar gacha (Gacha.TYPE_PURCHASE_AVATAR: the one type whose line-up the gacha top opens, as
+			// the avatar list 471): the members' heads and bodies, for gold
+			Gacha avatars = new Gacha { id = 4, orderNo = 4, name = "Premium avatar gacha", type = Gacha.TYPE_PURCHASE_AVATAR, summary = "Draw avatar parts with gold.",
+				startDate = start, endDate = end, allowOnce = true, viewLineup = true, goldPrice = 5, viewValid = true, viewGacha = true, gachaItemList = new List<GachaItem>() };
+			foreach ( AvatarParts ap in Master.avatarPartsList.FindAll( p => p.part == AvatarParts.PART_HEAD || p.part == AvatarParts.PART_BODY ) )
+				avatars.gachaItemList.Add( new GachaItem { id = 400 + avatars.gachaItemList.Count + 1, gachaId = 4, type = 0, avatarPartsId = ap.id, lv = 1, rate = 1, orderNo = ap.orderNo } );
+			Gachas.Add( avatars );
 		}
 
 		private Area MakeArea( int id, int type, string name, int eventId, int[] missionIds )
@@ -462,6 +461,8 @@ namespace GameServerStandIn
 			{
 				AddCard( c );
 			}
+			// a limit-break card (Card.TYPE_GET_OVER), the one material that breaks any card's limit
+			AddCard( 12 );
 			for ( int d = 0; d < 6; d++ )
 			{
 				int m = d + 1;
