@@ -87,6 +87,9 @@ namespace UnityEngine
 			List<Component> comps = Objects.SelectMany(o => o.m_components).Where(c => c is MonoBehaviour).ToList();
 			foreach (Component c in comps)
 				if (c.IsRunning && c.m_awoken && !c.m_started) { c.m_started = true; Messages.Call(c, "Start"); }
+			// one fixed step a frame: the time step is fixed already
+			foreach (Component c in comps)
+				if (c.IsRunning && c.m_started) Messages.Call(c, "FixedUpdate");
 			foreach (Component c in comps)
 				if (c.IsRunning && c.m_started) Messages.Call(c, "Update");
 			RunCoroutines(false);
@@ -167,8 +170,9 @@ namespace UnityEngine
 					foreach (Component c in t.gameObject.m_components.ToList()) DestroyComponent(c);
 					t.gameObject.m_destroyed = true;
 					s_known.Remove(t.gameObject);
-					s_objects.Remove(t.gameObject);
 				}
+				// one pass over the objects for the whole hierarchy
+				s_objects.RemoveAll(g => g.m_destroyed);
 				Transform tr = go.transform;
 				if (tr.m_parent != null) { tr.m_parent.m_children.Remove(tr); tr.m_parent = null; }
 				return;
