@@ -1,4 +1,5 @@
 // The player's part for the start and the tests: taps what the current screen waits for.
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using prironor.ui;
@@ -116,18 +117,12 @@ public static class Player
 		return true;
 	}
 
-	/// <summary>The home's question whether to play the tutorial's live first: the player answers no (button 1) and goes to live select.</summary>
-	static bool HomeTutorialQuestion()
-	{
-		var home = Object.FindObjectOfType<TortezaFlowHome>();
-		return home != null && Get(home, "m_tutorial_dialog_flow").ToString() == "dialog_wait";
-	}
-
 	static int s_note;
 
 	/// <summary>
-	/// The rhythm game while it plays: when a note reaches its time, a finger on the note's colour button and one on the
-	/// pad, lifted on the next frame (the buttons have no layout: a finger is taken to stay on its button).
+	/// A live while it plays (not the tutorial's, which shows the player when to tap): when a note reaches its time, a
+	/// finger on the pad and in the rhythm game one on the note's colour button, lifted on the next frame (the buttons
+	/// have no layout: a finger is taken to stay on its button).
 	/// </summary>
 	static bool Game(CsyGameControllerBase ctl)
 	{
@@ -136,7 +131,9 @@ public static class Player
 		// the song time moves 1000/30 ms a frame: the press lands within half a frame of the note
 		if (s_note >= notes.Count || ctl.PlaybackPos < notes[s_note].Time - 16f) return false;
 		var gui = Object.FindObjectOfType<solvario.gui.CsyGUIGameBase>();
-		var buttons = new[] { gui.GetButtonColor(CsyNoteType.GetType(notes[s_note++].Type).ColorId - 1), gui.GetGUIPad() };
+		var buttons = new List<BelvevexUIButtonAdvanced> { gui.GetGUIPad() };
+		if (gui is solvario.gui.CsyGUIRhythmGame) buttons.Add(gui.GetButtonColor(CsyNoteType.GetType(notes[s_note].Type).ColorId - 1));
+		s_note++;
 		var touches = buttons.Select(b => { b.CanHoldOutside = true; var t = new UITouch(); t.Begin(); b.OnTouchDown(t, Vector3.zero); return t; }).ToList();
 		Engine.Frame();
 		touches.ForEach(t => t.End());
@@ -174,9 +171,9 @@ public static class Player
 	public static bool Step(int frame)
 	{
 		var ctl = Object.FindObjectOfType<CsyGameControllerBase>();
-		if (ctl != null) return Game(ctl);
+		if (ctl != null && CsyTutorialController.Instance == null && Game(ctl)) return true;
 		TortezaDialogManager dialog = Object.FindObjectsOfType<TortezaDialogManager>().FirstOrDefault(d => d.IsOpen() && d.m_button_tbl.Length > 0 && d.m_button_tbl[0].gameObject.activeInHierarchy);
-		if (dialog != null) { Tap(dialog.m_button_tbl[HomeTutorialQuestion() ? 1 : 0]); return true; }
+		if (dialog != null) { Tap(dialog.m_button_tbl[0]); return true; }
 		TortezaWebViewManager web = Object.FindObjectsOfType<TortezaWebViewManager>().FirstOrDefault(w => w.GetView());
 		if (web != null && frame % 30 == 0) { web.SendMessage("TouchButton", 0); return true; }
 		if (frame % 30 != 0) return false;

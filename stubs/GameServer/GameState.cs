@@ -410,7 +410,8 @@ namespace GameServerStandIn
 			foreach ( int mid in missionIds )
 			{
 				no++;
-				int song = ((mid - 1) % 3) + 1;
+				// the area's n-th mission plays the n-th song (the first song's movie comes with the first download)
+				int song = ((no - 1) % 3) + 1;
 				Mission m = new Mission { id = mid, areaId = id, orderNo = no, title = name + " " + no, subLabel = 0, ready = true,
 					reqMissionId = no == 1 ? 0 : mid - 1, eventCpCost = 0, eventPointDisplay = "", bingoPosition = type == Area.TYPE_EVENT_BINGO ? no : 0,
 					bingoDisplayNo = no, missionDifficultyList = new List<MissionDifficulty>(), missionConditionList = new List<MissionCondition>() };
