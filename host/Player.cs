@@ -41,6 +41,19 @@ public static class Player
 		return true;
 	}
 
+	/// <summary>
+	/// The home of a player past the tutorial, once it has opened: its footer's live button (the menu's main button 1),
+	/// unless the player comes back to it from live select.
+	/// </summary>
+	static bool Home(TortezaFlowHome home)
+	{
+		if ((int)Get(home, "m_mode") != 4 || Get(home, "m_anim_waitMode").ToString() != "eEnd" || TortezaMenuData.TutorialFlg || TortezaMenuData.TutorialLocalFlg || TortezaMenuData.OldFlowNo == 11) return false;
+		var buttons = (GameObject[])Get(Object.FindObjectOfType<dtFlowManager>(), "m_btn_obj");
+		buttons[1].GetComponent<TortezaButton>().m_button.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		Engine.Frame();
+		return true;
+	}
+
 	/// <summary>The game buttons of live select: the rhythm game (button 1), then the normal difficulty (button 4; 3..6 are the difficulties).</summary>
 	static bool GameAndDifficulty(TortezaFlowLive live)
 	{
@@ -121,7 +134,7 @@ public static class Player
 
 	/// <summary>
 	/// A live while it plays (not the tutorial's, which shows the player when to tap): when a note reaches its time, a
-	/// finger on the pad and in the rhythm game one on the note's colour button, lifted on the next frame (the buttons
+	/// finger on the pad, in the rhythm game after one on the note's colour button, lifted on the next frame (the buttons
 	/// have no layout: a finger is taken to stay on its button).
 	/// </summary>
 	static bool Game(CsyGameControllerBase ctl)
@@ -132,7 +145,8 @@ public static class Player
 		if (s_note >= notes.Count || ctl.PlaybackPos < notes[s_note].Time - 16f) return false;
 		var gui = Object.FindObjectOfType<solvario.gui.CsyGUIGameBase>();
 		var buttons = new List<BelvevexUIButtonAdvanced> { gui.GetGUIPad() };
-		if (gui is solvario.gui.CsyGUIRhythmGame) buttons.Add(gui.GetButtonColor(CsyNoteType.GetType(notes[s_note].Type).ColorId - 1));
+		// the colour is held when the pad is hit
+		if (gui is solvario.gui.CsyGUIRhythmGame) buttons.Insert(0, gui.GetButtonColor(CsyNoteType.GetType(notes[s_note].Type).ColorId - 1));
 		s_note++;
 		var touches = buttons.Select(b => { b.CanHoldOutside = true; var t = new UITouch(); t.Begin(); b.OnTouchDown(t, Vector3.zero); return t; }).ToList();
 		Engine.Frame();
@@ -171,7 +185,7 @@ public static class Player
 	public static bool Step(int frame)
 	{
 		var ctl = Object.FindObjectOfType<CsyGameControllerBase>();
-		if (ctl != null && CsyTutorialController.Instance == null && Game(ctl)) return true;
+		if (ctl != null && CsySolvario.GameSettings.TutorialMode == eTutorialMode.NONE && Game(ctl)) return true;
 		TortezaDialogManager dialog = Object.FindObjectsOfType<TortezaDialogManager>().FirstOrDefault(d => d.IsOpen() && d.m_button_tbl.Length > 0 && d.m_button_tbl[0].gameObject.activeInHierarchy);
 		if (dialog != null) { Tap(dialog.m_button_tbl[0]); return true; }
 		TortezaWebViewManager web = Object.FindObjectsOfType<TortezaWebViewManager>().FirstOrDefault(w => w.GetView());
@@ -189,6 +203,8 @@ public static class Player
 		if (live != null) return Live(live);
 		var result = Object.FindObjectOfType<TortezaFlowResult>();
 		if (result != null) return Result(result);
+		var home = Object.FindObjectOfType<TortezaFlowHome>();
+		if (home != null) return Home(home);
 		// the title's full-screen touch area, as the scene joined it to its handler
 		TortezaFlowTitle title = Object.FindObjectOfType<TortezaFlowTitle>();
 		if (title == null) return false;

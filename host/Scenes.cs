@@ -108,8 +108,6 @@ public static partial class Scenes
 	public static void BuildMainMenu()
 	{
 		SceneBuilder b = Builder();
-		// the result's guest board and bingo cells are GUI parts four fields below their screen
-		b.MaxDepth = 4;
 		b.Lengths["dtFlowManager.m_flow_obj"] = 0;
 		b.Lengths["TortezaFlowShopKobanPurchase.m_info_parent_tbl"] = 8;
 		b.Lengths["LanrarelFlowFirstPlayerInfo.m_ui_btn_tbl"] = 14;
