@@ -42,6 +42,18 @@ public static partial class Scenes
 		{ 512, typeof(LanrarelFlowExtGameOption) }, { 516, typeof(LanrarelFlowExtGameOptionCustom) }, { 513, typeof(PelsanexFlowExtMigration) },
 		{ 514, typeof(LanrarelFlowSupportTop) }, { 517, typeof(LanrarelFlowExtAchievement) }, { 518, typeof(LanrarelFlowExitPlayerInfo) },
 		{ 161, typeof(PelsanexFlowEventTop) }, { 9000, typeof(TortezaFlowButtonTest) },
+		// the event screens, by the flows their code leads to (EventTop's tabs and rule buttons, CreateEventTable's event types, TortezaFlowConst)
+		{ 162, typeof(PelsanexFlowEventBingoTop) }, { 163, typeof(PelsanexFlowEventVsTop) }, { 164, typeof(PelsanexFlowEventTop) }, { 165, typeof(PelsanexFlowEventTop) },
+		{ 166, typeof(PelsanexFlowEventPointRanking) }, { 169, typeof(PelsanexFlowEventGiftTotalPoint) }, { 170, typeof(PelsanexFlowEventGiftRanking) },
+		{ 171, typeof(PelsanexFlowEventBingoGift) }, { 172, typeof(PelsanexFlowEventChallengemission) }, { 173, typeof(PelsanexFlowEventAllUserTotalPoint) },
+		{ 174, typeof(PelsanexFlowEventBingoMission) }, { 175, typeof(PelsanexFlowEventBingoMissionList) }, { 176, typeof(PelsanexFlowEventScoreRankingSelect) },
+		{ 177, typeof(PelsanexFlowEventScoreRanking) }, { 178, typeof(PelsanexFlowEventMarathonRanking) },
+		// the nationwide live's screens (TortezaFlowConst.FLOW_WHOLE_COUNTRY_LIVE*), the avatar lists and the avatar picture book's detail
+		{ 101, typeof(TortezaFlowLiveTop) }, { 110, typeof(TortezaFlowCountryLiveStageSel) }, { 111, typeof(TortezaFlowCountryLiveMissionSel) },
+		{ 112, typeof(TortezaFlowCountryLiveMusicSel) }, { 113, typeof(TortezaFlowCountryLiveMovieSel) }, { 116, typeof(TortezaFlowCountryLiveSisterCity) },
+		{ 117, typeof(TortezaFlowCountryLiveMissionComplete) }, { 120, typeof(TortezaFlowCountryLiveMemberMission) },
+		{ 217, typeof(TortezaFlowMemberBodyList) }, { 219, typeof(TortezaFlowMemberBGList) }, { 221, typeof(TortezaFlowBodyDetail) },
+		{ 509, typeof(TortezaFlowExtAvatarDetailPictureBook) },
 	};
 
 	static readonly Dictionary<string, Action> s_builders = new Dictionary<string, Action>();

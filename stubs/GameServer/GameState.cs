@@ -360,7 +360,8 @@ namespace GameServerStandIn
 			Areas.Add( bingoArea );
 
 			DateTime today = Now.Date;
-			Events.Add( new Event { id = 1, orderNo = 1, type = Event.TYPE_NORMAL, title = "Bingo event", titleDate = today.AddDays( -1 ),
+			// type 10001: a bingo event, as the event screens read it (PelsanexFlowEventTop.C_EVENTID_BINGO, TortezaFlowHome.CreateEventTable)
+			Events.Add( new Event { id = 1, orderNo = 1, type = 10001, title = "Bingo event", titleDate = today.AddDays( -1 ),
 				text = "Clear missions to fill the bingo card.", startViewDate = today.AddDays( -1 ), endViewDate = today.AddDays( 30 ),
 				startEventDate = today.AddDays( -1 ), endEventDate = today.AddDays( 29 ), pointItemId = ITEM_EVENT_POINT, pointMusicId = 1,
 				viewLineup = true, viewRanking = true, detailTemplateType = 0, detailImagePath1 = "", detailImagePath2 = "", detailUrl = "", enabled = true,
