@@ -125,6 +125,7 @@ public static partial class Scenes
 			b.Lengths[cls + ".m_chara_btn_parent"] = 24;
 		// each GUI part opens with its first AE and closes with its second
 		b.Setting<CguiBase>(g => { SceneBuilder.Set(g, "m_openIdx", new[] { 0 }); SceneBuilder.Set(g, "m_closeIdx", new[] { 1 }); });
+		BuildEventScreens(b);
 		var root = new GameObject("MainMenu");
 		root.SetActive(false);
 		var cam = Camera(root).GetComponent<Camera>();

@@ -349,7 +349,14 @@ namespace GameServerStandIn
 			first.upStoryNo = 1000;   // clearing the first area ends the story of a new player (CheckStoryNo)
 			Areas.Add( first );
 			Areas.Add( MakeArea( 2, Area.TYPE_LIVE, "Live hall", 0, new[] { 201 } ) );
-			Area bingoArea = MakeArea( 3, Area.TYPE_EVENT_BINGO, "Bingo stage", 1, new[] { 301, 302, 303 } );
+			// the bingo sheet: a normal mission (orderNo 1, 301..324) and a special one (orderNo 2, 401..424) at each of its 24 cells
+			Area bingoArea = MakeArea( 3, Area.TYPE_EVENT_BINGO, "Bingo stage", 1, Enumerable.Range( 301, 24 ).Concat( Enumerable.Range( 401, 24 ) ).ToArray() );
+			foreach ( Mission m in bingoArea.missionList )
+			{
+				m.orderNo = m.id / 100 - 2;
+				m.bingoPosition = m.bingoDisplayNo = m.id % 100;
+				m.reqMissionId = 0;
+			}
 			bingoArea.bingo = new Bingo { id = 1, areaId = 3, no = 1, clearBingoiCount = 3, display = true, color = 0, displayOption1 = "", displayOption2 = "",
 				bingoLineList = new List<BingoLine>(), bingoCompRewardList = new List<Reward> { new Reward { id = 10, coin = 1000 } } };
 			for ( int t = 1; t <= 3; t++ )
