@@ -1,0 +1,116 @@
+extern alias server;
+using System;
+using System.Linq;
+using System.Reflection;
+using prironor.ae;
+using prironor.ui;
+using UnityEngine;
+using Xunit;
+using GameServer = server::GameServerStandIn.GameServer;
+
+// The event screens (flows 161-178) through the scenes as the host builds them, from the home of a player the
+// server stand-in knows, past the tutorial, while the stand-in's bingo event is on.
+public class EventScreensTests : GameTest
+{
+	static object Get(object o, string name)
+	{
+		for (Type t = o.GetType(); ; t = t.BaseType)
+			if (t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) is FieldInfo f) return f.GetValue(o);
+	}
+
+	static dtFlowManager Menu { get { return UnityEngine.Object.FindObjectOfType<dtFlowManager>(); } }
+	static int Flow { get { return Menu == null ? -1 : (int)Get(Menu, "m_this_flow_no"); } }
+	static TortezaFlowBase Screen { get { return Menu == null ? null : (TortezaFlowBase)Get(Menu, "m_this_flow_script"); } }
+	static bool Open(int flow) { return Flow == flow && (int)Get(Screen, "m_mode") == TortezaFlowBase.MODE_CALC; }
+
+	int m_frame;
+	bool Play(Func<bool> until, int frames)
+	{
+		for (int i = 0; i < frames; i++, m_frame++)
+		{
+			if (until()) return true;
+			if (!Player.Step(m_frame)) Engine.Frame();
+		}
+		return until();
+	}
+
+	/// <summary>The stand-in's player from the login to the home, then the home's live button: with an event on, the event's top.</summary>
+	GameServer StartAtTheEventTop(Action<GameServer> events = null)
+	{
+		GameServer s = new GameServer(0).Start();
+		s.State.User.storyNo = 1000;
+		events?.Invoke(s);
+		LorvariaHttp.SetHostForwardUrl(s.Url);
+		PlayerPrefs.SetInt(CConstant.PARAM_USER_ID, (int)s.State.User.id);
+		PlayerPrefs.SetString(CConstant.PARAM_PASSWORD, s.State.User.password);
+		TortezaMenuData.SetTutorialChapterNo(700);
+		Scenes.RegisterAll();
+		Engine.LoadScene(Scenes.MainMenu);
+		Assert.True(Play(() => Open(10) && Get(Screen, "m_anim_waitMode").ToString() == "eEnd", 3000));
+		var live = ((GameObject[])Get(Menu, "m_btn_obj"))[1].GetComponent<TortezaButton>();
+		live.m_button.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		return s;
+	}
+
+	/// <summary>A tap on a button the screen made from its template: down and up on it.</summary>
+	static void Click(GameObject go)
+	{
+		var button = go.GetComponent<BelvevexUIButtonAdvanced>();
+		var touch = new UITouch();
+		touch.Begin();
+		button.OnTouchDown(touch, Vector3.zero);
+		touch.phase = eTouchPhase.Ended;
+		button.Run();
+	}
+
+	/// <summary>The back button, as the menu's prefab joins it to the screens.</summary>
+	static void Back() { Menu.m_main_menu.SendMessage("TouchButton", 9999); }
+
+	[Fact]
+	public void EventScreens_FromTheHome_ShowTheChosenBingoSheetAndTheEventRanking()
+	{
+		// a second event after the bingo one: a marathon (type 2), the one whose top leads to the point ranking
+		using (GameServer s = StartAtTheEventTop(srv => {
+			var marathon = srv.State.Events[0];
+			srv.State.Events.Add(new server::qualanex.entity.Event { id = 2, orderNo = 2, type = 2, title = "Marathon", titleDate = marathon.titleDate, text = "",
+				startViewDate = marathon.startViewDate, endViewDate = marathon.endViewDate, startEventDate = marathon.startEventDate, endEventDate = marathon.endEventDate,
+				pointItemId = marathon.pointItemId, detailUrl = "", detailImagePath1 = "", detailImagePath2 = "", enabled = true, viewRanking = true,
+				eventItemList = new System.Collections.Generic.List<server::qualanex.entity.EventItem>() });
+		}))
+		{
+			// with an event on, the home's live button leads to the event's top: the bingo top of the first event
+			Assert.True(Play(() => Open(162), 600));
+			Assert.IsType<PelsanexFlowEventBingoTop>(Screen);
+			Click(((GameObject[])Get(Screen, "m_btn02obj"))[0]);		// its start button: the sheets
+			Assert.True(Play(() => Open(175), 600));
+			var boards = (PelsanexBingoMissionBtnObject[])Get(Screen, "m_bingoBtn");
+			Assert.Equal(3, boards[0].GetAreaId());						// the stand-in's bingo area
+
+			// a tap on the first sheet plays its button's fix animation, after which the screen goes to that sheet
+			((BelvevexAEController[])Get(boards[0].m_btn_guiBase, "m_ae"))[2].Play();
+			Assert.True(Play(() => Open(174), 600));
+			Assert.Equal(3, TortezaMenuData.BingoAreaId);
+			var cells = (Array)Get(((Array)Get(Screen, "m_sheet_info")).GetValue(0), "cell_info");
+			Assert.Equal(Enumerable.Range(301, 24), cells.Cast<object>().Select(c => Convert.ToInt32(Get(c, "missinoId"))));
+			Assert.Equal(Enumerable.Range(401, 24), cells.Cast<object>().Select(c => Convert.ToInt32(Get(c, "missinoId2"))));
+			var explanation = ((GameObject)Get(Screen, "m_mission_exp_obj")).GetComponent<PelsanexBingoMissionExpObjct>();
+			Assert.Equal(s.State.MissionById(301).title, explanation.m_textlist_obj.m_text_tbl[0].text);
+			var gui = ((PelsanexBingoSheetGui[])Get(Screen, "m_bingo_sheet_gui"))[0];
+			Assert.Equal(24, ((PelsanexBingoCellBtn[])Get(gui, "m_btn_gui")).Count(c => c != null));
+
+			// back to the bingo top, whose tab leads to the next event's top; its ranking button to the point ranking
+			Back();
+			Assert.True(Play(() => Open(175), 600));
+			Back();
+			Assert.True(Play(() => Open(162), 600));
+			((PelsanexEventTopBase)Screen).ModeButtonHit(0);			// the tab, as the prefab's button calls it
+			Assert.True(Play(() => Open(161), 600));
+			Assert.Equal(1, TortezaMenuData.EventPageNo);
+			Click(((GameObject[])Get(Screen, "m_btn01obj"))[1]);
+			Assert.True(Play(() => Open(178), 600));
+			var ranks = (PelsanexEventRankingPlayerBoardObject[])Get(Screen, "m_rank_board");
+			Assert.Equal("300", ranks[0].m_text_tbl[3].GetTextScr().text);		// the first of the stand-in's ranking
+			Assert.Empty(Engine.Exceptions);
+		}
+	}
+}
