@@ -34,8 +34,8 @@ public class EventScreensTests : GameTest
 		return until();
 	}
 
-	/// <summary>The stand-in's player from the login to the home, then the home's live button: with an event on, the event's top.</summary>
-	GameServer StartAtTheEventTop(Action<GameServer> events = null)
+	/// <summary>The stand-in's player from the login to the home, open with its buttons on.</summary>
+	GameServer StartAtHome(Action<GameServer> events = null)
 	{
 		GameServer s = new GameServer(0).Start();
 		s.State.User.storyNo = 1000;
@@ -47,8 +47,6 @@ public class EventScreensTests : GameTest
 		Scenes.RegisterAll();
 		Engine.LoadScene(Scenes.MainMenu);
 		Assert.True(Play(() => Open(10) && Get(Screen, "m_anim_waitMode").ToString() == "eEnd", 3000));
-		var live = ((GameObject[])Get(Menu, "m_btn_obj"))[1].GetComponent<TortezaButton>();
-		live.m_button.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 		return s;
 	}
 
@@ -70,7 +68,7 @@ public class EventScreensTests : GameTest
 	public void EventScreens_FromTheHome_ShowTheChosenBingoSheetAndTheEventRanking()
 	{
 		// a second event after the bingo one: a marathon (type 2), the one whose top leads to the point ranking
-		using (GameServer s = StartAtTheEventTop(srv => {
+		using (GameServer s = StartAtHome(srv => {
 			var marathon = srv.State.Events[0];
 			srv.State.Events.Add(new server::qualanex.entity.Event { id = 2, orderNo = 2, type = 2, title = "Marathon", titleDate = marathon.titleDate, text = "",
 				startViewDate = marathon.startViewDate, endViewDate = marathon.endViewDate, startEventDate = marathon.startEventDate, endEventDate = marathon.endEventDate,
@@ -79,6 +77,8 @@ public class EventScreensTests : GameTest
 		}))
 		{
 			// with an event on, the home's live button leads to the event's top: the bingo top of the first event
+			var live = ((GameObject[])Get(Menu, "m_btn_obj"))[1].GetComponent<TortezaButton>();
+			live.m_button.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 			Assert.True(Play(() => Open(162), 600));
 			Assert.IsType<PelsanexFlowEventBingoTop>(Screen);
 			Click(((GameObject[])Get(Screen, "m_btn02obj"))[0]);		// its start button: the sheets
@@ -110,6 +110,27 @@ public class EventScreensTests : GameTest
 			Assert.True(Play(() => Open(178), 600));
 			var ranks = (PelsanexEventRankingPlayerBoardObject[])Get(Screen, "m_rank_board");
 			Assert.Equal("300", ranks[0].m_text_tbl[3].GetTextScr().text);		// the first of the stand-in's ranking
+			Assert.Empty(Engine.Exceptions);
+		}
+	}
+
+	[Fact]
+	public void PresentBox_FromTheHomesGiftButton_ListsTheBoxesAndOpensOne()
+	{
+		using (GameServer s = StartAtHome())
+		{
+			var home = (TortezaFlowHome)Screen;
+			var box = (TortezaFlowPresentBox)Get(home, "m_present_box");
+			int boxes = s.State.Boxes.Count;
+			home.SendMessage("TouchPresent");							// the gift button, as the home's prefab calls it
+			Assert.True(Play(() => Get(box, "m_user_box_response") != null && box.GetBoxNum() == boxes, 600));
+			var rows = (TortezaPresentBoxBoard01[])Get(box, "m_btn_scr_tbl");
+			Assert.Equal(s.State.Boxes[0].text, rows[0].m_text_tbl[0].GetTextScr().text);
+
+			// a tap on the first row opens its box on the server; the host's player closes the dialog that says so
+			rows[0].SendMessage("TouchButton");
+			Assert.True(Play(() => box.GetBoxNum() == boxes - 1, 600));
+			Assert.Equal(boxes - 1, s.State.Boxes.Count);
 			Assert.Empty(Engine.Exceptions);
 		}
 	}
