@@ -8,5 +8,7 @@ public static partial class Scenes
 	{
 		// the bingo sheet's 25 cell slots in grid order; the free cell in the middle (12) has no slot, so 24 cells get a button
 		b.Setting<PelsanexBingoSheetGui>(g => g.m_cell_pre[12] = null);
+		// the rankings' avatar capture renders with a camera of its own (it switches it off after each capture), not the scene's main camera
+		b.Setting<LanrarelModelCapture>(c => c.m_cap_cam = new GameObject("capture camera", typeof(Camera)) { transform = { parent = c.transform } }.GetComponent<Camera>());
 	}
 }

@@ -23,6 +23,13 @@ public class EventScreensTests : GameTest
 	static TortezaFlowBase Screen { get { return Menu == null ? null : (TortezaFlowBase)Get(Menu, "m_this_flow_script"); } }
 	static bool Open(int flow) { return Flow == flow && (int)Get(Screen, "m_mode") == TortezaFlowBase.MODE_CALC; }
 
+	/// <summary>Where the menu is, for a step that did not arrive: the flow, its mode and the first script error.</summary>
+	static string Where()
+	{
+		Exception e = Engine.Exceptions.FirstOrDefault();
+		return "flow " + Flow + " mode " + (Screen == null ? -1 : (int)Get(Screen, "m_mode")) + " " + (e == null ? "" : e.GetType().Name + " " + e.StackTrace.Replace("\n", " | "));
+	}
+
 	int m_frame;
 	bool Play(Func<bool> until, int frames)
 	{
@@ -46,7 +53,7 @@ public class EventScreensTests : GameTest
 		TortezaMenuData.SetTutorialChapterNo(700);
 		Scenes.RegisterAll();
 		Engine.LoadScene(Scenes.MainMenu);
-		Assert.True(Play(() => Open(10) && Get(Screen, "m_anim_waitMode").ToString() == "eEnd", 3000));
+		Assert.True(Play(() => Open(10) && Get(Screen, "m_anim_waitMode").ToString() == "eEnd", 3000), Where());
 		return s;
 	}
 
@@ -65,7 +72,7 @@ public class EventScreensTests : GameTest
 	static void Back() { Menu.m_main_menu.SendMessage("TouchButton", 9999); }
 
 	[Fact]
-	public void EventScreens_FromTheHome_ShowTheChosenBingoSheetAndTheEventRanking()
+	public void EventScreens_FromTheHome_ShowTheChosenBingoSheetTheEventRankingAndTheChallengesMissions()
 	{
 		// a second event after the bingo one: a marathon (type 2), the one whose top leads to the point ranking
 		using (GameServer s = StartAtHome(srv => {
@@ -74,21 +81,27 @@ public class EventScreensTests : GameTest
 				startViewDate = marathon.startViewDate, endViewDate = marathon.endViewDate, startEventDate = marathon.startEventDate, endEventDate = marathon.endEventDate,
 				pointItemId = marathon.pointItemId, detailUrl = "", detailImagePath1 = "", detailImagePath2 = "", enabled = true, viewRanking = true,
 				eventItemList = new System.Collections.Generic.List<server::qualanex.entity.EventItem>() });
+			// its challenge, occurring, with one mission
+			srv.State.Areas.Add(new server::qualanex.entity.Area { id = 4, eventId = 2, name = "Marathon course", orderNo = 4,
+				missionList = new System.Collections.Generic.List<server::qualanex.entity.Mission> {
+					new server::qualanex.entity.Mission { id = 501, areaId = 4, orderNo = 1, title = "Run the first song", eventCpCost = 1, eventPointDisplay = "10", subLabel = 1 } } });
+			srv.State.UserEvents.Add(new server::qualanex.entity.UserEvent { id = 5, userId = srv.State.User.id, eventId = 2,
+				state = server::qualanex.entity.UserEvent.STATE_OCCUR, occurDate = marathon.startEventDate, endDate = marathon.endEventDate });
 		}))
 		{
 			// with an event on, the home's live button leads to the event's top: the bingo top of the first event
 			var live = ((GameObject[])Get(Menu, "m_btn_obj"))[1].GetComponent<TortezaButton>();
 			live.m_button.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-			Assert.True(Play(() => Open(162), 600));
+			Assert.True(Play(() => Open(162), 600), Where());
 			Assert.IsType<PelsanexFlowEventBingoTop>(Screen);
 			Click(((GameObject[])Get(Screen, "m_btn02obj"))[0]);		// its start button: the sheets
-			Assert.True(Play(() => Open(175), 600));
+			Assert.True(Play(() => Open(175), 600), Where());
 			var boards = (PelsanexBingoMissionBtnObject[])Get(Screen, "m_bingoBtn");
 			Assert.Equal(3, boards[0].GetAreaId());						// the stand-in's bingo area
 
 			// a tap on the first sheet plays its button's fix animation, after which the screen goes to that sheet
 			((BelvevexAEController[])Get(boards[0].m_btn_guiBase, "m_ae"))[2].Play();
-			Assert.True(Play(() => Open(174), 600));
+			Assert.True(Play(() => Open(174), 600), Where());
 			Assert.Equal(3, TortezaMenuData.BingoAreaId);
 			var cells = (Array)Get(((Array)Get(Screen, "m_sheet_info")).GetValue(0), "cell_info");
 			Assert.Equal(Enumerable.Range(301, 24), cells.Cast<object>().Select(c => Convert.ToInt32(Get(c, "missinoId"))));
@@ -100,16 +113,24 @@ public class EventScreensTests : GameTest
 
 			// back to the bingo top, whose tab leads to the next event's top; its ranking button to the point ranking
 			Back();
-			Assert.True(Play(() => Open(175), 600));
+			Assert.True(Play(() => Open(175), 600), Where());
 			Back();
-			Assert.True(Play(() => Open(162), 600));
+			Assert.True(Play(() => Open(162), 600), Where());
 			((PelsanexEventTopBase)Screen).ModeButtonHit(0);			// the tab, as the prefab's button calls it
-			Assert.True(Play(() => Open(161), 600));
+			Assert.True(Play(() => Open(161), 600), Where());
 			Assert.Equal(1, TortezaMenuData.EventPageNo);
 			Click(((GameObject[])Get(Screen, "m_btn01obj"))[1]);
-			Assert.True(Play(() => Open(178), 600));
+			Assert.True(Play(() => Open(178), 600), Where());
 			var ranks = (PelsanexEventRankingPlayerBoardObject[])Get(Screen, "m_rank_board");
 			Assert.Equal("300", ranks[0].m_text_tbl[3].GetTextScr().text);		// the first of the stand-in's ranking
+
+			// back at the marathon's top, its occurring challenge: the first start button accepts it, then its missions
+			Back();
+			Assert.True(Play(() => Open(161), 600), Where());
+			Click(((GameObject[])Get(Screen, "m_btn02obj"))[0]);
+			Assert.True(Play(() => Open(172), 600), Where());
+			var missions = (PelsanexChallengeMissionBtnObject[])Get(Screen, "m_missonBtn_obj_tbl");
+			Assert.Equal("Run the first song", missions[0].m_textlist_obj.m_text_tbl.Select(t => t.text).First(t => t.StartsWith("Run")));
 			Assert.Empty(Engine.Exceptions);
 		}
 	}
@@ -123,13 +144,13 @@ public class EventScreensTests : GameTest
 			var box = (TortezaFlowPresentBox)Get(home, "m_present_box");
 			int boxes = s.State.Boxes.Count;
 			home.SendMessage("TouchPresent");							// the gift button, as the home's prefab calls it
-			Assert.True(Play(() => Get(box, "m_user_box_response") != null && box.GetBoxNum() == boxes, 600));
+			Assert.True(Play(() => Get(box, "m_user_box_response") != null && box.GetBoxNum() == boxes, 600), Where());
 			var rows = (TortezaPresentBoxBoard01[])Get(box, "m_btn_scr_tbl");
 			Assert.Equal(s.State.Boxes[0].text, rows[0].m_text_tbl[0].GetTextScr().text);
 
 			// a tap on the first row opens its box on the server; the host's player closes the dialog that says so
 			rows[0].SendMessage("TouchButton");
-			Assert.True(Play(() => box.GetBoxNum() == boxes - 1, 600));
+			Assert.True(Play(() => box.GetBoxNum() == boxes - 1, 600), Where());
 			Assert.Equal(boxes - 1, s.State.Boxes.Count);
 			Assert.Empty(Engine.Exceptions);
 		}

@@ -1264,7 +1264,8 @@ namespace GameServerStandIn
 			UserEvent ue = s.UserEvents.Find( e => e.id == f.Long( "userEventId" ) );
 			if ( ue == null || ue.state != UserEvent.STATE_OCCUR ) return Refused( new EventResponse { success = false, invalidData = true }, null, "no challenge" );
 			if ( !f.Bool( "accept" ) ) ue.state = UserEvent.STATE_REJECT;
-			return Ok( new EventResponse { success = true, userEvent = ue, state = ue.state }, null );
+			// the challenge's missions: the area of its event (the challenge list reads targetArea)
+			return Ok( new EventResponse { success = true, userEvent = ue, state = ue.state, targetArea = s.Areas.Find( a => a.eventId == ue.eventId ) }, null );
 		}
 
 		private UserEventItem MyEventItem( Event ev )
