@@ -393,6 +393,14 @@ namespace GameServerStandIn
 						rewardList = new List<Reward> { new Reward { id = 32, itemId = ITEM_CP_RECOVER, itemQuantity = 2 } } } } } );
 			GiftCodes["WELCOME2015"] = 1;
 			GiftCodes["CHOOSE2015"] = 2;
+
+			// the premium avatar gacha (Gacha.TYPE_PURCHASE_AVATAR: the one type whose line-up the gacha top opens, as
+			// the avatar list 471): the members' heads and bodies, for gold
+			Gacha avatars = new Gacha { id = 4, orderNo = 4, name = "Premium avatar gacha", type = Gacha.TYPE_PURCHASE_AVATAR, summary = "Draw avatar parts with gold.",
+				startDate = start, endDate = end, allowOnce = true, viewLineup = true, goldPrice = 5, viewValid = true, viewGacha = true, gachaItemList = new List<GachaItem>() };
+			foreach ( AvatarParts ap in Master.avatarPartsList.FindAll( p => p.part == AvatarParts.PART_HEAD || p.part == AvatarParts.PART_BODY ) )
+				avatars.gachaItemList.Add( new GachaItem { id = 400 + avatars.gachaItemList.Count + 1, gachaId = 4, type = 0, avatarPartsId = ap.id, lv = 1, rate = 1, orderNo = ap.orderNo } );
+			Gachas.Add( avatars );
 		}
 
 		private Area MakeArea( int id, int type, string name, int eventId, int[] missionIds )
@@ -461,6 +469,8 @@ namespace GameServerStandIn
 			{
 				AddCard( c );
 			}
+			// a limit-break card (Card.TYPE_GET_OVER), the one material that breaks any card's limit
+			AddCard( 12 );
 			for ( int d = 0; d < 6; d++ )
 			{
 				int m = d + 1;
@@ -620,7 +630,7 @@ namespace GameServerStandIn
 					userAvatarMember = uam, headUserAvatarParts = head, bodyUserAvatarParts = body, goodsUserAvatarParts = goods, bgUserAvatarParts = bg };
 				Others.Add( new UserMeta { id = uid, name = "Fan " + (i + 1), lv = 5 + i * 3, friendCode = "10000000" + uid, selectUserDeckId = (int)deck.id,
 					selectItemId = 0, homeCity = 13, birthday = new DateTime( 1998, 5, 5 ), inviteCode = "INV000" + uid, lastPlayDate = now.AddHours( -i ),
-					selectUserDeck = deck, userAvatarMemberList = new List<UserAvatarMember> { uam } } );
+					selectUserDeck = deck, userAvatarMemberList = OthersMembers( uid, uam ) } );
 			}
 			// Fan 1 is a friend already; Fan 2 has sent an offer; Fan 3 is unknown.
 			Friends.Add( new UserFriend { id = NextId(), fromUserId = User.id, targetUserId = 2, targetUser = Others[0], friendPoint = 0,
@@ -628,6 +638,17 @@ namespace GameServerStandIn
 			Friends.Add( new UserFriend { id = NextId(), fromUserId = User.id, targetUserId = 3, targetUser = Others[1], friendPoint = 0,
 				friendState = UserFriend.FRIEND_STATE_RECIVE, offerDate = now.AddHours( -3 ) } );
 			CountFriends();
+		}
+
+		/// <summary>Every player has the six members (as the player does): the leader, and the five others at level 1.</summary>
+		private static List<UserAvatarMember> OthersMembers( long uid, UserAvatarMember leader )
+		{
+			List<UserAvatarMember> list = new List<UserAvatarMember>();
+			for ( int m = 1; m <= 6; m++ )
+			{
+				list.Add( m == leader.avatarMemberId ? leader : new UserAvatarMember { id = uid * 100 + m, userId = uid, avatarMemberId = m, lv = 1 } );
+			}
+			return list;
 		}
 
 		public UserMeta OtherById( long id ) { return Others.Find( o => o.id == id ); }
