@@ -48,6 +48,16 @@ public static partial class Scenes
 		{ 514, typeof(LanrarelFlowSupportTop) }, { 517, typeof(LanrarelFlowExtAchievement) }, { 518, typeof(LanrarelFlowExitPlayerInfo) },
 		{ 161, typeof(PelsanexFlowEventTop) }, { 9000, typeof(TortezaFlowButtonTest) },
 		{ 350, typeof(TortezaFlowFriendPlayerDetail) },
+		// the event screens, by the flows their code leads to (EventTop's tabs and rule buttons, CreateEventTable's event types, TortezaFlowConst)
+		{ 162, typeof(PelsanexFlowEventBingoTop) }, { 163, typeof(PelsanexFlowEventVsTop) }, { 164, typeof(PelsanexFlowEventTop) }, { 165, typeof(PelsanexFlowEventTop) },
+		{ 166, typeof(PelsanexFlowEventPointRanking) }, { 169, typeof(PelsanexFlowEventGiftTotalPoint) }, { 170, typeof(PelsanexFlowEventGiftRanking) },
+		{ 171, typeof(PelsanexFlowEventBingoGift) }, { 172, typeof(PelsanexFlowEventChallengemission) }, { 173, typeof(PelsanexFlowEventAllUserTotalPoint) },
+		{ 174, typeof(PelsanexFlowEventBingoMission) }, { 175, typeof(PelsanexFlowEventBingoMissionList) }, { 176, typeof(PelsanexFlowEventScoreRankingSelect) },
+		{ 177, typeof(PelsanexFlowEventScoreRanking) }, { 178, typeof(PelsanexFlowEventMarathonRanking) },
+		// the nationwide live's screens (TortezaFlowConst.FLOW_WHOLE_COUNTRY_LIVE*)
+		{ 101, typeof(TortezaFlowLiveTop) }, { 110, typeof(TortezaFlowCountryLiveStageSel) }, { 111, typeof(TortezaFlowCountryLiveMissionSel) },
+		{ 112, typeof(TortezaFlowCountryLiveMusicSel) }, { 113, typeof(TortezaFlowCountryLiveMovieSel) }, { 116, typeof(TortezaFlowCountryLiveSisterCity) },
+		{ 117, typeof(TortezaFlowCountryLiveMissionComplete) }, { 120, typeof(TortezaFlowCountryLiveMemberMission) },
 	};
 
 	static readonly Dictionary<string, Action> s_builders = new Dictionary<string, Action>();
@@ -118,6 +128,7 @@ public static partial class Scenes
 		// each GUI part opens with its first AE and closes with its second
 		b.Setting<CguiBase>(g => { SceneBuilder.Set(g, "m_openIdx", new[] { 0 }); SceneBuilder.Set(g, "m_closeIdx", new[] { 1 }); });
 		ButtonTestSettings(b);
+		BuildEventScreens(b);
 		var root = new GameObject("MainMenu");
 		root.SetActive(false);
 		var cam = Camera(root).GetComponent<Camera>();
