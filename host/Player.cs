@@ -54,6 +54,18 @@ public static class Player
 		return true;
 	}
 
+	/// <summary>
+	/// The event's top that the home's live button opens while an event is on: its tab to the live (the main live's
+	/// sprite while no other event is on), as the prefab's button calls it.
+	/// </summary>
+	static bool EventTop(PelsanexEventTopBase top)
+	{
+		if ((int)Get(top, "m_mode") != 4 || (bool)Get(top, "m_out_wait_flg") || TortezaMenuData.OldFlowNo != 10) return false;
+		top.ModeButtonHit(0);
+		Engine.Frame();
+		return true;
+	}
+
 	/// <summary>The game buttons of live select: the rhythm game (button 1), then the normal difficulty (button 4; 3..6 are the difficulties).</summary>
 	static bool GameAndDifficulty(TortezaFlowLive live)
 	{
@@ -179,13 +191,14 @@ public static class Player
 
 	/// <summary>
 	/// Answers what the screen waits for: an open dialog's first (left, OK/yes) button, the web view's first button
-	/// (agree), the tutorial's pad, the title's touch, the new player's entries, the first favourite member.
+	/// (agree), the tutorial's pad, the title's touch, the new player's entries, the first favourite member; past them
+	/// the home's live button, the event top's tab, live select's song and start, the notes, the result's touches.
 	/// Returns whether it tapped.
 	/// </summary>
 	public static bool Step(int frame)
 	{
 		var ctl = Object.FindObjectOfType<CsyGameControllerBase>();
-		if (ctl != null && CsySolvario.GameSettings.TutorialMode == eTutorialMode.NONE && Game(ctl)) return true;
+		if (ctl != null && !CsySolvario.GameSettings.IsTutorial && Game(ctl)) return true;
 		TortezaDialogManager dialog = Object.FindObjectsOfType<TortezaDialogManager>().FirstOrDefault(d => d.IsOpen() && d.m_button_tbl.Length > 0 && d.m_button_tbl[0].gameObject.activeInHierarchy);
 		if (dialog != null) { Tap(dialog.m_button_tbl[0]); return true; }
 		TortezaWebViewManager web = Object.FindObjectsOfType<TortezaWebViewManager>().FirstOrDefault(w => w.GetView());
@@ -201,6 +214,8 @@ public static class Player
 		if (oshi != null) return Favourite(oshi);
 		var live = Object.FindObjectOfType<TortezaFlowLive>();
 		if (live != null) return Live(live);
+		var top = Object.FindObjectOfType<PelsanexEventTopBase>();
+		if (top != null) return EventTop(top);
 		var result = Object.FindObjectOfType<TortezaFlowResult>();
 		if (result != null) return Result(result);
 		var home = Object.FindObjectOfType<TortezaFlowHome>();

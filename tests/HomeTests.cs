@@ -8,8 +8,8 @@ using UnityEngine;
 using Xunit;
 using GameServer = server::GameServerStandIn.GameServer;
 
-// The home (flow 10) and the tutorial lives its question leads to, through the scenes as the host builds them,
-// played by the host's player from the title of a player the server stand-in knows.
+// The home (flow 10), the tutorial lives its question leads to and the live it leads to, through the scenes as the
+// host builds them, played by the host's player from the title of a player the server stand-in knows.
 public class HomeTests : GameTest
 {
 	static object Get(object o, string name)
@@ -140,5 +140,30 @@ public class HomeTests : GameTest
 	{
 		List<int> steps = PlayTutorial(400, CsySolvario.SCENE_NAME_RHYTHM_PORTRAIT);
 		Assert.Equal(Enumerable.Range(1, 13).Select(i => 50000 + 10 * i), steps);
+	}
+
+	/// <summary>
+	/// The game's main job from the home of a player past the tutorial: its live button opens the event's top (the
+	/// stand-in's bingo event is on), whose tab opens live select; the host's player picks the rhythm game, a
+	/// difficulty, the first song, movie and guest and starts; the song plays, and a game started from live select
+	/// comes back to the result 133 with its score, then live select, whose home button goes home.
+	/// </summary>
+	[Fact]
+	public void Live_FromTheHome_PlaysTheChosenSongAndShowsItsResultThenTheHome()
+	{
+		using (GameServer s = Start(1000, 700))
+		{
+			var seen = new List<string>();
+			float score = -1;
+			Assert.True(Play(() => seen.Contains("133") && seen[seen.Count - 1] == "10", 6000, () => {
+				string now = Engine.CurrentScene == Scenes.MainMenu ? Flow.ToString() : Engine.CurrentScene;
+				if (seen.Count == 0 || seen[seen.Count - 1] != now) seen.Add(now);
+				if (Flow == 133 && score < 0) score = CsySolvario.ResultData.Score;
+			}), string.Join(" ", seen));
+			Assert.Empty(Engine.Exceptions);
+			Assert.Equal(new[] { "10", "162", "11", "10000", CsySolvario.SCENE_NAME_RHYTHM_PORTRAIT, CsySolvario.SCENE_NAME_LOADER, "133", "11", "10" },
+				seen.Skip(seen.IndexOf("10")));
+			Assert.True(score > 0, "score " + score);
+		}
 	}
 }

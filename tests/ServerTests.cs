@@ -328,7 +328,7 @@ public class ServerTests : GameTest
 		int cp = s.User.cp;
 		TortezaMenuData.GuestUserMeta = TortezaMenuData.GetNormalAreaResponseList().partnerList[0].userMeta;
 		TortezaMenuData.SetSelectParam(0, 101);
-		TortezaMenuData.SetSelectParam(1, 11);
+		TortezaMenuData.SetSelectParam(1, 101);
 		TortezaMenuData.SetSelectParam(2, 1);
 		TortezaMenuData.SetSelectParam(6, 0);
 		Ok(m_connect.AreaStartResponse);
