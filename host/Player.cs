@@ -86,16 +86,19 @@ public static class Player
 	{
 		if ((int)Get(live, "m_mode") != 4) return false;
 		bool tutorial = TortezaMenuData.TutorialFlg || TortezaMenuData.TutorialLocalFlg;
+		var hint = (TortezaTutorial)Get(live, "m_tutorial_scr");
+		if (tutorial && hint != null && hint.m_screen_touch.activeInHierarchy) { ScreenTap(); return true; }
 		if (TortezaMenuData.OldFlowNo == 115 || TortezaMenuData.OldFlowNo == 133)
 		{
-			// a song was played: the tutorial goes on from here to the shop; a player who has done it goes home
-			if (tutorial) return false;
-			Object.FindObjectOfType<TortezaMainMenu>().SendMessage("TouchButton", 0);
+			// a song was played: in the tutorial the hint at the shop button (step 16) leads to the shop, and the
+			// tutorial's last step (40, chapter 700) leaves the player here; a player who has done it goes home
+			int chapter = TortezaMenuData.GetTutorialChapterNo();
+			int step = (int)Get(live, "m_check_tutorial_no");
+			if (tutorial && !(chapter == 200 && step == 16) && chapter != 700) return false;
+			Object.FindObjectOfType<TortezaMainMenu>().SendMessage("TouchButton", chapter == 200 ? 4 : 0);
 			Engine.Frame();
 			return true;
 		}
-		var hint = (TortezaTutorial)Get(live, "m_tutorial_scr");
-		if (tutorial && hint != null && hint.m_screen_touch.activeInHierarchy) { ScreenTap(); return true; }
 		if ((int)Get(live, "m_mode_no") == 0)
 		{
 			if (!tutorial) return Touch(live, "TouchModeChange");
@@ -120,6 +123,54 @@ public static class Player
 		case 12: return Touch(live, "TouchPlayGame");
 		}
 		return false;
+	}
+
+	/// <summary>The shop (flow 14) in the tutorial: the button its hint points at, the card gacha (step 1) or the movie shop (step 11).</summary>
+	static bool ShopTop(TortezaFlowShopTop shop)
+	{
+		if ((int)Get(shop, "m_mode") != 4 || !TortezaMenuData.TutorialFlg) return false;
+		int step = (int)Get(shop, "m_check_tutorial_no");
+		if (step != 1 && step != 11) return false;
+		shop.SendMessage("TouchButton", step == 1 ? 0 : 2);
+		Engine.Frame();
+		return true;
+	}
+
+	/// <summary>
+	/// The gacha top (402) in the tutorial: a touch of the screen for its first hint, then the draw button its hint
+	/// points at (the dialog's OK follows as for any dialog).
+	/// </summary>
+	static bool GachaTop(TortezaFlowGachaTop gacha)
+	{
+		if ((int)Get(gacha, "m_mode") != 4 || !TortezaMenuData.TutorialFlg) return false;
+		var hint = (TortezaTutorial)Get(gacha, "m_tutorial_scr");
+		if (hint != null && hint.m_screen_touch.activeInHierarchy) { ScreenTap(); return true; }
+		if ((int)Get(gacha, "m_check_tutorial_no") != 3) return false;
+		gacha.SendMessage("ButtonTouch", 0);
+		Engine.Frame();
+		return true;
+	}
+
+	/// <summary>
+	/// The gacha's production (434) in the tutorial: the touch it waits for first (as its prefab calls it), then touches
+	/// of the screen through the cards.
+	/// </summary>
+	static bool GachaProduction(TortezaFlowGachaProduction production)
+	{
+		if ((int)Get(production, "m_mode") != 4 || !TortezaMenuData.TutorialFlg) return false;
+		// its mode 0: the touch wait
+		if ((int)Get(production, "m_gacha_mode") == 0) production.SendMessage("TouchButton");
+		ScreenTap();
+		return true;
+	}
+
+	/// <summary>The gacha's result (435) in the tutorial: the OK button its hint points at (step 1).</summary>
+	static bool GachaResult(TortezaFlowGachaResult result)
+	{
+		if ((int)Get(result, "m_mode") != 4 || !TortezaMenuData.TutorialFlg || (int)Get(result, "m_check_tutorial_no") != 1) return false;
+		result.SendMessage("TouchCheck");
+		Engine.Frame();
+		return true;
 	}
 
 	/// <summary>The new player's screen (flow 3): types a name, keeps the offered birthday and home town, confirms.</summary>
@@ -214,6 +265,14 @@ public static class Player
 		if (oshi != null) return Favourite(oshi);
 		var live = Object.FindObjectOfType<TortezaFlowLive>();
 		if (live != null) return Live(live);
+		var shop = Object.FindObjectOfType<TortezaFlowShopTop>();
+		if (shop != null) return ShopTop(shop);
+		var gacha = Object.FindObjectOfType<TortezaFlowGachaTop>();
+		if (gacha != null) return GachaTop(gacha);
+		var production = Object.FindObjectOfType<TortezaFlowGachaProduction>();
+		if (production != null) return GachaProduction(production);
+		var gachaResult = Object.FindObjectOfType<TortezaFlowGachaResult>();
+		if (gachaResult != null) return GachaResult(gachaResult);
 		var top = Object.FindObjectOfType<PelsanexEventTopBase>();
 		if (top != null) return EventTop(top);
 		var result = Object.FindObjectOfType<TortezaFlowResult>();

@@ -166,4 +166,27 @@ public class HomeTests : GameTest
 			Assert.True(score > 0, "score " + score);
 		}
 	}
+
+	/// <summary>
+	/// The tutorial from its first draw on (chapter 200), the host's player following each hint: the live select's hint
+	/// leads to the shop, whose hint leads to the gacha; a touch, its draw button and the dialog's OK draw with the
+	/// player's ticket on the server (chapter 300); the production and the result's OK go home, which sends the player
+	/// to the shop again, whose hint now leads to the movie shop, where the tutorial shows its first hint.
+	/// </summary>
+	[Fact]
+	public void Tutorial_FromTheFirstDraw_TheGachaThenTheMovieShop()
+	{
+		using (GameServer s = Start(0, 200))
+		{
+			var seen = new List<string>();
+			int tickets = s.State.ItemQuantity(server::GameServerStandIn.GameState.ITEM_TICKET);
+			Assert.True(Play(() => Engine.Exceptions.Count > 0 || Screen is TortezaFlowMovieShop && (int)Get(Screen, "m_check_tutorial_no") == 1, 6000, () => {
+				string now = Flow + "/" + TortezaMenuData.GetTutorialChapterNo();
+				if (seen.Count == 0 || seen[seen.Count - 1] != now) seen.Add(now);
+			}), string.Join(" ", seen));
+			Assert.Empty(Engine.Exceptions.Select(e => e.Message + e.StackTrace));
+			Assert.Equal(new[] { "10/200", "14/200", "402/200", "402/300", "434/300", "435/300", "10/300", "14/300", "462/300" }, seen.Skip(seen.IndexOf("10/200")));
+			Assert.Equal(tickets - 1, s.State.ItemQuantity(server::GameServerStandIn.GameState.ITEM_TICKET));
+		}
+	}
 }

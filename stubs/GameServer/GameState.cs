@@ -110,11 +110,11 @@ namespace GameServerStandIn
 			"achievement", "livePlace", "terms", "cardVoice",
 		};
 
-		public const int ITEM_TICKET = 1;
+		public const int ITEM_TICKET = 200;		// the card gacha ticket: the gacha top sends a ticket draw under the gacha priced in item 200
 		public const int ITEM_CP_RECOVER = 2;
 		public const int ITEM_MOVIE_RECOVER = 3;
 		public const int ITEM_EVENT_POINT = 4;
-		public const int ITEM_PARTS_CHANGE = 200;
+		public const int ITEM_PARTS_CHANGE = 5;
 		public const int ITEM_TROPHY_1 = 300;
 		public const int ITEM_TROPHY_2 = 301;
 
