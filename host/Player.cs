@@ -173,6 +173,24 @@ public static class Player
 		return true;
 	}
 
+	/// <summary>
+	/// The movie shop in the tutorial: a touch of the screen where a hint waits for one, the song (step 1) and the movie
+	/// (step 3, ID_70021) its hints point at, the buy button of the confirmation it opens (steps 4, 5); its dialogs are
+	/// answered as any dialog.
+	/// </summary>
+	static bool MovieShop(TortezaFlowMovieShop shop)
+	{
+		if ((int)Get(shop, "m_mode") != 4 || !TortezaMenuData.TutorialFlg) return false;
+		var hint = (TortezaTutorial)Get(shop, "m_tutorial_scr");
+		if (hint != null && hint.m_screen_touch.activeInHierarchy) { ScreenTap(); return true; }
+		int step = (int)Get(shop, "m_check_tutorial_no");
+		var exp = (TortezaMoMesCheck)Get(shop, "m_get_exp_view");
+		if ((step == 4 || step == 5) && exp.IsOpen()) return Touch(shop, "TouchBuyButton");
+		if (step == 1) return Touch(((TortezaLiveMusicBtn[])Get(shop.m_music_select, "m_music_btn_src_tbl"))[0], "TouchClick");
+		if (step == 3) return Touch(shop.m_movie_select.GetMovieBtnTbl()[0], "TouchClick");
+		return false;
+	}
+
 	/// <summary>The new player's screen (flow 3): types a name, keeps the offered birthday and home town, confirms.</summary>
 	static bool NewPlayer(LanrarelFlowFirstPlayerInfo info)
 	{
@@ -265,6 +283,8 @@ public static class Player
 		if (oshi != null) return Favourite(oshi);
 		var live = Object.FindObjectOfType<TortezaFlowLive>();
 		if (live != null) return Live(live);
+		var movieShop = Object.FindObjectOfType<TortezaFlowMovieShop>();
+		if (movieShop != null) return MovieShop(movieShop);
 		var shop = Object.FindObjectOfType<TortezaFlowShopTop>();
 		if (shop != null) return ShopTop(shop);
 		var gacha = Object.FindObjectOfType<TortezaFlowGachaTop>();

@@ -171,21 +171,23 @@ public class HomeTests : GameTest
 	/// The tutorial from its first draw on (chapter 200), the host's player following each hint: the live select's hint
 	/// leads to the shop, whose hint leads to the gacha; a touch, its draw button and the dialog's OK draw with the
 	/// player's ticket on the server (chapter 300); the production and the result's OK go home, which sends the player
-	/// to the shop again, whose hint now leads to the movie shop, where the tutorial shows its first hint.
+	/// to the shop again, whose hint now leads to the movie shop: the song and the tutorial's movie its hints point at,
+	/// bought (chapter 350) and downloaded; the movie shop then asks the rhythm game's question (chapter 400), answered
+	/// yes: the rhythm tutorial's scene opens (played to its end in RhythmTutorial_...).
 	/// </summary>
 	[Fact]
-	public void Tutorial_FromTheFirstDraw_TheGachaThenTheMovieShop()
+	public void Tutorial_FromTheFirstDraw_TheGachaAndTheMovieShopToTheRhythmTutorial()
 	{
 		using (GameServer s = Start(0, 200))
 		{
 			var seen = new List<string>();
 			int tickets = s.State.ItemQuantity(server::GameServerStandIn.GameState.ITEM_TICKET);
-			Assert.True(Play(() => Engine.Exceptions.Count > 0 || Screen is TortezaFlowMovieShop && (int)Get(Screen, "m_check_tutorial_no") == 1, 6000, () => {
-				string now = Flow + "/" + TortezaMenuData.GetTutorialChapterNo();
+			Assert.True(Play(() => Engine.Exceptions.Count > 0 || Engine.CurrentScene == CsySolvario.SCENE_NAME_RHYTHM_PORTRAIT, 3000, () => {
+				string now = (Engine.CurrentScene == Scenes.MainMenu ? Flow.ToString() : Engine.CurrentScene) + "/" + TortezaMenuData.GetTutorialChapterNo();
 				if (seen.Count == 0 || seen[seen.Count - 1] != now) seen.Add(now);
-			}), string.Join(" ", seen));
+			}), string.Join(" ", seen) + (Screen is TortezaFlowLive ? " step " + Get(Screen, "m_check_tutorial_no") + " live all mode " + Get(Screen, "m_live_all_mode") + " mode " + Get(Screen, "m_mode") + " tutorial " + TortezaMenuData.TutorialFlg : ""));
 			Assert.Empty(Engine.Exceptions.Select(e => e.Message + e.StackTrace));
-			Assert.Equal(new[] { "10/200", "14/200", "402/200", "402/300", "434/300", "435/300", "10/300", "14/300", "462/300" }, seen.Skip(seen.IndexOf("10/200")));
+			Assert.Equal(new[] { "10/200", "14/200", "402/200", "402/300", "434/300", "435/300", "10/300", "14/300", "462/300", "462/350", "462/400", "10000/400" }, seen.Skip(seen.IndexOf("10/200")));
 			Assert.Equal(tickets - 1, s.State.ItemQuantity(server::GameServerStandIn.GameState.ITEM_TICKET));
 		}
 	}

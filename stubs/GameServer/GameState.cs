@@ -230,6 +230,13 @@ namespace GameServerStandIn
 					goldPrice = s == 3 ? 3 : 0, avatarMemberEx = 10, masterResourceId = 6, enabled = true } );
 			}
 
+			// the tutorial's movie of the first song: the movie shop offers only 30101..30106 in the tutorial, bought through
+			// its shop entry "tutorial_"
+			Master.movieList.Add( new Movie { id = 30101, type = 1, orderNo = 4, musicId = 1, name = "Tutorial movie", element = 0,
+				summary = "The tutorial's movie of song 1.", livePlaceId = 1, cameraId = 1, shortTime = 10000, fadeTime = 1000, shortFadeTime = 1000,
+				movieFileName = "movie001", musicFileName = "music001", wordsFileName = "words001",
+				goldPrice = 3, avatarMemberEx = 10, masterResourceId = 6, enabled = true } );
+
 			Master.playerLvList = new List<PlayerLv>();
 			for ( int lv = 1; lv <= 99; lv++ )
 			{
@@ -350,6 +357,10 @@ namespace GameServerStandIn
 				Shops.Add( new Shop { id = s, type = Shop.TYPE_MOVIE, name = mv.name, summary = mv.summary, startDate = start, endDate = end,
 					discount = 1.0, movieId = mv.id, reqStoryNo = 0, allowBuyCount = 1, viewValid = true } );
 			}
+
+			Movie tutorialMovie = Master.movieList.Find( m => m.id == 30101 );
+			Shops.Add( new Shop { id = 4, type = Shop.TYPE_MOVIE, name = tutorialMovie.name, summary = "tutorial_", startDate = start, endDate = end,
+				discount = 1.0, movieId = tutorialMovie.id, reqStoryNo = 0, allowBuyCount = 1, viewValid = true } );
 
 			// area 1: normal missions, area 2: live, area 3: the event's bingo area
 			Area first = MakeArea( 1, Area.TYPE_NORMAL, "Street stage", 0, new[] { 101, 102, 103 } );
