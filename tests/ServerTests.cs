@@ -262,7 +262,7 @@ public class ServerTests : GameTest
 	{
 		var s = LoggedIn();
 		Ok(m_connect.ShopListResponse);
-		Assert.Equal(3, TortezaMenuData.GetShopList().Count);
+		Assert.Equal(4, TortezaMenuData.GetShopList().Count);		// the three movies and the tutorial's movie
 		Ok(m_connect.ShopPurchaseListResponse);
 		Assert.Equal(6, TortezaMenuData.GetShopPurchaseList().Count);
 
