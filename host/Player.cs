@@ -88,6 +88,8 @@ public static class Player
 		bool tutorial = TortezaMenuData.TutorialFlg || TortezaMenuData.TutorialLocalFlg;
 		var hint = (TortezaTutorial)Get(live, "m_tutorial_scr");
 		if (tutorial && hint != null && hint.m_screen_touch.activeInHierarchy) { ScreenTap(); return true; }
+		// the new city's banner, in (its flow type 2): a touch closes it
+		if ((int)Get(live.m_live_all_city_obj.GetComponent<LanrarelLiveAllCity>(), "m_flow_type") == 2) { ScreenTap(); return true; }
 		if (TortezaMenuData.OldFlowNo == 115 || TortezaMenuData.OldFlowNo == 133)
 		{
 			// a song was played: in the tutorial the hint at the shop button (step 16) leads to the shop, and the

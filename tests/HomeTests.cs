@@ -191,4 +191,27 @@ public class HomeTests : GameTest
 			Assert.Equal(tickets - 1, s.State.ItemQuantity(server::GameServerStandIn.GameState.ITEM_TICKET));
 		}
 	}
+
+	/// <summary>
+	/// The tutorial's first mission (chapter 100), played from live select as its hints lead: its clear clears the first
+	/// city, whose result plays the city's pin and answers the next city open; back at live select the new city's
+	/// banner shows, and after it the hint at the shop button (step 16) leads to the shop (chapter 200).
+	/// </summary>
+	[Fact]
+	public void Tutorial_TheFirstMission_OpensTheNextCityWhoseBannerLeadsToTheShop()
+	{
+		using (GameServer s = Start(0, 100))
+		{
+			var seen = new List<string>();
+			Assert.True(Play(() => Engine.Exceptions.Count > 0 || Flow == 14, 6000, () => {
+				string now = (Engine.CurrentScene == Scenes.MainMenu ? Flow.ToString() : Engine.CurrentScene) + "/" + TortezaMenuData.GetTutorialChapterNo();
+				if (seen.Count == 0 || seen[seen.Count - 1] != now) seen.Add(now);
+			}), string.Join(" ", seen));
+			Assert.Empty(Engine.Exceptions.Select(e => e.Message + e.StackTrace));
+			Assert.Equal(new[] { "133/200", "11/200" }, seen.Skip(seen.IndexOf("133/200")));
+			Assert.Equal(14, Flow);
+			Assert.True(s.State.UserAreas.Find(a => a.areaId == 1).areaClear);
+			Assert.Equal(2, TortezaMenuData.GetNormalAreaResponseList().areaList.Count);		// the next city open
+		}
+	}
 }

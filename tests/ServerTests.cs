@@ -323,7 +323,7 @@ public class ServerTests : GameTest
 		Ok(m_connect.LiveAreaListResponse);
 		Assert.Equal(2, TortezaMenuData.GetLiveAreaResponseList().areaList[0].id);
 		Ok(() => m_connect.LiveAreaListResponse(1));
-		Assert.Equal(3, TortezaMenuData.GetAreaMissionResponse().targetArea.missionList.Count);
+		Assert.Equal(1, TortezaMenuData.GetAreaMissionResponse().targetArea.missionList.Count);
 
 		int cp = s.User.cp;
 		TortezaMenuData.GuestUserMeta = TortezaMenuData.GetNormalAreaResponseList().partnerList[0].userMeta;

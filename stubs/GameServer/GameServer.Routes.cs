@@ -1043,7 +1043,8 @@ namespace GameServerStandIn
 		private Answer AreaLists( Predicate<Area> which )
 		{
 			GameState s = State;
-			return Ok( new AreaResponse { areaList = s.Areas.FindAll( which ), userAreaList = s.UserAreas, userMissionList = s.UserMissions,
+			// an area that needs another open once that one is cleared
+			return Ok( new AreaResponse { areaList = s.Areas.FindAll( a => which( a ) && ( a.reqAreaId == 0 || s.UserAreas.Exists( u => u.areaId == a.reqAreaId && u.areaClear ) ) ), userAreaList = s.UserAreas, userMissionList = s.UserMissions,
 				userMusicItemList = s.UserMusicItems, userMovieList = s.Movies, partnerList = Partners() }, My() );
 		}
 
@@ -1205,6 +1206,7 @@ namespace GameServerStandIn
 						res.areaFirstRewardList = new List<Reward> { new Reward { id = 3, coin = 1000 } };
 						s.User.coin += 1000;
 						if ( area.upStoryNo > s.User.storyNo ) s.User.storyNo = area.upStoryNo;
+						res.openArea = s.Areas.Exists( a => a.reqAreaId == area.id );
 					}
 					if ( area.bingo != null ) BingoClear( area, mission, res, ua );
 				}
