@@ -86,8 +86,7 @@ public static class Player
 	{
 		if ((int)Get(live, "m_mode") != 4) return false;
 		bool tutorial = TortezaMenuData.TutorialFlg || TortezaMenuData.TutorialLocalFlg;
-		var hint = (TortezaTutorial)Get(live, "m_tutorial_scr");
-		if (tutorial && hint != null && hint.m_screen_touch.activeInHierarchy) { ScreenTap(); return true; }
+		if (tutorial && HintWaits(live)) { ScreenTap(); return true; }
 		// the new city's banner, in (its flow type 2): a touch closes it
 		if ((int)Get(live.m_live_all_city_obj.GetComponent<LanrarelLiveAllCity>(), "m_flow_type") == 2) { ScreenTap(); return true; }
 		if (TortezaMenuData.OldFlowNo == 115 || TortezaMenuData.OldFlowNo == 133)
@@ -127,6 +126,13 @@ public static class Player
 		return false;
 	}
 
+	/// <summary>Whether the screen's tutorial hint (its m_tutorial_scr) waits for a touch of the screen.</summary>
+	static bool HintWaits(Component screen)
+	{
+		var hint = (TortezaTutorial)Get(screen, "m_tutorial_scr");
+		return hint != null && hint.m_screen_touch.activeInHierarchy;
+	}
+
 	/// <summary>The shop (flow 14) in the tutorial: the button its hint points at, the card gacha (step 1) or the movie shop (step 11).</summary>
 	static bool ShopTop(TortezaFlowShopTop shop)
 	{
@@ -145,8 +151,7 @@ public static class Player
 	static bool GachaTop(TortezaFlowGachaTop gacha)
 	{
 		if ((int)Get(gacha, "m_mode") != 4 || !TortezaMenuData.TutorialFlg) return false;
-		var hint = (TortezaTutorial)Get(gacha, "m_tutorial_scr");
-		if (hint != null && hint.m_screen_touch.activeInHierarchy) { ScreenTap(); return true; }
+		if (HintWaits(gacha)) { ScreenTap(); return true; }
 		if ((int)Get(gacha, "m_check_tutorial_no") != 3) return false;
 		gacha.SendMessage("ButtonTouch", 0);
 		Engine.Frame();
@@ -183,8 +188,7 @@ public static class Player
 	static bool MovieShop(TortezaFlowMovieShop shop)
 	{
 		if ((int)Get(shop, "m_mode") != 4 || !TortezaMenuData.TutorialFlg) return false;
-		var hint = (TortezaTutorial)Get(shop, "m_tutorial_scr");
-		if (hint != null && hint.m_screen_touch.activeInHierarchy) { ScreenTap(); return true; }
+		if (HintWaits(shop)) { ScreenTap(); return true; }
 		int step = (int)Get(shop, "m_check_tutorial_no");
 		var exp = (TortezaMoMesCheck)Get(shop, "m_get_exp_view");
 		if ((step == 4 || step == 5) && exp.IsOpen()) return Touch(shop, "TouchBuyButton");

@@ -71,6 +71,13 @@ public class HomeTests : GameTest
 		button.m_button.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 	}
 
+	/// <summary>Adds where the player is (the flow, or the scene outside the menu; with the tutorial chapter) when it changed.</summary>
+	static void Note(List<string> seen, bool chapter)
+	{
+		string now = (Engine.CurrentScene == Scenes.MainMenu ? Flow.ToString() : Engine.CurrentScene) + (chapter ? "/" + TortezaMenuData.GetTutorialChapterNo() : "");
+		if (seen.Count == 0 || seen[seen.Count - 1] != now) seen.Add(now);
+	}
+
 	public override void Dispose()
 	{
 		CsySolvario.GameSettings = null;
@@ -156,8 +163,7 @@ public class HomeTests : GameTest
 			var seen = new List<string>();
 			float score = -1;
 			Assert.True(Play(() => seen.Contains("133") && seen[seen.Count - 1] == "10", 6000, () => {
-				string now = Engine.CurrentScene == Scenes.MainMenu ? Flow.ToString() : Engine.CurrentScene;
-				if (seen.Count == 0 || seen[seen.Count - 1] != now) seen.Add(now);
+				Note(seen, false);
 				if (Flow == 133 && score < 0) score = CsySolvario.ResultData.Score;
 			}), string.Join(" ", seen));
 			Assert.Empty(Engine.Exceptions);
@@ -183,8 +189,7 @@ public class HomeTests : GameTest
 			var seen = new List<string>();
 			int tickets = s.State.ItemQuantity(server::GameServerStandIn.GameState.ITEM_TICKET);
 			Assert.True(Play(() => Engine.Exceptions.Count > 0 || Engine.CurrentScene == CsySolvario.SCENE_NAME_RHYTHM_PORTRAIT, 3000, () => {
-				string now = (Engine.CurrentScene == Scenes.MainMenu ? Flow.ToString() : Engine.CurrentScene) + "/" + TortezaMenuData.GetTutorialChapterNo();
-				if (seen.Count == 0 || seen[seen.Count - 1] != now) seen.Add(now);
+				Note(seen, true);
 			}), string.Join(" ", seen) + (Screen is TortezaFlowLive ? " step " + Get(Screen, "m_check_tutorial_no") + " live all mode " + Get(Screen, "m_live_all_mode") + " mode " + Get(Screen, "m_mode") + " tutorial " + TortezaMenuData.TutorialFlg : ""));
 			Assert.Empty(Engine.Exceptions.Select(e => e.Message + e.StackTrace));
 			Assert.Equal(new[] { "10/200", "14/200", "402/200", "402/300", "434/300", "435/300", "10/300", "14/300", "462/300", "462/350", "462/400", "10000/400" }, seen.Skip(seen.IndexOf("10/200")));
@@ -204,8 +209,7 @@ public class HomeTests : GameTest
 		{
 			var seen = new List<string>();
 			Assert.True(Play(() => Engine.Exceptions.Count > 0 || Flow == 14, 6000, () => {
-				string now = (Engine.CurrentScene == Scenes.MainMenu ? Flow.ToString() : Engine.CurrentScene) + "/" + TortezaMenuData.GetTutorialChapterNo();
-				if (seen.Count == 0 || seen[seen.Count - 1] != now) seen.Add(now);
+				Note(seen, true);
 			}), string.Join(" ", seen));
 			Assert.Empty(Engine.Exceptions.Select(e => e.Message + e.StackTrace));
 			Assert.Equal(new[] { "133/200", "11/200" }, seen.Skip(seen.IndexOf("133/200")));
