@@ -286,6 +286,7 @@ public class MemberScreensTests : GameTest
 
 		// the gacha top (main button 4: the shop top 14, its gacha button 0) and the coin gacha's line-up
 		MainButton(4, 14);
+		TortezaMenuData.GachaPageNo = 0;		// the card gacha page seen last, kept across a restart: the first, the coin gacha's
 		Screen.SendMessage("TouchButton", 0);
 		Reach(402);
 		Screen.SendMessage("RewardListTouch");
