@@ -91,13 +91,21 @@ public static class Player
 		if ((int)Get(live.m_live_all_city_obj.GetComponent<LanrarelLiveAllCity>(), "m_flow_type") == 2) { ScreenTap(); return true; }
 		if (TortezaMenuData.OldFlowNo == 115 || TortezaMenuData.OldFlowNo == 133)
 		{
-			// a song was played: in the tutorial the hint at the shop button (step 16) leads to the shop, and the
-			// tutorial's last step (40, chapter 700) leaves the player here; a player who has done it goes home
+			// a song was played: in the tutorial the hint at the shop button (step 16) leads to the shop; a player past
+			// the tutorial goes home
 			int chapter = TortezaMenuData.GetTutorialChapterNo();
 			int step = (int)Get(live, "m_check_tutorial_no");
-			if (tutorial && !(chapter == 200 && step == 16) && chapter != 700) return false;
-			Object.FindObjectOfType<TortezaMainMenu>().SendMessage("TouchButton", chapter == 200 ? 4 : 0);
-			Engine.Frame();
+			if (!tutorial || chapter == 200 && step == 16)
+			{
+				Object.FindObjectOfType<TortezaMainMenu>().SendMessage("TouchButton", chapter == 200 ? 4 : 0);
+				Engine.Frame();
+				return true;
+			}
+			if (chapter != 700) return false;
+			// the tutorial's last step (40) sets chapter 700 and leaves the player here, every move held until a login
+			// sends the user again (TutorialLocalFlg): the player closes the game and starts it again
+			TortezaMenuData.ValInit();
+			Engine.LoadScene(Scenes.MainMenu);
 			return true;
 		}
 		if ((int)Get(live, "m_mode_no") == 0)

@@ -218,4 +218,29 @@ public class HomeTests : GameTest
 			Assert.Equal(2, TortezaMenuData.GetNormalAreaResponseList().areaList.Count);		// the next city open
 		}
 	}
+
+	/// <summary>
+	/// The tutorial's second mission (chapter 500, the next city's, whose clear ends the story and opens a third city)
+	/// to its last steps at live select: the new city's banner, the hints 34..40 (chapter 700); its moves then wait for
+	/// a login, so the player starts the game again, and the home opens past the tutorial.
+	/// </summary>
+	[Fact]
+	public void Tutorial_TheSecondMission_EndsTheTutorialAtLiveSelectAndTheNextStartOpensTheHome()
+	{
+		using (GameServer s = Start(0, 500))
+		{
+			s.State.UserAreas.Add(new server::qualanex.entity.UserArea { id = s.State.NextId(), userId = s.State.User.id, areaId = 1, playCount = 1, missionClearCount = 1, areaClear = true, areaComp = true });
+			var seen = new List<string>();
+			var steps = new List<int>();
+			Assert.True(Play(() => Engine.Exceptions.Count > 0 || Screen is TortezaFlowHome home && Mode(home) == TortezaFlowBase.MODE_CALC, 8000, () => {
+				Note(seen, true);
+				if (Flow == 11 && TortezaMenuData.OldFlowNo == 133 && !steps.Contains((int)Get(Screen, "m_check_tutorial_no"))) steps.Add((int)Get(Screen, "m_check_tutorial_no"));
+			}), string.Join(" ", seen));
+			Assert.Empty(Engine.Exceptions.Select(e => e.Message + e.StackTrace));
+			Assert.Equal(new[] { "133/600", "11/600", "11/700", "0/700", "1/700", "2/700", "10/700" }, seen.Skip(seen.IndexOf("133/600")));
+			Assert.Equal(new[] { 34, 35, 36, 37, 38, 39, 40 }, steps);
+			Assert.True(s.State.User.storyNo >= TortezaMenuData.CheckStoryNo);
+			Assert.False(TortezaMenuData.TutorialFlg || TortezaMenuData.TutorialLocalFlg);
+		}
+	}
 }

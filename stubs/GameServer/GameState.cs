@@ -362,13 +362,17 @@ namespace GameServerStandIn
 			Shops.Add( new Shop { id = 4, type = Shop.TYPE_MOVIE, name = tutorialMovie.name, summary = "tutorial_", startDate = start, endDate = end,
 				discount = 1.0, movieId = tutorialMovie.id, reqStoryNo = 0, allowBuyCount = 1, viewValid = true } );
 
-			// area 1: the tutorial's first mission, whose clear opens area 5, the next city; clearing that ends the story of
-			// a new player (CheckStoryNo); area 2: live, area 3: the event's bingo area
+			// area 1: the tutorial's first mission, whose clear opens area 5, the next city; clearing that (the tutorial's
+			// second mission) ends the story of a new player (CheckStoryNo) and opens area 6, whose banner the tutorial's
+			// last steps follow; area 2: live, area 3: the event's bingo area
 			Areas.Add( MakeArea( 1, Area.TYPE_NORMAL, "Street stage", 0, new[] { 101 } ) );
 			Area next = MakeArea( 5, Area.TYPE_NORMAL, "Next city", 0, new[] { 111 } );
 			next.reqAreaId = 1;
 			next.upStoryNo = 1000;
 			Areas.Add( next );
+			Area third = MakeArea( 6, Area.TYPE_NORMAL, "Third city", 0, new[] { 121 } );
+			third.reqAreaId = 5;
+			Areas.Add( third );
 			Areas.Add( MakeArea( 2, Area.TYPE_LIVE, "Live hall", 0, new[] { 201, 202, 203 } ) );
 			// the bingo sheet: a normal mission (orderNo 1, 301..324) and a special one (orderNo 2, 401..424) at each of its 24 cells
 			Area bingoArea = MakeArea( 3, Area.TYPE_EVENT_BINGO, "Bingo stage", 1, Enumerable.Range( 301, 24 ).Concat( Enumerable.Range( 401, 24 ) ).ToArray() );
