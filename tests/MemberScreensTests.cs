@@ -196,6 +196,21 @@ public class MemberScreensTests : GameTest
 		Tap(Dialog(list, 1).m_ui_btn_tbl[0], () => FlowNo == next && Open);
 	}
 
+	// The player's cards as the client holds them (their server ids, in its table's order).
+	static long[] ClientCards() { return TortezaMenuData.GetCardTbl().Select(TortezaMenuData.GetTableNoToId).ToArray(); }
+
+	[Fact]
+	public void SkillUp_MaterialUsed_TheClientsCardsAreTheServers()
+	{
+		SrvState s = Start(2, 12);
+		Member(2, 240);
+		Choose(Screen, 4, 243);
+		Tap(At<LanrarelFlowSkillView>().m_ui_btn_tbl[0], () => FlowNo == 245 && Open);
+		Choose(At<LanrarelFlowSkillCardSelectBox>(), 9, 248);
+		Assert.Null(s.CardById(9));
+		Assert.Equal(s.Cards.Select(c => c.id), ClientCards());
+	}
+
 	[Fact]
 	public void CardGrowth_BaseCardChosen_StrengthensSkillsUpAndBreaksTheLimit()
 	{
@@ -231,6 +246,7 @@ public class MemberScreensTests : GameTest
 		Tap(At<LanrarelFlowLimitBreakView>().m_ui_btn_tbl[0], () => FlowNo == 264 && Open);
 		Choose(Screen, 11, 267);
 		Assert.Equal(1, s.CardById(7).getOverLv);
+		Assert.Equal(s.Cards.Select(c => c.id), ClientCards());
 		Result(At<LanrarelFlowLimitBreakUp>().m_ui_btn_tbl, At<LanrarelFlowLimitBreakUp>().m_in_out, 263);
 		Assert.Empty(Errors());
 	}

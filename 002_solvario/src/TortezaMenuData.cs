@@ -652,6 +652,7 @@ public static class TortezaMenuData
 	private static List<UserCard>		m_user_card_list;
 	private static bool[]				m_card_album = new bool[0];
 	private static int[]				m_dest_card_tbl;
+	private static long[]				m_dest_card_id_tbl;		// the chosen cards' ids, as chosen
 	private static TortezaCard[]		m_plus_card_tbl = new TortezaCard[0];
 	private static int					m_detail_card_id;
 	private static int					m_sort;
@@ -877,6 +878,7 @@ public static class TortezaMenuData
 	// 素材・売却に選んだカード (table nos)
 	public static void SetDestCardTbl( int[] tbl ) {
 		m_dest_card_tbl = tbl;
+		m_dest_card_id_tbl = GetTrashCardIdTbl();
 	}
 	public static int[] GetDestCardTbl() {
 		return m_dest_card_tbl;
@@ -914,9 +916,9 @@ public static class TortezaMenuData
 		}
 		return tbl;
 	}
-	// 選んだカードを所持テーブルから外す
+	// 選んだカードを所持テーブルから外す (the cards chosen, though the reply may have rebuilt the table since)
 	public static void DeleteTrashCardIdTbl() {
-		long[] tbl = GetTrashCardIdTbl();
+		long[] tbl = m_dest_card_id_tbl;
 		for( int i = 0; i < tbl.Length; i++ ) {
 			long id = tbl[i];
 			m_card_tbl.RemoveAll( c => c.ID == id );
@@ -924,7 +926,7 @@ public static class TortezaMenuData
 				m_user_card_list.RemoveAll( c => c.id == id );
 			}
 		}
-		m_dest_card_tbl = null;
+		SetDestCardTbl( null );
 	}
 
 	public static void SetDetailCardId( int no ) {
@@ -2013,7 +2015,7 @@ public static class TortezaMenuData
 	public static void InitListData() {
 		m_card_tbl.Clear();
 		m_user_card_list = null;
-		m_dest_card_tbl = null;
+		SetDestCardTbl( null );
 		m_plus_card_tbl = new TortezaCard[0];
 		m_deck_list.Clear();
 		m_avatar_member_tbl.Clear();
