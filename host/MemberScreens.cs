@@ -100,6 +100,8 @@ public static partial class Scenes
 			DialogTexts(b, typeof(TortezaFlowSoulConversionSelectBox), dialog, 1);
 			DialogSprites(b, typeof(TortezaFlowSoulConversionSelectBox), dialog, 29);
 		}
+		// the rare cards' warning (3) is dialog 1 again: the screen writes its text and cards there, then opens 3
+		Also(b, typeof(TortezaFlowSoulConversionSelectBox), c => { LanrarelDialog[] d = ((TortezaFlowSoulConversionSelectBox)c).m_dialog_tbl; d[3] = d[1]; });
 
 		// the formation panel's six deck cards (DeckOne0..5 after its four buttons): one card prefab under each of
 		// six parents, taken as m_btn_pre.GetObjTbl()[0] and fetched like the buttons of m_btn_tbl

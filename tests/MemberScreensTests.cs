@@ -284,6 +284,28 @@ public class MemberScreensTests : GameTest
 	}
 
 	[Fact]
+	public void Conversion_RareCard_SoldAfterItsWarning()
+	{
+		SrvState s = Start(2, 12);
+		int point = s.User.point;
+		// conversion: card 8 alone, of rarity 4
+		Member(4, 280);
+		var sell = At<TortezaFlowSoulConversionSelectBox>();
+		Player.Tap(CardSlot(sell, 8));
+		Tap(sell.m_ui_btn_tbl[2], () => Dialog(sell, 1).getIsActive());
+		// its check, then the warning for a card above rarity 2 (its rarity 4 named), and its yes
+		Tap(Dialog(sell, 1).m_ui_btn_tbl[0], () => Dialog(sell, 3).getIsActive() && Dialog(sell, 3).m_text_object[0].GetTextScr().text.Contains("4</color>"));
+		Tap(Dialog(sell, 3).m_ui_btn_tbl[0], () => !(bool)Get(sell, "m_dialog"));
+		Assert.Null(s.CardById(8));
+		Assert.True(s.User.point > point);
+		Assert.Equal(s.User.point, TortezaMenuData.GetSyachihokon());
+		MainButton(2, 12);
+		Member(5, 290);
+		Assert.Equal(s.Cards.Count, (int)Get(Screen, "m_card_cnt"));
+		Assert.Empty(Errors());
+	}
+
+	[Fact]
 	public void CardLists_PictureBooksAndGachaLineups_ShowTheCardsAndTheAvatarParts()
 	{
 		SrvState s = Start(5, 15);
