@@ -196,6 +196,21 @@ public class MemberScreensTests : GameTest
 		Tap(Dialog(list, 1).m_ui_btn_tbl[0], () => FlowNo == next && Open);
 	}
 
+	// The player's cards as the client holds them (their server ids, in its table's order).
+	static long[] ClientCards() { return TortezaMenuData.GetCardTbl().Select(TortezaMenuData.GetTableNoToId).ToArray(); }
+
+	[Fact]
+	public void SkillUp_MaterialUsed_TheClientsCardsAreTheServers()
+	{
+		SrvState s = Start(2, 12);
+		Member(2, 240);
+		Choose(Screen, 4, 243);
+		Tap(At<LanrarelFlowSkillView>().m_ui_btn_tbl[0], () => FlowNo == 245 && Open);
+		Choose(At<LanrarelFlowSkillCardSelectBox>(), 9, 248);
+		Assert.Null(s.CardById(9));
+		Assert.Equal(s.Cards.Select(c => c.id), ClientCards());
+	}
+
 	[Fact]
 	public void CardGrowth_BaseCardChosen_StrengthensSkillsUpAndBreaksTheLimit()
 	{
@@ -231,6 +246,7 @@ public class MemberScreensTests : GameTest
 		Tap(At<LanrarelFlowLimitBreakView>().m_ui_btn_tbl[0], () => FlowNo == 264 && Open);
 		Choose(Screen, 11, 267);
 		Assert.Equal(1, s.CardById(7).getOverLv);
+		Assert.Equal(s.Cards.Select(c => c.id), ClientCards());
 		Result(At<LanrarelFlowLimitBreakUp>().m_ui_btn_tbl, At<LanrarelFlowLimitBreakUp>().m_in_out, 263);
 		Assert.Empty(Errors());
 	}
@@ -264,6 +280,28 @@ public class MemberScreensTests : GameTest
 		MainButton(2, 12);
 		Member(5, 290);
 		Assert.Equal(s.User.maxCardSize, (int)Get(Screen, "m_card_cnt_max"));
+		Assert.Empty(Errors());
+	}
+
+	[Fact]
+	public void Conversion_RareCard_SoldAfterItsWarning()
+	{
+		SrvState s = Start(2, 12);
+		int point = s.User.point;
+		// conversion: card 8 alone, of rarity 4
+		Member(4, 280);
+		var sell = At<TortezaFlowSoulConversionSelectBox>();
+		Player.Tap(CardSlot(sell, 8));
+		Tap(sell.m_ui_btn_tbl[2], () => Dialog(sell, 1).getIsActive());
+		// its check, then the warning for a card above rarity 2 (its rarity 4 named), and its yes
+		Tap(Dialog(sell, 1).m_ui_btn_tbl[0], () => Dialog(sell, 3).getIsActive() && Dialog(sell, 3).m_text_object[0].GetTextScr().text.Contains("4</color>"));
+		Tap(Dialog(sell, 3).m_ui_btn_tbl[0], () => !(bool)Get(sell, "m_dialog"));
+		Assert.Null(s.CardById(8));
+		Assert.True(s.User.point > point);
+		Assert.Equal(s.User.point, TortezaMenuData.GetSyachihokon());
+		MainButton(2, 12);
+		Member(5, 290);
+		Assert.Equal(s.Cards.Count, (int)Get(Screen, "m_card_cnt"));
 		Assert.Empty(Errors());
 	}
 
