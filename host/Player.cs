@@ -230,12 +230,13 @@ public static class Player
 	/// <summary>
 	/// A live while it plays (not the tutorial's, which shows the player when to tap): when a note reaches its time, a
 	/// finger on the pad, in the rhythm game after one on the note's colour button, lifted on the next frame (the buttons
-	/// have no layout: a finger is taken to stay on its button).
+	/// have no layout: a finger is taken to stay on its button). Only a play handed with its notes (the song select's,
+	/// the menu's): the generic player's own demo chart is an asset, which no one taps.
 	/// </summary>
 	static bool Game(CsyGameControllerBase ctl)
 	{
-		if (Get(ctl, "m_state").ToString() != "PLAY") { s_note = 0; return false; }
-		var notes = CsySolvario.LiveData.SeqData.SongData.NoteData;
+		if (Get(ctl, "m_state").ToString() != "PLAY" || ctl.LivePlayerData.SeqData.SongData == null) { s_note = 0; return false; }
+		var notes = ctl.LivePlayerData.SeqData.SongData.NoteData;
 		// the song time moves 1000/30 ms a frame: the press lands within half a frame of the note
 		if (s_note >= notes.Count || ctl.PlaybackPos < notes[s_note].Time - 16f) return false;
 		var gui = Object.FindObjectOfType<solvario.gui.CsyGUIGameBase>();
@@ -281,7 +282,7 @@ public static class Player
 	public static bool Step(int frame)
 	{
 		var ctl = Object.FindObjectOfType<CsyGameControllerBase>();
-		if (ctl != null && !CsySolvario.GameSettings.IsTutorial && Game(ctl)) return true;
+		if (ctl != null && !ctl.GameSettings.IsTutorial && Game(ctl)) return true;
 		TortezaDialogManager dialog = Object.FindObjectsOfType<TortezaDialogManager>().FirstOrDefault(d => d.IsOpen() && d.m_button_tbl.Length > 0 && d.m_button_tbl[0].gameObject.activeInHierarchy);
 		if (dialog != null) { Tap(dialog.m_button_tbl[0]); return true; }
 		TortezaWebViewManager web = Object.FindObjectsOfType<TortezaWebViewManager>().FirstOrDefault(w => w.GetView());

@@ -120,6 +120,16 @@ public class SceneTests : GameTest
 		NoScriptErrors("dtManager");
 	}
 
+	// The generic player opened on its own plays its demo; no one taps its notes, its life runs out and it asks to continue.
+	[Fact]
+	public void PlayerGeneric_PlaysTheDemo_AsksToContinueWhenTheLifeRunsOut()
+	{
+		List<string> printed = Play(Scenes.PlayerGeneric, 3000, "dialog: ");
+		Assert.Equal(new[] { "scene ScenePlayerGeneric", "dialog: ＨＰが０になってしまいました。 しゃちほ小判１枚を使用してＨＰを全快して続きからはじめますか？ 所持しゃちほ小判　0枚" }, printed);
+		Assert.Equal("demo", Object.FindObjectOfType<CsyGameControllerBase>().LivePlayerData.MovieData.MovieFilename);
+		NoScriptErrors(Scenes.PlayerGeneric);
+	}
+
 	// The title's key 0 opens the generic player, which plays its own live data (the demo).
 	[Fact]
 	public void TitleController_KeyZero_OpensTheGenericPlayer()
