@@ -270,13 +270,26 @@ public static class Player
 		return true;
 	}
 
+	/// <summary>
+	/// The button test (flow 9000, which `--flow 9000` opens): its button to the members (12), the first of its flows
+	/// that reads no login (the start flow skips it: the home, live select, friends and shop read its answers).
+	/// </summary>
+	static bool ButtonTest(TortezaFlowButtonTest test)
+	{
+		if ((int)Get(test, "m_mode") != 4) return false;
+		((TortezaButton[])Get(test, "m_btn_scr_tbl"))[2].m_button.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		Engine.Frame();
+		return true;
+	}
+
 	/// <summary>The name the player types.</summary>
 	public static string Name = "Player";
 
 	/// <summary>
 	/// Answers what the screen waits for: an open dialog's first (left, OK/yes) button, the web view's first button
 	/// (agree), the tutorial's pad, the title's touch, the new player's entries, the first favourite member; past them
-	/// the home's live button, the event top's tab, live select's song and start, the notes, the result's touches.
+	/// the home's live button, the event top's tab, live select's song and start, the notes, the result's touches; the
+	/// button test's members button.
 	/// Returns whether it tapped.
 	/// </summary>
 	public static bool Step(int frame)
@@ -314,6 +327,8 @@ public static class Player
 		if (result != null) return Result(result);
 		var home = Object.FindObjectOfType<TortezaFlowHome>();
 		if (home != null) return Home(home);
+		var buttonTest = Object.FindObjectOfType<TortezaFlowButtonTest>();
+		if (buttonTest != null) return ButtonTest(buttonTest);
 		// the title's full-screen touch area, as the scene joined it to its handler
 		TortezaFlowTitle title = Object.FindObjectOfType<TortezaFlowTitle>();
 		if (title == null) return false;

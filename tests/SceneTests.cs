@@ -22,6 +22,7 @@ public class SceneTests : GameTest
 		CsySolvario.LiveData = null;
 		CsySolvario.GameSettings = null;
 		dtSystem.m_navi_no = 0;
+		Scenes.InitFlow = 0;
 		Screen.orientation = ScreenOrientation.Portrait;
 	}
 
@@ -143,14 +144,13 @@ public class SceneTests : GameTest
 		NoScriptErrors("BelvevexTitleController");
 	}
 
-	// The menu's table (slot 146) opens the button test: a button for each of the six main flows.
+	// The menu's table (slot 146) opens the button test, the start flow `host --flow 9000` sets: a button for each of the six main flows.
 	[Fact]
 	public void ButtonTest_OpensWithAButtonForEachFlowOfItsTable()
 	{
 		Scenes.RegisterAll();
+		Scenes.InitFlow = 9000;
 		Engine.LoadScene(Scenes.MainMenu);
-		var fm = Object.FindObjectOfType<dtFlowManager>();
-		fm.m_init_flow = 9000;
 		Engine.Frame();
 		var test = Object.FindObjectOfType<TortezaFlowButtonTest>();
 		Assert.True(Engine.RunUntil(() => (int)typeof(TortezaFlowBase).GetField("m_mode", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(test) == TortezaFlowBase.MODE_CALC, 60));
