@@ -230,12 +230,13 @@ public static class Player
 	/// <summary>
 	/// A live while it plays (not the tutorial's, which shows the player when to tap): when a note reaches its time, a
 	/// finger on the pad, in the rhythm game after one on the note's colour button, lifted on the next frame (the buttons
-	/// have no layout: a finger is taken to stay on its button).
+	/// have no layout: a finger is taken to stay on its button). Only a play handed with its notes (the song select's,
+	/// the menu's): the generic player's own demo chart is an asset, which no one taps.
 	/// </summary>
 	static bool Game(CsyGameControllerBase ctl)
 	{
-		if (Get(ctl, "m_state").ToString() != "PLAY") { s_note = 0; return false; }
-		var notes = CsySolvario.LiveData.SeqData.SongData.NoteData;
+		if (Get(ctl, "m_state").ToString() != "PLAY" || ctl.LivePlayerData.SeqData.SongData == null) { s_note = 0; return false; }
+		var notes = ctl.LivePlayerData.SeqData.SongData.NoteData;
 		// the song time moves 1000/30 ms a frame: the press lands within half a frame of the note
 		if (s_note >= notes.Count || ctl.PlaybackPos < notes[s_note].Time - 16f) return false;
 		var gui = Object.FindObjectOfType<solvario.gui.CsyGUIGameBase>();
@@ -269,19 +270,32 @@ public static class Player
 		return true;
 	}
 
+	/// <summary>
+	/// The button test (flow 9000, which `--flow 9000` opens): its button to the members (12), the first of its flows
+	/// that reads no login (the start flow skips it: the home, live select, friends and shop read its answers).
+	/// </summary>
+	static bool ButtonTest(TortezaFlowButtonTest test)
+	{
+		if ((int)Get(test, "m_mode") != 4) return false;
+		((TortezaButton[])Get(test, "m_btn_scr_tbl"))[2].m_button.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		Engine.Frame();
+		return true;
+	}
+
 	/// <summary>The name the player types.</summary>
 	public static string Name = "Player";
 
 	/// <summary>
 	/// Answers what the screen waits for: an open dialog's first (left, OK/yes) button, the web view's first button
 	/// (agree), the tutorial's pad, the title's touch, the new player's entries, the first favourite member; past them
-	/// the home's live button, the event top's tab, live select's song and start, the notes, the result's touches.
+	/// the home's live button, the event top's tab, live select's song and start, the notes, the result's touches; the
+	/// button test's members button.
 	/// Returns whether it tapped.
 	/// </summary>
 	public static bool Step(int frame)
 	{
 		var ctl = Object.FindObjectOfType<CsyGameControllerBase>();
-		if (ctl != null && !CsySolvario.GameSettings.IsTutorial && Game(ctl)) return true;
+		if (ctl != null && !ctl.GameSettings.IsTutorial && Game(ctl)) return true;
 		TortezaDialogManager dialog = Object.FindObjectsOfType<TortezaDialogManager>().FirstOrDefault(d => d.IsOpen() && d.m_button_tbl.Length > 0 && d.m_button_tbl[0].gameObject.activeInHierarchy);
 		if (dialog != null) { Tap(dialog.m_button_tbl[0]); return true; }
 		TortezaWebViewManager web = Object.FindObjectsOfType<TortezaWebViewManager>().FirstOrDefault(w => w.GetView());
@@ -313,6 +327,8 @@ public static class Player
 		if (result != null) return Result(result);
 		var home = Object.FindObjectOfType<TortezaFlowHome>();
 		if (home != null) return Home(home);
+		var buttonTest = Object.FindObjectOfType<TortezaFlowButtonTest>();
+		if (buttonTest != null) return ButtonTest(buttonTest);
 		// the title's full-screen touch area, as the scene joined it to its handler
 		TortezaFlowTitle title = Object.FindObjectOfType<TortezaFlowTitle>();
 		if (title == null) return false;

@@ -22,6 +22,7 @@ public class SceneTests : GameTest
 		CsySolvario.LiveData = null;
 		CsySolvario.GameSettings = null;
 		dtSystem.m_navi_no = 0;
+		Scenes.InitFlow = 0;
 		Screen.orientation = ScreenOrientation.Portrait;
 	}
 
@@ -120,6 +121,16 @@ public class SceneTests : GameTest
 		NoScriptErrors("dtManager");
 	}
 
+	// The generic player opened on its own plays its demo; no one taps its notes, its life runs out and it asks to continue.
+	[Fact]
+	public void PlayerGeneric_PlaysTheDemo_AsksToContinueWhenTheLifeRunsOut()
+	{
+		List<string> printed = Play(Scenes.PlayerGeneric, 3000, "dialog: ");
+		Assert.Equal(new[] { "scene ScenePlayerGeneric", "dialog: ＨＰが０になってしまいました。 しゃちほ小判１枚を使用してＨＰを全快して続きからはじめますか？ 所持しゃちほ小判　0枚" }, printed);
+		Assert.Equal("demo", Object.FindObjectOfType<CsyGameControllerBase>().LivePlayerData.MovieData.MovieFilename);
+		NoScriptErrors(Scenes.PlayerGeneric);
+	}
+
 	// The title's key 0 opens the generic player, which plays its own live data (the demo).
 	[Fact]
 	public void TitleController_KeyZero_OpensTheGenericPlayer()
@@ -133,14 +144,13 @@ public class SceneTests : GameTest
 		NoScriptErrors("BelvevexTitleController");
 	}
 
-	// The menu's table (slot 146) opens the button test: a button for each of the six main flows.
+	// The menu's table (slot 146) opens the button test, the start flow `host --flow 9000` sets: a button for each of the six main flows.
 	[Fact]
 	public void ButtonTest_OpensWithAButtonForEachFlowOfItsTable()
 	{
 		Scenes.RegisterAll();
+		Scenes.InitFlow = 9000;
 		Engine.LoadScene(Scenes.MainMenu);
-		var fm = Object.FindObjectOfType<dtFlowManager>();
-		fm.m_init_flow = 9000;
 		Engine.Frame();
 		var test = Object.FindObjectOfType<TortezaFlowButtonTest>();
 		Assert.True(Engine.RunUntil(() => (int)typeof(TortezaFlowBase).GetField("m_mode", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(test) == TortezaFlowBase.MODE_CALC, 60));
