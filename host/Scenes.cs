@@ -133,6 +133,8 @@ public static partial class Scenes
 		root.SetActive(false);
 		var cam = Camera(root).GetComponent<Camera>();
 		b.Shared[typeof(Camera)] = cam;
+		// the model manager starts before the flow manager: its Start resets the load that a screen's Init asks for
+		b.Share(root.AddComponent<TortezaModelManager>());
 		var flow = root.AddComponent<dtFlowManager>();
 		b.Share(root.AddComponent<prironor.ui.BelvevexUIEventSystem>());
 		b.Share(root.AddComponent<TortezaServerConnect>());
@@ -140,7 +142,6 @@ public static partial class Scenes
 		b.Share(root.AddComponent<TortezaAudioClipTbl>());
 		b.Share(root.AddComponent<TortezaPushCall>());
 		b.Share(root.AddComponent<TortezaWipeManager>());
-		b.Share(root.AddComponent<TortezaModelManager>());
 		b.Share(flow);
 		flow.m_btn_base_obj = Engine.CreatePrefab("MainButton", go => b.Add<TortezaButton>(go));
 		var ui = new GameObject("MainMenuUI");

@@ -43,6 +43,11 @@ public static partial class Scenes
 		SceneBuilder.Set(back, "m_methodName", "TouchBackBtn");
 		b.Setting<BelvevexUIButtonAdvanced>(btn => btn.AddInputDelegate(back));
 		b.Add(root, typeof(PelsanexModelViewerManager));
+		// the camera far enough to hold the avatar the viewer scales up (35.7); the back button, about 100 pixels
+		// square, in the screen's top-left corner as the menu's back button sits, away from the avatar
+		viewer.m_camera_3d_obj.transform.localPosition = new Vector3(0f, 0f, -100f);
+		viewer.m_return_btn.transform.localPosition = new Vector3(-26f, 51f, 0f);
+		viewer.m_return_btn.GetComponent<RectTransform>().sizeDelta = new Vector2(10f, 10f);
 		root.SetActive(true);
 	}
 

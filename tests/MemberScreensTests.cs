@@ -171,6 +171,40 @@ public class MemberScreensTests : GameTest
 		Assert.Empty(Errors());
 	}
 
+	// A click at a point of the screen, as a player's finger: the buttons under it and the viewer's avatar take it.
+	static void Click(Vector3 at)
+	{
+		Input.SetMousePosition(at);
+		Input.SetMouseButton(0, true);
+		Engine.Frame();
+		Input.SetMouseButton(0, false);
+		Engine.Run(10);
+	}
+
+	[Fact]
+	public void AvatarViewer_TapChangesTheMotion_BackReturnsToAnAvatarScreenThatLeaves()
+	{
+		Start(2, 12);
+		Member(0, 201);
+		LanrarelFormationData panel = At<TortezaFlowMemberFormation>().m_Formation_tbl[0].GetComponent<LanrarelFormationData>();
+		Tap(panel.m_btn_tbl[0].GetComponent<BelvevexUIButtonAdvanced>(), () => FlowNo == 210 && Open);
+		// the avatar screen's viewer button: the viewer opens with the avatar, a tap on it plays the next motion
+		Tap(At<TortezaFlowMemberAvatar>().m_ui_btn_tbl[5], () => Engine.CurrentScene == Scenes.ModelViewer, 600);
+		var viewer = UnityEngine.Object.FindObjectOfType<PelsanexModelViewerManager>();
+		Assert.True(Engine.RunUntil(() => Get(viewer, "m_flow_mode").ToString() == "eCalc", 900), "viewer " + Get(viewer, "m_flow_mode"));
+		Click(new Vector3(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f, 0f));
+		Assert.Equal((int)TortezaModelManager.eMotion.shachi, viewer.m_model_manager.GetMotionNo());
+		Assert.Equal("eCalc", Get(viewer, "m_flow_mode").ToString());
+		// its back button, where it sits: back to the avatar screen, which leaves by the footer for the member top
+		Click(Camera.main.WorldToScreenPoint(viewer.m_return_btn.transform.position));
+		Assert.True(Engine.RunUntil(() => Engine.CurrentScene == Scenes.MainMenu, 600));
+		m_fm = UnityEngine.Object.FindObjectOfType<dtFlowManager>();
+		Reach(210);
+		MainButton(2, 12);
+		Member(1, 230);
+		Assert.Empty(Errors());
+	}
+
 	// A tap on a button of the menu's bottom bar (0 home, 1 live, 2 members, 3 friends, 4 shop, 5 other; the
 	// screen's table of flows): it reaches the hit button over it, as the scene joined that to TortezaButton.HitCheck,
 	// and the menu's own button, joined to its TouchButton; a screen reads one or the other.
