@@ -28,6 +28,8 @@ public static partial class Scenes
 		// the option buttons' pictures: one per eBtnTexID (on, off, x1, pattern 1, custom ...) of the common and game options
 		b.Setting<PelsanexFlowExtCommonOption>(o => SpriteTables(o.m_btn_pre, EnumMax(typeof(PelsanexFlowExtCommonOption), "eBtnTexID")));
 		b.Setting<LanrarelFlowExtGameOption>(o => SpriteTables(o.m_base_btn, EnumMax(typeof(LanrarelFlowExtGameOption), "eBtnTexID")));
+		// the gacha top's page scroll: one page (one gacha) shown at a time
+		b.Setting<TortezaFlowGachaTop>(g => g.m_scroll_obj.GetComponent<PelsanexInertiaMoveScroll>().m_view_num = 1);
 		// the tutorial overlay the shop, gacha and result screens load: arrow, touch, fade, arrow2 and its window
 		b.Lengths["TortezaTutorial.m_pre_tbl"] = Enum.GetValues(typeof(TortezaTutorial.ePreTbl)).Length;
 		Resources.Register("TortezaTutorial", Engine.CreatePrefab("TortezaTutorial", go => b.Add(go, typeof(TortezaTutorial))));

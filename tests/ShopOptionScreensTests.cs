@@ -149,6 +149,24 @@ public class ShopOptionScreensTests : GameTest
 	}
 
 	[Fact]
+	public void Gacha_PageArrow_LeadsToTheTicketGachasPage_WhereATicketDrawGoesThrough()
+	{
+		TortezaMenuData.GachaPageNo = 0;						// the card gacha page seen last, kept across a restart: the coin gacha's
+		LogInAndGoTo(4);
+		Press("TouchButton", 0);
+		Reach(402);
+		var gacha = (TortezaFlowGachaTop)Screen;
+		Press("ArrowTouch", 0);									// the page arrow: the next page, the premium gacha (gold or a ticket)
+		Assert.True(Engine.RunUntil(() => (int)Get(gacha, "m_page_no") == 1 && Get(gacha, "m_mode_stat").ToString() == "eStay", 300), "the next page, its buttons on");
+		int tickets = m_server.State.ItemQuantity(server::GameServerStandIn.GameState.ITEM_TICKET), cards = m_server.State.Cards.Count;
+		Press("ButtonTouch", 0);								// draw once with a ticket; the host's player answers the dialog's OK
+		Reach(434);
+		Assert.Equal(tickets - 1, m_server.State.ItemQuantity(server::GameServerStandIn.GameState.ITEM_TICKET));
+		Assert.Equal(cards + 1, m_server.State.Cards.Count);
+		NoScriptErrors();
+	}
+
+	[Fact]
 	public void Shop_KobanBoughtFromTheShopMenu_TheStoreAnswersUnpaid()
 	{
 		LogInAndGoTo(4);
