@@ -187,6 +187,27 @@ public class ShopOptionScreensTests : GameTest
 	}
 
 	[Fact]
+	public void MovieShop_PricedSongsMovie_IsBoughtWithGold()
+	{
+		LogInAndGoTo(4);
+		Press("TouchButton", 2);								// the movie shop
+		Reach(462);
+		var shop = (TortezaFlowMovieShop)Screen;
+		int gold = m_server.State.User.gold;
+		// its song list open (flow mode 24, music_name_list_wait), then song 3's movies (8, movie_calc)
+		Assert.True(Engine.RunUntil(() => Get(shop, "m_flow_mode").Equals(24) && shop.m_music_name_select.m_in_out.state == eGuiState.idle, 120), "the song list");
+		((TortezaButtonBase[])Get(shop.m_music_name_select, "m_btn_base_tbl"))[2].SendMessage("TouchButton");
+		Assert.True(Engine.RunUntil(() => Get(shop, "m_flow_mode").Equals(8) && !shop.m_movie_select.IsOpenPlay(), 120), "its movies");
+		Assert.Equal(3, ((int[])Get(shop, "m_music_tbl"))[(int)Get(shop, "m_sel_music_no")]);
+		shop.m_movie_select.GetMovieBtnTbl()[0].SendMessage("TouchClick");			// its movie: the price asked
+		Assert.True(Engine.RunUntil(() => ((TortezaMoMesCheck)Get(shop, "m_get_exp_view")).IsOpen(), 120), "the price asked");
+		Press("TouchBuyButton");
+		Assert.True(Engine.RunUntil(() => m_server.State.Movies.Exists(m => m.movieId == 3), 300), "the movie bought");
+		Assert.Equal(gold - 3, m_server.State.User.gold);
+		NoScriptErrors();
+	}
+
+	[Fact]
 	public void Friends_CodeSearchedFindsTheFan_WhoseDetailOpens()
 	{
 		LogInAndGoTo(3);

@@ -224,7 +224,7 @@ namespace GameServerStandIn
 				}
 				Master.musicList.Add( music );
 
-				Master.movieList.Add( new Movie { id = s, type = 0, orderNo = s, musicId = s, name = "Movie " + s, element = s % 3,
+				Master.movieList.Add( new Movie { id = s, type = s == 3 ? Movie.TYPE_PURCHASE : Movie.TYPE_FREE, orderNo = s, musicId = s, name = "Movie " + s, element = s % 3,
 					summary = "The movie of song " + s + ".", livePlaceId = 1, cameraId = 1, shortTime = 10000, fadeTime = 1000, shortFadeTime = 1000,
 					movieFileName = "movie" + s.ToString( "D3" ), musicFileName = "music" + s.ToString( "D3" ), wordsFileName = "words" + s.ToString( "D3" ),
 					goldPrice = s == 3 ? 3 : 0, avatarMemberEx = 10, masterResourceId = 6, enabled = true } );
