@@ -136,6 +136,24 @@ public class EventScreensTests : GameTest
 	}
 
 	[Fact]
+	public void BingoSheetList_ATapOnASheetsBoard_OpensThatSheet()
+	{
+		using (GameServer s = StartAtHome())
+		{
+			var live = ((GameObject[])Get(Menu, "m_btn_obj"))[1].GetComponent<TortezaButton>();
+			live.m_button.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			Assert.True(Play(() => Open(162), 600), Where());
+			Click(((GameObject[])Get(Screen, "m_btn02obj"))[0]);		// the bingo top's start: the sheets
+			Assert.True(Play(() => Open(175), 600), Where());
+			var boards = (PelsanexBingoMissionBtnObject[])Get(Screen, "m_bingoBtn");
+			Click(boards[0].gameObject);								// the first sheet's board: its fix animation, then that sheet
+			Assert.True(Play(() => Open(174), 600), Where());
+			Assert.Equal(3, TortezaMenuData.BingoAreaId);
+			Assert.Empty(Engine.Exceptions);
+		}
+	}
+
+	[Fact]
 	public void PresentBox_FromTheHomesGiftButton_ListsTheBoxesAndOpensOne()
 	{
 		using (GameServer s = StartAtHome())
