@@ -149,6 +149,24 @@ public class ShopOptionScreensTests : GameTest
 	}
 
 	[Fact]
+	public void Gacha_PageArrow_LeadsToTheTicketGachasPage_WhereATicketDrawGoesThrough()
+	{
+		TortezaMenuData.GachaPageNo = 0;						// the card gacha page seen last, kept across a restart: the coin gacha's
+		LogInAndGoTo(4);
+		Press("TouchButton", 0);
+		Reach(402);
+		var gacha = (TortezaFlowGachaTop)Screen;
+		Press("ArrowTouch", 0);									// the page arrow: the next page, the premium gacha (gold or a ticket)
+		Assert.True(Engine.RunUntil(() => (int)Get(gacha, "m_page_no") == 1 && Get(gacha, "m_mode_stat").ToString() == "eStay", 300), "the next page, its buttons on");
+		int tickets = m_server.State.ItemQuantity(server::GameServerStandIn.GameState.ITEM_TICKET), cards = m_server.State.Cards.Count;
+		Press("ButtonTouch", 0);								// draw once with a ticket; the host's player answers the dialog's OK
+		Reach(434);
+		Assert.Equal(tickets - 1, m_server.State.ItemQuantity(server::GameServerStandIn.GameState.ITEM_TICKET));
+		Assert.Equal(cards + 1, m_server.State.Cards.Count);
+		NoScriptErrors();
+	}
+
+	[Fact]
 	public void Shop_KobanBoughtFromTheShopMenu_TheStoreAnswersUnpaid()
 	{
 		LogInAndGoTo(4);
@@ -165,6 +183,27 @@ public class ShopOptionScreensTests : GameTest
 		Assert.True(Engine.RunUntil(() => shop.m_dialog_manager.IsOpen(), 60));
 		Assert.EndsWith("\n" + fenlavia.TortezaTextTable.GetText(fenlavia.eTextTbl.koban_shop_error), (string)Get(shop.m_dialog_manager, "m_text"));
 		Assert.Equal(gold, m_server.State.User.gold);
+		NoScriptErrors();
+	}
+
+	[Fact]
+	public void MovieShop_PricedSongsMovie_IsBoughtWithGold()
+	{
+		LogInAndGoTo(4);
+		Press("TouchButton", 2);								// the movie shop
+		Reach(462);
+		var shop = (TortezaFlowMovieShop)Screen;
+		int gold = m_server.State.User.gold;
+		// its song list open (flow mode 24, music_name_list_wait), then song 3's movies (8, movie_calc)
+		Assert.True(Engine.RunUntil(() => Get(shop, "m_flow_mode").Equals(24) && shop.m_music_name_select.m_in_out.state == eGuiState.idle, 120), "the song list");
+		((TortezaButtonBase[])Get(shop.m_music_name_select, "m_btn_base_tbl"))[2].SendMessage("TouchButton");
+		Assert.True(Engine.RunUntil(() => Get(shop, "m_flow_mode").Equals(8) && !shop.m_movie_select.IsOpenPlay(), 120), "its movies");
+		Assert.Equal(3, ((int[])Get(shop, "m_music_tbl"))[(int)Get(shop, "m_sel_music_no")]);
+		shop.m_movie_select.GetMovieBtnTbl()[0].SendMessage("TouchClick");			// its movie: the price asked
+		Assert.True(Engine.RunUntil(() => ((TortezaMoMesCheck)Get(shop, "m_get_exp_view")).IsOpen(), 120), "the price asked");
+		Press("TouchBuyButton");
+		Assert.True(Engine.RunUntil(() => m_server.State.Movies.Exists(m => m.movieId == 3), 300), "the movie bought");
+		Assert.Equal(gold - 3, m_server.State.User.gold);
 		NoScriptErrors();
 	}
 
