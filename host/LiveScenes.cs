@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	/// <summary>The result's bingo sheet and the area clear's maps (BuildMainMenu).</summary>
+	/// <summary>The result's bingo sheet, event parts and the area clear's maps (BuildMainMenu).</summary>
 	static void BuildLive(SceneBuilder b)
 	{
 		// each map of the area clear: a pin off and a pin on (its animation and sprite) at each city of its row of m_area_tbl
@@ -30,5 +30,10 @@ public static partial class Scenes
 			var number = (Component)typeof(PelsanexBingoCellBtn).GetField("m_number", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(c);
 			b.Add(number.gameObject, typeof(PelsanexNumTexChanger));
 		});
+		// the result's event parts hold their mission text and reward rows one level deeper than the event screens (174), past
+		// the builder's depth: the rows' text templates as there
+		System.Action<PelsanexRewardObjct> texts = r => { foreach (TortezaTextBase t in r.m_text_list.m_tetxBase_list) b.Add(t.gameObject, typeof(TortezaTextBase), b.MaxDepth); };
+		b.Setting<PelsanexFlowEventBingoResult>(r => texts(r.m_mission_exp_obj.GetComponent<PelsanexBingoMissionExpObjct>()));
+		b.Setting<PelsanexFlowEventResult>(r => { foreach (PelsanexRewardObjct row in r.m_reward_Obj) texts(row); texts(r.m_reward_eventTopObj); });
 	}
 }

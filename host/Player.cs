@@ -252,12 +252,14 @@ public static class Player
 
 	/// <summary>
 	/// The result (flows 115, 133): a touch of the screen to go on (it waits for one at each of its steps), the OK
-	/// button of a reward it shows, and no friend request to a guest who is not a friend.
+	/// button of a reward it or its event part shows, and no friend request to a guest who is not a friend.
 	/// </summary>
 	static bool Result(TortezaFlowResult result)
 	{
 		if ((int)Get(result, "m_mode") != 4) return false;
-		if (Get(result.m_get_in, "m_mode_stat").ToString() == "eStat_Wait") return Touch(result.m_get_in);
+		// the reward's window: the result's own or its event part's
+		foreach (PelsanexCommonGetIn getIn in new[] { result.m_get_in, result.m_event_result.m_result_obj, result.m_event_bingo_result.m_result_obj })
+			if (Get(getIn, "m_mode_stat").ToString() == "eStat_Wait") return Touch(getIn);
 		// the guest who is not a friend yet: the button that sends no friend request
 		if (Get(result, "m_result_mode").ToString() == "result04_touch_wait" && !(bool)Get(result, "m_friend_flg"))
 		{

@@ -155,4 +155,35 @@ public class EventScreensTests : GameTest
 			Assert.Empty(Engine.Exceptions);
 		}
 	}
+
+	/// <summary>
+	/// The bingo event's live: the sheet's first cell tried, the song played from live select, the result's bingo part
+	/// shows the mission played, then the result goes back to the bingo top.
+	/// </summary>
+	[Fact]
+	public void EventLive_FromTheBingoSheet_TheResultShowsItsBingoPartAndGoesOn()
+	{
+		using (GameServer s = StartAtHome())
+		{
+			var live = ((GameObject[])Get(Menu, "m_btn_obj"))[1].GetComponent<TortezaButton>();
+			live.m_button.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			Assert.True(Play(() => Open(162), 600), Where());
+			Click(((GameObject[])Get(Screen, "m_btn02obj"))[0]);
+			Assert.True(Play(() => Open(175), 600), Where());
+			((BelvevexAEController[])Get(((PelsanexBingoMissionBtnObject[])Get(Screen, "m_bingoBtn"))[0].m_btn_guiBase, "m_ae"))[2].Play();		// a sheet, as above
+			Assert.True(Play(() => Open(174), 600), Where());
+			Click(((CguiBtnBase[])Get(Screen, "m_btn_gui"))[3].gameObject);		// try: live select, where the host's player plays the song
+
+			// the result's bingo part, its effects played: the mission played, the cell's special one (401), as the song was
+			// played with the event's movie
+			PelsanexFlowEventBingoResult bingo = null;
+			Func<bool> shown = () => bingo != null && bingo.CalcStat > PelsanexFlowEventBingoResult.eCalcStat.eCalc;
+			Play(() => Engine.Exceptions.Count > 0 || Flow == 133 && (bingo = ((TortezaFlowResult)Screen).m_event_bingo_result) != null && shown(), 6000);
+			Assert.True(Engine.Exceptions.Count == 0 && shown(), Where());
+			var mission = (PelsanexBingoMissionExpObjct)Get(bingo, "m_mission_exp");
+			Assert.Equal(s.State.MissionById(401).title, mission.m_textlist_obj.m_text_tbl[0].text);
+			Assert.True(Play(() => Engine.Exceptions.Count > 0 || Open(162), 1200), Where());
+			Assert.Empty(Engine.Exceptions);
+		}
+	}
 }
