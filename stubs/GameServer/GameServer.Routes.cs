@@ -1213,7 +1213,13 @@ namespace GameServerStandIn
 				if ( area.eventId > 0 )
 				{
 					Event ev = s.Events.Find( e => e.id == area.eventId );
-					if ( ev != null && ev.pointItemId > 0 ) s.AddItem( ev.pointItemId, 10 + (int)(score / 10000) );
+					if ( ev != null && ev.pointItemId > 0 )
+					{
+						// the event's points, with the play's rewards (the result's event part counts them from there)
+						Reward points = new Reward { id = 4, itemId = ev.pointItemId, itemQuantity = 10 + (int)(score / 10000) };
+						res.rewardList.Add( points );
+						s.AddItem( points.itemId, points.itemQuantity );
+					}
 				}
 			}
 			return Ok( res, u );
