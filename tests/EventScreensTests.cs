@@ -2,7 +2,6 @@ extern alias server;
 using System;
 using System.Linq;
 using System.Reflection;
-using prironor.ae;
 using prironor.ui;
 using UnityEngine;
 using Xunit;
@@ -99,8 +98,7 @@ public class EventScreensTests : GameTest
 			var boards = (PelsanexBingoMissionBtnObject[])Get(Screen, "m_bingoBtn");
 			Assert.Equal(3, boards[0].GetAreaId());						// the stand-in's bingo area
 
-			// a tap on the first sheet plays its button's fix animation, after which the screen goes to that sheet
-			((BelvevexAEController[])Get(boards[0].m_btn_guiBase, "m_ae"))[2].Play();
+			Click(boards[0].gameObject);								// the first sheet's board: its fix animation, then that sheet
 			Assert.True(Play(() => Open(174), 600), Where());
 			Assert.Equal(3, TortezaMenuData.BingoAreaId);
 			var cells = (Array)Get(((Array)Get(Screen, "m_sheet_info")).GetValue(0), "cell_info");
@@ -131,24 +129,6 @@ public class EventScreensTests : GameTest
 			Assert.True(Play(() => Open(172), 600), Where());
 			var missions = (PelsanexChallengeMissionBtnObject[])Get(Screen, "m_missonBtn_obj_tbl");
 			Assert.Equal("Run the first song", missions[0].m_textlist_obj.m_text_tbl.Select(t => t.text).First(t => t.StartsWith("Run")));
-			Assert.Empty(Engine.Exceptions);
-		}
-	}
-
-	[Fact]
-	public void BingoSheetList_ATapOnASheetsBoard_OpensThatSheet()
-	{
-		using (GameServer s = StartAtHome())
-		{
-			var live = ((GameObject[])Get(Menu, "m_btn_obj"))[1].GetComponent<TortezaButton>();
-			live.m_button.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-			Assert.True(Play(() => Open(162), 600), Where());
-			Click(((GameObject[])Get(Screen, "m_btn02obj"))[0]);		// the bingo top's start: the sheets
-			Assert.True(Play(() => Open(175), 600), Where());
-			var boards = (PelsanexBingoMissionBtnObject[])Get(Screen, "m_bingoBtn");
-			Click(boards[0].gameObject);								// the first sheet's board: its fix animation, then that sheet
-			Assert.True(Play(() => Open(174), 600), Where());
-			Assert.Equal(3, TortezaMenuData.BingoAreaId);
 			Assert.Empty(Engine.Exceptions);
 		}
 	}
@@ -188,7 +168,7 @@ public class EventScreensTests : GameTest
 			Assert.True(Play(() => Open(162), 600), Where());
 			Click(((GameObject[])Get(Screen, "m_btn02obj"))[0]);
 			Assert.True(Play(() => Open(175), 600), Where());
-			((BelvevexAEController[])Get(((PelsanexBingoMissionBtnObject[])Get(Screen, "m_bingoBtn"))[0].m_btn_guiBase, "m_ae"))[2].Play();		// a sheet, as above
+			Click(((PelsanexBingoMissionBtnObject[])Get(Screen, "m_bingoBtn"))[0].gameObject);		// a sheet, as above
 			Assert.True(Play(() => Open(174), 600), Where());
 			Click(((CguiBtnBase[])Get(Screen, "m_btn_gui"))[3].gameObject);		// try: live select, where the host's player plays the song
 
