@@ -649,7 +649,7 @@ public class dtCharaView : MonoBehaviour
                                 continue;
                             }
                             //同時押しの距離が近すぎる場合は処理しない
-                            v = Input.touches[m_touch_id1].position - Input.touches[i].position;
+                            v = Input.touches[0].position - Input.touches[i].position;
                             if (v.sqrMagnitude < 49)
                             {
                                 continue;
@@ -692,7 +692,7 @@ public class dtCharaView : MonoBehaviour
                                 continue;
                             }
                             //同時押しの距離が近すぎる場合は処理しない
-                            v = Input.touches[m_touch_id1].position - Input.touches[i].position;
+                            v = GetTouchPos(m_touch_id1) - Input.touches[i].position;
                             if (v.sqrMagnitude < 49)
                             {
                                 continue;
@@ -900,13 +900,25 @@ public class dtCharaView : MonoBehaviour
         v3.z = m_cam_len_z;
         //カメラの位置をプレイヤーからカメラまでの距離分手前に持ってきます。
         v2 = m_target.transform.position - v3;
-        // This leaves the offset with a height of zero, so the target's height comes in only
-        // through the addition below.
-        v2.y = v2.y - m_target.transform.position.y;
+        // This removes the target's position again, leaving only the offset, so the target's
+        // position comes in only through the addition below.
+        v2 -= m_target.transform.position;
         //カメラの位置-回転行列をかける。
         v1 = q * v2;
         v1 += m_target.transform.position;
         this.transform.position = v1;
+    }
+
+    private Vector2 GetTouchPos(int id)
+    {
+        for (int i = 0; i < Input.touchCount; i++)
+        {
+            if (Input.touches[i].fingerId == id)
+            {
+                return Input.touches[i].position;
+            }
+        }
+        return m_touch_pos1;
     }
 
     /// <summary>
