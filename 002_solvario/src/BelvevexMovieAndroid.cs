@@ -142,7 +142,7 @@ public class BelvevexMovieAndroid : BelvevexMovieBase
 			if( deltaTime > m_maxDeltaTime ) {
 				deltaTime = m_maxDeltaTime;
 			}
-			m_smoothOffset += deltaTime*1000f - playTimeDelta;
+			m_smoothOffset += (deltaTime - playTimeDelta)*1000f;
 			// Moves the offset towards zero by one step per frame, and snaps it to zero inside the
 			// band. With a step of 10, an offset of 25 becomes 15 and 6 becomes 0.
 			if( m_smoothOffset > m_smoothingPerFrame ) {
@@ -154,7 +154,7 @@ public class BelvevexMovieAndroid : BelvevexMovieBase
 			}
 		}
 		m_playTimeRaw = prevTime;
-		m_playTime = prevTime + m_smoothOffset;
+		m_playTime = prevTime + m_smoothOffset / 1000f;
 
 
 		// movie end.
@@ -172,7 +172,7 @@ public class BelvevexMovieAndroid : BelvevexMovieBase
 			if (m_isPlayCalled && !m_isStopCalled && !m_isPauseCalled) {
 				if (m_moviePosition == m_moviePositionOld) {
 					m_freezeTime += Time.smoothDeltaTime;
-					if (m_freezeTime > 5.0f && m_playTime > 3000) {
+					if (m_freezeTime > 5.0f && m_playTime > 3.0f) {
 						Stop();
 					}
 				} else {
