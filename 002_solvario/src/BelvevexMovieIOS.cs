@@ -57,8 +57,9 @@ public class BelvevexMovieIOS : BelvevexMovieBase {
 	}
 
 	public override bool Load(string filepath) {
-		// A zero handle means the plugin could not open the file, and the loaded flags are then
-		// left untouched.
+		// Any movie already loaded is released first; a zero handle then means the plugin could
+		// not open the file.
+		Unload();
 		m_pMovie = ZanMovie_CreateMovie( filepath );
 		if( m_pMovie != System.IntPtr.Zero ) {
 			Debug.Log("Movie Loaded");
@@ -93,6 +94,7 @@ public class BelvevexMovieIOS : BelvevexMovieBase {
 		}
 		
 		ZanMovie_Play( m_pMovie );
+		m_isEnd = false;
 		m_stopCalled = false;
 		m_stopped = false;
 		m_resumeCnt = 0;
