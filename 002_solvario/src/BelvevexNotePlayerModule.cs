@@ -648,7 +648,7 @@ public class BelvevexNotePlayerModule : MonoBehaviour
           // A slide end counts only if the swipe since the press or since entering the slide range
           // is long enough, quick enough and points the right way; anything else releases as a
           // MISS.
-          if ((m_padVec.sqrMagnitude >= SLIDE_MIN_DIST)
+          if ((m_padVec.sqrMagnitude >= SLIDE_MIN_DIST * SLIDE_MIN_DIST)
            && (m_padTimeDown <= SLIDE_TIME_LIMIT)
            && SlideMatch(m_padVec, note.NoteTypeEnd))
           {
