@@ -137,6 +137,8 @@ public class BelvevexObjectManager : MonoBehaviour
     public static GameObject Create(GameObject baseObj, Vector3 pos, Quaternion rot)
     {
         GameObject newObj = Create(baseObj);
+        if(newObj == null)
+            return null;
         newObj.transform.position = pos;
         newObj.transform.rotation = rot;
         return newObj;
