@@ -65,7 +65,7 @@ public class BelvevexResourceMeta : ImtLoadable {
 			if( m_filename == null ) {
 				return null;
 			}
-			string path = Path.Combine( m_filepath, m_filename );
+			string path = ( m_filepath == null ) ? m_filename : Path.Combine( m_filepath, m_filename );
 			path = path.Replace( '\\', '/' );
 			return path;
 		}
