@@ -158,8 +158,20 @@ public class BelvevexSubtitleRenderer : MonoBehaviour {
     /// <param name="sub">대사정보</param>
     public void HideSub( BelvevexSubtitleEntry sub )
     {
-        sub.Sprite.Hide();
+        BelvevexSubtitleSprite sprite = sub.Sprite;
         sub.Sprite = null;
         sub.Playing = false;
+
+        for ( int i = m_listSubs.Count - 1; i >= 0; --i )
+        {
+            BelvevexSubtitleEntry other = m_listSubs[ i ];
+            if ( other.Playing && other.Sprite == sprite )
+            {
+                ShowSub( other );
+                return;
+            }
+        }
+
+        sprite.Hide();
     }
 }
