@@ -198,7 +198,7 @@ public class BelvevexTrail : MonoBehaviour  {
 			if( !wantInsert ) {
 				m_points[0].update(m_transform);
 			}
-		} else if( m_points.Length > 1 && !m_points[0].leadPoint ) {
+		} else if( m_pointCnt > 0 && !m_points[0].leadPoint ) {
 			m_points[0].leadPoint = true;
 		}
 
