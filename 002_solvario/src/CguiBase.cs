@@ -300,10 +300,10 @@ public class CguiBase : MonoBehaviour
 				m_colorChangeRenderer[i].color = color;
 			}
 
-            // The color path calls UpdateTransform on the children, not UpdateColor.
+            // The color path calls UpdateColor on the children.
             for (i=0; i<m_child.Length; i++)
             {
-                m_child[i].UpdateTransform();
+                m_child[i].UpdateColor();
             }
 		}
 		// The color dirty bit is cleared whether or not it was set.
