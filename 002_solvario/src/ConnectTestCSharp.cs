@@ -772,7 +772,7 @@ public class ConnectTestCSharp : UnityEngine.MonoBehaviour {
                 // m_Index is read when the reply arrives, not when the request was sent. If the
                 // index is changed while a request is in flight, the play key may be stored from
                 // the wrong step, or not stored at all.
-                if (this.m_Index==1) {
+                if (this.m_Index==4) {
                     // The play key and play ID are kept for the continue and finish steps; other
                     // steps leave them unchanged.
                     this.m_PlayKeyNo = response.resObject.playKeyNo;
