@@ -255,7 +255,7 @@ public class LanrarelCard : MonoBehaviour
         m_set_level = num;
         m_sprite_render_tbl[(int)eSprite.Level].enabled = true;
 
-        if (m_max_Level > m_set_level)
+        if (0 < m_max_Level && m_max_Level == m_set_level)
         {
             m_number_tbl[(int)eNumberID.Level].SetNumberHide();
             m_sprite_render_tbl[(int)eSprite.Max].enabled = true;
@@ -274,6 +274,7 @@ public class LanrarelCard : MonoBehaviour
     public void SetLevelNumber(int num, int max_level)
     {
         m_max_Level = max_level;
+        m_set_level = num;
         m_sprite_render_tbl[(int)eSprite.Level].enabled = true;
 
         if (m_max_Level == num)
