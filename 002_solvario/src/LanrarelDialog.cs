@@ -153,6 +153,11 @@ public class LanrarelDialog : MonoBehaviour {
             {
                 m_btn_base_tbl[i].Close();
             }
+            // ダイアログボードの開閉
+            if (m_dialog_board != null)
+            {
+                m_dialog_board.Close();
+            }
             m_dialog_fade.Close();
             // Clearing the flag lets the next Open show the texts again after its animation.
             m_text_ena = false;
