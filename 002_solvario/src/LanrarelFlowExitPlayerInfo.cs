@@ -374,6 +374,7 @@ public class LanrarelFlowExitPlayerInfo : TortezaFlowBase
         this.m_player_day = birthday.Substring(6, 2);
         // HomeCity is 1-based. A value of 0 or one above 47 would go out of range here.
         m_player_place = m_place_list[user_data.HomeCity - 1];
+        m_player_place_id = user_data.HomeCity;
         m_dialog_manager.SetAutoDeleteFlg(false);
         m_prev_flow = eFlow.Top;
     }
@@ -429,6 +430,7 @@ public class LanrarelFlowExitPlayerInfo : TortezaFlowBase
                         this.m_dialog_manager.Open();
                         this.m_push_no = -1;
                     }
+                    this.m_push_no = -1;
                     m_change_connect = false;
                 }
             }
@@ -810,7 +812,7 @@ public class LanrarelFlowExitPlayerInfo : TortezaFlowBase
             case eFlow.Place:
                 if (this.m_push_no == 0)
                 {
-                    // m_player_place_id is 1-based and only set by a press in the place scroll. If
+                    // m_player_place_id is 1-based, taken from HomeCity in Init and set by a press in the place scroll. If
                     // no place was picked this session, it still holds its starting value.
                     TortezaMenuData.SetInitHomeCity(m_player_place_id);
                     this.m_change_connect = true;
