@@ -681,12 +681,12 @@ private enum eFlowType
 				temp2_int = m_area_list[no].areaActiveTimeList[ii].endHour;
 				if( temp2_int == 0 )
 				{
-					temp2_int = -1;
+					temp2_int = 24;
 				}
 				if( now_date.Hour >= m_area_list[no].areaActiveTimeList[ii].startHour && now_date.Hour < temp2_int)
 				{
 					for_idx = ii;
-					temp2_int = m_area_list[no].areaActiveTimeList[ii].endHour;
+					temp2_int = ( m_area_list[no].areaActiveTimeList[ii].endHour == 0 ) ? 24 : m_area_list[no].areaActiveTimeList[ii].endHour;
 					attachment = true;
 						break;
 				}
