@@ -372,12 +372,11 @@ public class LanrarelModelCapture : MonoBehaviour {
 	/// </summary>
 	public void LoadRestart() {
 		m_stop = false;
-		// Both branches clear m_order_comp, so capture resumes at the current state regardless of
-		// progress.
+		// Capture resumes at the current state only while queued orders remain unshot.
 		if (m_order_cnt != m_shot_cnt) {
 			m_order_comp = false;
 		} else {
-			m_order_comp = false;
+			m_order_comp = true;
 		}
 	}
 }
