@@ -266,9 +266,9 @@ public class LanrarelMusicNameList : MonoBehaviour {
 	public int GetTouchMusicId(){
 		int item_no = -1;			//!< 演算用の変数
 		if ( m_push_id != -1 ){
-			// A push id equal to the table length is handled as the extra button above the top,
+			// A push id equal to the last button number is handled as the extra button above the top,
 			// mapping to index sp-1.
-			if ( m_push_id == m_btn_base_tbl.Length ){
+			if ( m_push_id == m_btn_base_tbl.Length - 1 ){
 				if ( m_scroll_obj.GetScrollPoint() - 1 > -1 ){
 					item_no = m_music_list[ m_scroll_obj.GetScrollPoint() - 1 ].id;
 					// The song id read just before is overwritten, so the result is the list
