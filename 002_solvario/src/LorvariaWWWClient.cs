@@ -83,7 +83,7 @@ public class LorvariaWWWClient {
 	public void AddField( string fieldName , string value )
 	{
 		mForm.AddField( fieldName , value );
-		Debug.Log( "AddField " + fieldName + "=" + value );
+		Debug.Log( "AddField " + fieldName );
 	}
 
 	/// <summary>
