@@ -209,9 +209,11 @@ public class PelsanexAoutLoopScroll : MonoBehaviour {
 		// m_max_data_num must be above zero.
 		if (m_scroll_point >= m_max_data_num) {
 			m_scroll_point -= m_max_data_num;
+			m_scroll_pos -= m_max_data_num * interval;
 		}
 		if (m_scroll_point < 0) {
 			m_scroll_point += m_max_data_num ;
+			m_scroll_pos += m_max_data_num * interval;
 		}
 		for (i = 0; i < m_move_obj_tbl.Length; i++) {	//10個しかない前提なので動かす
 			guiPos = m_move_obj_tbl[i].transform.localPosition;
