@@ -111,7 +111,7 @@ public class PelsanexBingoLockSheetGui : CguiBase {
 				m_gui_stat = eGui_stat.eUnlockClose;
 			}
 			break;
-		case eGui_stat.eClose:
+		case eGui_stat.eUnlockClose:
 			if (m_ae [2].IsPlaying () == false) {
 				m_unlock = false;
 				m_gui_stat = eGui_stat.eUnlockCloseEnd;
