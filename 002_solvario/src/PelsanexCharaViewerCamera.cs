@@ -238,7 +238,7 @@ public class PelsanexCharaViewerCamera: MonoBehaviour {
                 continue;
               }
 
-              float l_dis = (Input.touches[m_touch_id1].position - Input.touches[i].position).sqrMagnitude;
+              float l_dis = (TouchPosById( m_touch_id1 ) - Input.touches[i].position).sqrMagnitude;
 
               if( l_dis <7f*7f ){
                 continue;
@@ -273,7 +273,7 @@ public class PelsanexCharaViewerCamera: MonoBehaviour {
                 continue;
               }
 
-              float l_dis = (Input.touches[m_touch_id1].position - Input.touches[i].position).sqrMagnitude;
+              float l_dis = (TouchPosById( m_touch_id1 ) - Input.touches[i].position).sqrMagnitude;
 
               if( l_dis <7f*7f ){
                 continue;
@@ -476,11 +476,21 @@ public class PelsanexCharaViewerCamera: MonoBehaviour {
     // this puts the camera len units away.
     Vector3 tan = f-vec_len;
 
-    tan.y -= f.y;
+    tan -= f;
     Vector3 v1 = qua*tan;
 
     v1 += m_target.transform.position;
     this.transform.position = v1;
+  }
+
+
+  private Vector2 TouchPosById( int id ){
+    for( int k=0; k<Input.touchCount; k++ ){
+      if( Input.touches[k].fingerId==id ){
+        return Input.touches[k].position;
+      }
+    }
+    return m_touch_pos1;
   }
 
 
