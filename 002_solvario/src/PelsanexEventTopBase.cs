@@ -273,9 +273,9 @@ public class PelsanexEventTopBase : TortezaFlowBase
       m_btn02Num++;
     }
 
-    // If either group is empty, nothing is built and the tables stay null, so the
-    // Open/Close/Enable methods would then fail.
-    if (m_btn01Num == 0 ||
+    // If both groups are empty, nothing is built and the tables stay null; the counts are
+    // then 0, so the Open/Close/Enable loops do nothing.
+    if (m_btn01Num == 0 &&
         m_btn02Num == 0)
     {
       Debug.Log("btnNum is 0 !!");
