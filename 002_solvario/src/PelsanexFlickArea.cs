@@ -124,6 +124,10 @@ public class PelsanexFlickArea : MonoBehaviour
 			}
 			
 			m_flickDir_stat = CheckFlickDir( m_flick_vec );
+			if( m_flickDir_stat == eFlickDir.eLeftEnd )
+			{
+				m_flick_flg = false;
+			}
 		}
 		
 		// 処理中
