@@ -125,8 +125,8 @@ public class PelsanexFlowEventAllUserTotalPoint : TortezaFlowBase {
 		}
 		else if (m_connect_stat == eConnectStat.ePointGet)
 		{
-			// At this point m_eventArrNo is still 0, so the point total is asked for the first
-			// listed event; EventCheck runs only after the reply.
+			// EventCheck picks the selected event before the point total is asked for.
+			EventCheck();
 			TortezaMenuData.SetSelectParam(0, m_eventList[m_eventArrNo].pointItemId);
 			m_connect.ItemTotalResponse();
 			m_connect_stat = eConnectStat.ePointGetWait;
@@ -289,7 +289,7 @@ public class PelsanexFlowEventAllUserTotalPoint : TortezaFlowBase {
 
     public    void   WebButtonHit()
     {
-        if( m_web_view_flg == false)
+        if( m_web_view_flg == false && m_eventList != null)
         {
         m_web_view_manager.SetBaseURL(string.Empty, false);
 		string url = m_eventList[ m_eventArrNo ].detailUrl;
