@@ -484,7 +484,7 @@ public class PelsanexFlowEventScoreRankingSelect : TortezaFlowBase
 		{
 				if (!m_mode_btn.IsFixAnim())
 				{
-					m_btn_gui[m_play_gui_idx].Close();
+					m_in_out[m_play_gui_idx].Close();
 
 					m_mode_stat = eModeStatId.eModeStatModeChange;
 				}
@@ -493,7 +493,7 @@ public class PelsanexFlowEventScoreRankingSelect : TortezaFlowBase
 
 		case eModeStatId.eModeStatModeChange:
 		{
-				if (!m_btn_gui[m_play_gui_idx].IsClosePlaying())
+				if (!m_in_out[m_play_gui_idx].IsClosePlaying())
 				{
 					GuiOpen(false);
 
@@ -503,7 +503,7 @@ public class PelsanexFlowEventScoreRankingSelect : TortezaFlowBase
 			break;
 		case eModeStatId.eModeStatModeChangeWait:
 		{
-				if (!m_btn_gui[m_play_gui_idx].IsOpenPlaying())
+				if (!m_in_out[m_play_gui_idx].IsOpenPlaying())
 				{
 					AllBtnEnable(true);
 
