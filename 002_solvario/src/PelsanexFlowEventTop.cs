@@ -618,6 +618,7 @@ public class PelsanexFlowEventTop : PelsanexEventTopBase {
 
 				m_connect.EventChallengeAcceptResponse();
 				m_event_stat = eEventResStat.eAccFalseWait;
+				m_dialog_manager.Close();
 				m_mode_stat = eModeStat.eDialogClose;
 			}
 			else if( m_dialog_manager.GetTouchResult() == 1 )
