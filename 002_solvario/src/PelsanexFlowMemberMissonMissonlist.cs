@@ -167,6 +167,9 @@ public class PelsanexFlowMemberMissonMissonlist : TortezaFlowBase {
 			if (m_mm_list == null) {
 				Debug.Log ("achiev_list is null");
 				m_error_flg = true;
+				for (int i = 0; i < m_in_out.Length; i++) {
+					m_in_out [i].Open ();
+				}
 			} else {
 				m_error_flg = InitDataSet();
 				if (m_error_flg == false) {
@@ -362,7 +365,7 @@ public class PelsanexFlowMemberMissonMissonlist : TortezaFlowBase {
 				if (m_scroll_obj.GetObjEnable(i)) {
 					m_data_page_no = i + ofsetNo;
 					// A row past the data end keeps its old contents. The clear and text lines
-					// below still run with this index.
+					// below are skipped for it as well.
 					if (m_data_page_no >= m_data_num) {
 						continue;
 					}
@@ -378,11 +381,10 @@ public class PelsanexFlowMemberMissonMissonlist : TortezaFlowBase {
 						m_reward_obj_tbl [i].SetMissonReward (m_reward_data_list [m_data_page_no].type, 0, 0, null);
 						m_reward_obj_tbl [i].SetRewardText (m_reward_data_list [m_data_page_no].name);
 					}
+					// Inside the enable check; m_data_page_no holds this row's data index.
+					m_reward_obj_tbl [i].SetClear (m_data_arr_clear [m_data_page_no]);
+					m_reward_obj_tbl [i].SetMissonText (m_reward_data_list[m_data_page_no].text);
 				}
-				// Outside the enable check; m_data_page_no still holds the value from an earlier
-				// row or call.
-				m_reward_obj_tbl [i].SetClear (m_data_arr_clear [m_data_page_no]);
-				m_reward_obj_tbl [i].SetMissonText (m_reward_data_list[m_data_page_no].text);
 			}
 			if (ofsetNo > 0) {
 				int num6 = ofsetNo - 1;
