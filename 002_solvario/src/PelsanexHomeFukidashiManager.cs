@@ -93,14 +93,8 @@ public class PelsanexHomeFukidashiManager : MonoBehaviour {
 			if( m_timer >= m_start_time )
 			{
 				Close();
+				m_aout_flg = false;
 			}
-		}
-		
-		// Because this runs right after Close(), the auto flag drops as soon as IsClosePlaying
-		// reports false.
-		if( m_aout_flg == true && IsClosePlaying() == false )
-		{
-			m_aout_flg = false;
 		}
 	}
 	
