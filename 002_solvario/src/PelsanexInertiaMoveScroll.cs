@@ -514,6 +514,9 @@ public class PelsanexInertiaMoveScroll : MonoBehaviour
         }
 
 
+        // ObjMove only flips the sign when m_revers_flg is set, so match it here.
+        if( m_revers_flg == false ){ m_scroll_speed *= -1.0f; }
+
         // The stop target uses the unclamped page position, not the dis_pos clamp above.
         this.m_aout_dist_pos = ( no * m_itv );
     }
@@ -671,6 +674,8 @@ public class PelsanexInertiaMoveScroll : MonoBehaviour
             m_aout_left = true;
             m_scroll_speed = -m_aout_move_spd;
         }
+
+        if( m_revers_flg == false ){ m_scroll_speed *= -1.0f; }
 
         this.m_aout_dist_pos = ( no * m_itv );
 
