@@ -224,6 +224,10 @@ public class PelsanexNumTexChanger : MonoBehaviour
         {
             addPos = m_move_obj_pos[objNo] + addPos;
         }
+        else
+        {
+            addPos = m_move_obj[objNo].transform.localPosition + addPos;
+        }
         m_move_obj[objNo].transform.localPosition = addPos;
     }
 
