@@ -115,20 +115,27 @@ namespace StringBuilderExt
                 // Truncates toward zero, so -0.5 gives 0 and its minus sign is lost from the
                 // output.
                 int int_part = (int)float_val;
-                Concat(string_builder, int_part, pad_amount, pad_char, 10);
-                string_builder.Append('.');
                 // Fraction is scaled up once per decimal place and rounded: 3.14159 with 2 places
                 // becomes 14.159, then 14.659, written as "14".
                 float abs_fract_part = Math.Abs(float_val - int_part);
                 uint fract_digits = decimal_places;
+                uint fract_scale = 1u;
                 do {
                     abs_fract_part *= 10.0f;
+                    fract_scale *= 10u;
                     --decimal_places;
                 } while (decimal_places > 0);
                 abs_fract_part += 0.5f;
+                uint fract_val = (uint)abs_fract_part;
+                if (fract_val >= fract_scale) {
+                    fract_val -= fract_scale;
+                    int_part += (float_val < 0.0f) ? -1 : 1;
+                }
+                Concat(string_builder, int_part, pad_amount, pad_char, 10);
+                string_builder.Append('.');
                 // Pads the fraction to its full width, so 1.05 with 2 places prints "1.05", not
                 // "1.5".
-                Concat(string_builder, (uint)abs_fract_part, fract_digits, '0', 10);
+                Concat(string_builder, fract_val, fract_digits, '0', 10);
             }
 
             return string_builder;
