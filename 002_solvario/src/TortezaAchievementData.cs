@@ -105,8 +105,8 @@ public class TortezaAchievementData
 	}
 	public int IconItemId
 	{
-		get { return this.m_icon_card_id; }
-		set { this.m_icon_card_id = value;}
+		get { return this.m_icon_item_id; }
+		set { this.m_icon_item_id = value;}
 	}
 	public int IconAvatarPartsId
 	{
