@@ -390,6 +390,7 @@ public class TortezaAssetLoader : MonoBehaviour {
 		Texture2D ret = null;
 		if(m_byte_tbl != null){
 			ret = new Texture2D(width , height , format , false);
+			ret.LoadImage(m_byte_tbl);
 		}
 		return ret;
 	}
