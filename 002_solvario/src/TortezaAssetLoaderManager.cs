@@ -116,9 +116,12 @@ public class TortezaAssetLoaderManager : MonoBehaviour {
 						m_server_str_tbl = TortezaMenuData.LoadFileListText;
 						m_file_no = 0;
 						LoadFileNum();
+						// 次のMode
+						m_mode_no = (int)eModeNo.asset_data_download;
+					}else{
+						m_retry_cnt++;
+						m_mode_no = (int)eModeNo.data_list_download;
 					}
-					// 次のMode
-					m_mode_no = (int)eModeNo.asset_data_download;
 				}
 				break;
 			case (int)eModeNo.asset_data_download:
