@@ -31,20 +31,20 @@ public class TortezaCanvasManager : MonoBehaviour {
 	}
 	
 	void Sort() {
-		// Each child is moved to the index equal to how many later children have a smaller z.
-		// Example: z values 3,1,2 move the first child to index 2. The pass is a heuristic over a
-		// list that shifts as it goes.
+		// For each index, the child with the smallest z among the remaining ones is moved there.
+		// Example: z values 3,1,2 end up ordered as 1,2,3.
 		for( int i = 0; i < m_child_num - 1; i++ ) {
 			Transform base_child = m_obj_trans.GetChild( i );
 			float f = base_child.position.z;
-			int j = 0;
+			int j = i;
 			for( int k = i + 1; k < m_child_num; k++ ) {
 				Transform child = m_obj_trans.GetChild( k );
 				if( f > child.position.z ) {
-					j ++;
+					j = k;
+					f = child.position.z;
 				}
 			}
-			base_child.SetSiblingIndex(j);
+			m_obj_trans.GetChild( j ).SetSiblingIndex(i);
 		}
 		
 		// Resetting here also restarts the periodic timer after a count-triggered sort.
