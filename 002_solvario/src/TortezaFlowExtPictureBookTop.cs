@@ -155,13 +155,14 @@ public class TortezaFlowExtPictureBookTop : TortezaFlowBase
 				if(result != 0){
 					// 図鑑成功
 					Debug.Log("book success");
-					// The flag is only cleared on success. A result of 0 leaves it set, so the
-					// next frame polls the same response again.
+					// The flag is cleared once a response arrives, so the next frame checks the
+					// close animation instead of polling the same response again.
 					m_connect_book = false;
 				}
 				else{
 					// 図鑑失敗
 					Debug.Log("book fail");
+					m_connect_book = false;
 				}
 			}
 			else{
