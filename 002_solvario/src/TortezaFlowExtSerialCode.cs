@@ -104,6 +104,8 @@ public class TortezaFlowExtSerialCode : TortezaFlowBase
 	// ギフトコードで選択するアイテムたち
 	private int							m_gift_select_cnt;
 	private int[]						m_gift_select_id;
+	private int[]						m_gift_item_id;
+	private int							m_select_item_id;
 
 	private bool 						m_close_win = false;
 
@@ -290,6 +292,7 @@ public class TortezaFlowExtSerialCode : TortezaFlowBase
 								List<qualanex.entity.GiftCampaignItem> list = gift_code_ans.targetGiftCampaign.giftCampaignItemList;
 								m_gift_select_cnt = list.Count;
 								m_gift_select_id = new int[m_gift_select_cnt];
+								m_gift_item_id = new int[m_gift_select_cnt];
 
 								// 小さいNo順に回す
 								list.Sort(
@@ -300,6 +303,7 @@ public class TortezaFlowExtSerialCode : TortezaFlowBase
 
 								for(int cnt = 0;cnt < m_gift_select_cnt;cnt++){
 									m_gift_select_id[cnt] = list[cnt].no;
+									m_gift_item_id[cnt] = list[cnt].id;
 								}
 
 								// A campaign with a choice opens the member window instead of a
@@ -572,7 +576,7 @@ public class TortezaFlowExtSerialCode : TortezaFlowBase
 					m_dialog_isopen = false;
 
 					TortezaMenuData.SetStringParam(m_code);
-					TortezaMenuData.SetSelectParam(0,m_select_no);
+					TortezaMenuData.SetSelectParam(0,m_select_item_id);
 					m_connect.GiftCodeSelectItemResponse();
 					m_connect_state = (int)eConnect.Select;
 					m_connect_code = true;
@@ -597,7 +601,8 @@ public class TortezaFlowExtSerialCode : TortezaFlowBase
 					// ダブルチェックへ
 					if(m_win_push_no > 0)
 					{
-						m_select_no = m_win_push_no;
+						m_select_no = m_gift_select_id[m_win_push_no - 1];
+						m_select_item_id = m_gift_item_id[m_win_push_no - 1];
 						m_dialog_state = (int)eDialogState.Double;
 						// OpenDialog(902) sets the state to Double again. The select window is
 						// closed after this call, in the same frame.
