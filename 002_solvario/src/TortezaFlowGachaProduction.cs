@@ -970,7 +970,7 @@ public class TortezaFlowGachaProduction : TortezaFlowBase
 		if ( !m_back_loop_flg ) {
 			if ( !m_ae_tbl[ ( int )eAeTbl.juke_dance_effect_bg_in ].IsPlaying() ) {
 				m_obj_tbl[ ( int )eObjTbl.juke_dance_effect_bg_in ].SetActive( false );
-				m_obj_tbl[ ( int )eObjTbl.juke_dance_effect_bg_lp ].SetActive( false );
+				m_obj_tbl[ ( int )eObjTbl.juke_dance_effect_bg_lp ].SetActive( true );
 				m_ae_tbl[ ( int )eAeTbl.juke_dance_effect_bg_lp ].Play();
 				m_back_loop_flg = true;
 			}
