@@ -1104,9 +1104,9 @@ public class TortezaFlowGachaTop : TortezaFlowBase
 									false
 								);
 							}else if(m_gacha_num==1){//単発でチケットを使う
-								// Only type 1 uses the card ticket ids. Every other type,
-								// including free and pickup draws, uses the avatar ticket ids.
-								if(info.type==1){
+								// Card draw types 1 and 2 use the card ticket ids. Every other
+								// type uses the avatar ticket ids.
+								if(info.type==1 || info.type==2){
 									//通常ガチャのチケット
 									if(m_gacha_buy_type==eGachaBuyType.ticket){
 										m_connect.BuyGachaResponse(	
@@ -1994,19 +1994,22 @@ public class TortezaFlowGachaTop : TortezaFlowBase
 		//どのガチャなのか
 		TortezaMenuData.SetDetailPrevMode(m_page_id_tble[m_page_no]);
 			
-		// Types 0 and 1 go to the card list and type 4 to the avatar list. Any other type keeps
-		// the current next flow and still leaves the screen.
+		// Types 0, 1 and 2 go to the card list and types 3, 4 and 5 to the avatar list. Any other
+		// type keeps the current next flow and still leaves the screen.
 		switch(type){
 			case 1:	
 				m_next_flow_no=m_next_tbl[(int)eNextFlow.card_list];
 				break;
 				
 			case 0:
+			case 2:
 				m_next_flow_no=m_next_tbl[(int)eNextFlow.card_list];
 				break;
 			
 			//アバターガチャ
+			case 3:
 			case 4:
+			case 5:
 				m_next_flow_no=m_next_tbl[(int)eNextFlow.avatar_list_top];
 				break;
 			
