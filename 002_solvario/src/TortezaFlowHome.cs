@@ -1541,7 +1541,7 @@ public class TortezaFlowHome : TortezaFlowBase
                     //ホームじゃなかったら、前の画面あるからそこへ。
                     m_next_flow_no = m_prev_flow_no;
                     m_out_wait_flg = true;
-                    m_mode = 3;
+                    m_mode = 5;
                     m_model_mode = (int)eModelMode.out_rot_init;
 
                 }
@@ -2933,6 +2933,11 @@ public class TortezaFlowHome : TortezaFlowBase
                     // Only the second line of home.ini is used. The first line is not read.
                     s = asset_text[1].Replace("\r", string.Empty).Replace("\n", string.Empty);
                     m_home_ini_str_tbl = s.Split(new char[] { ',' });
+                }
+                else
+                {
+                    m_home_ini_str_tbl = new string[2];
+                    m_home_ini_str_tbl[1] = "0";
                 }
 
                 m_ext_data_flow = (int)eExtDataFlow.end;
