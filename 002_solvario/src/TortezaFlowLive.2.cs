@@ -84,12 +84,12 @@ public partial class TortezaFlowLive : TortezaFlowBase
 		}
 
 		// 入った時にのみ使用.
-		m_game_mode_view_tbl = new int[C_SOLVARIO_LOOP_RAND_MIN];
-		// Sized by C_SOLVARIO_LOOP_RAND_MIN. Slots 0 and 1 are the two fixed live pages, and every
+		m_game_mode_view_tbl = new int[System.Math.Max( C_SOLVARIO_LOOP_RAND_MIN, 2 + ( ( event_list_response != null && event_list_response.eventList != null ) ? event_list_response.eventList.Count : 0 ) )];
+		// Sized by C_SOLVARIO_LOOP_RAND_MIN, or by 2 + the event count when that is larger. Slots 0 and 1 are the two fixed live pages, and every
 		// later slot defaults to 2 until the event loop below overwrites it.
 		m_game_mode_view_tbl[0] = 0;			// 近くライブ.
 		m_game_mode_view_tbl[1] = 1;		// ライブ全体.
-		for ( int i = 2 ; i < C_SOLVARIO_LOOP_RAND_MIN ; i++ ) {
+		for ( int i = 2 ; i < m_game_mode_view_tbl.Length ; i++ ) {
 			m_game_mode_view_tbl[i] = 2;
 		}
 
