@@ -228,6 +228,7 @@ public partial class TortezaFlowLive : TortezaFlowBase
 	void LiveExpChangeBtnClose()
 	{
 		m_gui_base_not_init_tbl[7].Close(); // エフェクトのトグルボタン
+		m_gui_base_not_init_tbl[8].Close(); // スピードのトグルボタン
 		m_gui_base_not_init_tbl[9].Close(); // 変更ボタン
 	}
 
@@ -242,6 +243,7 @@ public partial class TortezaFlowLive : TortezaFlowBase
 	void LiveAllChangeBtnClose()
 	{
 		m_gui_base_not_init_tbl[5].Close();	//変更ボタン1
+		m_gui_base_not_init_tbl[6].Close();	//変更ボタン2
 		m_gui_base_not_init_tbl[C_SOLVARIO_LOOP_RAND_MIN].Close();	//情報ボタン
 	}
 
