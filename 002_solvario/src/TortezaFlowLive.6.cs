@@ -803,6 +803,9 @@ public partial class TortezaFlowLive : TortezaFlowBase {
 		//バトルレベル
 		qualanex.entity.MusicItem music_item = music.musicItemList.Find(i => (i.type == m_game_no_change_tbl[m_game_no]) && (i.musicType == m_music_len_change_tbl[m_music_len_no]) && (i.defficulty == m_diff_no));
 		
+		if (music_item == null) {
+			return;
+		}
 		// CpCost: 2012/01/05
 		if (TortezaMenuData.EventChallengeLiveFlg) {
 			qualanex.entity.Mission mission = m_event_response.targetArea.missionList.Find(i => i.id == TortezaMenuData.SelEventChallengeId);
