@@ -661,6 +661,9 @@ public class TortezaFlowMemberDeckMultiSelectBox : TortezaFlowBase
 				else
 				{
 					Debug.Log("deck error");
+					m_connect_deck = false;
+					BaseButtonEnable(true);
+					BtnColorUpdate();
 				}
 			}
 			else
