@@ -160,14 +160,19 @@ public class TortezaFlowMemberFormation : TortezaFlowBase
 
 		//フォーメーションデータに情報を送る。
 		m_formation_data_tbl = new LanrarelFormationData[m_Formation_tbl.Length];
-		// Each formation panel i shows team m_now_deck + i. SetDeck takes the 0-based index and
-		// SetDeckNo the 1-based number.
+		// Each formation panel i shows team m_now_deck + i, wrapping past the last team back to
+		// team 1 as in Calc. SetDeck takes the 0-based index and SetDeckNo the 1-based number.
 		for (int i = 0; i < m_Formation_tbl.Length; ++i)
 		{
 			m_formation_data_tbl[i] = m_Formation_tbl[i].GetComponent<LanrarelFormationData>();
 			m_formation_data_tbl[i].Init();
-			m_formation_data_tbl[i].SetDeck(m_now_deck + i - 1);
-			m_formation_data_tbl[i].SetDeckNo(m_now_deck + i);
+			int deck_no = m_now_deck + i;
+			if (deck_no > c_DECK_MAX)
+			{
+				deck_no = 1;
+			}
+			m_formation_data_tbl[i].SetDeck(deck_no - 1);
+			m_formation_data_tbl[i].SetDeckNo(deck_no);
 		}
 
 		m_ava_card_list = TortezaCardListAsset.GetAvatarCardList();
