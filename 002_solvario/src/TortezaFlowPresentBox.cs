@@ -792,7 +792,7 @@ public class TortezaFlowPresentBox : TortezaFlowBase
 			qualanex.entity.Card cardListData = TortezaMenuData.GetCardListData2(box_date.cardId);
 			text += LanrarelTextTable.GetText(0x5f);
 			text += LanrarelTextTable.GetText(0xa);
-			text += cardListData.id;
+			text += cardListData.name;
 			text += LanrarelTextTable.GetText(0x5d);
 			// The count and its suffix are only added when the quantity is more than 1.
 			if (box_date.cardQuantity > 1)
