@@ -3421,6 +3421,15 @@ public class TortezaFlowResult : TortezaFlowBase
 				// 報酬アイテムがなかったら
 				else
 				{
+					foreach(Reward tmp_card_rew in m_area_response.areaFirstRewardList)
+					{
+						if(tmp_card_rew.cardId > 0 || tmp_card_rew.avatarPartsId > 0)
+						{
+							m_reward_buf_list.Add(tmp_card_rew);
+						}
+					}
+					m_card_num = m_reward_buf_list.Count;
+					
 					// クローズ.
 					m_result_sister.Close();
 					
@@ -4230,9 +4239,9 @@ public class TortezaFlowResult : TortezaFlowBase
 			memo_speed = m_model_timer * Time.deltaTime;
 			m_model_manager.m_model.transform.localRotation = Quaternion.Euler(Vector3.MoveTowards(m_model_manager.m_model.transform.localRotation.eulerAngles , m_model_tar_rot , memo_speed));
 			
-			// An exact euler compare. If the read-back angle never matches the target exactly,
-			// this step never ends and the out-animation waits forever.
-			if(m_model_manager.m_model.transform.localRotation.eulerAngles == m_model_tar_rot)
+			// Within 1 degree counts as arrived, since the euler angles read back from the
+			// quaternion are not exact.
+			if(Mathf.Abs(m_model_manager.m_model.transform.localRotation.eulerAngles.y - m_model_tar_rot.y) <= 1f)
 			{
 				m_model_mode = (int)eModelMode.out_init;
 			}
