@@ -700,6 +700,7 @@ public class TortezaFlowSoulConversionSelectBox : TortezaFlowBase
             {
                 m_buy_connect = false;
                 m_dialog_close = true;
+                TortezaMenuData.SetDestCardTbl(m_select_tbl_list.ToArray());
                 Debug.Log("buy error");
             }
         }
