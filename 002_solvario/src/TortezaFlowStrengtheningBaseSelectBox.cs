@@ -193,9 +193,14 @@ public class TortezaFlowStrengtheningBaseSelectBox : TortezaFlowBase {
             m_scroll.setBtnEnable();
         } else {
             // IndexOf returns -1 if the stored card id is no longer in the list, and
-            // OpenCheckDialog would then index the list with -1.
+            // the dialog is then not reopened.
             m_select_id = System.Array.IndexOf(m_list_buf, TortezaMenuData.GetDetailCardId());
-            OpenCheckDialog(m_select_id);
+            if (m_select_id >= 0) {
+                OpenCheckDialog(m_select_id);
+            } else {
+                m_dialog = false;
+                m_scroll.setBtnEnable();
+            }
         }
 
         // The second label reads as owned/capacity, for example 52/50, and turns red once the
