@@ -379,14 +379,14 @@ public class TortezaFriendBoard01 : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// True once any panel reports closed, not only when all of them have.
+	/// True only once every panel reports closed.
 	/// </summary>
 	public bool IsClosePartsData(){
 		for( int i = 0;i < m_parts_data_tbl.Length;i++ ){
-			if( m_parts_data_tbl[i].IsClose() ){
-				return true;
+			if( !m_parts_data_tbl[i].IsClose() ){
+				return false;
 			}
 		}
-		return false;
+		return true;
 	}
 }
