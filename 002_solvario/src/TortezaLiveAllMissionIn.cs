@@ -119,6 +119,8 @@ public class TortezaLiveAllMissionIn : MonoBehaviour
 		if (m_lock_flg) {
 			if (TortezaMenuData.MissionOpenAreaId == TortezaMenuData.SelAreaId) {
 				m_flow_type = (int)eFlowType.lock_open_wait;
+				m_scroll_obj.InitScrollSet (0);
+				m_scroll_obj.ResetScroll ();
 			}
 			else {
 				m_lock_flg = false;
