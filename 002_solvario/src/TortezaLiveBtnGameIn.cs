@@ -183,7 +183,7 @@ public class TortezaLiveBtnGameIn : MonoBehaviour
 				SetGameModeEnable(3, true);
 				SetGameModeEnable(4, true);
 				SetGameModeEnable(5, true);
-				SetGameModeEnable(6, false);
+				SetDifficultEnable(3, false);
 			}
 
 			SetGameModeEnable( 7, true );
