@@ -636,7 +636,7 @@ public class TortezaMainMenu : MonoBehaviour
 				if( sec <= 0 )
 				{
 					int charge_sec = TortezaMenuData.CpChargeSec;
-					i0 = ( g_check_sec / charge_sec ) + 1;
+					i0 = ( -sec / charge_sec ) + 1;
 					sec += i0 * charge_sec;
 
 					if( sec > charge_sec )
@@ -1126,7 +1126,7 @@ public class TortezaMainMenu : MonoBehaviour
 			return;
 		}
 
-		if( sc_data.ContainsKey( m_scroll_text_id ) )
+		if( sc_data.ContainsKey( m_scroll_text_id ) && ( m_scroll_text_num > 0 ) )
 		{
 			int id = 0;
 			int ofs = 1;
