@@ -80,6 +80,7 @@ public class TortezaMemberDeckOneSelectBox : TortezaFlowBase
 	protected TortezaDeck m_deck;
 
 	protected long[] m_deck_id_array;
+	private long[] m_deck_id_backup;
 
 	protected int m_select_deck_no;
 	protected int m_select_deck_card_no;
@@ -429,6 +430,7 @@ public class TortezaMemberDeckOneSelectBox : TortezaFlowBase
             // happens only after the deck response succeeds.
             m_next_flow_no = m_prev_flow_no;
 
+                m_deck_id_backup = (long[])m_deck_id_array.Clone();
                 m_deck_id_array[ m_select_deck_card_no ] = 0;
                 m_deck.IdTbl = m_deck_id_array;
                 TortezaMenuData.ChangeDeckData(m_select_deck_no - 1, m_deck);
@@ -649,6 +651,14 @@ public class TortezaMemberDeckOneSelectBox : TortezaFlowBase
 					m_card_list.SetNotRemoveId (card_remove_stop.ToArray ());
 				}else{
 					Debug.Log( "deck error" );
+
+					m_connect_deck = false;
+					if( m_deck_id_backup != null ){
+						Array.Copy( m_deck_id_backup, m_deck_id_array, m_deck_id_array.Length );
+						m_deck.IdTbl = m_deck_id_array;
+						TortezaMenuData.ChangeDeckData(m_select_deck_no - 1, m_deck);
+						m_scroll.ObjectListUpdate();
+					}
 				}
 			}else{
 				return;
@@ -824,6 +834,8 @@ public class TortezaMemberDeckOneSelectBox : TortezaFlowBase
                     break;
                 }
             }
+
+            m_deck_id_backup = (long[])m_deck_id_array.Clone();
 
             if( change_f ){
                 // When the loop breaks, i still holds the matching index, which the swap below
