@@ -175,6 +175,7 @@ public class TortezaMoMesCheck : MonoBehaviour {
 		m_btn_base_tbl[ 1 ].Open();
 		m_fade_obj.SetActive( true );
 		m_is_open         = true;
+		m_close_req_flg   = false;
 	}
 	//====================================================================
 	///@brief		消去
