@@ -598,6 +598,9 @@ public class TortezaModelManager : MonoBehaviour
 			}else{
 				// 材料ファイルがなければ手持ちモデルを読み込む
 				m_mode_no = (int)eModeNo.obj_load;
+				if( str_data.Length >= 4 ){
+					int.TryParse( str_data[3], out m_set_obj_pos );
+				}
 			}
 			break;
 
@@ -808,6 +811,7 @@ public class TortezaModelManager : MonoBehaviour
 	// モデルの読みこみを開始させる
 	public void LoadStart()
 	{
+		m_load_stop_flg = false;
 		m_mode_no = (int)eModeNo.load_wait;
 	}
 
@@ -1202,19 +1206,24 @@ public class TortezaModelManager : MonoBehaviour
 					// 材料を挿入
 					mat[j] = ms_mat.GetMaterial(j);
 					if( is_skin != false ){
-						// Renderer.materials returns a copy of the array, so storing into that
-						// copy does not change the renderer; the texture is set on the material
-						// instance that the returned array holds.
+						// Renderer.materials returns a copy of the array, so the filled array is
+						// assigned back after the loop; the texture is set on the material in
+						// that array.
 						smr.materials[j] = mat[j];
 						// テクスチャを作って挿入
 						Texture	tex = ct_tex.GetTexture(j);
-						smr.materials[j].mainTexture = tex;
+						mat[j].mainTexture = tex;
 					}else{
 						mr.materials[j] = mat[j];
 						// テクスチャを作って挿入
 						Texture	tex = ct_tex.GetTexture(j);
-						mr.materials[j].mainTexture = tex;
+						mat[j].mainTexture = tex;
 					}
+				}
+				if( is_skin != false ){
+					smr.materials = mat;
+				}else{
+					mr.materials = mat;
 				}
 			}
 		}
