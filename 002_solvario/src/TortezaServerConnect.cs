@@ -134,7 +134,7 @@ public class TortezaServerConnect : MonoBehaviour {
 				if( temp != null ){
 					Debug.Log( "master data set!!!!" );
 				}
-				if( (response.updateData.masterData != null) && (response.updateData.masterData.masterResourceList != null) ){
+				if( (response.updateData != null) && (response.updateData.masterData != null) && (response.updateData.masterData.masterResourceList != null) ){
 					
 					//! IDが大きい順に取得するために降順にソートする.
 					m_update_data.masterData.masterResourceList.Sort((a,b) => b.id - a.id);
@@ -145,7 +145,7 @@ public class TortezaServerConnect : MonoBehaviour {
 					CheckUpdateData( response.updateData );
 				}
 
-				if (( response.updateData.masterData != null ) && (response.updateData.masterData.avatarMemberList != null)) {
+				if (( response.updateData != null ) && ( response.updateData.masterData != null ) && (response.updateData.masterData.avatarMemberList != null)) {
 					m_update_data.masterData.avatarMemberList = response.updateData.masterData.avatarMemberList;
 					TortezaMenuData.SetAvatarMemberList( m_update_data.masterData.avatarMemberList );
 				}
@@ -769,7 +769,7 @@ public class TortezaServerConnect : MonoBehaviour {
 			wk = LoadBinaryFile( path_name ) as MasterData;
 
 		}
-		catch (System.Collections.Generic.KeyNotFoundException) {
+		catch (System.Exception) {
 			wk = null;
 		}
 
