@@ -139,6 +139,7 @@ public class TortezaShopMovieSelect : MonoBehaviour {
 	public void NextOpen()
 	{
 		m_obj_tbl[(int)eObjTbl.scroll_bar].SetActive(true);
+		SetHitStopActive(true);
 		
 		ViewArrowCalc();
 	}
