@@ -85,7 +85,12 @@ public class TortezaTextBase : MonoBehaviour {
 			}
 			else
 			{
-				// Once the followed transform is gone, this component's object destroys itself.
+				// Once the followed transform is gone, this component's object destroys itself
+				// along with any text object it instantiated.
+				if(m_create_flg)
+				{
+					Destroy(m_text_obj);
+				}
 				Destroy(this.gameObject, 0.0f);
 			}
 		}
