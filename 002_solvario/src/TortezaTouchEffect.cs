@@ -46,6 +46,7 @@ public class TortezaTouchEffect : MonoBehaviour {
 				// Keeps the effect's own depth and takes only x and y from the tap.
 				pos.Set(point.x, point.y, m_touch_ae.transform.localPosition.z);
 				m_transform_obj.transform.localPosition = pos;
+				m_touch_effect_obj.SetActive(true);
 				m_touch_ae.Play();
 			}
 		}
