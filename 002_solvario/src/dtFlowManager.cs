@@ -7537,7 +7537,7 @@ public class dtFlowManager : MonoBehaviour
 			m_tex_asset_loader.FileName = path_tbl[m_tex_load_no];
 			m_tex_asset_loader.LocalLoadBundle();
 
-			m_tex_load_flow_no = 2;
+			m_tex_load_flow_no = 1;
 		}
 		else if(m_tex_load_flow_no == 1)
 		{
