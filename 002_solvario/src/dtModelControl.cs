@@ -29,8 +29,8 @@ public class dtModelControl : MonoBehaviour
 	protected int m_motion_no;
 	protected int m_face_no;
 
-	protected Vector2 m_target_pos;
-	protected Vector2 m_init_pos;
+	protected Vector3 m_target_pos;
+	protected Vector3 m_init_pos;
 	protected bool m_move_pos_flg;
 	protected float m_pos_timer;
 	protected float m_pos_max_time;
@@ -74,7 +74,7 @@ public class dtModelControl : MonoBehaviour
 				m_move_rot_flg = false;
 			}
 
-			t = m_rot_timer / m_rot_max_time;
+			t = ( m_rot_max_time > 0.0f ) ? m_rot_timer / m_rot_max_time : 1.0f;
 			rot = Mathf.Lerp( m_init_rot, m_target_rot, t );
 			// Only the y angle is lerped; x and z keep their current values.
 			pos = m_rot_model.transform.localRotation.eulerAngles;
@@ -139,7 +139,7 @@ public class dtModelControl : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A zero time would divide by zero in Update, as this method has no snap case.
+	/// A zero time makes Update jump straight to the target angle on the next frame.
 	/// </summary>
 	public void SetTargetRot( float rot, float max_time )
 	{
