@@ -73,7 +73,7 @@ namespace prironor.act
 			if( m_initialized )
 				return;
 
-			if( m_instance == null )
+			if( m_instance == null || m_instance == this )
 			{
 				m_instance = this;
 			}
