@@ -589,7 +589,7 @@ namespace prironor.ae
 					// With IgnoreTime, each Update advances by a fixed step regardless of
 					// deltaTime. For example, a frame rate of 30, a target of 60 and a scale of 1
 					// give 0.5 frame per Update.
-					m_playbackPos += (m_frameRate / m_targetFrameRate) * m_timeScale;
+					m_playbackPos += (m_frameRate / m_targetFrameRate) * m_timeScale * (ReversePlayback ? -1 : 1);
 				} else {
 					// The position is recomputed from the start on every Update, so rounding does
 					// not build up. For example, start 0, 0.5 s elapsed, scale 1 and rate 30 give
@@ -605,6 +605,9 @@ namespace prironor.ae
 					// the restart point when looping. For example, frameNum 31 and position 31.5
 					// give 1.5.
 					loopReminder = m_playbackPos % (float)(m_AEData.frameNum - 1);
+					if (ReversePlayback && loopReminder <= 0) {
+						loopReminder += m_AEData.frameNum - 1;
+					}
 				}
 
 				// 逆再生で先頭に到達した場合、そこでストップ.
@@ -619,6 +622,7 @@ namespace prironor.ae
 						m_playbackPos = m_AEData.frameNum - 1;
 						bIsEnd = true;
 					} else if (m_frameEnd > 0 && m_playbackPos >= m_frameEnd) {
+						loopReminder = (m_frameStart > 0 ? m_frameStart : 0) + (m_playbackPos - m_frameEnd);
 						m_playbackPos = m_frameEnd;
 						bIsEnd = true;
 					}
