@@ -147,6 +147,7 @@ namespace prironor.ae
 			rtn.AddRange(BitConverter.GetBytes(parent));
 			rtn.AddRange(BitConverter.GetBytes(width));
 			rtn.AddRange(BitConverter.GetBytes(height));
+			rtn.AddRange(new byte[SOURCE_BYTE_SIZE + LABEL_BYTE_SIZE]);
 			rtn.AddRange(BitConverter.GetBytes(maxIndex));
 			
 			for (int i = 0; i < frameData.Length; ++i)
