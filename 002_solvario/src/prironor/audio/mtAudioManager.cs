@@ -108,7 +108,7 @@ namespace prironor.audio {
 
 		public void OnDestroy()
 		{
-			m_instance = null;
+			if (m_instance == this) { m_instance = null; }
 		}
 
 		// Play Audio
