@@ -135,6 +135,12 @@ namespace prironor.io
             // Set to 1 so anything watching progress sees completion, even if the last polled
             // value was lower.
             meta.DownloadProgress = 1.0f;
+
+            if(!string.IsNullOrEmpty(www.error))
+            {
+                Debug.LogError("Download failed : " + meta.URL + " : " + www.error);
+                yield break;
+            }
             
             //check/create dir
             if(!Directory.Exists(meta.Filepath))
@@ -176,6 +182,11 @@ namespace prironor.io
             }
 
             meta.DownloadProgress = 1.0f;            
+            if(!string.IsNullOrEmpty(www.error))
+            {
+                Debug.LogError("Download failed : " + meta.URL + " : " + www.error);
+                yield break;
+            }
             Debug.Log("Download Done : " + meta.URL);
             //check/create dir
             if(!Directory.Exists(meta.Filepath))
