@@ -41,10 +41,12 @@ namespace prironor.st {
 			if( CurrentState != null ) {
 				CurrentState.End();
 				StateList.Remove( CurrentState );
-				// Popping the last state leaves CurrentState pointing at the ended state.
+				// Popping the last state leaves no current state.
 				if( StateList.Count > 0 ) {
 					CurrentState = StateList[ 0 ];
 					CurrentState.Start();
+				} else {
+					CurrentState = null;
 				}
 			}
 		}
