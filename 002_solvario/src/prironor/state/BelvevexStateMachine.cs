@@ -7,7 +7,7 @@ namespace prironor.state {
 	public class BelvevexStateMachine : ImtStateMachine {
 		#region member fields
 		[SerializeField]
-		protected List<ImtState>							m_listState;
+		protected List<ImtState>							m_listState = new List<ImtState>();
 
 		protected ImtState									m_stateCurrent;
 		protected ImtState									m_stateNext;
@@ -26,14 +26,18 @@ namespace prironor.state {
 		/// A pending next state is applied after the current state has run for this frame.
 		/// </summary>
 		public virtual void Run() {
-			m_stateCurrent.Run();
+			if( m_stateCurrent != null ) {
+				m_stateCurrent.Run();
+			}
 			if( m_stateNext != null ) {
 				SwitchState( m_stateNext );
 			}
 		}
 
 		public virtual void SwitchState( ImtState state ) {
-			m_stateCurrent.End();
+			if( m_stateCurrent != null ) {
+				m_stateCurrent.End();
+			}
 			m_stateCurrent = state;
 			m_stateCurrent.Start();
 			m_stateNext = null;
@@ -53,6 +57,7 @@ namespace prironor.state {
 					if( m_stateCurrent.Transitions[i].CheckConditions( m_stateCurrent, this ) ) {
 						int targetID = m_stateCurrent.Transitions[i].TargetStateId;
 						ImtState targetState = GetState( targetID );
+						return targetState;
 					}
 				}
 			}
