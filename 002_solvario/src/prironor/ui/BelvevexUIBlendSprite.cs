@@ -73,6 +73,7 @@ namespace prironor.ui
         public BelvevexUIColorChannel AddChannel()
         {
             BelvevexUIColorChannel channel = new BelvevexUIColorChannel();
+            m_channels.Add(channel);
             return channel;
         }
 
