@@ -322,9 +322,9 @@ namespace prironor.ui {
 
     public virtual void OnTouchHold(UITouch touch, Vector3 vecPosRel) {
       if (m_state == eUIButtonState.DISABLED || !m_enabled) { return; }
-      // Hold on an already pressed button changes nothing; a hold entering from NORMAL presses
-      // only when starting outside is allowed.
-      if (m_state == eUIButtonState.DOWN) { return;  }
+      // Hold on an already pressed button only updates the input position; a hold entering from
+      // NORMAL presses only when starting outside is allowed.
+      if (m_state == eUIButtonState.DOWN) { m_vecInputPos = vecPosRel; return;  }
       else if (m_state == eUIButtonState.NORMAL) {
         if (m_bCanStartOutside) {
           m_vecInputPos = vecPosRel;
