@@ -176,7 +176,7 @@ namespace prironor.ui {
       int i = 0 ;
       for ( ; i < idx ; i++ ) {
         Vector3 pos = m_consoleTxt[ i ].transform.localPosition ;
-        pos.y -= m_consoleTxt[ i + 1 ].GetLineHeight() * m_lineOffset * m_consoleTxt[ idx ].GetLines() ;
+        pos.y -= ( m_direction == eDirection.UP ? 1.0f : -1.0f ) * m_consoleTxt[ i + 1 ].GetLineHeight() * m_lineOffset * m_consoleTxt[ idx ].GetLines() ;
         m_consoleTxt[ i ].transform.localPosition = pos ;
       }
       int lines = m_consoleTxt[ idx ].GetLines() ;
