@@ -143,7 +143,7 @@ namespace prironor.ui {
       if (m_bShow) { return; }
       m_bShow = true;
       m_bTrans = true;
-      m_showTime = duration;
+      m_showTime = duration > 0.0f ? duration : float.MaxValue;
       m_currTime = 0.0f;
       // Skip print time
       if (!m_bPrint) {
