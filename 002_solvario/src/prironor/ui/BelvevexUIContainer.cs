@@ -13,6 +13,9 @@ namespace prironor.ui {
     protected List<BelvevexUIElementBase> m_elements;
     [SerializeField]
     protected BelvevexGfxBlendOptions m_blendOptions;
+    // Per child: its colour before blending, and the colour this container last gave it.
+    private readonly Dictionary<BelvevexUIElementBase, Color> m_baseColors = new Dictionary<BelvevexUIElementBase, Color>();
+    private readonly Dictionary<BelvevexUIElementBase, Color> m_setColors = new Dictionary<BelvevexUIElementBase, Color>();
 
     public override void Init() {
       base.Init();
@@ -26,6 +29,13 @@ namespace prironor.ui {
       for (int i = 0; i < m_elements.Count; ++i) {
         Color colorDestination = color;
         Color colorSource = m_elements[i].Color;
+        Color colorSet;
+        // A child recoloured elsewhere since the last blend takes that colour as its new base.
+        if (m_setColors.TryGetValue(m_elements[i], out colorSet) && colorSet == colorSource) {
+          colorSource = m_baseColors[m_elements[i]];
+        } else {
+          m_baseColors[m_elements[i]] = colorSource;
+        }
         Color colorBlended = color;
         Color colorChild = colorSource;
         if (m_blendOptions.BlendMode == eColorBlendMode.Override) {
@@ -45,6 +55,7 @@ namespace prironor.ui {
         if (m_blendOptions.BlendA) { colorChild.a = colorBlended.a; }
 
         m_elements[i].SetColor(colorChild);
+        m_setColors[m_elements[i]] = m_elements[i].Color;
       }
     }
 
