@@ -15,8 +15,8 @@ namespace prironor.ui {
     public void SetDecimal(decimal dec) {
       int i = (int)Math.Truncate(dec);
       SetValue(i);
-      // For negative values Truncate and Floor differ, e.g. -1.25 shows -1 with fraction 0.75.
-      decimal num = dec - (decimal)Math.Floor(dec);
+      // The fraction matches the truncated integer part, e.g. -1.25 shows -1 with fraction 0.25.
+      decimal num = Math.Abs(dec - Math.Truncate(dec));
       int j = m_uiSpriteDecimal.Length;
 
       for (int idx = 0; idx < j; idx++) {
@@ -24,6 +24,7 @@ namespace prironor.ui {
         // Digit at place idx+1, e.g. fraction 0.25 gives 2 then 5.
         int idxSprite = (int)(num / f) % 10;
         decimal rem = num % f;
+        m_uiSpriteDecimal[idx].gameObject.SetActive(true);
         m_uiSpriteDecimal[idx].SetSpriteIndex(idxSprite);
         // Once the rest is zero and the minimum places are shown, the remaining decimal sprites
         // are hidden.
@@ -36,7 +37,7 @@ namespace prironor.ui {
       }
     }
     public void Update () {
-      if (Input.GetKeyDown("a")) {
+      if (Debug.isDebugBuild && Input.GetKeyDown("a")) {
         SetDecimal(new decimal(12, 0, 0, false, (byte)1));
       }
 	  }
