@@ -226,13 +226,13 @@ namespace prironor.ui {
 				if( m_resizeMode == eResizeMode.SCALE ) {
 					Vector3 scale		= m_scaleTarget.transform.localScale;
 					if( m_orientation == eOrientation.HORIZONTAL ) {
-						scale.x				= val;
+						scale.x				= val*m_scaleFactor;
 					} else if(m_orientation == eOrientation.VERTICAL ) {
-						scale.y				= val;
+						scale.y				= val*m_scaleFactor;
 					}
 					
 					// For example, horizontal, value 0.5 and factor 2 gives x scale 1.
-					m_scaleTarget.transform.localScale	= scale*m_scaleFactor;
+					m_scaleTarget.transform.localScale	= scale;
 				} else if( m_resizeMode == eResizeMode.UV && m_repeater != null ) {
 					if( m_orientation ==eOrientation.HORIZONTAL) {
 						m_repeater.SetTilingX(val*m_scaleFactor);
@@ -240,7 +240,7 @@ namespace prironor.ui {
 						m_repeater.SetTilingY(val*m_scaleFactor);
 					}
 				} else {
-					Init();
+					m_repeater		= m_scaleTarget.GetComponent<BelvevexQuadRepeater>();
 				}
 			}
 
