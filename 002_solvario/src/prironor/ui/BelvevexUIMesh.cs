@@ -79,11 +79,12 @@ namespace prironor.ui {
     }
 
     /// <summary>
-    /// Only in play mode is m_mesh fetched, through MeshFilter.mesh, which gives this renderer its
-    /// own instance.
+    /// In play mode m_mesh is fetched through MeshFilter.mesh, which gives this renderer its
+    /// own instance; outside play mode a new mesh is created and assigned.
     /// </summary>
     protected void InitMesh() {
       if (!Application.isPlaying ) { 
+        CreateMesh();
       } else { 
         m_mesh = GetComponent<MeshFilter>().mesh;
         if (m_mesh == null) {
@@ -115,8 +116,7 @@ namespace prironor.ui {
       m_triangles[4] = 2;
       m_triangles[5] = 3;
 
-      // Throws if no mesh was obtained above, for example outside play mode when m_mesh is still
-      // null.
+      // Throws if no mesh was obtained above.
       m_mesh.vertices = m_vertices;
       m_mesh.uv = m_uvs;
       m_mesh.colors = m_colors;
