@@ -71,10 +71,15 @@ namespace prironor.ui {
         m_zoom = m_meanMultiDist - m_startMultiDist; 
         m_zoomVelo = (m_zoom - m_zoomPrev);
         m_zoomPrev = m_zoom;
-        m_zoomList.Add(m_zoom);
+        m_zoomList.Add(m_zoomVelo);
         if (m_zoomList.Count > m_smoothMaxSample) {
           m_zoomList.RemoveAt(0);
         }
+        m_zoomSmooth = 0f;
+        for (int ii=0; ii<m_zoomList.Count; ++ii) {
+          m_zoomSmooth += m_zoomList[ii];
+        }
+        m_zoomSmooth /= m_zoomList.Count;
 
         if (m_bCanTap) {
           float dist = Vector2.Distance(m_vecInputPos, m_vecTouchStart);
