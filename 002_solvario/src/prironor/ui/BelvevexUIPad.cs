@@ -41,6 +41,9 @@ namespace prironor.ui {
         m_vecPrevPos = m_vecInputPos;
         m_vecInputPos = curPos;
         m_dragDist += Vector2.Distance(m_vecInputPos, m_vecPrevPos);
+        if (m_bScrollLock && Vector2.Distance(m_vecInputPos, m_vecTouchStart) >= m_minOffset) {
+          m_bScrollLock = false;
+        }
       } 
 
       base.Run();
