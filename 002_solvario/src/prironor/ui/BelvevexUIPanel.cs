@@ -69,7 +69,7 @@ namespace prironor.ui {
     public void Update() {
       switch (m_state) {
       case eState.TO_SHOW:
-        if (!m_transitionShow.IsTransitioning) {
+        if (m_transitionShow == null || !m_transitionShow.IsTransitioning) {
           SwitchState(BelvevexUIPanel.eState.SHOW);
         } else {
           m_transitionShow.Update(Time.deltaTime);
