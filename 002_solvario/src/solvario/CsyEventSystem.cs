@@ -13,7 +13,7 @@ namespace solvario
 
         protected static CsyEventSystem s_instance = null;
 
-        public CsyEventSystem Instance
+        public static CsyEventSystem Instance
         {
             get
             {
