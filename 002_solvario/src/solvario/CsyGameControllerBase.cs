@@ -2380,7 +2380,7 @@ namespace solvario
 		{
 			// Rate is a percent from data, while SkillRateUp is already a fraction from leader
 			// skills. Example: Rate 30 with SkillRateUp 0.05 gives a 0.35 chance.
-			float rate = skill.Rate/100.0f + card.SkillRateUp;
+			float rate = (skill.Rate/100.0f + card.SkillRateUp)*m_skillRateDecreaseFactor;
 			if (BelvevexRandom.Chance(rate))
 			{
 				// When card skills are disabled by a mission, a successful roll does nothing and
