@@ -668,6 +668,8 @@ public class CsyTutorialController : BelvevexStateManager {
             // HINT : プレィ準備中なら準備開始へ
             if( m_state == eState.READY ) {
                 PlayStart();
+            } else {
+                base.OnPadDown();
             }
         }
 
