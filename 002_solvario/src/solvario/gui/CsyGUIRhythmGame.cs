@@ -223,7 +223,7 @@ public class CsyGUIRhythmGame : CsyGUIGameBase {
 		} else {
 			// Portrait cycles 3, 4, 3, and so on; a landscape value carried over still maps into 3
 			// to 4.
-			m_gameSettings.GUIPattern = m_gameSettings.GUIPattern % 2 + 3;
+			m_gameSettings.GUIPattern = (m_gameSettings.GUIPattern + 1) % 2 + 3;
 		}
 		SetGUIPattern(m_gameSettings.GUIPattern);
 	}
