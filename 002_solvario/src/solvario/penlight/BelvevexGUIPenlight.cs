@@ -533,7 +533,7 @@ namespace solvario.penlight
                 CsyPenlightCommand penatiCmd = CsyPenlightCommand.GetPenlightCommand( command );
 
                 eState nextState = eState.NONE;
-                if( penatiCmd.State.Length > 0 ) {
+                if( penatiCmd != null && penatiCmd.State.Length > 0 ) {
                     nextState = penatiCmd.State[0];
                 }
                 if( nextState != eState.NONE ) {
@@ -559,10 +559,10 @@ namespace solvario.penlight
 
 				eState state = eState.NONE;
 				int stateId = 0;
-				if( penCmd.State.Length > 0 ) {
+				if( penCmd != null && penCmd.State.Length > 0 ) {
 					state = penCmd.State[0];
 				}
-				if( penCmd.StateId.Length > 0 ) {
+				if( penCmd != null && penCmd.StateId.Length > 0 ) {
 					stateId = penCmd.StateId[0];
 				}
 
@@ -768,7 +768,7 @@ namespace solvario.penlight
 			case eState.MONKEY_OUT_UP:
 			case eState.MONKEY_OUT_DOWN:
 				// nop
-				break;
+				return;
 
 			default:
 				SwitchState( eState.MONKEY_IN_DOWN );
@@ -813,7 +813,7 @@ namespace solvario.penlight
 			case eState.SIDE_END_L:
 			case eState.SIDE_END_R:
 				// nop
-				break;
+				return;
 
 			default:
 				SwitchState( eState.SIDE_IN_L );
@@ -870,7 +870,7 @@ namespace solvario.penlight
             {
                 Debug.Log("Attempt to switch to uninitialized state : " + state);
                 penState = GetPenlightState(eState.WAIT);
-                return;
+                if (penState == null) return;
             }
 			SwitchState(penState);
 		}
@@ -883,7 +883,7 @@ namespace solvario.penlight
 			if( penState == null ) {
 				Debug.Log( "Attempt to switch to uninitialized state : " + stateId );
 				penState = GetPenlightState( eState.WAIT );
-				return;
+				if( penState == null ) return;
 			}
 			SwitchState( penState );
 		}
