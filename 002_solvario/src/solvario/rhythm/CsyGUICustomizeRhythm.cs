@@ -99,6 +99,7 @@ namespace solvario.rhythm{
 
 		public void SetColorCount( int colorCount )
 		{
+			m_colorCount = colorCount;
 			// This always touches six buttons, so m_buttonColor must hold at least six entries and
 			// colorCount is effectively clamped to 0..6.
 			for( int i = 0; i < 6; ++i )
