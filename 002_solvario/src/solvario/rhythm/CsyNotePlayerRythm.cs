@@ -83,6 +83,13 @@ namespace solvario.rhythm
             // Reset before base.SetSongData so that the AddNote calls for the new song do not
             // extend the previous song's last band.
             prevColorId = -1;
+            m_lastColorData = null;
+            for (int i = 0; i < m_listColorSprite.Count; i++)
+                m_poolColorSprite.FreeObj(m_listColorSprite[i]);
+            m_listColorSprite.Clear();
+            m_listColorData.Clear();
+            ListActiveColorID.Clear();
+            m_colorIdx = 0;
             base.SetSongData(songData, isShort, shortDuration);
         }
 
@@ -577,6 +584,7 @@ namespace solvario.rhythm
         {
             // DONE is set first so UpdateColors can advance m_colorIdx past this band on the next
             // frame.
+            bool wasActive = colorData.State == CsyColorData.eState.ACTIVE;
             colorData.State = CsyColorData.eState.DONE;
 
             for (int y = 0; y < colorData.ColorSpriteList.Count; y++)
@@ -585,9 +593,10 @@ namespace solvario.rhythm
                 m_listColorSprite.Remove(colorData.ColorSpriteList[y]);
             }
 
-            // Removes the id even when the band went straight from ACTIVE to DONE without
+            // Removes the id only when the band went straight from ACTIVE to DONE without
             // ColorEndActive.
-            ListActiveColorID.Remove(colorData.ColorId);
+            if (wasActive)
+                ListActiveColorID.Remove(colorData.ColorId);
         }
     }
 }
