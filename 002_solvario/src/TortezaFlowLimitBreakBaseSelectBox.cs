@@ -207,7 +207,7 @@ public class TortezaFlowLimitBreakBaseSelectBox : TortezaFlowBase
 
 		// A mode of 1 means the screen was left through "view details" in the check dialog, so the
 		// same card's dialog is reopened on return. If the card is no longer in the list, IndexOf
-		// returns -1.
+		// returns -1 and the dialog is not reopened.
 		if (TortezaMenuData.GetDetailPrevMode() != 1)
 		{
 			m_dialog = false;
@@ -216,7 +216,12 @@ public class TortezaFlowLimitBreakBaseSelectBox : TortezaFlowBase
 		else
 		{
 			m_select_id = System.Array.IndexOf (m_list_buf, TortezaMenuData.GetDetailCardId ());
-			OpenCheckDialog (m_select_id);
+			if (m_select_id >= 0) {
+				OpenCheckDialog (m_select_id);
+			} else {
+				m_dialog = false;
+				m_scroll.setBtnEnable ();
+			}
 		}
 
 		// ソート表示

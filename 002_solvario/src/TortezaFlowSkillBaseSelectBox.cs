@@ -218,7 +218,15 @@ public class TortezaFlowSkillBaseSelectBox : TortezaFlowBase
 		{
 			// ※スクロール後の詳細画面からの復帰時には以下のコードは通らないみたい。
 			m_select_id = Array.IndexOf(m_list_buf, TortezaMenuData.GetDetailCardId());
-			OpenCheckDialog(m_select_id);
+			if(m_select_id >= 0)
+			{
+				OpenCheckDialog(m_select_id);
+			}
+			else
+			{
+				m_dialog = false;
+				m_scroll.setBtnEnable();
+			}
 		}
 		
 		// The sort is read again and the scroll position is restored from select param 5, which

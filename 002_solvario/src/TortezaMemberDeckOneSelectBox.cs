@@ -260,7 +260,12 @@ public class TortezaMemberDeckOneSelectBox : TortezaFlowBase
         }else{
             // 詳細からチェクダイアログ
             m_select_id = Array.IndexOf( m_list_buf, TortezaMenuData.GetDetailCardId() );
-            OpenCheckDialog( m_select_id );
+            if( m_select_id >= 0 ){
+                OpenCheckDialog( m_select_id );
+            }else{
+                m_dialog = false;
+                m_scroll.setBtnEnable();
+            }
         }
 		
 		// テキスト編集
