@@ -106,8 +106,9 @@ public class BelvevexDemoGUI : MonoBehaviour
 			return;
 
 		m_initialized = false;
-		// Term clears the static reference even when this object was not the registered instance.
-		m_instance = null;
+		// Only the registered instance clears the static reference.
+		if( m_instance == this )
+			m_instance = null;
 	}
 
 

@@ -66,7 +66,8 @@ public class BelvevexFileDownloader : MonoBehaviour
 
         m_initialized = false;
         // Clearing the static lets the next Instance access search the scene or create a new one.
-        m_instance = null;
+        if(m_instance == this)
+            m_instance = null;
     }
 
     public void Download(string url, System.Action<WWW> callback)

@@ -71,7 +71,8 @@ public class BelvevexObjectManager : MonoBehaviour
                 m_listPool[i].Term();
         }
         m_listPool.Clear();
-        m_instance = null;
+        if(m_instance == this)
+            m_instance = null;
     }
 
     /// <summary>
