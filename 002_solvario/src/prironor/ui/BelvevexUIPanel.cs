@@ -77,7 +77,7 @@ namespace prironor.ui {
         break;
 
       case eState.TO_HIDE:
-        if (!m_transitionHide.IsTransitioning) {
+        if (m_transitionHide == null || !m_transitionHide.IsTransitioning) {
           SwitchState(BelvevexUIPanel.eState.HIDE);
         } else {
           m_transitionHide.Update(Time.deltaTime);
