@@ -133,6 +133,35 @@ public class EventScreensTests : GameTest
 		}
 	}
 
+	/// <summary>
+	/// Nine open events, more than live select's fixed table of ten holds after its two fixed pages: the bingo top's tab
+	/// (the next event of a type without a tab) still opens live select (11), with no script error. The last event is a
+	/// marathon (id 2), whose page live select marks in slot 2 + 8 of its table.
+	/// </summary>
+	[Fact]
+	public void LiveSelect_WithNineOpenEvents_OpensWithoutScriptErrors()
+	{
+		using (GameServer s = StartAtHome(srv => {
+			var bingo = srv.State.Events[0];
+			foreach (int id in new[] { 101, 102, 103, 104, 105, 106, 107, 2 })
+				srv.State.Events.Add(new server::qualanex.entity.Event { id = id, orderNo = srv.State.Events.Count + 1, type = id == 2 ? 2 : 0, title = "Event " + id, titleDate = bingo.titleDate, text = "",
+					startViewDate = bingo.startViewDate, endViewDate = bingo.endViewDate, startEventDate = bingo.startEventDate, endEventDate = bingo.endEventDate,
+					pointItemId = bingo.pointItemId, detailUrl = "", detailImagePath1 = "", detailImagePath2 = "", enabled = true,
+					eventItemList = new System.Collections.Generic.List<server::qualanex.entity.EventItem>(),
+					eventCardList = new System.Collections.Generic.List<server::qualanex.entity.EventCard>(),
+					eventMovieList = new System.Collections.Generic.List<server::qualanex.entity.EventMovie>() });
+		}))
+		{
+			Assert.Equal(9, TortezaMenuData.GetEventListResponse().eventList.Count);
+			var live = ((GameObject[])Get(Menu, "m_btn_obj"))[1].GetComponent<TortezaButton>();
+			live.m_button.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			Assert.True(Play(() => Open(162), 600), Where());
+			((PelsanexEventTopBase)Screen).ModeButtonHit(0);			// the tab: live select
+			Assert.True(Play(() => Engine.Exceptions.Count > 0 || Open(11), 600) && Open(11), Where());
+			Assert.Empty(Engine.Exceptions);
+		}
+	}
+
 	[Fact]
 	public void PresentBox_FromTheHomesGiftButton_ListsTheBoxesAndOpensOne()
 	{

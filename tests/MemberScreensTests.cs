@@ -151,6 +151,15 @@ public class MemberScreensTests : GameTest
 		Player.Tap(multi.m_ui_btn_tbl[1]);
 		Player.Tap(CardSlot(multi, 8));
 		Player.Tap(CardSlot(multi, 9));
+		// the server refuses the save (card 9 gone from its state): the screen stays, its buttons work again
+		var nine = s.CardById(9);
+		s.Cards.Remove(nine);
+		int asked = m_server.RequestLog.Count;
+		Tap(multi.m_ui_btn_tbl[2], () => m_server.RequestLog.Skip(asked).Any(r => r.Contains("deck/set")));
+		Engine.Run(60);
+		Assert.Equal(223, FlowNo);
+		Assert.Equal(2, s.DeckById(101).userCardId2);
+		s.Cards.Add(nine);
 		Tap(multi.m_ui_btn_tbl[2], () => FlowNo == 201 && Open);
 		Assert.Equal(new long[] { 8, 9, 0, 0, 0, 0 }, new[] { s.DeckById(101).userCardId1, s.DeckById(101).userCardId2, s.DeckById(101).userCardId3,
 			s.DeckById(101).userCardId4, s.DeckById(101).userCardId5, s.DeckById(101).userCardId6 });

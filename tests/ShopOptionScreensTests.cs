@@ -283,6 +283,28 @@ public class ShopOptionScreensTests : GameTest
 		Assert.True(Engine.RunUntil(() => Get(info, "m_now_flow").ToString() == "Name", 60));
 		Player.Tap(info.m_ui_btn_tbl[1]);						// OK
 		Assert.True(Engine.RunUntil(() => m_server.State.User.name == "Renamed", 60), "the server has the new name");
+
+		Func<int> changes = () => m_server.RequestLog.Count(p => p == "/qualanex/setup/changeUserData");
+		Assert.True(Engine.RunUntil(() => Get(info, "m_now_flow").ToString() == "Top", 60));
+		Player.Tap(info.m_ui_btn_tbl[6]);						// the place, then OK without a pick: the saved home city
+		Assert.True(Engine.RunUntil(() => Get(info, "m_now_flow").ToString() == "Place", 60));
+		int sent = changes();
+		Player.Tap(info.m_ui_btn_tbl[3]);
+		Assert.True(Engine.RunUntil(() => changes() > sent, 60));
+		Assert.Equal(23, m_server.State.User.homeCity);
+		Assert.True(Engine.RunUntil(() => Get(info, "m_now_flow").ToString() == "Top", 60));
+		Player.Tap(info.m_ui_btn_tbl[4]);						// a name the server refuses (blank once trimmed, no ng-word flag)
+		Assert.True(Engine.RunUntil(() => Get(info, "m_now_flow").ToString() == "Name", 60));
+		Player.Tap(info.m_ui_btn_tbl[7]);
+		Engine.Frame();
+		info.m_keyboard_manager.EndEditEvent(" ");
+		Assert.True(Engine.RunUntil(() => Get(info, "m_now_flow").ToString() == "Name", 60));
+		sent = changes();
+		Player.Tap(info.m_ui_btn_tbl[1]);						// OK: sent once, not again every frame
+		Assert.True(Engine.RunUntil(() => changes() > sent, 60));
+		Engine.Run(60);
+		Assert.Equal(sent + 1, changes());
+		Assert.Equal("Renamed", m_server.State.User.name);
 		NoScriptErrors();
 	}
 
