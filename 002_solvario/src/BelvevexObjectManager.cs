@@ -71,7 +71,8 @@ public class BelvevexObjectManager : MonoBehaviour
                 m_listPool[i].Term();
         }
         m_listPool.Clear();
-        m_instance = null;
+        if(m_instance == this)
+            m_instance = null;
     }
 
     /// <summary>
@@ -137,6 +138,8 @@ public class BelvevexObjectManager : MonoBehaviour
     public static GameObject Create(GameObject baseObj, Vector3 pos, Quaternion rot)
     {
         GameObject newObj = Create(baseObj);
+        if(newObj == null)
+            return null;
         newObj.transform.position = pos;
         newObj.transform.rotation = rot;
         return newObj;

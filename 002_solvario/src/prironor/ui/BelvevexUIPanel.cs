@@ -69,7 +69,7 @@ namespace prironor.ui {
     public void Update() {
       switch (m_state) {
       case eState.TO_SHOW:
-        if (!m_transitionShow.IsTransitioning) {
+        if (m_transitionShow == null || !m_transitionShow.IsTransitioning) {
           SwitchState(BelvevexUIPanel.eState.SHOW);
         } else {
           m_transitionShow.Update(Time.deltaTime);
@@ -77,7 +77,7 @@ namespace prironor.ui {
         break;
 
       case eState.TO_HIDE:
-        if (!m_transitionHide.IsTransitioning) {
+        if (m_transitionHide == null || !m_transitionHide.IsTransitioning) {
           SwitchState(BelvevexUIPanel.eState.HIDE);
         } else {
           m_transitionHide.Update(Time.deltaTime);
