@@ -345,7 +345,7 @@ public partial class TortezaFlowLive : TortezaFlowBase
 	private bool m_guest_back_flg;					// ストゲスト用戻りフラグ
 	
 	// シャチ中央表示モード
-	// The pieces use the eSolvarioMode of TortezaFlowLive.11.cs (none, in_anime_wait, loop_anime, out_anime_wait);
+	// The pieces use the eSolvarioMode of TortezaFlowLive.MissionAndArea.cs (none, in_anime_wait, loop_anime, out_anime_wait);
 	// this older declaration is kept out of the build.
 #if false
 	public enum eSolvarioMode
