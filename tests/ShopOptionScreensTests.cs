@@ -229,7 +229,7 @@ public class ShopOptionScreensTests : GameTest
 	public void MemberMissions_MissionButton_ListsTheServersMissionsWithTheirClears()
 	{
 		LogIn(() => FlowNo == 2 && (int)Get(s_manager, "m_next_flow_no") == 10);
-		Set(s_manager, "m_next_flow_no", 150);					// the title leaves for it (its live select, 11, is issue 15's)
+		Set(s_manager, "m_next_flow_no", 150);					// the title leaves for it (its live select, 11, is the home tests')
 		Reach(150);
 		Press("ClickButton", 0);								// the member missions
 		Reach(151);
