@@ -1139,7 +1139,7 @@ namespace GameServerStandIn
 			Mission mission = s.MissionById( play.MissionId );
 			Area area = s.AreaById( mission.areaId );
 			int finishType = f.Int( "finishType" );
-			bool clear = finishType == (int)1 || finishType == (int)2;   // eAreaFinishType CLEAR, CLEAR_MISSION
+			bool clear = finishType == 1 || finishType == 2;   // eAreaFinishType CLEAR, CLEAR_MISSION
 			DateTime now = GameState.Now;
 			s.User.lastPlayDate = now;
 
@@ -1314,11 +1314,11 @@ namespace GameServerStandIn
 			for ( int i = 0; i < s.Others.Count; i++ )
 			{
 				UserMeta o = s.Others[i];
-				if ( type == (int)3 && !s.Friends.Exists( x => x.targetUserId == o.id && x.friendState == UserFriend.FRIEND_STATE_FRIEND ) ) continue;
+				if ( type == 3 && !s.Friends.Exists( x => x.targetUserId == o.id && x.friendState == UserFriend.FRIEND_STATE_FRIEND ) ) continue;
 				all.Add( new KeyValuePair<UserMeta, long>( o, otherScore( i ) ) );
 			}
 			all.Sort( ( a, b ) => b.Value.CompareTo( a.Value ) );
-			if ( type == (int)1 && fromRank > 1 ) all = all.GetRange( Math.Min( all.Count, fromRank - 1 ), Math.Max( 0, all.Count - (fromRank - 1) ) );
+			if ( type == 1 && fromRank > 1 ) all = all.GetRange( Math.Min( all.Count, fromRank - 1 ), Math.Max( 0, all.Count - (fromRank - 1) ) );
 			return all;
 		}
 
@@ -1335,7 +1335,7 @@ namespace GameServerStandIn
 			int type = f.Int( "type", 1 );
 			List<KeyValuePair<UserMeta, long>> rank = Ranking( s.ItemQuantity( ev.pointItemId ), i => 300 - i * 100, type, f.Int( "rank", 1 ) );
 			List<UserEventItem> list = new List<UserEventItem>();
-			int no = type == (int)1 ? Math.Max( 1, f.Int( "rank", 1 ) ) : 1;
+			int no = type == 1 ? Math.Max( 1, f.Int( "rank", 1 ) ) : 1;
 			foreach ( KeyValuePair<UserMeta, long> kv in rank )
 			{
 				list.Add( new UserEventItem { id = kv.Key.id, userId = kv.Key.id, user = kv.Key, friend = IsFriend( kv.Key.id ), eventId = ev.id, itemId = ev.pointItemId,
@@ -1355,7 +1355,7 @@ namespace GameServerStandIn
 			UserMusicItem mine = s.UserMusicItems.Find( x => x.musicItemId == mi.id );
 			List<KeyValuePair<UserMeta, long>> rank = Ranking( mine == null ? 0 : mine.bestScore, i => 700000 - i * 150000, type, f.Int( "rank", 1 ) );
 			List<UserEventMusic> list = new List<UserEventMusic>();
-			int no = type == (int)1 ? Math.Max( 1, f.Int( "rank", 1 ) ) : 1;
+			int no = type == 1 ? Math.Max( 1, f.Int( "rank", 1 ) ) : 1;
 			foreach ( KeyValuePair<UserMeta, long> kv in rank )
 			{
 				list.Add( new UserEventMusic { id = kv.Key.id, userId = kv.Key.id, user = kv.Key, friend = IsFriend( kv.Key.id ), eventId = ev.id, musicId = mi.musicId,
@@ -1375,7 +1375,7 @@ namespace GameServerStandIn
 				: new DateTime( GameState.Now.Year, GameState.Now.Month, 1 );
 			List<KeyValuePair<UserMeta, long>> rank = Ranking( mine.totalEx, i => 200 - i * 50, type, f.Int( "rank", 1 ) );
 			List<UserAvatarMemberEx> list = new List<UserAvatarMemberEx>();
-			int no = type == (int)1 ? Math.Max( 1, f.Int( "rank", 1 ) ) : 1;
+			int no = type == 1 ? Math.Max( 1, f.Int( "rank", 1 ) ) : 1;
 			foreach ( KeyValuePair<UserMeta, long> kv in rank )
 			{
 				list.Add( new UserAvatarMemberEx { id = kv.Key.id, userId = kv.Key.id, user = kv.Key, friend = IsFriend( kv.Key.id ), calcType = f.Int( "periodType", 1 ),
