@@ -379,7 +379,7 @@ namespace GameServerStandIn
 		private Answer SetupMemberPush( Form f )
 		{
 			int type = f.Int( "memberPushType" );
-			if ( type < (int)1 || type > 3 ) return Refused( new SetupResponse { success = false, notMatchPush = true }, null, "bad push type" );
+			if ( type < User.MEMBER_PUSH_TYPE_ALL || type > User.MEMBER_PUSH_TYPE_BLOCK ) return Refused( new SetupResponse { success = false, notMatchPush = true }, null, "bad push type" );
 			State.User.memberPushType = type;
 			return Ok( new SetupResponse { success = true }, My() );
 		}

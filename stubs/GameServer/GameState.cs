@@ -481,7 +481,7 @@ namespace GameServerStandIn
 				storyNo = 1000, lastLoginBonusDate = now, registDate = now, lastPlayDate = now, lastCoopDate = now,
 				selectItemId = 0, homeCity = 23, birthday = new DateTime( 2000, 1, 1 ),
 				userCode = "STANDIN01", friendCode = "100000001", password = "standin-pass-1", role = 0, invite = false, supportId = "S0001",
-				devicePf = Purchase.PF_TYPE_ANDROID, inviteCode = "INV0001", allowPush = true, memberPushType = (int)1, enabled = true,
+				devicePf = Purchase.PF_TYPE_ANDROID, inviteCode = "INV0001", allowPush = true, memberPushType = User.MEMBER_PUSH_TYPE_ALL, enabled = true,
 				nextCpSec = 180, nextMaxCpSec = 180, nextCpValue = 1 };
 
 			for ( int m = 1; m <= 6; m++ )
