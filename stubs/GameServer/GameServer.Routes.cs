@@ -1140,8 +1140,7 @@ namespace GameServerStandIn
 			Area area = s.AreaById( mission.areaId );
 			int finishType = f.Int( "finishType" );
 			bool clear = finishType == 1 || finishType == 2;   // eAreaFinishType CLEAR, CLEAR_MISSION
-			DateTime now = GameState.Now;
-			s.User.lastPlayDate = now;
+			s.User.lastPlayDate = GameState.Now;
 
 			UserArea ua = s.UserAreas.Find( x => x.areaId == area.id );
 			if ( ua == null ) { ua = new UserArea { id = s.NextId(), userId = s.User.id, areaId = area.id }; s.UserAreas.Add( ua ); }
