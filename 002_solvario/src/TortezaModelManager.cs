@@ -1205,21 +1205,12 @@ public class TortezaModelManager : MonoBehaviour
 				{
 					// 材料を挿入
 					mat[j] = ms_mat.GetMaterial(j);
-					if( is_skin != false ){
-						// Renderer.materials returns a copy of the array, so the filled array is
-						// assigned back after the loop; the texture is set on the material in
-						// that array.
-						smr.materials[j] = mat[j];
-						// テクスチャを作って挿入
-						Texture	tex = ct_tex.GetTexture(j);
-						mat[j].mainTexture = tex;
-					}else{
-						mr.materials[j] = mat[j];
-						// テクスチャを作って挿入
-						Texture	tex = ct_tex.GetTexture(j);
-						mat[j].mainTexture = tex;
-					}
+					// テクスチャを作って挿入
+					Texture	tex = ct_tex.GetTexture(j);
+					mat[j].mainTexture = tex;
 				}
+				// Renderer.materials returns a copy of the array, so the filled array is assigned
+				// back once the loop is done.
 				if( is_skin != false ){
 					smr.materials = mat;
 				}else{
