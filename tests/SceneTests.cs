@@ -82,6 +82,14 @@ public class SceneTests : GameTest
 		Assert.Contains(", 13.50 from the model, turned ", after);
 		Assert.DoesNotContain("turned 0.0°", after);
 		NoScriptErrors("dtCharaView");
+
+		// its screenshots, by the view's own count: 5 shots less the offset of 4, two arm views each
+		var view = Object.FindObjectOfType<dtCharaView>();
+		view.m_screen_shot_enable = true;
+		view.m_shot_num = 5;
+		Engine.Run(60);
+		Assert.Equal(8, (int)typeof(dtCharaView).GetField("m_ss_cnt", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view));
+		NoScriptErrors("dtCharaView");
 	}
 
 	[Fact]

@@ -296,7 +296,7 @@ public class dtCharaView : MonoBehaviour
         string body_no_ch = string.Empty;
         string dress_no_ch = string.Empty;
         string hair_no_ch = string.Empty;
-        string name4 = null;
+        string name4 = m_target.name;
         string name2 = null;
         //ジャンル
         
