@@ -213,4 +213,27 @@ public class EventScreensTests : GameTest
 			Assert.Empty(Engine.Exceptions);
 		}
 	}
+
+	// A second sheet of the bingo event, opened by the first (its displayOpenAreaId) since the last visit: the list plays its
+	// unlock and then shows it open, on a list too short to scroll to it.
+	[Fact]
+	public void BingoList_ASheetOpenedSinceTheLastVisit_IsShownOpenAfterItsUnlock()
+	{
+		using (GameServer s = StartAtHome(srv => srv.State.Areas.Add(new server::qualanex.entity.Area { id = 7, type = server::qualanex.entity.Area.TYPE_EVENT_BINGO,
+			name = "Second sheet", orderNo = 7, eventId = 1, dayOfWeek = "", missionList = new System.Collections.Generic.List<server::qualanex.entity.Mission>(),
+			areaActiveTimeList = new System.Collections.Generic.List<server::qualanex.entity.AreaActiveTime>(),
+			bingo = new server::qualanex.entity.Bingo { id = 2, areaId = 7, no = 2, displayOpenAreaId = 1, display = true, displayOption1 = "", displayOption2 = "",
+				bingoLineList = new System.Collections.Generic.List<server::qualanex.entity.BingoLine>(), bingoCompRewardList = new System.Collections.Generic.List<server::qualanex.entity.Reward>() } })))
+		{
+			var live = ((GameObject[])Get(Menu, "m_btn_obj"))[1].GetComponent<TortezaButton>();
+			live.m_button.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+			Assert.True(Play(() => Open(162), 600), Where());
+			Click(((GameObject[])Get(Screen, "m_btn02obj"))[0]);
+			Assert.True(Play(() => Open(175), 600), Where());
+			Assert.True(Play(() => (int)Get(Screen, "m_unlock_play_no") == 1 && Get(Screen, "m_mode_stat").ToString() == "eModeStatWait", 1200), Where());
+			var boards = (Array)Get(Screen, "m_board_info");
+			Assert.Equal(new[] { "eNomal", "eNomal" }, boards.Cast<object>().Select(b => Get(b, "stat").ToString()));
+			Assert.Empty(Engine.Exceptions);
+		}
+	}
 }

@@ -1657,6 +1657,8 @@ public class PelsanexFlowEventBingoMissionList : TortezaFlowBase
 
 		int scrNo = m_unlock_arr[m_unlock_play_no];
 
+		m_unlock_DataNo = scrNo;
+
 		// No jump is made when the list has at most 4 rows more than the view can show. Otherwise
 		// the target row is clamped to the last valid offset. For example, 12 rows with 6 visible
 		// gives a limit of 6, so row 9 scrolls to offset 6.
@@ -1666,9 +1668,6 @@ public class PelsanexFlowEventBingoMissionList : TortezaFlowBase
 			return;
 		}
 
-		// m_unlock_DataNo is updated only when the jump happens. With a short list, eUnlockWait04
-		// clears the lock on the board recorded earlier.
-		m_unlock_DataNo = scrNo;
 		if(enableMaxNo <= scrNo)
 		{
 			scrNo = enableMaxNo;

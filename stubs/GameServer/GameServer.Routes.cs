@@ -1283,7 +1283,7 @@ namespace GameServerStandIn
 			Event ev = s.Events.Find( e => e.id == f.Int( "eventId" ) );
 			Area area = ev == null ? null : s.Areas.Find( a => a.eventId == ev.id && a.bingo != null );
 			if ( area == null ) return Refused( new EventResponse { success = false, noData = true }, null, "no bingo" );
-			return Ok( new EventResponse { success = true, targetEvent = ev, targetArea = area, areaList = new List<Area> { area },
+			return Ok( new EventResponse { success = true, targetEvent = ev, targetArea = area, areaList = s.Areas.FindAll( a => a.eventId == ev.id && a.bingo != null ),
 				userAreaList = s.UserAreas.FindAll( x => x.areaId == area.id ), userBingoLineList = s.BingoLines.FindAll( b => b.bingoId == area.bingo.id ),
 				userMissionList = s.UserMissions }, null );
 		}
