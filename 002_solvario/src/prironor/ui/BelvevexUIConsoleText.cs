@@ -192,7 +192,7 @@ namespace prironor.ui {
       m_lineCount = 1;
       while (i < m_currText.Length) {
         m_lineCount++;
-        m_currText.Insert(i - 1, "$");
+        m_currText = m_currText.Insert(i - 1, "$");
         i += (m_maxWidth + 1);
       }
     }
