@@ -8,7 +8,8 @@ public class PelsanexFlickArea : MonoBehaviour
 {
 	/// <summary>
 	/// Several names share a value (eRightUp = eRightBegin = 1, eDown = eRightEnd = 4, eLeftDown =
-	/// eLeftBegin = 5), so a range check on Begin..End also takes in the diagonals and eDown.
+	/// eLeftBegin = 5), so a range check on Begin..End takes in the diagonals, and one that
+	/// includes End also takes in eDown.
 	/// </summary>
 	public enum eFlickDir
 	{
@@ -180,10 +181,10 @@ public class PelsanexFlickArea : MonoBehaviour
 	public bool IsFlickRight()
 	{
 		bool ret_flg = false;
-		// Range 1..4 covers eRightUp, eRight, eRightDown and also eDown, because eDown equals
-		// eRightEnd.
+		// Range 1..3 covers eRightUp, eRight and eRightDown. eRightEnd is left out, because it
+		// equals eDown.
 		if( (m_flickDir_stat >= eFlickDir.eRightBegin) &&
-			(m_flickDir_stat <= eFlickDir.eRightEnd) ){
+			(m_flickDir_stat < eFlickDir.eRightEnd) ){
 			ret_flg = true;
 		}
 		return ret_flg;
