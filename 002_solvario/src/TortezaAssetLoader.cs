@@ -325,6 +325,8 @@ public class TortezaAssetLoader : MonoBehaviour {
 				www.Dispose();
 				m_download_comp = true;
 			} // using
+		}else{
+			m_download_comp = true;
 		}
 	}
 
