@@ -118,9 +118,13 @@ namespace solvario.rhythm{
 
 			if( colorCount == 2 )
 			{
-				// Each pattern takes three controller states: pattern*3 for two buttons and
-				// pattern*3+2 for six. A count of 3 switches no state here.
+				// Each pattern takes three controller states: pattern*3 for two buttons,
+				// pattern*3+1 for three and pattern*3+2 for six.
 				m_colorButtonController.SwitchState( m_guiPattern*3 );
+			}
+			else if( colorCount == 3 )
+			{
+				m_colorButtonController.SwitchState( m_guiPattern*3+1 );
 			}
 			else if( colorCount == 6 )
 			{
