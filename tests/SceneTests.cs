@@ -83,7 +83,7 @@ public class SceneTests : GameTest
 		Assert.DoesNotContain("turned 0.0°", after);
 		NoScriptErrors("dtCharaView");
 
-		// its screenshots, by the view's own count: 5 shots less the offset of 4, two arm views each
+		// its screenshots, by the view's own count: the offset of 4 times (5 shots less 4), two arm views each
 		var view = Object.FindObjectOfType<dtCharaView>();
 		view.m_screen_shot_enable = true;
 		view.m_shot_num = 5;
